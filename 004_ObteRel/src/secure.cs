@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Principal;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography;
+using RollingLog;
+using System.Windows.Threading;
+
+
+using FileSecurity;
+namespace ObteRel
+{
+	public class Secure : ISecurity
+	{
+		#region Local Data:
+		private string m_publisher		= String.Empty;
+		private string m_certType		= String.Empty;
+		private string m_strFilename	= String.Empty;
+		private string m_expDate		= String.Empty;
+		private bool m_bAccepted;
+		private bool m_bAcceptforNow;
+		private bool m_bUntrustedRoot;
+		private bool m_disableWarning = false;
+
+		public bool DisableFileSecurityWarning
+		{
+			get { return m_disableWarning; }
+			set { m_disableWarning = value; }
+		}
+		private Dispatcher m_dispatcher;
+		
+		private List<string> lstSubjectkey = new List<string>();
+		public Dictionary<string, string> FileCertificateInfo = new Dictionary<string, string>();
+		
+		public bool HasWarnings
+		{
+			get;
+			set;
+		}
+
+		public delegate bool WinTrustCallBackType();
+		#endregion Local Data
+
+		#region Public Routines:
+		public virtual bool Verify(string strFile)
+		{
+			string sigFile = "\"" + strFile + "\"";
+			string sigFile1 = "\"" + strFile + ".sign\"";
+			if( ValidateWindowsSignature(sigFile))
+				return true;
+			
+			LinuxSigVerifier rpmVerifier = new LinuxSigVerifier();
+			if( rpmVerifier.ValidateLinuxSignature(sigFile1, sigFile) )
+				return true;	
+			return false;
+		}
+		
+		
+		public bool VerifyWindowsFile(string signedFileName, ref bool bUnsigned, ref bool bUnTrustedRoot)
+		{
+			if (string.IsNullOrEmpty(signedFileName))
+			{
+				bUnsigned = true;
+                bUnTrustedRoot = true;
+				return false;
+			}
+			return CheckSecureCertificate.Verify(signedFileName, ref bUnsigned, ref bUnTrustedRoot);
+		}
+		
+		public bool ValidateWindowsSignature(string signedFileName)
+		{
+			if (string.IsNullOrEmpty(signedFileName))
+				return false;
+			
+			signedFileName = signedFileName.Replace("\"", "");
+			bool fileVerifiedSuccess = CheckSecureCertificate.Verify(signedFileName);
+			return fileVerifiedSuccess;
+		}
+
+		public bool VerifyWindowsCA(string strFileLocation, string strFilename, object ParentWindow, object dispatcher)
+		{
+			try
+			{
+			m_strFilename = strFilename;
+			m_dispatcher = (Dispatcher)dispatcher;
+			X509Certificate2 strCertificate = null;
+			WindowsCA cert = new WindowsCA();
+			if (cert.IsCertTrusted(strFileLocation, ref strCertificate, ref m_bUntrustedRoot))
+				return true;
+			else
+			{
+				HasWarnings = true;
+				m_bAccepted = false;
+				m_publisher = cert.GetPublisherName(strCertificate);
+				string exp = cert.GetExpiryDate(strCertificate);
+				string valid = cert.GetValidDate(strCertificate);
+				if (DisableFileSecurityWarning)
+				{
+					X509SubjectKeyIdentifierExtension objX509SubKeyIdExt = cert.GetX509SubKeyExtension(strCertificate);
+					if (objX509SubKeyIdExt != null && !lstSubjectkey.Contains(objX509SubKeyIdExt.SubjectKeyIdentifier))
+					{
+						
+						if (!FileCertificateInfo.ContainsKey(strFilename))
+						{
+							 string dataInfo = String.Format("Filename: {0}\nIssued to: {1}\nIssued by: {2}\nValid From {3} to {4}", 
+															strFilename, 
+															m_publisher, 
+															cert.GetIssuer(strCertificate), 
+															valid, 
+															exp);
+
+							FileCertificateInfo.Add(strFilename,dataInfo);
+							lstSubjectkey.Add(objX509SubKeyIdExt.SubjectKeyIdentifier);
+						}
+                        
+					}
+					else if (objX509SubKeyIdExt == null)
+					{
+						if (strCertificate.Thumbprint != null && !lstSubjectkey.Contains(strCertificate.Thumbprint))
+						{
+							string str = String.Format("Filename: {0}\nIssued to: {1}\nIssued by: {2}\nValid From {3} to {4}",
+															strFilename,
+															m_publisher,
+															cert.GetIssuer(strCertificate),
+															valid,
+															exp);
+							FileCertificateInfo.Add(strFilename, str);
+							lstSubjectkey.Add(strCertificate.Thumbprint);
+						}
+					}
+
+					return true;
+				}
+				LaunchFileSecurityWarning(strCertificate);
+				if (m_bAccepted && strCertificate != null)
+				{
+					if (!m_bAcceptforNow)
+						cert.ImportCertificate(strCertificate, StoreName.TrustedPublisher, StoreLocation.CurrentUser);
+                    return true;
+				}
+				RollingTrace.TraceError(string.Format("Windows signature verification failed for: {0}", strFilename));
+			}
+			}
+			catch (Exception exception)
+			{
+				RollingTrace.TraceError(exception.Message);
+				return false;
+			}
+			return false;
+		}
+        private void LaunchFileSecurityWarning(X509Certificate2 certificate)
+        {
+            FileSecurityWarningMessage fsCertificateDialog = new FileSecurityWarningMessage();
+            fsCertificateDialog.FileCertificate = certificate;
+            if (m_bUntrustedRoot)
+                fsCertificateDialog.StatusIcon = fsCertificateDialog.STATUS_ICON_FAILURE;
+            else
+                fsCertificateDialog.StatusIcon = fsCertificateDialog.STATUS_ICON_WARNING;
+            fsCertificateDialog.Topmost = true;
+            fsCertificateDialog.Filename = m_strFilename;
+            fsCertificateDialog.Publisher = m_publisher;
+            fsCertificateDialog.CertType = m_certType;
+            fsCertificateDialog.ExpDate = m_expDate;
+            bool? result = fsCertificateDialog.ShowDialog();
+            m_bAccepted = result.HasValue ? result.Value : true;
+            m_bAcceptforNow = fsCertificateDialog.AcceptforNow;
+        }
+		#endregion
+	}
+}

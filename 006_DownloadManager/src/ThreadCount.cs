@@ -1,0 +1,7 @@
+namespace DownloadManager
+{
+    public class ThreadCount
+    {
+        public int Count;
+    }
+}

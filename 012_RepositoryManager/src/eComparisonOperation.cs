@@ -1,0 +1,13 @@
+namespace RepositoryManager
+{
+    /// <summary>
+    /// Selects which kind of difference a repository comparison reports.
+    /// </summary>
+    internal enum eComparisonOperation
+    {
+        CompareNewerVersion,
+        CompareChangedFiles,
+        CompareAdded,
+        CompareRemoved
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Interfaces.Applications.Objects
+{
+    /// <summary>
+    /// Describes a combination of seach criteria to locate a set of 'things'.
+    /// </summary>
+    public interface ISearch
+    {
+        /// <summary>
+        /// The name of the search as recognized by the repository that stores it.
+        /// </summary>
+        string Name { get; set; }
+
+        /// <summary>
+        /// Holds a collection of key object pairs that will serve as the search
+        /// criteria for finding a set of objects.
+        /// </summary>
+        Dictionary<eSearchCriteria, String> Criteria { get; set; }
+    }
+
+    /// <summary>
+    /// Enum for all of the avaialable search criteria that can be used to filter
+    /// Components by.
+    /// </summary>
+    public enum eSearchCriteria {BASIC, OS, SYSTEM, DEVICE, VERSION, UPDATETYPE, CRITICALITY, LINEOFBUSINESS, DRIVERPACK, BRAND};
+}

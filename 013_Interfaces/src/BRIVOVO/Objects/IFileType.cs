@@ -1,0 +1,7 @@
+namespace Interfaces.BRIVOVO.Objects
+{
+    public interface IFileType
+    {
+        string FileTypeName { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Interfaces.BRIVOVO.Objects
+{
+    public interface ILOB
+    {
+        string LobGenID { get; }
+        string LobVersionID { get; }
+        string Description { get; }
+        string BrandID { get; }
+    }
+}

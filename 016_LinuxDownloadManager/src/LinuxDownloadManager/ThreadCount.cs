@@ -1,0 +1,13 @@
+namespace LinuxDownloadManager
+{
+    /// <summary>
+    /// Thread count class object.
+    /// </summary>
+    public class ThreadCount
+    {
+        /// <summary>
+        /// Integer count.
+        /// </summary>
+        public int Count;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Torritix.LORMETO.UI.View
+{
+    public partial class AllComponentsView : UserControl
+    {
+        public AllComponentsView()
+        {
+            // InitializeComponent loads the XAML layout; named elements stay null until it has
+            // run.
+            InitializeComponent();
+        }
+    }
+}
