@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Data;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using ControlLibrary.Controls.TorritixDataGrid;
 
 namespace ControlLibrary.Converters

@@ -90,7 +90,7 @@ namespace Utilities.BRIVOVO
             StringBuilder shortpath = new StringBuilder(255);
             Win32Tools.GetShortPathName(strTempDir, shortpath, shortpath.Capacity);
             // The -p flag keeps stored paths, so subfolders are recreated under the destination.
-            string[] strArguments = { "-o -p x \"", strFileURI, "\" ", shortpath.ToString(), "\\" };
+            string[] strArguments = { "-o -p x \"", strFileURI, "\" ", shortpath.ToString(), Path.DirectorySeparatorChar.ToString() };
             return string.Join("", strArguments);
         }
 

@@ -24,5 +24,14 @@ namespace Interfaces.Applications.Objects
     /// Enum for all of the avaialable search criteria that can be used to filter
     /// Components by.
     /// </summary>
-    public enum eSearchCriteria {BASIC, OS, SYSTEM, DEVICE, VERSION, UPDATETYPE, CRITICALITY, LINEOFBUSINESS, DRIVERPACK, BRAND};
+    public enum eSearchCriteria {BASIC, OS, SYSTEM, DEVICE, VERSION, UPDATETYPE, CRITICALITY, LINEOFBUSINESS, DRIVERPACK, BRAND, BundleType,
+        // The names the filters, operations and search receiver use for the criteria above.
+        FileGUID = BASIC, No_Criteria = BASIC, BundleName = BASIC,
+        OperatingSystem = OS, OperatingSystems = OS, DTK_EnterpriseLinux = OS,
+        System = SYSTEM, SupportedPlatforms = SYSTEM,
+        Device = DEVICE, SupportedDevices = DEVICE, System_Device = DEVICE, DeviceId = DEVICE,
+        Version = VERSION, ComponentVersion = VERSION,
+        Type = UPDATETYPE, ReleaseType = UPDATETYPE, ComponentType = UPDATETYPE, TypeDescription = UPDATETYPE,
+        Urgency = CRITICALITY, Criticality = CRITICALITY,
+        LineOfBusiness = LINEOFBUSINESS, DriverPack = DRIVERPACK, BrandNames = BRAND};
 }

@@ -17,7 +17,16 @@ namespace Interfaces.Applications.Objects
         ERROR,
         WARNING,
         EXECUTION_EXCEPTION,
-        COMMAND_UNAVAILABLE
+        COMMAND_UNAVAILABLE,
+        /// <summary>
+        /// Cancelled by the user; None is a running command's status before it has a result.
+        /// </summary>
+        Cancelled,
+        None,
+        // The names the commands, receivers and callers use for the states above.
+        Success = SUCCESS, Successful = SUCCESS, Ok = SUCCESS, OK = SUCCESS, No_Error = SUCCESS, ewsSucceeded = SUCCESS,
+        Error = ERROR, Failure = ERROR, FAILURE = ERROR, Failed = ERROR, FAILED = ERROR, ewsDownloadFailed = ERROR,
+        InvalidParameter = EXECUTION_EXCEPTION, GeneralInternalFailure = COMMAND_UNAVAILABLE, CANCELLED = Cancelled
     }
 
     /// <summary>
