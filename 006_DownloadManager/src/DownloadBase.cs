@@ -11,7 +11,7 @@ using Utilities.BRIVOVO;
 
 namespace DownloadManager
 {
-    internal abstract class DownloadBase
+    public abstract class DownloadBase
     {
         #region Members
 

@@ -118,7 +118,7 @@ namespace PluginPayload
                 existingCode.Token t = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
                 String strPluginXML = string.Empty;
                 //Verify if download and signature verification are fine
-                if (t.Result == existingCode.Result.SUCCESS)
+                if (t.Result == existingCode.Result.Success)
                 {
                     FileInfo file = new FileInfo(pluginDcabPath);
                     

@@ -1,4 +1,5 @@
 using System;
+using DownloadManager;
 using ObteRel;
 using Utilities;
 

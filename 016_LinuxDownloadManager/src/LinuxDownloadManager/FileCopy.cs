@@ -1,4 +1,5 @@
 using System.IO;
+using DownloadManager;
 using ObteRel;
 
 namespace LinuxDownloadManager

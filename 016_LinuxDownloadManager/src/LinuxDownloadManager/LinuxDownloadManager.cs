@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Security;
+using DownloadManager;
 using ObteRel;
 using Interfaces.Applications.Objects;
 using RollingLog;
