@@ -8,7 +8,6 @@ using Utilities.BRIVOVO;
 using System.Security;
 using RollingLog;
 using ObteRel;
-using ObteRel.Utilities;
 using Interfaces.Write_Objects;
 
 namespace Writers
@@ -87,7 +86,7 @@ namespace Writers
           // The first failed or aborted token stops the loop, deletes every destination path in
           // the list (including ones that downloaded fine) and throws its message, so no catalog
           // or bundle XML is written for a partial download.
-          if (token.Result == Result.Failure || token.Result == Result.Aborted)
+          if (token.Result == Result.Failure || token.Result == Result.Cancelled)
           {
             result = false;
             DeleteFiles(hashLstFiles.Values);
