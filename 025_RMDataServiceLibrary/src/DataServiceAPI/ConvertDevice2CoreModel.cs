@@ -19,8 +19,14 @@ namespace RMDataServiceLibrary.DataServiceAPI
             return deviceApiData;
         }
 
+        public static DeviceApiData GetDevice(Guid deviceId)
+        {
+            var readDbDevice = new ReadDbDevice();
+            return ConvertDb2CoreModel(readDbDevice.ReadSingleComponent(deviceId));
+        }
+
         /// <summary>
-        /// Copies only the id, name and owning component. A null record would throw here.
+        /// Copies the id, name, owning component and embedded flag. A null record would throw here.
         /// </summary>
         private static DeviceApiData ConvertDb2CoreModel(DeviceCoreModel deviceCoreModel)
         {
@@ -28,7 +34,8 @@ namespace RMDataServiceLibrary.DataServiceAPI
                        {
                             Id = deviceCoreModel.Id,
                             Name = deviceCoreModel.Name,
-                            ComponentId = deviceCoreModel.ComponentId
+                            ComponentId = deviceCoreModel.ComponentId,
+                            Embedded = deviceCoreModel.Embedded
                        };
         }
 

@@ -57,7 +57,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
                 Name = repositoryCoreModel.RepoHeader.Name,
                 ReleaseId = repositoryCoreModel.RepoHeader.ReleaseId,
                 RepoCode =
-                    (ApiDataobject.RepoCode)
+                    (RepoCode)
                         repositoryCoreModel.RepoHeader.RepoCode,
                 Location = repositoryCoreModel.RepoHeader.Location,
                 BundleIds = repositoryCoreModel.RepoHeader.BundleIds ?? new List<Guid>(),

@@ -275,7 +275,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
 
 				var destnFilePath = string.Empty;
 				// Only a successful download is extracted; any other result returns an empty path.
-				if (token.Result == Result.Ok)
+				if (token.Result == Result.Success)
 				{
 					destnFilePath = ExtractCabFile(destnFile);
 				}
@@ -400,9 +400,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
 
 						// push the refresh info to DB
 						var createDbRefreshInfo = new CreateDbRefreshInfo();
-						// A true result from CreateRepoRefreshInfo is traced as an error and
-						// returns false.
-						if (createDbRefreshInfo.CreateRepoRefreshInfo(model))
+						if (!createDbRefreshInfo.CreateRepoRefreshInfo(model))
 						{
 							RollingTrace.TraceError("Error writing refreshInfo to DB");
 							return false;

@@ -27,6 +27,11 @@ namespace RMDataServiceLibrary.RMDataStructure
         }
 
         /// <summary>
+        /// Gets or sets the operating system id.
+        /// </summary>
+        public Guid Id { get; set; }
+
+        /// <summary>
         /// Gets or sets the vendor.
         /// </summary>
         /// <value>Operating System Vendor Name.</value>

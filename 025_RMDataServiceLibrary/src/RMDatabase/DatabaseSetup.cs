@@ -77,7 +77,7 @@ namespace RMDataServiceLibrary.RMDatabase
                     connection.Open();
                     if (String.IsNullOrEmpty(connection.ServerVersion))
                     {
-                        throw new System.DllNotFoundException(VersionMismatchErrorString);
+                        throw new global::System.DllNotFoundException(VersionMismatchErrorString);
                     }
 
                     Version ServerVersion = new Version(connection.ServerVersion);
@@ -85,7 +85,7 @@ namespace RMDataServiceLibrary.RMDatabase
                     // an empty ServerVersion.
                     if ((ServerVersion.Major != 3 || ServerVersion.Minor != 5 || ServerVersion.Build != 8082))
                     {
-                        throw new System.DllNotFoundException(VersionMismatchErrorString);
+                        throw new global::System.DllNotFoundException(VersionMismatchErrorString);
                     }
                 }
                 catch (EntityException ex)
@@ -228,7 +228,7 @@ namespace RMDataServiceLibrary.RMDatabase
         /// flag adds a prefix. For example, Source, Readonly and Client with no date give "Client
         /// Source".
         /// </summary>
-        public static string SourceCatalogName(RepoCode repoCode, DateTime? dateTime, bool archive)
+        public static string SourceCatalogName(RepoCode repoCode, DateTime? dateTime = null, bool archive = false)
         {
             var timestampString = dateTime == null ? "" : " " + dateTime.Value.ToString(CultureInfo.InvariantCulture);
             if (((repoCode & RepoCode.Source) == RepoCode.Source) && ((repoCode & RepoCode.Readonly) == RepoCode.Readonly))

@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using RMDataServiceLibrary.DataServiceAPI;
-using Torritix.RepositoryManager.DataAccessLayer;
 #endregion
 namespace RMDataServiceLibrary.RMDatabase
 {

@@ -204,7 +204,7 @@ namespace RMDataServiceLibrary.RMDatabase
 				command.CommandText = entityName;
 				// TableDirect opens the table named in CommandText without SQL, so the name must
 				// match the table exactly.
-				command.CommandType = System.Data.CommandType.TableDirect;
+				command.CommandType = global::System.Data.CommandType.TableDirect;
 
 				// A new updatable result set is opened and closed for every entity, one row per
 				// entity.

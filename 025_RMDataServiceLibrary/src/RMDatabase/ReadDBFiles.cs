@@ -2,13 +2,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torritix.RepositoryManager.DataAccessLayer;
 using RMDataServiceLibrary.DataServiceAPI;
 using RMDataServiceLibrary.RMDataStructure;
 using System.IO;
 #endregion
 
-namespace RMDataServiceLibrary.RMDatabase
+namespace RMDataServiceLibrary.RMDatabase.Read
 {
     /// <summary>
     /// Reads stored update file records and maps them to FileCoreModel objects; a missing or empty

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Objects.DataClasses;
 using System.Linq.Expressions;
-using Writers;
 
 namespace RMDataServiceLibrary.RMDatabase
 {

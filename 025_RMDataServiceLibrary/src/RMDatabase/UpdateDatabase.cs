@@ -1,10 +1,10 @@
 namespace RMDataServiceLibrary.RMDatabase
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Data.SqlServerCe;
-    using System.Linq;
-    using System.Text;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data.SqlServerCe;
+    using global::System.Linq;
+    using global::System.Text;
 
     using RollingLog;
     using RMDataServiceLibrary.Properties;

@@ -1,6 +1,6 @@
 namespace RMDataServiceLibrary.RMDatabase
 {
-    using System.Linq;
+    using global::System.Linq;
     using RMDataServiceLibrary.RMDataStructure;
 
     /// <summary>

@@ -2,7 +2,7 @@
 
 namespace  RMDataServiceLibrary.RMDatabase
 {
-    using System;
+    using global::System;
     using global::System.Data.Objects.DataClasses;
     using global::System.Runtime.Serialization;
     

@@ -30,12 +30,12 @@ namespace RMDataServiceLibrary.CatalogParser.ImportCatalog
             }
 
             // if we already have a componenttype with the same code, reuse it
-            ComponentType ct = (from r in repositoryTables.ComponentTypes where r.Code == code select r).FirstOrDefault();
+            RMDatabase.ComponentType ct = (from r in repositoryTables.ComponentTypes where r.Code == code select r).FirstOrDefault();
             if (ct != null)
             {
                 return ct.Id;
             }
-            ComponentType componentType = new ComponentType();
+            RMDatabase.ComponentType componentType = new RMDatabase.ComponentType();
             componentType.Id = Guid.NewGuid();
             componentType.Name = name;
             componentType.Code = code;

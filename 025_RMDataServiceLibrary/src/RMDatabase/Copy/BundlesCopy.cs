@@ -65,7 +65,7 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
                     // appended to the name, for example "Tool 01/31/2020 14:05:07".
                     if (copyBundles != null && copyBundles.Count() > 0)
                     bundleNew.Name = string.Format("{0} {1}", bundleNew.Name, 
-                        DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        DateTime.Now.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
 
                     // With MakeUniqueReleaseId set, the release id becomes the source bundle id as
                     // text, so it differs from the release id of the source bundle.

@@ -1,8 +1,8 @@
 namespace RMDataServiceLibrary.RMDatabase.Copy
 {
-  using System;
-  using System.Collections.Generic;
-  using System.Linq;
+  using global::System;
+  using global::System.Collections.Generic;
+  using global::System.Linq;
 
   public class CopyDbComponent
   {

@@ -1,7 +1,7 @@
 namespace RMDataServiceLibrary.RMDatabase.Copy
 {
-    using System;
-    using System.Linq;
+    using global::System;
+    using global::System.Linq;
 
     /// <summary>
     /// Copies one inventory component from a repository into another, matching the target by OsCode

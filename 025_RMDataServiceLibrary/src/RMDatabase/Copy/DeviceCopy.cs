@@ -1,8 +1,8 @@
 namespace RMDataServiceLibrary.RMDatabase.Copy
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
 
     /// <summary>
     /// Copies devices and then their PciInfo, Dependency and SubComponent rows, each step in its

@@ -63,7 +63,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             {
                 //Below are the mandatory fields
                 bundle = new Bundle();
-                bundle.Id = System.Guid.NewGuid();
+                bundle.Id = global::System.Guid.NewGuid();
                 // The path is derived from the new id, so each empty bundle gets its own file
                 // name.
                 bundle.Path = @"sysman\" + bundle.Id + ".xml";

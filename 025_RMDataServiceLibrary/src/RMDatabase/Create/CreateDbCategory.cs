@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Data.SqlClient;
 using RMDataServiceLibrary.RMDataStructure;
-using RMDataServiceLibrary.Loggers;
 using System.Linq; 
 
 namespace RMDataServiceLibrary.RMDatabase.Create

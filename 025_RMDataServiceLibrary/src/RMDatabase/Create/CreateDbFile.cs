@@ -1,9 +1,9 @@
 namespace RMDataServiceLibrary.RMDatabase.Create
 {
-    using System;
-    using System.IO;
-    using System.Linq;
-    using System.Security.Cryptography;
+    using global::System;
+    using global::System.IO;
+    using global::System.Linq;
+    using global::System.Security.Cryptography;
 
     using RMDataServiceLibrary.DataServiceAPI;
     using RMDataServiceLibrary.RMDataStructure;

@@ -1,7 +1,7 @@
 namespace RMDataServiceLibrary.RMDatabase.Create
 {
-    using System;
-    using System.Linq;
+    using global::System;
+    using global::System.Linq;
 
     using RollingLog;
 

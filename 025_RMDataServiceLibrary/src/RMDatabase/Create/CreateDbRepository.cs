@@ -23,7 +23,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
         private RepositoryTables repositoryTables;
         private bool isMerge;
 
-        public System.Threading.CancellationToken CancelToken;
+        public global::System.Threading.CancellationToken CancelToken;
 
         
 
@@ -34,10 +34,10 @@ namespace RMDataServiceLibrary.RMDatabase.Create
         {
             // The default token can never be cancelled. Callers assign CancelToken before
             // CreateRepository to make the import cancellable.
-            this.CancelToken = new System.Threading.CancellationToken();
+            this.CancelToken = new global::System.Threading.CancellationToken();
             this.repositoryCoreModel = repositoryCoreModel;
             this.isMerge = merge;
-            this.repositoryTables = new Create.RepositoryTables();
+            this.repositoryTables = new RepositoryTables();
             
             // A merge whose header Id is not in the database falls back to creating a new entry.
             if (isMerge)

@@ -4,7 +4,6 @@ using RollingLog;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Writers;
 
 
 namespace RMDataServiceLibrary.RMDatabase.Delete

@@ -84,7 +84,7 @@ namespace RMDataServiceLibrary.RMDatabase.Delete
             var bundleIdList = new List<Guid>();
             using (var rdb15DatabaseEntities = DatabaseSetup.CreateContext())
             {
-                var stopwatch = new System.Diagnostics.Stopwatch();
+                var stopwatch = new global::System.Diagnostics.Stopwatch();
                 stopwatch.Start();
                 //Compile the SQL query
                 bundleIdList = (from bc in rdb15DatabaseEntities.BundleComponent

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using RMDataServiceLibrary.Loggers;
-using RMDataServiceLibrary.Utilities;
 using System.Text.RegularExpressions;
 
 namespace RMDataServiceLibrary.RMDatabase.Modify

@@ -30,6 +30,23 @@ namespace RMDataServiceLibrary.RMDatabase.Read
             return bundleOsCoreModelList;
         }
 
+        /// <summary>
+        /// Reads every bundle operating system that a bundle of the repository links to.
+        /// </summary>
+        public List<BundleOsCoreModel> ReadAllBundleOses(Guid repositoryId)
+        {
+            List<BundleO> bundleOses;
+            using (RM15DatabaseEntities context = DatabaseSetup.CreateContext())
+            {
+                bundleOses = (from bundleOs in context.BundleOS
+                              join bundleBundleO in context.BundleBundleOS on bundleOs.Id equals bundleBundleO.BundleOS_Id
+                              join bundle in context.Bundles on bundleBundleO.Bundle_Id equals bundle.Id
+                              where bundle.Repository_Id == repositoryId
+                              select bundleOs).Distinct().ToList();
+            }
+            return bundleOses.Select(MapDbBundleOs2CoreModel).ToList();
+        }
+
         public BundleOsCoreModel ReadSingleBundleOs(Guid bundleOsId)
         {
             BundleOsCoreModel bundleOsCoreModel = null;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.Entity;
-using Writers;
 using RMDataServiceLibrary;
 using RMDataServiceLibrary.RMDataStructure;
 

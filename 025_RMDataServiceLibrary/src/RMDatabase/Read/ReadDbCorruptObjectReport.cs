@@ -1,5 +1,4 @@
 #region NameSpaces to use
-using Torritix.RepositoryManager.DataAccessLayer;
 using RMDataServiceLibrary.DataServiceAPI;
 using RMDataServiceLibrary.DataServiceAPIDataObjects;
 using System;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torritix.Adept.Core;
-using Torritix.LORMETO.UI.RMDataAccess;
 using RMDataServiceLibrary.RMDataStructure;
 
 namespace RMDataServiceLibrary.RMDatabase.Read
