@@ -15,7 +15,7 @@ namespace InvCollectors
     {       
         const string ConsoleSDKURI = "VCenter/ConsoleSDK";
         const string ConnectionProfileURI = "Spectre/ConnectionProfileService";
-        const string InvServiceProfileURI = "/Spectre/InventoryService";
+        const string InvServiceProfileURI = "Spectre/InventoryService";
         const string UpdateServiceURI = "Spectre/UpdateService";
 
         private static BasicHttpBinding GetBinding()
