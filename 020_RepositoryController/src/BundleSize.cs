@@ -3,7 +3,6 @@ using System.Data;
 using Utilities;
 using RollingLog;
 using Interfaces.Applications.Objects;
-using Interfaces.Applications.Utilities;
 
 namespace RepositoryController
 {

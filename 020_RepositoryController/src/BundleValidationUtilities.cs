@@ -5,7 +5,6 @@ using System.Data;
 using Utilities;
 using Utilities.BRIVOVO;
 using RollingLog;
-using Interfaces.Applications.Utilities;
 using Interfaces.Applications.Objects;
 
 namespace RepositoryController
@@ -20,7 +19,7 @@ namespace RepositoryController
         /// <param name="bundle">object model</param>
         /// <param name="result">validation result</param>
         /// <param name="numValidComponents">number of valid components matches for a bundle (used in win/linux bundle tabs)</param>
-        public static void ValidateComponentsAgainstBundle(List<Objects.Component> lstComponents, RepositoryController.Objects.Bundle bundle,
+        public static void ValidateComponentsAgainstBundle(List<Objects.Component> lstComponents, global::RepositoryController.Objects.Bundle bundle,
             ref IBundleValidation result, ref int numValidComponents)
         {
             // Results are added to any existing validation. Add throws if a state key is already

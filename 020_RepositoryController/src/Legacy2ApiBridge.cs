@@ -1,7 +1,7 @@
 namespace RepositoryController
 {
     using System;
-    using RepositoryController.Objects;
+    using global::RepositoryController.Objects;
     using Interfaces.Applications.Objects;
 
     /// <summary>

@@ -66,19 +66,19 @@ namespace RepositoryController
         public IStatus SaveRepositoryByHTTP(string strTarget, IRepository repository, ref IDownloadManager downloadManager)
         {
             // The policy starts with HTTP and the default retry count.
-            ProtocolPolicy policy = new ProtocolPolicy(Protocol.Http, Defaults.DEFAULT_RETRY_COUNT);
+            ProtocolPolicy policy = new ProtocolPolicy(Protocol.HTTP, Defaults.DEFAULT_RETRY_COUNT);
             // File is added alongside HTTP, so the policy holds both protocols rather than HTTP
             // alone.
-            policy.AddProtocol(Protocol.File);
+            policy.AddProtocol(Protocol.UNC_FILE);
             return SaveRepository(strTarget, repository, ref downloadManager, policy, false);
         }
 
         public IStatus SaveRepositoryByFTP(string strTarget, IRepository repository, ref IDownloadManager downloadManager)
         {
             // The policy starts with FTP and the default retry count.
-            ProtocolPolicy policy = new ProtocolPolicy(Protocol.Ftp, Defaults.DEFAULT_RETRY_COUNT);
+            ProtocolPolicy policy = new ProtocolPolicy(Protocol.FTP, Defaults.DEFAULT_RETRY_COUNT);
             // File is added alongside FTP, as in the HTTP variant.
-            policy.AddProtocol(Protocol.File);
+            policy.AddProtocol(Protocol.UNC_FILE);
             return SaveRepository(strTarget, repository, ref downloadManager, policy, false);
         }
 		

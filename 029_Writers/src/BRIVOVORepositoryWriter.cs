@@ -126,7 +126,8 @@ namespace Writers
     {
       try
       {
-        BRIVOVOBundleWriter.WriteBundleXml(strTarget, m_dsData);
+        // strTarget names the catalog file; bundle paths are relative to its folder.
+        BRIVOVOBundleWriter.WriteBundleXml(new FileInfo(strTarget).DirectoryName, m_dsData);
         return true;
       }
       catch (Exception exc)

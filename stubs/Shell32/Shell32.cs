@@ -27,7 +27,16 @@ namespace Shell32
         int Count { get; }
     }
 
-    public class ShellClass
+    public interface IShellDispatch4
+    {
+        Folder NameSpace(object vDir);
+    }
+
+    public class Shell : ShellClass
+    {
+    }
+
+    public class ShellClass : IShellDispatch4
     {
         /// <summary>
         /// The folder for an existing directory or archive file; null for any other path, as the

@@ -4,7 +4,6 @@ using RollingLog;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
 using RepositoryController.Objects;
-using RepositoryController.Report;
 using RepositoryController.Receivers;
 using DownloadManager;
 using System.Threading;

@@ -27,7 +27,7 @@ namespace RepositoryController.Commands
 
         protected override IStatus DoExecute()
         {
-            IStatus status = new RepositoryController.Objects.CommandStatus(Interfaces.Applications.Objects.eStatus.Success);
+            IStatus status = new global::RepositoryController.Objects.CommandStatus(Interfaces.Applications.Objects.eStatus.Success);
             // File names are looked up against the first list only; a compare component whose file
             // name is absent there is never reported.
             var filenameToCompLookup = CreateFileNameToComponentLookupTable(Components);

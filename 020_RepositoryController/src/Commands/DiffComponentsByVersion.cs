@@ -42,7 +42,7 @@ namespace RepositoryController.Commands
 
             var dicRowsToComponents = new Dictionary<string, DataRow>();
             var dicComponentToSuperseded =
-                VersioningUtilities.CreateSupersedeDictionary(concatCompList, (RepositoryController.Objects.Repository)Repository, 
+                VersioningUtilities.CreateSupersedeDictionary(concatCompList, (global::RepositoryController.Objects.Repository)Repository, 
                 dicRowsToComponents);
 
             // these are so we dont have to keep using Components list which could get slow if there are a lot of components

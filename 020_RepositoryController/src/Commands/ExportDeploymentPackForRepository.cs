@@ -68,7 +68,7 @@ namespace RepositoryController.Commands
             {                
                 // The Linux manager shares the proxy already set up for the standard manager.
                 LinuxDownloadManager.Proxy.WebProxy = DownloadManager.Proxy.WebProxy;
-                LinuxDownloadManager.ProtocolPolicy linuxProtocolPolicy = new LinuxDownloadManager.ProtocolPolicy();
+                DownloadManager.ProtocolPolicy linuxProtocolPolicy = new DownloadManager.ProtocolPolicy();
                 // The created manager is also written back to the caller through the ref argument,
                 // replacing whatever was passed in.
                 downloadManager = m_downloadManager = new LinuxDownloadManager.LinuxDownloadManager(linuxProtocolPolicy);

@@ -18,7 +18,6 @@ using Utilities;
 using Path = System.IO.Path;
 using System.Threading;
 using System.Xml.Linq;
-using RMDataServiceLibrary.RMDatabase.Write;
 
 namespace RepositoryController.Commands
 {
@@ -233,7 +232,7 @@ namespace RepositoryController.Commands
                             }
                         }
 
-                        IFileAsset filePath = new FilePath();
+                        FilePath filePath = new FilePath();
                         // Forward slashes are turned into backslashes, so database paths and URLs
                         // share one separator form.
                         filePath.FullPath = strFilePath.Replace("/", "\\");
@@ -248,7 +247,7 @@ namespace RepositoryController.Commands
                     {
                         // The id is not in the database, so the dictionary value is used as the
                         // source path as it stands.
-                        IFileAsset file = new FilePath();
+                        FilePath file = new FilePath();
                         file.FullPath = v.Value;
                         if (!hashListOfFiles.ContainsKey(strTarget + Path.DirectorySeparatorChar + Path.GetFileName(v.Value)))
                         {
@@ -284,7 +283,7 @@ namespace RepositoryController.Commands
             {
                 // The Linux manager reuses the proxy that is already set on the Windows manager.
                 LinuxDownloadManager.Proxy.WebProxy = DownloadManager.Proxy.WebProxy;
-                LinuxDownloadManager.ProtocolPolicy policy = new LinuxDownloadManager.ProtocolPolicy();
+                DownloadManager.ProtocolPolicy policy = new DownloadManager.ProtocolPolicy();
                 dManager = new LinuxDownloadManager.LinuxDownloadManager(policy);
             }
             else

@@ -432,7 +432,7 @@ namespace RepositoryController.Commands
                     security.DisableFileSecurityWarning = true;
                     Downloader downloader = new Downloader(security);
                     Token token = downloader.DownloadFile(componentPath, strFullTempDirectoryPath);
-                    if (token.Result != Result.RESULT_SUCCESS)
+                    if (token.Result != Result.Success)
                         return;
 
                     //Move file to temporary directory

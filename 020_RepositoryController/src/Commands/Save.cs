@@ -64,14 +64,17 @@ namespace RepositoryController.Commands
         }
         void SaveExecThread()
         {
+            loadSaveReceiver.Save(m_strTarget, m_repository, m_bFlattenFileStructure);
         }
         /// <summary>
-        /// Calls made through the ICommand interface reach this explicit implementation and return
-        /// null without starting a save.
+        /// Calls made through the ICommand interface (the controllers) save on the calling thread
+        /// and return once the downloads have started; completion is reported through
+        /// DownloadCompleted.
         /// </summary>
         IStatus ICommand.Execute()
         {
-            return null;
+            loadSaveReceiver.ParentWindow = ParentWindow;
+            return loadSaveReceiver.Save(m_strTarget, m_repository, m_bFlattenFileStructure);
         } 
 
         #endregion
@@ -177,12 +180,9 @@ namespace RepositoryController.Commands
         }
 
 
-        /// <summary>
-        /// Always an empty new dictionary, so callers see no per-file errors through this property.
-        /// </summary>
         public Dictionary<IFileAsset, String> Errors
         {
-            get { return new Dictionary<IFileAsset, string>(); }
+            get { return loadSaveReceiver.Errors; }
         }
 
         public void Retry(IFileAsset component)

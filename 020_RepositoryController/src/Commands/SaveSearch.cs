@@ -28,7 +28,7 @@ namespace RepositoryController.Commands
         public IStatus Execute()
         {
             SerializeSearch(m_strURI, m_search);    
-            return new RepositoryController.Objects.CommandStatus(Interfaces.Applications.Objects.eStatus.Success);
+            return new global::RepositoryController.Objects.CommandStatus(Interfaces.Applications.Objects.eStatus.Success);
         }
 
         #endregion

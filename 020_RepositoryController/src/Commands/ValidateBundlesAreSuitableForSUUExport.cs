@@ -90,7 +90,7 @@ namespace RepositoryController.Commands
                 bbValidationMissingBundles.ValidationResults.Add(eValidationState.MissingComponents,
                                                                  new List<IComponent>());
 
-                Bundle b = new RepositoryController.Objects.Repository.BundleImpl();
+                Bundle b = new global::RepositoryController.Objects.Repository.BundleImpl();
 
                 m_dicValidationResults.Add(b, bbValidationMissingBundles);
             }

@@ -3,7 +3,7 @@ namespace RepositoryController.Commands
     using System.Collections.Generic;
     using System.IO;
     using Interfaces.Applications.Objects;
-    using RepositoryController.Receivers;
+    using global::RepositoryController.Receivers;
 
     /// <summary>Write a Linux application script for a repository component.</summary>
     internal sealed class WriteLinuxComponentApplicationScript : WriteComponentApplicationScript

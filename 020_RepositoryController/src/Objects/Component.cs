@@ -5,8 +5,6 @@ namespace RepositoryController.Objects
     using System.Data;
     using System.IO;
 
-    using ObteRel.Object.Persistence.License;
-
     using Interfaces.Applications.Objects;
 
     using RMDataServiceLibrary.DataServiceAPIDataObjects;
@@ -64,8 +62,8 @@ namespace RepositoryController.Objects
 
         /// <summary>
         /// Hashes by componentApiId, which agrees with reference equality because one instance
-        /// always has one ID. Components built from a DataRow never set the ID, so they all share
-        /// one hash code.
+        /// always has one ID. Components built from a DataRow have no componentApiId, so they all
+        /// share one hash code.
         /// </summary>
         public override int GetHashCode()
         {
@@ -163,9 +161,12 @@ namespace RepositoryController.Objects
             }
         }
 
+        /// <summary>
+        /// The row built from service data, or else the catalog row this wrapper was given.
+        /// </summary>
         public DataRow GetDataRow()
         {
-            return this.dataRow;
+            return this.dataRow ?? base.GetDataRow();
         }
 
         /// <summary>
@@ -760,10 +761,22 @@ namespace RepositoryController.Objects
             }
         }
 
+        /// <summary>
+        /// The data service id. A component read from a catalog has none; it is known by its file
+        /// name, the key of the file table, so its id is the Guid of that name's MD5 hash.
+        /// </summary>
         public Guid ID
         {
             get
             {
+                if (!this.repoIdSet)
+                {
+                    using (var md5 = global::System.Security.Cryptography.MD5.Create())
+                    {
+                        return new Guid(md5.ComputeHash(global::System.Text.Encoding.UTF8.GetBytes(this.FileName)));
+                    }
+                }
+
                 return this.componentApiId;
             }
         }

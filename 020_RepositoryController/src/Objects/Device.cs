@@ -191,7 +191,7 @@ namespace RepositoryController.Objects
         }
 
         /// <summary>
-        /// Needs the list to exist, which happens only after PCIInfo has been read.
+        /// Needs the list to exist, which happens after PCIInfo has been read or ClearPCIInfo called.
         /// </summary>
         public void AddPCIInfo(string strPCIInfo)
         {
@@ -200,7 +200,7 @@ namespace RepositoryController.Objects
 
         public void ClearPCIInfo()
         {
-            this.m_strLstPCIInfoList.Clear();
+            this.m_strLstPCIInfoList = new List<string>();
         }
 
         public static readonly string[] PrimaryKeys = BRIVOVOTableRelations.strArrComponentInfoPrimaryKeyColumnNames;
@@ -243,16 +243,17 @@ namespace RepositoryController.Objects
         }
 
         /// <summary>
-        /// Builds the row on first request for devices that do not have one.
+        /// Builds the row on first request for service devices that do not have one; a device read
+        /// from a catalog gives its catalog row.
         /// </summary>
         public DataRow GetDataRow()
         {
-            if (this.dataRow == null)
+            if (this.dataRow == null && this.deviceApiData != null)
             {
                 this.CreateDataRow();
             }
 
-            return this.dataRow;
+            return this.dataRow ?? base.GetDataRow();
         }
 
         protected override void DoInvalidate()

@@ -268,7 +268,7 @@ namespace RepositoryController.Objects
 
         public DataRow GetDataRow()
         {
-            return this.dataRow;
+            return this.dataRow ?? base.GetDataRow();
         }
 
         protected override void DoInvalidate()

@@ -17,7 +17,7 @@ namespace RepositoryController.Objects
     /// Each property reads from the data service object when one is set and otherwise from the
     /// wrapped table row. Equality is by BIOS identifier only.
     /// </summary>
-    public class Platform : Utilities.DataRowWrapper, IPlatform
+    public class Platform : DataRowWrapper, IPlatform
     {
         #region Members
         public static readonly string[] PrimaryKeys = BRIVOVOTableRelations.strArrReleaseSystemsPrimaryKeyColumnNames;
@@ -118,7 +118,7 @@ namespace RepositoryController.Objects
 
         public System.Data.DataRow GetDataRow()
         {
-            return dataRow;
+            return dataRow ?? base.GetDataRow();
         }
         #endregion
 

@@ -1253,6 +1253,16 @@ namespace RepositoryController.Objects
             }
         }
 
+        /// <summary>
+        /// Makes this a repository that holds the given data itself, no longer bound to the data
+        /// service.
+        /// </summary>
+        internal void LoadDataSet(DataSet dsData)
+        {
+            repoIdSet = false;
+            InitRepo(dsData);
+        }
+
         private void RegenerateObjectStructure()
         {
             // Bundles and components are invalidated, while platforms, OSes and devices keep their
@@ -3181,10 +3191,10 @@ namespace RepositoryController.Objects
                 if (dataRow == null)
                 {
                     // In service mode the row is built on demand in a separate table, not in the
-                    // repository DataSet. If the record is null the row stays null.
+                    // repository DataSet. Without a record the bundle's catalog row is given.
                     CreateDataRow();
                 }
-                return dataRow;
+                return dataRow ?? ((DataRowWrapper)this).GetDataRow();
             }
 
             private void CreateDataRow()

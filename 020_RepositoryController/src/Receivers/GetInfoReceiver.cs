@@ -1,7 +1,7 @@
 namespace RepositoryController.Receivers
 {
     using Interfaces.Applications.Objects;
-    using RepositoryController.Objects;
+    using global::RepositoryController.Objects;
     using System;
     using System.Collections;
     using System.Collections.Generic;

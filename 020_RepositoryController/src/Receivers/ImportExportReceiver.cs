@@ -79,7 +79,7 @@ namespace RepositoryController.Receivers
                 dsRepository.Tables.Add(dt_ComponentSizes);
 
 
-                IRepository importComponentRepository = new Repository(dsRepository);
+                Repository importComponentRepository = new Repository(dsRepository);
                 ICollection<IComponent> lstComponents = importComponentRepository.Components;
 
                 // Exactly one component is required. An empty package also takes this branch,
@@ -336,7 +336,7 @@ namespace RepositoryController.Receivers
 
             // A token that is neither errored nor failed still counts as a failure unless its
             // destination file exists on disk.
-            if (token.Result == Result.Errored || token.Result == Result.Failed)
+            if (token.Result == Result.Error || token.Result == Result.Failure)
             {
                 s = new CommandStatus(eStatus.Failure, token.Message);
             }
@@ -732,7 +732,7 @@ namespace RepositoryController.Receivers
             // it.
             return 0;
         }
-        public IStatus WriteComponentApplicationScriptExec(String strOutputDir, List<IComponent> lstComponents, RepositoryController.Commands.WriteComponentApplicationScript writeComponentApplicationScript)
+        public IStatus WriteComponentApplicationScriptExec(String strOutputDir, List<IComponent> lstComponents, global::RepositoryController.Commands.WriteComponentApplicationScript writeComponentApplicationScript)
         {
             FileInfo output = new FileInfo(strOutputDir);
             List<IComponent> lstComponentsToWrite = lstComponents; 
@@ -805,7 +805,7 @@ namespace RepositoryController.Receivers
         }
 
 
-        private List<IComponent> GetComponentsToProcess(List<IComponent> lstComponents, RepositoryController.Commands.WriteComponentApplicationScript writeComponentApplicationScript)
+        private List<IComponent> GetComponentsToProcess(List<IComponent> lstComponents, global::RepositoryController.Commands.WriteComponentApplicationScript writeComponentApplicationScript)
         {
             List<IComponent> lstPreprocessedComponents = new List<IComponent>();
 

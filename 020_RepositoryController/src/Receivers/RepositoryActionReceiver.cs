@@ -258,7 +258,7 @@ namespace RepositoryController.Receivers
 
         private static IComponent FindComponentByName(string strFileName, Objects::Repository repository)
         {
-            List<IComponent> lstComponents = repository.Components;
+            ICollection<IComponent> lstComponents = repository.Components;
             return lstComponents.FirstOrDefault(currentComponent => currentComponent.FileName == strFileName);
         }
         
