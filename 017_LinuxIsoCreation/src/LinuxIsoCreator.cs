@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
@@ -113,6 +114,18 @@ namespace LinuxIsoCreation
                                         commandReporter);
         }
 
+        /// <summary>
+        /// Creates the ISO appliance without a command reporter.
+        /// </summary>
+        public static bool CreateLinuxISO( string strCustomBundleScript, 
+                                           BRIVOVOUtilities.enumCustomScript enumCustomBundleScript, 
+                                           string strTarget, 
+                                           IRepository repository, 
+                                           IController controller, 
+                                           ref string strError) {
+            return CreateLinuxISO(strCustomBundleScript, enumCustomBundleScript, strTarget, repository, controller, ref strError, null);
+        }
+
         public static bool CreateLinuxISO( string strCustomBundleScript, 
                                            BRIVOVOUtilities.enumCustomScript enumCustomBundleScript, 
                                            string strTarget, 
@@ -129,7 +142,7 @@ namespace LinuxIsoCreation
             {
                 strTarget = string.Empty;
             }
-            IProgress initialProgress = commandReporter.CurrentProgress;
+            IProgress initialProgress = commandReporter != null ? commandReporter.CurrentProgress : new Progress();
             // Reserves EXPAND_DTK_PLUGIN_STEPS extra units on top of the reporter's existing
             // total, for the plug-in extraction step. For example, a total of 100 becomes 150.
             var progress = new Progress { Total = (initialProgress.Total) + EXPAND_DTK_PLUGIN_STEPS, Completed = (initialProgress.Completed) };
@@ -158,7 +171,7 @@ namespace LinuxIsoCreation
 
                 // look for ones from the repository we need to copy
                 plugin.GetLastestPlugin( Payload.LocalPayloadRoot,
-                                               PluginUtils.RMPLUGIN_TAG.DTK, 
+                                               PluginUtils.RMPLUGIN_TAG.DDM, 
                                                ref strSourcePath, 
                                                ref strPluginVersion);
 
@@ -225,8 +238,8 @@ namespace LinuxIsoCreation
                                                    ref strError );
 
                 List<IBundle> createdBundles = null;
-                ISearch advSearch;
-                IStatus status = controller.CreateSearch(out advSearch);
+                ISearch advSearch = null;
+                IStatus status = controller.CreateSearch(ref advSearch);
                 if (status.Status == eStatus.Success) {
                     Dictionary<eSearchCriteria, string> advancedSearch;
                     advancedSearch = new Dictionary<eSearchCriteria, string>();
@@ -236,7 +249,7 @@ namespace LinuxIsoCreation
 
                     status = controller.SearchRepositoryForBundles(advSearch,
                                                                repository,
-                                                               out createdBundles);
+                                                               ref createdBundles);
 
                     if (ShouldCancel(commandReporter)) {
                         strError = "Create ISO process canceled.";
@@ -248,7 +261,7 @@ namespace LinuxIsoCreation
                                                
                         status = controller.ExportDeploymentPackForRepository(strFileDownloadDir,
                                                                               createdBundles,
-                                                                              out downloader,
+                                                                              ref downloader,
                                                                               @"/bundleapplicationlogs/apply_components.log");
 
                                                    
@@ -344,7 +357,7 @@ namespace LinuxIsoCreation
 
         /// <summary>
         /// All progress helpers do nothing when there is no reporter, so a null commandReporter is
-        /// allowed there. CreateLinuxISO itself still reads CurrentProgress from it directly.
+        /// allowed.
         /// </summary>
         private static void UpdateProgress(string message, Progress progress, IAdvancedCommandReporter commandReporter) {
             if(commandReporter == null) { return; }
@@ -439,7 +452,7 @@ namespace LinuxIsoCreation
                 string localPluginStore = Utility.GetAppDir() + System.IO.Path.DirectorySeparatorChar + "Payloads";
 
                 plugin.GetLastestPlugin( localPluginStore,
-                                               PluginUtils.RMPLUGIN_TAG.DTK,
+                                               PluginUtils.RMPLUGIN_TAG.DDM,
                                                ref strSourcePath,
                                                ref strPluginVersion );
 
@@ -685,6 +698,68 @@ namespace LinuxIsoCreation
             }
             return dict;
         }
+
+        /// <summary>
+        /// Lays out one folder per bundle of the catalog under strTarget, each with the bundle's
+        /// apply script and readme, and starts downloading the bundle's files into it.
+        /// </summary>
+        /// <param name="strTarget">Folder that receives the bundle folders</param>
+        /// <param name="readmeTxt">Readme XML, one Bundle element with a Name attribute per bundle</param>
+        /// <param name="catalogXML">Catalog holding the bundles to lay out</param>
+        /// <param name="fileList">Files of the bundles, keyed by their guid</param>
+        /// <param name="downloader">Download manager running the downloads</param>
+        /// <param name="cancelToken">Thread cancellation token</param>
+        /// <returns>False when canceled or when the connection check fails</returns>
+        private static bool CreateISODirectory(string strTarget,
+                                               string readmeTxt,
+                                               string catalogXML,
+                                               Dictionary<Guid, string> fileList,
+                                               out IDownloadManager downloader,
+                                               CancellationToken cancelToken) {
+            var linuxDownloader = new LinuxDownloadManager.LinuxDownloadManager(new DownloadManager.ProtocolPolicy());
+            downloader = linuxDownloader;
+
+            var manifest = Deserialize<Manifest>(catalogXML);
+            var fileModels = new ReadDBFiles().ReadAllFiles();
+            XDocument readme = string.IsNullOrEmpty(readmeTxt) ? null : XDocument.Parse(readmeTxt);
+            var mappingFiles = new Dictionary<IFileAsset, string>();
+
+            foreach (ManifestSoftwareBundle bundle in manifest.SoftwareBundle) {
+                if (cancelToken.IsCancellationRequested) { return false; }
+
+                string bundleName = bundle.Name[0].Display[0].Value;
+                string strDir = strTarget + Path.DirectorySeparatorChar + FileIOOperations.ReplaceIllegalCharactersInFileName(bundleName, "_");
+                List<string> packages = bundle.Contents[0].Package.Select(package => Path.GetFileName(package.path)).ToList();
+
+                // A file belongs to the bundle when its name, from the file table or else from the
+                // list, is one of the bundle's packages.
+                var bundleFiles = fileList.Where(entry => packages.Contains(
+                                                    Path.GetFileName(fileModels.Where(file => file.FileID == entry.Key).Select(file => file.Path).FirstOrDefault() ?? entry.Value),
+                                                    StringComparer.OrdinalIgnoreCase))
+                                          .ToDictionary(entry => entry.Key, entry => entry.Value);
+                var downloads = GenerateDownloadList(strDir, bundleFiles, cancelToken, fileModels);
+                if (downloads == null) { return false; }
+                foreach (var entry in downloads) {
+                    if (!mappingFiles.ContainsKey(entry.Value)) { mappingFiles.Add(entry.Value, entry.Key); }
+                }
+
+                WriteComponentApplicationScript(strDir, bundleName, packages);
+
+                XElement bundleReadme = readme == null ? null : readme.Descendants("Bundle").FirstOrDefault(
+                    element => string.Equals((string)element.Attribute("Name"), bundleName, StringComparison.OrdinalIgnoreCase));
+                if (bundleReadme != null) {
+                    File.WriteAllText(strDir + Path.DirectorySeparatorChar + "ReadMe.html", bundleReadme.Value);
+                }
+            }
+
+            linuxDownloader.SetTotalDownloads(mappingFiles.Count);
+            if (mappingFiles.Count > 0) {
+                linuxDownloader.SetListOfDownloadFiles(mappingFiles);
+                linuxDownloader.DownloadFiles();
+            }
+            return true;
+        }
+
         /// <summary>
         /// Utility function to pair the file extracted from the bundle with the bundle's name as described in the Catalog XML
         /// </summary>
@@ -1044,7 +1119,7 @@ namespace LinuxIsoCreation
 
             try
             {
-                PR.RunProcess(exe, args, timeOut, out error, out sysOut, out exitCode);
+                PR.RunProcess(exe, args, timeOut, ref sysOut, ref error, ref exitCode);
             }
             finally
             {
@@ -1052,13 +1127,13 @@ namespace LinuxIsoCreation
                 System.IO.Directory.SetCurrentDirectory(origDir);
             }
 
-            // The tool's stdout is logged on failure.
+            // The tool's stderr is logged on failure.
             if (exitCode != 0) //0 is the linux equivalent of exitCode 0
             {
-                RollingTrace.TraceError("ISO image creation failed with error: \n" + sysOut);
+                RollingTrace.TraceError("ISO image creation failed with error: \n" + error);
             }
 
-            // Success depends only on the exit code. The tool's stderr is not looked at.
+            // Success depends only on the exit code.
             bool blComplete = (exitCode == 0);    //0 is the linux equivalent of exitCode 0
 
             return blComplete;

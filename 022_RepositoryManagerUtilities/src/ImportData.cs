@@ -52,9 +52,9 @@ namespace RepositoryManager.Utilities
         public List<IPlatform> SelectedSystemModels = new List<IPlatform>();
         public List<string> SelectedOperatingSystems = new List<string>();
         /// <summary>
-        /// Unlike the lists, OsFilter stays null until assigned.
+        /// Unlike the lists, OsFilter starts as All until assigned.
         /// </summary>
-        public OperatingSystemFilter OsFilter = null;
+        public OperatingSystemFilter OsFilter = OperatingSystemFilter.All;
         public bool MostRecentBundles = false;
         public bool LoadExisting = false;
         public bool ExportComponents = false;

@@ -156,7 +156,7 @@ namespace RepositoryManager.Utilities
         /// The name is matched first; the location is searched only when the name is empty,
         /// comparing case-insensitively with the invariant culture.
         /// </summary>
-        public static bool IsLoaded(string strRepositoryName, string strRepositoryLocation, ref IRepository repository)
+        public static bool IsLoaded(string strRepositoryName, string strRepositoryLocation, out IRepository repository)
         {
             repository = null;
             //the two names are the same then we have the repository

@@ -67,7 +67,7 @@ namespace RepositoryManager.Utilities
             IController controller = Utility.CreateController();
             // The returned status is not checked. If no repository is found, sourceRepo stays null
             // and is passed on as it is.
-            controller.GetRepositoryForBundle(bundle, out sourceRepo);
+            controller.GetRepositoryForBundle(bundle, ref sourceRepo);
 
             UpdateInventoryCollectors(sourceRepo, destRepo);
         }
@@ -82,7 +82,7 @@ namespace RepositoryManager.Utilities
             IRepository sourceRepo = null;
 
             IController controller = Utility.CreateController();
-            controller.GetRepositoryForComponent(comp, out sourceRepo);
+            controller.GetRepositoryForComponent(comp, ref sourceRepo);
 
             UpdateInventoryCollectors(sourceRepo, destRepo);
         }
@@ -104,14 +104,14 @@ namespace RepositoryManager.Utilities
             IController controller = Utility.CreateController();
 
             List<IInventoryComponent> lstInvColsInSourceRepo = null;
-            controller.GetInventoryCollectorData(sourceRepo, out lstInvColsInSourceRepo);
+            controller.GetInventoryCollectorData(sourceRepo, ref lstInvColsInSourceRepo);
 
             // With no source collectors there is nothing to offer, and the destination is not
             // queried or updated at all.
             if (lstInvColsInSourceRepo != null && lstInvColsInSourceRepo.Count > 0)
             {
                 List<IInventoryComponent> lstInvColsInDestRepo = null;
-                controller.GetInventoryCollectorData(destRepo, out lstInvColsInDestRepo);
+                controller.GetInventoryCollectorData(destRepo, ref lstInvColsInDestRepo);
 
                 List<IInventoryComponent> lstInvColsNeedsToBeAdded = new List<IInventoryComponent>();
 
@@ -128,7 +128,7 @@ namespace RepositoryManager.Utilities
                         // destination versions are kept, so a collector is never downgraded. For
                         // example, dest 1.2 vs source 1.3 gives -1 and is added, while dest 1.3 vs
                         // source 1.2 is not.
-                        if (destInvCol == null || BRIVOVOVersioningUtilities.VersionStringCompareTo(destInvCol.VendorVersion, sourceInvCol.VendorVersion).Equals(-1))
+                        if (destInvCol == null || RepositoryController.VersioningUtilities.VersionStringCompareTo(destInvCol.VendorVersion, sourceInvCol.VendorVersion).Equals(-1))
                         {
                             lstInvColsNeedsToBeAdded.Add(sourceInvCol);
                         }
@@ -220,7 +220,7 @@ namespace RepositoryManager.Utilities
                     // later used for unassigned components and inventory collectors.
                     if (sourceRepository == null)
                     {
-                        controller.GetRepositoryForBundle(lstBundles[0], out sourceRepository);
+                        controller.GetRepositoryForBundle(lstBundles[0], ref sourceRepository);
                     }
                     status = controller.AddBundlesToRepository(lstBundles, newRepository);
                     if (status.Status != eStatus.OK)
@@ -238,7 +238,7 @@ namespace RepositoryManager.Utilities
                     // already supply one.
                     if (sourceRepository == null)
                     {
-                        controller.GetRepositoryForComponent(lstComponents[0], out sourceRepository);
+                        controller.GetRepositoryForComponent(lstComponents[0], ref sourceRepository);
                     }
                     RepositoryActionReceiver operation = new RepositoryActionReceiver();
                     // Starts as OK so that the check after the loop passes when every copy
@@ -515,15 +515,15 @@ namespace RepositoryManager.Utilities
             // value creates an OS-independent bundle. A null strOSType throws.
             if (strOSType.ToLower() == "windows")
             {
-                status = controller.AddNewWindowsBundle(destinationRepository, strNewName, strNewVersion, out newBundle);
+                status = controller.AddNewWindowsBundle(destinationRepository, strNewName, strNewVersion, ref newBundle);
             }
             else if (strOSType.ToLower() == "linux")
             {
-                status = controller.AddNewLinuxBundle(destinationRepository, strNewName, strNewVersion, out newBundle);
+                status = controller.AddNewLinuxBundle(destinationRepository, strNewName, strNewVersion, ref newBundle);
             }
             else
             {
-                status = controller.AddNewOSIndBundle(destinationRepository, strNewName, strNewVersion, out newBundle);
+                status = controller.AddNewOSIndBundle(destinationRepository, strNewName, strNewVersion, ref newBundle);
             }
             if (status.Status == eStatus.OK)
             {
@@ -688,7 +688,7 @@ namespace RepositoryManager.Utilities
                 IController controller = Utility.CreateController();
 
                 ISearch mySearch = null;
-                IStatus status = controller.CreateSearch(out mySearch);
+                IStatus status = controller.CreateSearch(ref mySearch);
 
                 List<IComponent> lstComponents = new List<IComponent>();
 
@@ -697,10 +697,10 @@ namespace RepositoryManager.Utilities
                     // An empty component-type criterion is added so the search covers every
                     // component type.
                     mySearch.Criteria.Add(eSearchCriteria.ComponentType, string.Empty);
-                    status = controller.SearchRepositoryForComponents(mySearch, repository, out lstComponents);
+                    status = controller.SearchRepositoryForComponents(mySearch, repository, ref lstComponents);
                     if (status.Status == eStatus.OK)
                     {
-                        status = controller.GetOSesForComponents(lstComponents, out lstOSes);
+                        status = controller.GetOSesForComponents(lstComponents, ref lstOSes);
                         if (status.Status == eStatus.OK)
                         {
                             return true;
@@ -736,7 +736,7 @@ namespace RepositoryManager.Utilities
                 IController controller = Utility.CreateController();
 
                 ISearch mySearch = null;
-                IStatus status = controller.CreateSearch(out mySearch);
+                IStatus status = controller.CreateSearch(ref mySearch);
 
                 // Reset up front so the caller gets an empty list, not its old one, if any step
                 // fails.
@@ -746,19 +746,19 @@ namespace RepositoryManager.Utilities
                 {
                     // get components
                     mySearch.Criteria.Add(eSearchCriteria.ComponentType, string.Empty);
-                    status = controller.SearchRepositoryForComponents(mySearch, repository, out lstComponents);
+                    status = controller.SearchRepositoryForComponents(mySearch, repository, ref lstComponents);
                     if (status.Status == eStatus.OK)
                     {
                         // This assigns the list instead of merging into it, so the bundle systems
                         // below are added to the components' result.
-                        status = controller.GetSystemsForComponents(lstComponents, out lstPlatforms);
+                        status = controller.GetSystemsForComponents(lstComponents, ref lstPlatforms);
                     }
 
                     // get bundles
-                    status = controller.SearchRepositoryForBundles(mySearch, repository, out lstBundles);
+                    status = controller.SearchRepositoryForBundles(mySearch, repository, ref lstBundles);
                     if (status.Status == eStatus.OK)
                     {
-                        status = controller.GetSystemsForBundles(lstBundles, out platformsForBundles);
+                        status = controller.GetSystemsForBundles(lstBundles, ref platformsForBundles);
                         if (status.Status == eStatus.OK)
                         {
                             foreach (IPlatform platform in platformsForBundles)
@@ -801,7 +801,7 @@ namespace RepositoryManager.Utilities
                 IController controller = Utility.CreateController();
 
                 ISearch mySearch = null;
-                IStatus status = controller.CreateSearch(out mySearch);
+                IStatus status = controller.CreateSearch(ref mySearch);
 
                 lstPlatforms = new List<IPlatform>();
 
@@ -809,10 +809,10 @@ namespace RepositoryManager.Utilities
                 {
 
                     // get bundles
-                    status = controller.SearchRepositoryForBundles(mySearch, repository, out lstBundles);
+                    status = controller.SearchRepositoryForBundles(mySearch, repository, ref lstBundles);
                     if (status.Status == eStatus.OK)
                     {
-                        status = controller.GetSystemsForBundles(lstBundles, out platformsForBundles);
+                        status = controller.GetSystemsForBundles(lstBundles, ref platformsForBundles);
                         if (status.Status == eStatus.OK)
                         {
                             foreach (IPlatform platform in platformsForBundles)
@@ -854,7 +854,7 @@ namespace RepositoryManager.Utilities
                 IController controller = Utility.CreateController();
 
                 ISearch mySearch = null;
-                IStatus status = controller.CreateSearch(out mySearch);
+                IStatus status = controller.CreateSearch(ref mySearch);
 
                 lstPlatforms = new List<IPlatform>();
 
@@ -862,11 +862,11 @@ namespace RepositoryManager.Utilities
                 {
                     // get components
                     mySearch.Criteria.Add(eSearchCriteria.ComponentType, string.Empty);
-                    status = controller.SearchRepositoryForComponents(mySearch, repository, out lstComponents);
+                    status = controller.SearchRepositoryForComponents(mySearch, repository, ref lstComponents);
                     if (status.Status == eStatus.OK)
                     {
                         // This replaces the empty list made above with the controller's result.
-                        status = controller.GetSystemsForComponents(lstComponents, out lstPlatforms);
+                        status = controller.GetSystemsForComponents(lstComponents, ref lstPlatforms);
                     }
                 }
                 strError = status.Message;

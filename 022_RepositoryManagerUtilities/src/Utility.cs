@@ -30,15 +30,18 @@ namespace RepositoryManager.Utilities
         #region Constants
 
         public const string FTP_TORRITIX_COM = "ftp.torritix.com";
+        private static string m_strRemoteRepositoryPath;
         public static string RemoteRepositoryPath
         {
             get
             {
+                // A path set by the program is returned as set. Otherwise:
                 // The catalog file name follows the current mode: client mode reads catalogPC.cab
                 // and server mode reads catalog.cab. CheckFTPRepository matches on this path, so
                 // it gives a different answer after RMMode changes.
-                return String.Format("{0}/catalog/{1}.cab", FTP_TORRITIX_COM, IsClientMode ? "catalogPC" : "catalog");
+                return m_strRemoteRepositoryPath ?? String.Format("{0}/catalog/{1}.cab", FTP_TORRITIX_COM, IsClientMode ? "catalogPC" : "catalog");
             }
+            set { m_strRemoteRepositoryPath = value; }
         }
 
         public static string RemotePEDriverPackCatalog

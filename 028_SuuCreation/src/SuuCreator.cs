@@ -12,7 +12,6 @@ using Utilities.BRIVOVO;
 using DownloadManager;
 using System.Net.NetworkInformation;
 using RepositoryController.Objects;
-using Utilities.Security.Authenticode;
 using System.Threading;
 using RepositoryController;
 using RMDataServiceLibrary.DataServiceAPI;
@@ -150,7 +149,7 @@ namespace SuuCreation
 
             IRepository repoSUU = null;
             UpdateProgress("Creating SUU repository", progress, commandReporter);
-            IStatus iStatus = controller.CreateSUURepository(lstBundles, out repoSUU, out dicValidationResults);
+            IStatus iStatus = controller.CreateSUURepository(lstBundles, ref repoSUU, ref dicValidationResults);
             if (ShouldCancel(commandReporter))
             {
                 strError = "Create SUU process canceled.";
@@ -163,8 +162,8 @@ namespace SuuCreation
                 {
                     PluginPayload.PluginUtils objPluginUtils = new PluginPayload.PluginUtils();
 
-                    string cabFile, sequence;
-                    objPluginUtils.GetLastestPlugin(PluginPayload.Payload.LocalPayloadRoot, PluginPayload.PluginUtils.RMPLUGIN_TAG.suu, out cabFile, out sequence);
+                    string cabFile = string.Empty, sequence = string.Empty;
+                    objPluginUtils.GetLastestPlugin(PluginPayload.Payload.LocalPayloadRoot, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref cabFile, ref sequence);
                     if (string.IsNullOrEmpty(cabFile))
                     {
                         strError = "Plugin needed for SUU creation is corrupt or missing.";
@@ -198,7 +197,7 @@ namespace SuuCreation
 
                     IDownloadManager downloadManager = null;
                     String strFilename = filePath + Path.DirectorySeparatorChar + "repository" + Path.DirectorySeparatorChar + "Catalog.xml";
-                    iStatus = controller.SaveAsFlattenedRepository(strFilename, repoSUU, out downloadManager);
+                    iStatus = controller.SaveAsFlattenedRepository(strFilename, repoSUU, ref downloadManager);
                     if (iStatus.Status == eStatus.Success)
                     {
                         bStatus = HaveAllRepoContentsDownloadedSuccessfully(ref strError, downloadManager, progress, commandReporter);
@@ -215,6 +214,14 @@ namespace SuuCreation
             UpdateProgress("Downloading SUU bundles completed", progress, commandReporter);
             UpdateProgress(longSteps, progress.Total, progress, commandReporter);
             return bStatus;
+        }
+
+        /// <summary>
+        /// Create SUU directory based on given update files, without a command reporter.
+        /// </summary>
+        public static bool CreateSUUDirectory(String strTarget, List<IBundle> lstBundles, IController controller, ref String strError)
+        {
+            return CreateSUUDirectory(strTarget, lstBundles, controller, ref strError, null, null);
         }
 
         ///<summary>
@@ -243,9 +250,9 @@ namespace SuuCreation
 
             PluginPayload.PluginUtils objPluginUtils = new PluginPayload.PluginUtils();
 
-            string cabFile, sequence;
+            string cabFile = string.Empty, sequence = string.Empty;
             string payloadDir = RepositoryManager.Utilities.Utility.GetAppDir() + Path.DirectorySeparatorChar + "Payloads";
-            objPluginUtils.GetLastestPlugin(payloadDir, PluginPayload.PluginUtils.RMPLUGIN_TAG.suu, out cabFile, out sequence);
+            objPluginUtils.GetLastestPlugin(payloadDir, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref cabFile, ref sequence);
             if (string.IsNullOrEmpty(cabFile))
             {
                 strError = "Plugin needed for SUU creation is corrupt or missing.";
@@ -521,7 +528,7 @@ namespace SuuCreation
 
         private static void DownloadComplete(Token dToken)
         {
-            if (dToken.Result == DownloadManager.Result.Unknown || dToken.Result == DownloadManager.Result.Timeout ||
+            if (dToken.Result == DownloadManager.Result.Failure ||
                 dToken.Result == DownloadManager.Result.Error)
             {
                 strErrorMessage = Path.GetFileName(dToken.SourcePath);
@@ -625,11 +632,11 @@ namespace SuuCreation
         public static bool CreateSUUDirectory(String strTarget, IRepository repository, IController controller, ref String strError,  IAdvancedCommandReporter commandReporter)
         {
             ISearch search = null;
-            IStatus iStatus = controller.CreateSearch(out search);
+            IStatus iStatus = controller.CreateSearch(ref search);
             List<IBundle> bundles = null;
             if (iStatus.Status == eStatus.Success)
             {
-                iStatus = controller.SearchRepositoryForBundles(search, repository, out bundles);
+                iStatus = controller.SearchRepositoryForBundles(search, repository, ref bundles);
             }
 
             if (iStatus.Status == eStatus.Success)
@@ -656,11 +663,11 @@ namespace SuuCreation
         public static bool CreateSUUISO(String strTarget, IRepository repository, IController controller, ref String strError, IAdvancedCommandReporter commandReporter)
         {
             ISearch search = null;
-            IStatus iStatus = controller.CreateSearch(out search);
+            IStatus iStatus = controller.CreateSearch(ref search);
             List<IBundle> bundles = null;
             if (iStatus.Status == eStatus.Success)
             {
-                iStatus = controller.SearchRepositoryForBundles(search, repository, out bundles);
+                iStatus = controller.SearchRepositoryForBundles(search, repository, ref bundles);
             }
 
             if (iStatus.Status == eStatus.Success)
@@ -676,6 +683,14 @@ namespace SuuCreation
 
       
 
+
+        /// <summary>
+        /// Create an SUU ISO from the given bundles, without a command reporter.
+        /// </summary>
+        public static bool CreateSUUISO(String strTarget, List<IBundle> lstBundles, IController controller, ref String strError)
+        {
+            return CreateSUUISO(strTarget, lstBundles, controller, ref strError, null);
+        }
 
         public static bool CreateSUUISO(String strTarget, List<IBundle> lstBundles, IController controller, ref String strError, IAdvancedCommandReporter commandReporter)
         {
@@ -758,7 +773,7 @@ namespace SuuCreation
                 String outResult = "";
                 String errorResult = "";
                 int exitCode = 1;
-                runner.RunProcess(toolFile, argString, timeOut, out outResult, out errorResult, out exitCode);                
+                runner.RunProcess(toolFile, argString, timeOut, ref outResult, ref errorResult, ref exitCode);                
                 bool bStatus = (exitCode == 0);
                 return bStatus;
             }
