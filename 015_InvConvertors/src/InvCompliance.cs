@@ -173,7 +173,7 @@ namespace InvConvertors
                                             {
                                                 AddComponentusingCompId(systemID, strModel, dr, componentID);
                                             }
-                                            else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                            else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                             {
                                                 AddComponentusingCompId(systemID, strModel, dr, componentID);
                                             }
@@ -209,7 +209,7 @@ namespace InvConvertors
                                                 {
                                                     AddComponentusingCompId(systemID, strModel, dr, componentID);
                                                 }
-                                                else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                                else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                                 {
                                                     AddComponentusingCompId(systemID, strModel, dr, componentID);
                                                 }
@@ -239,7 +239,7 @@ namespace InvConvertors
                                         {
                                             AddComponentusingCompId(systemID, strModel, dr, componentID);
                                         }
-                                        else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                        else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                         {
                                             AddComponentusingCompId(systemID, strModel, dr, componentID);
                                         }
@@ -317,7 +317,7 @@ namespace InvConvertors
                                                     {
                                                         AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                     }
-                                                    else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                                    else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                                     {
                                                         AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                     }
@@ -350,7 +350,7 @@ namespace InvConvertors
                                                         {
                                                             AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                         }
-                                                        else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                                        else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                                         {
                                                             AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                         }
@@ -367,7 +367,7 @@ namespace InvConvertors
                                                 {
                                                     AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                 }
-                                                else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
+                                                else if (VersioningUtilities.VersionStringCompareTo(dr["vendorVersion"].ToString(), curVersion) > 0)
                                                 {
                                                     AddComponentusingDevId(systemID, strModel, dr, deviceID, vendorID, subdeviceID, subVendorID);
                                                 }
@@ -440,13 +440,13 @@ namespace InvConvertors
                         curComponent["TypeCode"].ToString().ToUpper() == newComponent["TypeCode"].ToString().ToUpper() &&
                         curComponent["FileTypeCode"].ToString() == newComponent["FileTypeCode"].ToString())
                     {
-                        if (BRIVOVOVersioningUtilities.VersionStringCompareTo (newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) > 0)
+                        if (VersioningUtilities.VersionStringCompareTo (newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) > 0)
                         {
                             compliantUpdates.Remove(tmpCompUpdate);
                         }
-                        else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) == 0)
+                        else if (VersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) == 0)
                         {
-                            if (BRIVOVOVersioningUtilities.VersionStringCompareTo(newComponent["TorritixVersion"].ToString(), curComponent["TorritixVersion"].ToString()) > 0)
+                            if (VersioningUtilities.VersionStringCompareTo(newComponent["TorritixVersion"].ToString(), curComponent["TorritixVersion"].ToString()) > 0)
                             {
                                 compliantUpdates.Remove(tmpCompUpdate);
                             }
@@ -499,13 +499,13 @@ namespace InvConvertors
                         curComponent["TypeCode"].ToString().ToUpper() == newComponent["TypeCode"].ToString().ToUpper() &&
                         curComponent["FileTypeCode"].ToString() == newComponent["FileTypeCode"].ToString())
                     {
-                        if (BRIVOVOVersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) > 0)
+                        if (VersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) > 0)
                         {
                             compliantUpdates.Remove(tmpCompUpdate);
                         }
-                        else if (BRIVOVOVersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) == 0)
+                        else if (VersioningUtilities.VersionStringCompareTo(newComponent["vendorVersion"].ToString(), curComponent["vendorVersion"].ToString()) == 0)
                         {
-                            if (BRIVOVOVersioningUtilities.VersionStringCompareTo(newComponent["TorritixVersion"].ToString(), curComponent["TorritixVersion"].ToString()) > 0)
+                            if (VersioningUtilities.VersionStringCompareTo(newComponent["TorritixVersion"].ToString(), curComponent["TorritixVersion"].ToString()) > 0)
                             {
                                 compliantUpdates.Remove(tmpCompUpdate);
                             }

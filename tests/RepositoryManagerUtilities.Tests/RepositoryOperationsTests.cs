@@ -10,9 +10,9 @@ using Xunit;
 namespace RepositoryManagerUtilities.Tests
 {
     /// <summary>
-    /// Editing a repository's bundles needs the SQL CE database (the program's load creates the
-    /// repository there), so these tests stay on the paths that don't: a catalog loaded into a
-    /// repository that holds its own data, the changed-repository list and the user settings.
+    /// The program's load creates the repository in the SQL CE database, so these tests load the
+    /// catalog into a repository that holds its own data: the changed-repository list and the
+    /// user settings.
     /// </summary>
     public class RepositoryOperationsTests : IDisposable
     {

@@ -826,9 +826,16 @@ namespace RepositoryController.Objects
                 bundleApiData.Id = bundleToRemove.BundleId;
 
                 dataServiceAPI.DeleteBundle(bundleApiData, repositoryApiId);
-                // Unlike RemoveComponent, the bundle keeps its Repository reference, and DataSet
-                // mode does nothing and gives no result.
+                // Unlike RemoveComponent, the bundle keeps its Repository reference.
                 BundleDict.Remove(bundleToRemove.BundleId.ToString());
+            }
+            else if (bundleToRemove != null)
+            {
+                // In DataSet mode the bundle row is removed, then every object is rebuilt from the
+                // DataSet, which drops the bundle from BundleDict.
+                DataRow drBundle = bundleToRemove.GetDataRow();
+                drBundle.Table.Rows.Remove(drBundle);
+                RegenerateObjectStructure();
             }
         }
 
@@ -1377,8 +1384,6 @@ namespace RepositoryController.Objects
 
             foreach (IComponent component in staleComponents)
             {
-                // DisassociateComponent also calls the data service, even when the repository is
-                // in DataSet mode.
                 bundleParam.DisassociateComponent(component);
             }
         }
@@ -1884,6 +1889,8 @@ namespace RepositoryController.Objects
             newBundleRow["BundleID"] = strNewBundleIdAndBiosId;
             newBundleRow["BIOSID"] = strNewBundleIdAndBiosId;
             newBundleRow["OS"] = strOSType;
+            newBundleRow["Display"] = name;
+            newBundleRow["BundleVersion"] = version;
             newBundleRow["dateTime"] = BRIVOVOUtilities.GetBrivovoFormattedCurrentTime();
 
             if (strOSType.Equals(BRIVOVOBundles.WindowsBundle))
@@ -2012,11 +2019,14 @@ namespace RepositoryController.Objects
             TableOperations.AddValueToDataRow(ref rowOS, "MajorVersion", "");
             dtOSTable.Rows.Add(rowOS);
 
-            OperatingSystemData osData = new OperatingSystemData(rowOS);
+            OperatingSystemData osData;
             string strKey = BuildDictionaryKeyFromPrimaryKeys(OperatingSystemData.PrimaryKeys, rowOS);
-            // Dictionary.Add throws if an OS with the same key is already present, for example
-            // when the same OS row is added twice.
-            m_dicOperatingSystems.Add(strKey, osData);
+            // An OS another bundle already has is shared, as AssociateOperatingSystemWithBundle does.
+            if (!m_dicOperatingSystems.TryGetValue(strKey, out osData))
+            {
+                osData = new OperatingSystemData(rowOS);
+                m_dicOperatingSystems.Add(strKey, osData);
+            }
             newBundle.AssociateOperatingSystem(osData);
             osData.Repository = this;
         }
@@ -2144,12 +2154,22 @@ namespace RepositoryController.Objects
 
             public bool DisassociateComponent(IComponent componentToRemove)
             {
-                DataServiceApi dataServiceAPI = DataServiceApi.Instance;
-                ComponentApiData componentApiData = new ComponentApiData();
-                componentApiData.Id = componentToRemove.ID;
-                // Always calls the service, even for a DataSet-mode bundle where BundleId is
-                // Guid.Empty.
-                dataServiceAPI.RemoveComponentFromBundle(componentApiData, BundleId);
+                if (repoIdSet)
+                {
+                    DataServiceApi dataServiceAPI = DataServiceApi.Instance;
+                    ComponentApiData componentApiData = new ComponentApiData();
+                    componentApiData.Id = componentToRemove.ID;
+                    dataServiceAPI.RemoveComponentFromBundle(componentApiData, BundleId);
+                }
+                else
+                {
+                    // In DataSet mode the contents row that AddComponent adds is removed.
+                    DataTable dtBundleContents = GetDataRow().Table.DataSet.Tables[BRIVOVOTableRelations.BundleContentsTableName];
+                    foreach (DataRow drContents in dtBundleContents.Select("BundleID='" + ID + "' AND FileName='" + componentToRemove.FileName + "'"))
+                    {
+                        dtBundleContents.Rows.Remove(drContents);
+                    }
+                }
                 m_lstComponents.Remove(componentToRemove);
                 return true;
             }
@@ -2832,8 +2852,12 @@ namespace RepositoryController.Objects
                 }
                 set
                 {
-                    // Always calls the service, even in DataSet mode.
-                    Repository.dataServiceApi.ChangeBundleReleaseId(bundleApiId, value);
+                    if (repoIdSet)
+                    {
+                        Repository.dataServiceApi.ChangeBundleReleaseId(bundleApiId, value);
+                        return;
+                    }
+                    UpdateID(value);
                 }
             }
 
@@ -2908,9 +2932,11 @@ namespace RepositoryController.Objects
                         // service here.
                         bundleApiData.Name = value;
                     }
-                    if (dataRow != null)
+                    // In DataSet mode there is no service row, so the bundle's catalog row is set.
+                    DataRow drRow = dataRow ?? ((DataRowWrapper)this).GetDataRow();
+                    if (drRow != null)
                     {
-                        dataRow["Display"] = value;
+                        drRow["Display"] = value;
                     }
                 }
             }
@@ -2965,9 +2991,10 @@ namespace RepositoryController.Objects
                         }
                         bundleApiData.VendorVersion = value;
                     }
-                    if (dataRow != null)
+                    DataRow drRow = dataRow ?? ((DataRowWrapper)this).GetDataRow();
+                    if (drRow != null)
                     {
-                        dataRow["BundleVersion"] = value;
+                        drRow["BundleVersion"] = value;
                     }
                 }
             }
