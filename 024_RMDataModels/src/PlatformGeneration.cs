@@ -15,6 +15,8 @@ namespace RMDataModels
         G16,
         G17,
         G18,
-        G19
+        G19,
+        NotSupported,
+        Unknown
     }
 }

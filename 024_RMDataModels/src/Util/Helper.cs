@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
@@ -36,6 +37,15 @@ namespace RMDataModels.Util
             return msgBuf.ToString();
 
 
+        }
+
+        /// <summary>
+        /// One name per line, skipping nulls; "None" when no name is left.
+        /// </summary>
+        public static string JoinOrNone(IEnumerable<string> names)
+        {
+            var chosen = names.Where(n => n != null).ToList();
+            return chosen.Count == 0 ? "None" : string.Join(System.Environment.NewLine, chosen);
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace RMDataModels.UpdaterDataModels
+{
+	public class AddSystemsDataModel
+	{
+		internal AddSystemsDataModel() { }
+	}
+}
