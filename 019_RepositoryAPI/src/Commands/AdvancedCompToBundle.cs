@@ -5,7 +5,7 @@ using System.Data;
 using System.Threading;
 using RepositoryController.Commands;
 using RepositoryController.Objects;
-using TorritixSearchFilters;
+using RepositoryManager.Utilities.Filters;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
 using RepositoryController.Receivers;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using TorritixSearchFilters;
+using RepositoryManager.Utilities.Filters;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
 using RepositoryAPI.Objects;

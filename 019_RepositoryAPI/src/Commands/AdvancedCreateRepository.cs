@@ -6,7 +6,6 @@ namespace RepositoryAPI.Commands
     using System.Threading;
     using Interfaces.Applications;
     using RepositoryManager.Utilities;
-    using UD.Applications.ExchangeData;
     using RepositoryAPI.Receiver;
 
     public class AdvancedCreateRepository : Interfaces.Applications.IAdvancedCommand, Interfaces.Applications.ICommand

@@ -87,7 +87,39 @@ namespace RepositoryAPI.Receiver
             currentMessage = "Operation complete.";
             return success;
         }
-        
+
+        /// <summary>
+        /// Adds the bundles one at a time to each destination repository, stopping at the first
+        /// failure or on cancel; what was added is kept for RemoveBundlesfromExistingRepo.
+        /// </summary>
+        private bool ExportToExistingRepositoryAlt(List<IRepository> lstDestinationRepositories, List<IBundle> lstBundles)
+        {
+            stepNum = 0;
+            totalSteps = (long)lstBundles.Count * lstDestinationRepositories.Count;
+            foreach (IRepository repository in lstDestinationRepositories)
+            {
+                newrepolist.Add(repository);
+                foreach (IBundle bundle in lstBundles)
+                {
+                    if (m_bcancel)
+                    {
+                        ResultError = "Export bundles to repository canceled.";
+                        return false;
+                    }
+                    currentMessage = string.Format("Adding bundle {0} ...", bundle.Name);
+                    if (!RepositoryOperations.AddBundlesToRepository(new List<IBundle> { bundle }, repository, ref ResultError))
+                    {
+                        return false;
+                    }
+                    m_bundlesadded.Add(bundle);
+                    stepNum++;
+                }
+                RepositoriesToRefresh.AddRepository(repository);
+                ChangedRepositories.AddRepository(repository);
+            }
+            return true;
+        }
+
 
         /// <summary>
         /// Rolls back a cancelled export by removing every bundle in m_bundlesadded, matched by
