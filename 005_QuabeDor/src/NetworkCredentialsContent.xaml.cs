@@ -12,7 +12,7 @@ namespace QuabeDor
     /// <summary>
     /// Interaction logic for NetworkCredentialsContent
     /// </summary>
-    public partial class NetworkCredentialsContent : System.Windows.Controls.UserControl
+    public partial class NetworkCredentialsContent : QuabeDor.Dialog.DialogContentBase
     {
         #region Private Members
         private Window _window=null;
@@ -115,6 +115,22 @@ namespace QuabeDor
                                             Utility.CreateController();
             if ( controller != null )
                     controller.SetProxy(null);            
+            OnContentCompleted(false);
+        }
+
+        /// <summary>
+        /// The OK and Cancel buttons of a hosting DialogBox act as the content's own buttons.
+        /// </summary>
+        public override void Complete(bool? result)
+        {
+            if (result == true)
+            {
+                uiOkButton_Click(this, null);
+            }
+            else
+            {
+                uiCancelButton_Click(this, null);
+            }
         }
         #endregion Event Handlers ///
 

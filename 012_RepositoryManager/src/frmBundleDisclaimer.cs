@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Utilities = RepositoryManager.Utilities;
-using Controller = global::Controller;
 using Applications = global::Interfaces.Applications;
 
 namespace RepositoryManager

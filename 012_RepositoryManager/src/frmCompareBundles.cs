@@ -158,11 +158,11 @@ namespace RepositoryManager
             }
             if (s.ToLower().Contains("windows"))
             {
-                osFilter.Windows = true;
+                osFilter.OSFilter = OperatingSystemFilter.Windows;
             }
             else
             {
-                osFilter.Linux = true;
+                osFilter.OSFilter = OperatingSystemFilter.Linux;
             }
             filters.AddFilter(osFilter);
             // If the lookup fails, the bundle list stays empty and no comparison bundle can be

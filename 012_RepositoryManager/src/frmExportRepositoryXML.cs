@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Interfaces.Applications.Controllers;
 using Interfaces.Applications.Objects;
 using RepositoryManager.Utilities;
 
@@ -293,7 +292,6 @@ namespace RepositoryManager
             this.Controls.Add(this.lblComparisonRepository);
             this.Controls.Add(this.lblBaseRepository);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
-            this.Icon = (Icon)resources.GetObject("$this.Icon");
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmExportRepositoryXML";

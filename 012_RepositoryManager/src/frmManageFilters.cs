@@ -39,7 +39,7 @@ namespace RepositoryManager
             dgFilters.DataSource = tblFilters;
 
             string strError = "";
-            List<object> arrFilters = SearchUtilities.GetSearchFilters(ref strError);
+            List<object> arrFilters = SearchUtilities.GetSearchFilters(!Utility.IsClientMode, ref strError);
 
             // A null list signals failure, with the reason in strError; the grid keeps only its
             // headers.
@@ -125,7 +125,7 @@ namespace RepositoryManager
                         string strError = "";
                         // The old file is deleted through the existing entry, so this must run
                         // before that entry is removed.
-                        SearchUtilities.DeleteSearchFilter(m_hashFilters[strFilterName].FileName, ref strError);
+                        SearchUtilities.DeleteSearchFilter(m_hashFilters[strFilterName].FileName, !Utility.IsClientMode, ref strError);
                         m_hashFilters.Remove(strFilterName);
                         dgFilters.SelectedRows[0].Cells["Filter Name"].Value = oTempFilter.FilterName;
                         dgFilters.SelectedRows[0].Cells["Description"].Value = oTempFilter.Description;
@@ -154,7 +154,7 @@ namespace RepositoryManager
                     string strError = "";
                     // Only rows whose file was deleted are queued for removal; the others stay in
                     // the grid.
-                    if (SearchUtilities.DeleteSearchFilter(m_hashFilters[strSelFilter].FileName, ref strError))
+                    if (SearchUtilities.DeleteSearchFilter(m_hashFilters[strSelFilter].FileName, !Utility.IsClientMode, ref strError))
                     {
                         arrIndexToRemove.Add(dgFilters.SelectedRows[i].Index);
                     }

@@ -252,7 +252,7 @@ namespace RepositoryManager
                     // name. The copy is then added alongside it as a separate filter.
                     if (searchFilter.FilterName != sFilter.FilterName)
                     {
-                        object serializedObj = TorritixSearchFilters.SearchUtilities.GetSearchFilter(searchFilter.FileName, out strPath);
+                        object serializedObj = SearchUtilities.GetSearchFilter(searchFilter.FileName, !Utility.IsClientMode, ref strPath);
                         if (serializedObj != null)
                         {
                             SharedEvents.RemoveSearchFilter(searchFilter);
@@ -301,7 +301,7 @@ namespace RepositoryManager
             // The new list is replaced at once by the result of GetSearchFilters.
             m_lstSerializedSearchObjects = new List<object>();
             string strValue = "";
-            m_lstSerializedSearchObjects = TorritixSearchFilters.SearchUtilities.GetSearchFilters(out strValue);
+            m_lstSerializedSearchObjects = SearchUtilities.GetSearchFilters(!Utility.IsClientMode, ref strValue);
             SharedEvents.SetSearchFilters(m_lstSerializedSearchObjects);
         }
 
@@ -696,7 +696,7 @@ namespace RepositoryManager
             }
         }
 
-        void LoadedRepositories_SaveSelectedRepository(out bool bSaved)
+        void LoadedRepositories_SaveSelectedRepository(ref bool bSaved)
         {
             bSaved = SaveSelectedRepository();
         }
@@ -715,7 +715,7 @@ namespace RepositoryManager
         {
             Interfaces.Applications.Objects.IRepository repository = null;
             String strError = "";
-            if (Utility.LoadRepository(Utility.RemoteRepositoryPath, true, out repository, out strError))
+            if (Utility.LoadRepository(Utility.RemoteRepositoryPath, true, ref repository, ref strError))
             {
                 if (repository != null)
                 {
@@ -729,7 +729,7 @@ namespace RepositoryManager
         {
             Interfaces.Applications.Objects.IRepository repository = null;
             String strError = "";
-            if (Utility.LoadRepository(Utility.getDefaultCatalogPath(), false, out repository, out strError))
+            if (Utility.LoadRepository(Utility.getDefaultCatalogPath(), false, ref repository, ref strError))
             {
                 if (repository != null)
                 {
@@ -874,7 +874,7 @@ namespace RepositoryManager
                 Interfaces.Applications.Objects.IDownloadManager dm = null;
                 Cursor = Cursors.WaitCursor;
                 Interfaces.Applications.Objects.IStatus s;
-                s = controller.SaveRepository(strLocation, ref repository, out dm);
+                s = controller.SaveRepository(strLocation, repository, ref dm);
                 Cursor = Cursors.Default;
                 if (s.Status == Interfaces.Applications.Objects.eStatus.Success)
                 {
@@ -887,7 +887,7 @@ namespace RepositoryManager
                             if (frmDownload.ShowDialog() == DialogResult.OK)
                             {
                                 List<Interfaces.Applications.Objects.IInventoryComponent> inventoryColl = null;
-                                controller.GetInventoryCollectorData(repository, out inventoryColl);
+                                controller.GetInventoryCollectorData(repository, ref inventoryColl);
                                 // Inventory collector files are copied next to the repository's
                                 // folder, overwriting existing copies, for example
                                 // C:\Repo\Catalog\x.xml copies into C:\Repo.
@@ -980,7 +980,7 @@ namespace RepositoryManager
                         if ((panelContent.Controls[ButtonPressed.Components.ToString()] is Controls.ctrlComponentsContent) &&
                              panelContent.Controls[ButtonPressed.Components.ToString()].Visible)
                         {
-                            List<QuabeDor.Bundle> lstSelectedBundles = RepositoryContext.SelectedBundles;
+                            List<Interfaces.Applications.Objects.IBundle> lstSelectedBundles = RepositoryContext.SelectedBundles;
                             panelContent.Controls[ButtonPressed.Components.ToString()].Visible = false;
                         }
                     }
@@ -1031,7 +1031,7 @@ namespace RepositoryManager
                     if ((panelContent.Controls.Count == 1 && panelContent.Controls.Contains(m_bundlesToolBar)) || bClear)
                     {
                         List<Interfaces.Applications.Objects.IBundle> lstOrgBundles = new List<Interfaces.Applications.Objects.IBundle>();
-                        BundleOperations.GetBundles(CurrentFilters.Filters, LoadedRepositories.SelectedRepository, null, out lstOrgBundles, out strError);
+                        BundleOperations.GetBundles(CurrentFilters.Filters, LoadedRepositories.SelectedRepository, null, ref lstOrgBundles, ref strError);
 
                         
                         RepositoryContext.Bundles = lstOrgBundles;
@@ -1666,7 +1666,6 @@ namespace RepositoryManager
             this.ClientSize = new System.Drawing.Size(792, 566);
             this.Controls.Add(this.mastHeadHost);
             this.Controls.Add(this.splitContainer1);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmRepositoryManager";
             this.Text = "Torritix Repository Manager";
             this.Load += new System.EventHandler(this.frmRepositoryManager_Load);

@@ -521,7 +521,6 @@ namespace RepositoryManager
 			this.Controls.Add(this.panel3);
 			this.Controls.Add(this.panel1);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
-			this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "frmRepositorySummary";

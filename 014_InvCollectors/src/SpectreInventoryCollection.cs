@@ -290,7 +290,7 @@ namespace InvCollectors
         /// <summary>
         /// Validates certificate for communication
         /// </summary>
-        private static bool ValidateRemoteCertificate(Object sender, X509Certificate cert, X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
+        internal static bool ValidateRemoteCertificate(Object sender, X509Certificate cert, X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
         {
             if (policyErrors == System.Net.Security.SslPolicyErrors.None)
                 return true;

@@ -43,12 +43,12 @@ namespace QuabeDor.Dialog
             }
         }
 
-        public static DialogBox HostDialog
+        public static ControlLibrary.Controls.Dialog.DialogBox HostDialog
         {
             get
             {
 
-                DialogBox HostDialog = new DialogBox
+                ControlLibrary.Controls.Dialog.DialogBox HostDialog = new ControlLibrary.Controls.Dialog.DialogBox
                 {
                     Title = "Application Update Errors",
                     EnableDoNotShowThisAgain = false,

@@ -86,7 +86,7 @@ namespace QuabeDor.Dialog
             }
 
             // OME flow
-            if (this.Mode == OMEUserCredentialsMode.ShowUsername)
+            if (this.Mode == OMEUserCredentialsMode.ShowUserName)
             {
                 if (uiUsername.Text.Contains("/") || uiUsername.Text.Contains("\\"))
                 {
@@ -154,7 +154,7 @@ namespace QuabeDor.Dialog
                     this.uiOkButton.IsEnabled =
                         ((this.Mode == OMEUserCredentialsMode.ShowHostName) && 
                          !string.IsNullOrEmpty(this.uiDomain.Text)) ||
-                        ((this.Mode == OMEUserCredentialsMode.ShowUsername) &&
+                        ((this.Mode == OMEUserCredentialsMode.ShowUserName) &&
                          !string.IsNullOrEmpty(this.uiUsername.Text));
                 else
                     this.uiOkButton.IsEnabled = false;

@@ -236,7 +236,7 @@ namespace QuabeDor.Dialog
 
                     // 11G or higher needs no appliance password, so focus moves straight to the
                     // vCenter host.
-                    if (vm.SpectreVersion == SpectreInventoryCollection.SpectreSupportVersions.VERSION_11G_OR_HIGHER)
+                    if (vm.SpectreVersion == SpectreInventoryCollection.SpectreSupportVersions.Spectre_Next_Detected)
                     {
                         this.bNeedAdminPassword = false;
                         EnableVC_UIStates();
@@ -246,7 +246,7 @@ namespace QuabeDor.Dialog
                         m_bNeedAdminHeader = false;
                         this.uiVCHost.Focus();
                     }
-                    else if (vm.SpectreVersion == SpectreInventoryCollection.SpectreSupportVersions.VERSION_10G_OR_LOWER)
+                    else if (vm.SpectreVersion == SpectreInventoryCollection.SpectreSupportVersions.Spectre_IntialVersion_Detected)
                     {
                         // 10G or lower needs the appliance admin password, and NeedAdminHeader is
                         // set for callers to read.

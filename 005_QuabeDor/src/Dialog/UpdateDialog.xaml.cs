@@ -104,11 +104,11 @@ namespace QuabeDor.Dialog
         private bool updateNeeded;
         public bool ErrorSet = false;
 
-        public static DialogBox HostDialog
+        public static ControlLibrary.Controls.Dialog.DialogBox HostDialog
         {
             get
             {
-                DialogBox HostDialog = new DialogBox
+                ControlLibrary.Controls.Dialog.DialogBox HostDialog = new ControlLibrary.Controls.Dialog.DialogBox
                 {
                     Title = "Application Update",
                     EnableDoNotShowThisAgain = false,
@@ -239,7 +239,7 @@ namespace QuabeDor.Dialog
             catch (Exception e)
             {
                 RollingTrace.TraceError(e.Message);
-                DialogBox full_dialog_host = ErrorDialog.HostDialog;
+                ControlLibrary.Controls.Dialog.DialogBox full_dialog_host = ErrorDialog.HostDialog;
                 ErrorDialog dialogContent = new ErrorDialog(e.Message);
                 full_dialog_host.MainContent = dialogContent;
                 full_dialog_host.ShowDialog();
@@ -276,7 +276,7 @@ namespace QuabeDor.Dialog
 
         private void RMUpdateDownloadCancelled(Token token)
         {
-            if (token.Result == Result.Canceled)
+            if (token.Result == Result.Cancelled)
             {
                 m_pluginTokenList.Remove(token);
                 m_bcancel = false;
@@ -410,7 +410,7 @@ namespace QuabeDor.Dialog
                 //-----------RM Busy check for 'Plug-in Download in Progress'--------------------
                 if (Utilities.CheckNoOfThreadsSpawned.TasksRunning.Count > 0)
                 {
-                    var downloadInProgress = Utilities.CheckNoOfThreadsSpawned.TasksRunning.ContainsValue(Utilities.CheckNoOfThreadsSpawned.TypesOfTasks.Plugindownload);
+                    var downloadInProgress = Utilities.CheckNoOfThreadsSpawned.TasksRunning.ContainsValue(Utilities.CheckNoOfThreadsSpawned.TypesOfTasks.PluginDownload);
                     if (downloadInProgress)
                     {
                         busyReasons.Add(string.Format("{0}. A plug-in download is in progress.\nPlease wait until the download is completed.\n", count));
@@ -445,7 +445,7 @@ namespace QuabeDor.Dialog
             catch (Exception e)
             {
                 RollingTrace.TraceError(e.Message);
-                DialogBox full_dialog_host = ErrorDialog.HostDialog;
+                ControlLibrary.Controls.Dialog.DialogBox full_dialog_host = ErrorDialog.HostDialog;
                 ErrorDialog dialogContent = new ErrorDialog(e.Message);
                 full_dialog_host.MainContent = dialogContent;
                 full_dialog_host.ShowDialog();

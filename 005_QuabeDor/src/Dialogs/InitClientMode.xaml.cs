@@ -44,6 +44,21 @@ namespace QuabeDor.Dialogs
             rbtServerMode.IsChecked = !rbtClientMode.IsChecked;
         }
 
+        /// <summary>
+        /// Shows the choice in a window of its own, for a caller that has no dialog to host it;
+        /// IsClient holds the choice afterwards.
+        /// </summary>
+        public bool? ShowDialog()
+        {
+            Window window = new Window();
+            window.Title = "Select Version";
+            window.Content = this;
+            window.SizeToContent = SizeToContent.WidthAndHeight;
+            window.ResizeMode = ResizeMode.NoResize;
+            window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            return window.ShowDialog();
+        }
+
         void InitClientServerModeLoaded(object sender, RoutedEventArgs e)
         {
             // The host window is only known after loading; a button click before Loaded would find

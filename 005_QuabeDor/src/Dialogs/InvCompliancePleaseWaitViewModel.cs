@@ -7,7 +7,6 @@ namespace QuabeDor.Dialogs
     using System.Windows;
     using System.Threading;
     using System.Xml.Linq;
-    using Utilities.Repository;
     using RollingLog;
 
     /// <summary>
@@ -307,20 +306,20 @@ namespace QuabeDor.Dialogs
                 // ReportBody, because reading ReportBody clears the list.
                 if (InvCompliance.HostErrorlist.Count > 0)
                 {
-                    m_ReportSeverity = RepositoryUtilities.ReportSeverity.Warning;
+                    m_ReportSeverity = ReportSeverityType.Warning;
                 }
                 switch (m_ReportSeverity)
                 {
-                    case RepositoryUtilities.ReportSeverity.Success:
+                    case ReportSeverityType.Success:
                         return "/QuabeDor;Component/Dialog/Images/alertSuccess.png";
 
-                    case RepositoryUtilities.ReportSeverity.Information:
+                    case ReportSeverityType.Information:
                         return "/QuabeDor;Component/Dialog/Images/alertInformation.png";
 
-                    case RepositoryUtilities.ReportSeverity.Warning:
+                    case ReportSeverityType.Warning:
                         return "/QuabeDor;Component/Dialog/Images/alertCaution.png";
 
-                    case RepositoryUtilities.ReportSeverity.Error:
+                    case ReportSeverityType.Error:
                         return "/QuabeDor;Component/Dialog/Images/alertFailure.png";
 
                     // An unknown severity shows no icon.
@@ -377,7 +376,7 @@ namespace QuabeDor.Dialogs
         private int m_totalSteps = 5;
         private bool m_bStatus = true;
 
-        private int m_ReportSeverity = RepositoryUtilities.ReportSeverity.Success;
+        private int m_ReportSeverity = ReportSeverityType.Success;
         private bool m_merge;
         private IRepository m_currentRepo;
 

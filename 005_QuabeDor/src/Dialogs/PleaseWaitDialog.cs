@@ -1,6 +1,7 @@
 namespace QuabeDor.Dialogs
 {
     using System;
+    using QuabeDor.Dialogs.PleaseWaitControls;
 
     /// <summary>
     /// Hosts a PleaseWaitViewModelBase in a modal dialog and maps how the work ended onto the

@@ -1,6 +1,7 @@
 namespace QuabeDor.Dialogs
 {
     using System;
+    using QuabeDor.Dialogs.PleaseWaitControls;
 
     /// <summary>
     /// Shows the report of an IReportViewModel in a modal dialog centred on its owner, always

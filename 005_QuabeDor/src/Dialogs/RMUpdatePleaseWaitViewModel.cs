@@ -10,7 +10,6 @@ namespace QuabeDor.Dialogs
     using ControlLibrary.Controls.Dialog;
     using System.Windows;
     using RepositoryManager.Utilities;
-    using ControlLibrary.Controls.Dialog.Dialogs;
 
     /// <summary>
     /// Checks whether a newer Repository Manager version is supported and stores the outcome on the
@@ -59,7 +58,7 @@ namespace QuabeDor.Dialogs
 
                 string installedVersion = repositoryManagerInstaller.CheckRmInstalledVersion();
 
-                string supportedVersion = repositoryManagerInstaller.CheckRmVersionSupported(out error);
+                string supportedVersion = repositoryManagerInstaller.CheckRmVersionSupported(ref error);
                 // An empty version with an empty error is treated as no update server being
                 // reachable. The installed version is then reported as the supported one, so no
                 // update is offered.
@@ -74,7 +73,7 @@ namespace QuabeDor.Dialogs
                 {
                     // An update is needed only when the installed version compares lower than the
                     // supported one.
-                    bool isUpdateNeeded = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(installedVersion, supportedVersion) < 0 ? true : false;
+                    bool isUpdateNeeded = RepositoryController.VersioningUtilities.VersionStringCompareTo(installedVersion, supportedVersion) < 0 ? true : false;
                     repositoryManagerInstaller.isUpdateNeeded = isUpdateNeeded;
                     repositoryManagerInstaller.InstalledVersion = installedVersion;
                     repositoryManagerInstaller.SupportedVersion = supportedVersion;
@@ -266,7 +265,7 @@ namespace QuabeDor.Dialogs
             {
                 // A false result without an exception falls through to the error message box that
                 // follows the catch blocks.
-                if (RepositoryManager.Utilities.Utility.CheckConnection(out error))
+                if (RepositoryManager.Utilities.Utility.CheckConnection(ref error))
                     return true;
             }
             catch (UnauthorizedAccessException e)

@@ -138,7 +138,7 @@ namespace QuabeDor.Dialogs
 
             // The components are gathered once for all bundles and then removed from each bundle
             // in turn. The error text is not checked.
-            ComponentOperations.GetComponentsForBundles(searchFilter, bundles, out components, out error);
+            ComponentOperations.GetComponentsForBundles(searchFilter, bundles, ref components, ref error);
 
             int current = 0;
             RollingMessage = String.Format("Updating Bundle {0} of {1}...", current, bundles.Count);
@@ -149,7 +149,7 @@ namespace QuabeDor.Dialogs
                 // Integer percentage, for example 3 of 4 bundles gives 75. An empty selection
                 // skips the loop, so there is no division by zero.
                 ProgressValue = 100 * current / bundles.Count;
-                BundleOperations.RemoveComponentsFromBundles(components, new List<IBundle>() { bundle }, out error);
+                BundleOperations.RemoveComponentsFromBundles(components, new List<IBundle>() { bundle }, ref error);
             }
 
 

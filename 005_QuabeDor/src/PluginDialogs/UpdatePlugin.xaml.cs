@@ -412,10 +412,10 @@ namespace QuabeDor.PluginDialogs
                             switch( olp.Type.ToUpper() )
                             {
                                 case "SUU":
-                                    tag = (int)PluginUtils.RMPLUGIN_TAG.SERVER_UPDATE_UTILITY;
+                                    tag = (int)PluginUtils.RMPLUGIN_TAG.SUU;
                                     break;
                                 case "DDM":
-                                    tag = (int)PluginUtils.RMPLUGIN_TAG.TORRITIX_DEVICE_MANAGER;
+                                    tag = (int)PluginUtils.RMPLUGIN_TAG.DDM;
                                     break;
                                 default:
                                     tag = 0;
@@ -426,7 +426,7 @@ namespace QuabeDor.PluginDialogs
                             if (pluginUtils.GetLastestPlugin(downloadroot, (PluginUtils.RMPLUGIN_TAG)tag, ref latestpath, ref lastestfilename))
                             {
                                 dr["CurrentVersion"] = lastestfilename;
-                                int verCompare = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(olp.Version, lastestfilename);
+                                int verCompare = RepositoryController.VersioningUtilities.VersionStringCompareTo(olp.Version, lastestfilename);
                                 // Only a compare result of exactly 1, newer online, preselects the
                                 // row; equal or older stays unticked.
                                 if( verCompare == 1 )
@@ -472,7 +472,7 @@ namespace QuabeDor.PluginDialogs
                 string localpath = Utility.GetAppDir() + @"\Payloads";
 
                 pwViewModel.RollingMessage = "Checking digital signatures from: " + m_strupdatelocation + " ...";
-                if (pluginUtils.GetLastestPlugin(m_strupdatelocation, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.SERVER_UPDATE_UTILITY, ref strLatestPath, ref strLatestVersion))
+                if (pluginUtils.GetLastestPlugin(m_strupdatelocation, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.SUU, ref strLatestPath, ref strLatestVersion))
                 {
                     pwViewModel.ProgressValue += 10;
                     // Saved now because the next lookup reuses strLatestPath for the local copy.
@@ -483,12 +483,12 @@ namespace QuabeDor.PluginDialogs
                     dr["NewVersion"] = strLatestVersion;
                     // In folder mode UpdateId is the plug-in tag number, so each of the two kinds
                     // appears at most once.
-                    const int updateId = (int)PluginUtils.RMPLUGIN_TAG.SERVER_UPDATE_UTILITY;
-                    if (pluginUtils.GetLastestPlugin(localpath, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.SERVER_UPDATE_UTILITY, ref strLatestPath, ref strCurrentVersion))
+                    const int updateId = (int)PluginUtils.RMPLUGIN_TAG.SUU;
+                    if (pluginUtils.GetLastestPlugin(localpath, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.SUU, ref strLatestPath, ref strCurrentVersion))
                     {
                         pwViewModel.ProgressValue += 20;
                         dr["CurrentVersion"] = strCurrentVersion;
-                        int verCompare = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(strLatestVersion, strCurrentVersion);
+                        int verCompare = RepositoryController.VersioningUtilities.VersionStringCompareTo(strLatestVersion, strCurrentVersion);
                         if (verCompare == 1)
                         {
                             dr["Selected"] = true;
@@ -519,7 +519,7 @@ namespace QuabeDor.PluginDialogs
                 strLatestVersion = string.Empty;
                 strCurrentVersion = string.Empty;
 
-                if (pluginUtils.GetLastestPlugin(m_strupdatelocation, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.TORRITIX_DEVICE_MANAGER, ref strLatestPath, ref strLatestVersion))
+                if (pluginUtils.GetLastestPlugin(m_strupdatelocation, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.DDM, ref strLatestPath, ref strLatestVersion))
                 {
                     pwViewModel.ProgressValue += 20;
                     String BootISOUpdatePath = strLatestPath;
@@ -527,12 +527,12 @@ namespace QuabeDor.PluginDialogs
                     DataRow dr = m_dtPluginInfo.NewRow();
                     dr["Name"] = "Torritix Bootable ISO Plug-in";
                     dr["NewVersion"] = strLatestVersion;
-                    const int updateId = (int)PluginUtils.RMPLUGIN_TAG.TORRITIX_DEVICE_MANAGER;
-                    if (pluginUtils.GetLastestPlugin(localpath, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.TORRITIX_DEVICE_MANAGER, ref strLatestPath, ref strCurrentVersion))
+                    const int updateId = (int)PluginUtils.RMPLUGIN_TAG.DDM;
+                    if (pluginUtils.GetLastestPlugin(localpath, (PluginUtils.RMPLUGIN_TAG)PluginUtils.RMPLUGIN_TAG.DDM, ref strLatestPath, ref strCurrentVersion))
                     {
                         pwViewModel.ProgressValue += 20;
                         dr["CurrentVersion"] = strCurrentVersion;
-                        int verCompare = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(strLatestVersion, strCurrentVersion);
+                        int verCompare = RepositoryController.VersioningUtilities.VersionStringCompareTo(strLatestVersion, strCurrentVersion);
                         if (verCompare == 1)
                         {
                             dr["Selected"] = true;

@@ -11,7 +11,6 @@ using RepositoryManager.Utilities.Filters;
 using RepositoryManager.Toolbar;
 using System.Diagnostics;
 using RepositoryManager.Properties;
-using RepositoryManager.CommonDialogs;
 
 namespace RepositoryManager.Controls
 {

@@ -1049,22 +1049,22 @@ namespace RepositoryManager.Controls
             if (bEnableAdd)
             {
                 // The flags are combined into one bitmask for the parent form.
-                iButtons |= (int)Buttons.BUTTON_ADD;
+                iButtons |= (int)eActionButtons.Add;
             }
 
             if (bEnableRemove)
             {
-                iButtons |= (int)Buttons.BUTTON_REMOVE;
+                iButtons |= (int)eActionButtons.Remove;
             }
 
             if (bEnableClone)
             {
-                iButtons |= (int)Buttons.BUTTON_CLONE;
+                iButtons |= (int)eActionButtons.Clone;
             }
 
             if (bEnableProps)
 	        {
-                iButtons |= (int)Buttons.BUTTON_VIEWPROPS;		
+                iButtons |= (int)eActionButtons.Properties;		
 	        }
 
             m_parent.EnableComponentsButtons(iButtons);

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Interfaces.Applications.Objects;
 using RepositoryManager.Utilities;
-using ProcessRunner;
 using Interfaces.Applications;
 using System.IO;
 using RepositoryManager.ExportComponentsWizard;

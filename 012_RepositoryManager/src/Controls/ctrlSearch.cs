@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using RepositoryManager.Utilities;
-using Library;
 using System.Xml.Linq;
 using RepositoryManager.Utilities.Filters;
-using Library.Repository;
-using RepositoryManager.Interop;
 using RepositoryManager.Controls.SearchFilterControls;
 
 namespace RepositoryManager.Controls
@@ -246,7 +243,7 @@ namespace RepositoryManager.Controls
                     }
                     else
                     {
-                        RepositoryManager.Utilities.Filters.SearchUtilities.DeleteSearchFilter(serializedFilter.FileName, ref escMessage);
+                        RepositoryManager.Utilities.Filters.SearchUtilities.DeleteSearchFilter(serializedFilter.FileName, !Utility.IsClientMode, ref escMessage);
                         System.Windows.Forms.MessageBox.Show("A filter is already added with the same name\r\nPlease provide a different name", "Duplicate Name", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     }
                 }
@@ -275,7 +272,7 @@ namespace RepositoryManager.Controls
                         if(!lstFilters.Items.Contains(listItem))
                         {
                             lstFilters.Items.Remove(selLi);
-                            object objSerFilterToRemove = RepositoryManager.Utilities.Filters.SearchUtilities.GetSearchFilter(serializedFilter.FileName, ref escMessage);
+                            object objSerFilterToRemove = RepositoryManager.Utilities.Filters.SearchUtilities.GetSearchFilter(serializedFilter.FileName, !Utility.IsClientMode, ref escMessage);
                             if (objSerFilterToRemove != null)
                             {
                                 SerializedFilter srlFilterToRemove = (SerializedFilter)objSerFilterToRemove;
@@ -400,7 +397,7 @@ namespace RepositoryManager.Controls
             List<object> lstObjects = null;
 
             string escMessage = "";
-            lstObjects = RepositoryManager.Utilities.Filters.SearchUtilities.GetSearchFilters(ref escMessage);
+            lstObjects = RepositoryManager.Utilities.Filters.SearchUtilities.GetSearchFilters(!Utility.IsClientMode, ref escMessage);
             if (lstObjects != null)
             {
                 foreach (object obj in lstObjects)

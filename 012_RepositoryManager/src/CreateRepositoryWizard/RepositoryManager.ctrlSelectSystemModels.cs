@@ -53,14 +53,14 @@ namespace RepositoryManager.CreateRepositoryWizard
 
       // Windows wins when both flags are set; with neither set no OS filter is added, so every OS
       // passes.
-      if (m_importData.WindowsOS)
+      if (m_importData.OsFilter == OperatingSystemFilter.Windows)
       {
-        OSFilter.Windows = true;
+        OSFilter.OSFilter = OperatingSystemFilter.Windows;
         filters.AddFilter(OSFilter);
       }
-      else if (m_importData.LinuxOS)
+      else if (m_importData.OsFilter == OperatingSystemFilter.Linux)
       {
-        OSFilter.Linux = true;
+        OSFilter.OSFilter = OperatingSystemFilter.Linux;
         filters.AddFilter(OSFilter);
       }
 

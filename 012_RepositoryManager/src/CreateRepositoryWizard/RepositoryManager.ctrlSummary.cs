@@ -58,11 +58,11 @@ namespace RepositoryManager.CreateRepositoryWizard
 
       lblBaseRepositoriesValue.Text = m_RepData.RepositorySource;
       // Windows wins when both flags are set; "Both" is shown only when neither flag is set.
-      if (m_RepData.WindowsOS)
+      if (m_RepData.OsFilter == OperatingSystemFilter.Windows)
       {
         lblOperatingSystemsValue.Text = "Windows";
       }
-      else if (m_RepData.LinuxOS)
+      else if (m_RepData.OsFilter == OperatingSystemFilter.Linux)
       {
         lblOperatingSystemsValue.Text = "Linux";
       }

@@ -69,7 +69,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             OperatingSystems osFilter = new OperatingSystems();
             LineOfBusiness lineOfBusinessFilter = new LineOfBusiness();
 
-            osFilter.Windows = true;
+            osFilter.OSFilter = OperatingSystemFilter.Windows;
             searchFilters.AddFilter(osFilter);
             lineOfBusinessFilter.Optiplex = m_importData.Optiplex;
             lineOfBusinessFilter.Latitude = m_importData.Latitude;
@@ -79,11 +79,11 @@ namespace RepositoryManager.CreateRepositoryWizard
             List<IComponent> bassComps = new List<IComponent>();
             // The combined filter string selects Windows components whose line of business is one
             // of the checked ones.
-            ComponentOperations.GetComponentsForRepository(searchFilters.ToString(), m_importData.Repository, out bassComps, out error);
+            ComponentOperations.GetComponentsForRepository(searchFilters.ToString(), m_importData.Repository, ref bassComps, ref error);
 
             List<IPlatform> systems = new List<IPlatform>();
             lstSelectModels.Items.Clear();
-            ComponentOperations.GetSystemsForComponents(bassComps, out systems, out error);
+            ComponentOperations.GetSystemsForComponents(bassComps, ref systems, ref error);
 
             // The component filter is repeated here on the platform's brand name. The list is
             // ordered by brand, then by model.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using RepositoryManager.Utilities;
+using RepositoryManager.Utilities.Filters;
 using Interfaces.Applications.Objects;
 
 namespace RepositoryManager.CreateRepositoryWizard
@@ -63,9 +64,9 @@ namespace RepositoryManager.CreateRepositoryWizard
             lblBaseRepositoriesValue.Text = m_RepData.RepositorySource;
             // Windows is tested first, so it wins when both flags are set; with neither set the
             // text reads "Both".
-            if (m_RepData.WindowsOS)
+            if (m_RepData.OsFilter == OperatingSystemFilter.Windows)
                 lblOperatingSystemsValue.Text = "Windows";
-            else if (m_RepData.LinuxOS)
+            else if (m_RepData.OsFilter == OperatingSystemFilter.Linux)
                 lblOperatingSystemsValue.Text = "Linux";
             else
                 lblOperatingSystemsValue.Text = "Both (Windows, Linux)";

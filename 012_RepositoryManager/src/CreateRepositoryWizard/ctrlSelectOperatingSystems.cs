@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using RepositoryManager.Utilities;
+using RepositoryManager.Utilities.Filters;
 
 namespace RepositoryManager.CreateRepositoryWizard
 {
@@ -17,7 +18,7 @@ namespace RepositoryManager.CreateRepositoryWizard
         }
 
         /// <summary>
-        /// The flags WindowsOS, LinuxOS and BothOS live in the shared repData.
+        /// The OS choice lives in the shared repData as OsFilter.
         /// </summary>
         public ctrlSelectOperatingSystems(ref ImportData repData, IWizard parent)
             : this(parent)
@@ -35,9 +36,9 @@ namespace RepositoryManager.CreateRepositoryWizard
         {
             base.OnPaint(e);
             m_parent.SetTitle("Select Operating System(s)");
-            rbtWindows.Checked = m_RepData.WindowsOS;
-            rbtLinux.Checked = m_RepData.LinuxOS;
-            rbtBoth.Checked = m_RepData.BothOS;
+            rbtWindows.Checked = m_RepData.OsFilter == OperatingSystemFilter.Windows;
+            rbtLinux.Checked = m_RepData.OsFilter == OperatingSystemFilter.Linux;
+            rbtBoth.Checked = m_RepData.OsFilter == OperatingSystemFilter.All;
 
             // Next is enabled unconditionally on this page.
             m_parent.EnableNextButton(true);
@@ -45,17 +46,17 @@ namespace RepositoryManager.CreateRepositoryWizard
 
         private void rbtWindows_CheckedChanged(object sender, EventArgs e)
         {
-            m_RepData.WindowsOS = rbtWindows.Checked;
+            if (rbtWindows.Checked) m_RepData.OsFilter = OperatingSystemFilter.Windows;
         }
 
         private void rbtLinux_CheckedChanged(object sender, EventArgs e)
         {
-            m_RepData.LinuxOS = rbtLinux.Checked;
+            if (rbtLinux.Checked) m_RepData.OsFilter = OperatingSystemFilter.Linux;
         }
 
         private void rbtBoth_CheckedChanged(object sender, EventArgs e)
         {
-            m_RepData.BothOS = rbtBoth.Checked;
+            if (rbtBoth.Checked) m_RepData.OsFilter = OperatingSystemFilter.All;
         }
     }
 }

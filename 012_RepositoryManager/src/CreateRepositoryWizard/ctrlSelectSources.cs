@@ -128,9 +128,9 @@ namespace RepositoryManager.CreateRepositoryWizard
                     {
                         if (File.Exists(repo.Value))
                         {
-                            ListItem item = new ListItem(repo.Key, repo.Value);
+                            ListItem recentItem = new ListItem(repo.Key, repo.Value);
 
-                            lstRecentRepositories.Items.Add(item);
+                            lstRecentRepositories.Items.Add(recentItem);
                         }
                     }
                 }

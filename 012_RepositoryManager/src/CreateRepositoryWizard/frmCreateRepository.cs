@@ -458,7 +458,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             SearchFilters searchFilter = null;
             // The filter is built from the operating system choices and the selected models and is
             // handed to CreateNewRepository together with the bundles.
-            searchFilter = Utility.CreateSearchFilterForOSAndSystems( m_importData.WindowsOS, m_importData.BothOS, true, m_importData.SelectedSystemModels );
+            searchFilter = Utility.CreateSearchFilterForOSAndSystems( m_importData.OsFilter, true, m_importData.SelectedSystemModels );
             // This runs on the worker thread. NewRepository and m_strMessage are filled in through
             // ref.
             bool bCreated = RepositoryOperations.CreateNewRepository( 
@@ -940,7 +940,6 @@ namespace RepositoryManager.CreateRepositoryWizard
             this.Controls.Add( this.ctrlPanel );
             this.Controls.Add( this.groupBox2 );
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.Icon = (System.Drawing.Icon)resources.GetObject( "$this.Icon" );
             this.MaximizeBox = false;
             this.Name = "frmCreateRepository";
             this.Text = "Create/Load a Repository";

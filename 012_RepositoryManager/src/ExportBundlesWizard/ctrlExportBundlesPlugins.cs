@@ -10,7 +10,6 @@ namespace RepositoryManager.ExportBundlesWizard
 
     using Interfaces.Applications.Objects;
 	using RepositoryManager.Utilities;
-    using RepositoryManager.Tools;
 	/// <summary>
 	/// Description of ctrlExportBundlesPlugins.
 	/// </summary>

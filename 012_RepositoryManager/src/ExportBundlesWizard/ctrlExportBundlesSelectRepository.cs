@@ -162,7 +162,7 @@ namespace RepositoryManager.ExportBundlesWizard
 
 			// This runs on a worker thread, so the results go to fields that btnAdd_Click reads
 			// after the dialog closes.
-			if (Utility.LoadRepository(dlgOpenFile.FileName, false, out m_repository, out m_strLoadMessage))
+			if (Utility.LoadRepository(dlgOpenFile.FileName, false, ref m_repository, ref m_strLoadMessage))
 			{
 				bLoad = true;
 			}

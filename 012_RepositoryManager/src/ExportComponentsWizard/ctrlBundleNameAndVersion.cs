@@ -78,17 +78,17 @@ namespace RepositoryManager.ExportComponentsWizard {
 
         /// <summary>
         /// Each radio fires CheckedChanged on both check and uncheck. Both handlers write the same
-        /// value for one switch, so WindowsOS stays consistent whichever fires last.
+        /// value for one switch, so SelectedOS stays consistent whichever fires last.
         /// </summary>
         private void rbtWindows_CheckedChanged(object sender, EventArgs e)
         {
             if (rbtWindows.Checked)
             {
-                m_exportData.WindowsOS = true;
+                m_exportData.SelectedOS = OSType.Windows;
             }
             else
             {
-                m_exportData.WindowsOS = false;
+                m_exportData.SelectedOS = OSType.Linux;
             }
         }
 
@@ -96,11 +96,11 @@ namespace RepositoryManager.ExportComponentsWizard {
         {
             if (rbtLinux.Checked)
             {
-                m_exportData.WindowsOS = false;
+                m_exportData.SelectedOS = OSType.Linux;
             }
             else
             {
-                m_exportData.WindowsOS = true;
+                m_exportData.SelectedOS = OSType.Windows;
             }
         }
     }

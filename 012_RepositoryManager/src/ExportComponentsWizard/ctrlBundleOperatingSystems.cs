@@ -38,16 +38,14 @@ namespace RepositoryManager.ExportComponentsWizard
             base.OnPaint(e);
             m_parent.SetTitle("Select Operating System");
             // The list is rebuilt on every paint. It shows either Windows or Linux systems, never
-            // both, depending on WindowsOS.
-            if (m_exportData.WindowsOS)
+            // both, depending on SelectedOS.
+            if (m_exportData.SelectedOS == Utilities.OSType.Windows)
             {
-                m_OsFilter.Windows = true;
-                m_OsFilter.Linux = false;
+                m_OsFilter.OSFilter = RepositoryManager.Utilities.Filters.OperatingSystemFilter.Windows;
             }
             else
             {
-                m_OsFilter.Windows = false;
-                m_OsFilter.Linux = true;
+                m_OsFilter.OSFilter = RepositoryManager.Utilities.Filters.OperatingSystemFilter.Linux;
             }
             SetOSesList(ref m_OsFilter);
             
@@ -60,7 +58,7 @@ namespace RepositoryManager.ExportComponentsWizard
 
                 // Items are cleared first so that repeated paints do not pile up entries.
                 listBoxOperatingSystems.Items.Clear();
-                if (Utilities.Utility.GetOSesForRepository(filter, ref m_lstOSes))
+                if (Utilities.Utility.GetOSesForRepository(m_exportData.Repository as RepositoryController.Objects.Repository, filter, ref m_lstOSes))
                 {
                     // With no systems, both the list and the specific-OS choice are disabled. Only
                     // the default option stays usable, and the method returns before adding items.

@@ -76,7 +76,7 @@ namespace RepositoryManager.ExportComponentsWizard {
 
                 sBuilder.Append("Exporting to New Bundle(s)....\r\n");
 
-                if (m_exportData.WindowsOS)
+                if (m_exportData.SelectedOS == OSType.Windows)
                 {
                     sBuilder.Append("Bundle Name: ");
                     sBuilder.Append(m_exportData.strBundleName + " (Windows)");
@@ -116,7 +116,7 @@ namespace RepositoryManager.ExportComponentsWizard {
                     foreach (IComponent component in m_exportData.SelectedComponents) {
                         // A result is recorded only when ValidateCopy returns true and reports at
                         // least one validation result.
-                        if (ComponentOperations.ValidateCopy(component, m_exportData.SelectedBundles[0], out bResult)) {
+                        if (ComponentOperations.ValidateCopy(component, m_exportData.SelectedBundles[0], ref bResult)) {
                             if (bResult != null && bResult.ValidationResults.Count > 0) {
                                 ValidationError error = new ValidationError(m_exportData.SelectedBundles[0], component, bResult);
                                 AddValidationError(error);
@@ -144,7 +144,7 @@ namespace RepositoryManager.ExportComponentsWizard {
                 // 2 bundles give 6 checks.
                 foreach (IComponent component in m_exportData.SelectedComponents) {
                     foreach (IBundle bundle in m_exportData.SelectedBundles) {
-                        if (ComponentOperations.ValidateCopy(component, bundle, out bResult)) {
+                        if (ComponentOperations.ValidateCopy(component, bundle, ref bResult)) {
                             if (bResult != null && bResult.ValidationResults.Count > 0) {
                                 ValidationError error = new ValidationError(bundle, component, bResult);
                                 AddValidationError(error);

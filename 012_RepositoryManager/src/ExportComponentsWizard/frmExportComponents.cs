@@ -295,7 +295,7 @@ namespace RepositoryManager.ExportComponentsWizard
                     // CheckDuplicateBundleName tests, or the duplicate check would miss bundles
                     // made here.
                     string strFormFactor = "";
-                    if (m_exportData.WindowsOS)
+                    if (m_exportData.SelectedOS == OSType.Windows)
                     {
                         strFormFactor = "windows";
                         strBundleName += " (Windows)";

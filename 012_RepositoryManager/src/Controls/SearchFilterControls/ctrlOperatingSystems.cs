@@ -55,7 +55,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
         {
             if (m_bDoEvent)
             {
-                m_Oses.Windows = rbtWindows.Checked;
+                if (rbtWindows.Checked) m_Oses.OSFilter = OperatingSystemFilter.Windows;
 
                 if (rbtWindows.Checked)
                 {
@@ -69,7 +69,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
         {
             if (m_bDoEvent)
             {
-                m_Oses.Linux = rbtLinux.Checked;
+                if (rbtLinux.Checked) m_Oses.OSFilter = OperatingSystemFilter.Linux;
                 
                 if (rbtLinux.Checked)
                 {
@@ -108,9 +108,9 @@ namespace RepositoryManager.Controls.SearchFilterControls
             // Checking one radio clears its siblings and fires their handlers. Without suppression
             // those handlers would rewrite m_Oses from half-updated buttons.
             m_bDoEvent = false;
-            rbtAll.Checked = m_Oses.All;
-            rbtLinux.Checked = m_Oses.Linux;
-            rbtWindows.Checked = m_Oses.Windows;
+            rbtAll.Checked = m_Oses.OSFilter == OperatingSystemFilter.All;
+            rbtLinux.Checked = m_Oses.OSFilter == OperatingSystemFilter.Linux;
+            rbtWindows.Checked = m_Oses.OSFilter == OperatingSystemFilter.Windows;
             m_bDoEvent = true;
         }
 
@@ -132,15 +132,15 @@ namespace RepositoryManager.Controls.SearchFilterControls
 
                 // Windows wins over Linux, and Linux wins over All. If no flag is set, strOsType
                 // stays "" and every system is listed.
-                if (m_Oses.Windows)
+                if (m_Oses.OSFilter == OperatingSystemFilter.Windows)
                 {
                     strOsType = "windows";
                 }
-                else if (m_Oses.Linux)
+                else if (m_Oses.OSFilter == OperatingSystemFilter.Linux)
                 {
                     strOsType = "linux";
                 }
-                else if (m_Oses.All)
+                else if (m_Oses.OSFilter == OperatingSystemFilter.All)
                 {
                     strOsType = "";
                 }
@@ -311,7 +311,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
         {
             if (m_bDoEvent)
             {
-                m_Oses.All = rbtAll.Checked;
+                if (rbtAll.Checked) m_Oses.OSFilter = OperatingSystemFilter.All;
                 if (rbtAll.Checked)
                 {
                     lbOperatingSystems.Items.Clear();

@@ -150,8 +150,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
                 if(ComponentOperations.SearchRepositoryForDevices(strDevice, 
                                                                 m_repository,
                                                                 ref lstDevices,
-                                                                ref strMessage,
-                                                                ""))
+                                                                ref strMessage))
                 {
                     // Results are shown only when the search reports success; otherwise the list
                     // stays empty.

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using RepositoryManager.Utilities;
+
+namespace QuabeDor
+{
+    /// <summary>
+    /// Masthead of the main window: the title with Save (the selected repository) and Help.
+    /// </summary>
+    public partial class HeaderGridControl : UserControl
+    {
+        public HeaderGridControl()
+        {
+            InitializeComponent();
+        }
+
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            LoadedRepositories.SaveSelected();
+        }
+
+        private void btnHelp_Click(object sender, RoutedEventArgs e)
+        {
+            Utility.LaunchHelp();
+        }
+    }
+}
