@@ -528,8 +528,13 @@ namespace RepositoryManager.Utilities
             if (status.Status == eStatus.OK)
             {
                 // Views showing this repository's bundles are refreshed only after a successful
-                // add. destinationRepository.ID must be a valid GUID string.
-                SharedEvents.MyBundlesViewRefresh(new Guid(destinationRepository.ID));
+                // add. They know repositories by database id; a catalog's own releaseID need not
+                // be a GUID, and such a repository is in no such view.
+                Guid repositoryId;
+                if (Guid.TryParse(destinationRepository.ID, out repositoryId))
+                {
+                    SharedEvents.MyBundlesViewRefresh(repositoryId);
+                }
                 return true;
             }
             else

@@ -809,7 +809,21 @@ namespace RepositoryController.Objects
                 componentToRemove = null;
                 delSuccess = true;
             }
-            // DataSet-mode repositories are never changed here and always get false back.
+            else if (componentToRemove != null)
+            {
+                // In DataSet mode the file row and the bundle contents rows naming it are removed,
+                // then every object is rebuilt from the DataSet.
+                DataRow drFile = componentToRemove.GetDataRow();
+                DataTable dtBundleContents = drFile.Table.DataSet.Tables[BRIVOVOTableRelations.BundleContentsTableName];
+                foreach (DataRow drContents in dtBundleContents.Select("FileName='" + componentToRemove.FileName + "'"))
+                {
+                    dtBundleContents.Rows.Remove(drContents);
+                }
+                drFile.Table.Rows.Remove(drFile);
+                RegenerateObjectStructure();
+                componentToRemove = null;
+                delSuccess = true;
+            }
             return delSuccess;
         }
 
@@ -2169,6 +2183,7 @@ namespace RepositoryController.Objects
                     {
                         dtBundleContents.Rows.Remove(drContents);
                     }
+                    ((Component)componentToRemove).DisassociateBundle(this);
                 }
                 m_lstComponents.Remove(componentToRemove);
                 return true;
