@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using OptionSet = NDesk.Options.OptionSet;
+using OptionSet = Mono.Options.OptionSet;
 
 namespace LORMETOLwdpUtility
 {

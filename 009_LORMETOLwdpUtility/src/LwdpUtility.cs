@@ -87,7 +87,7 @@ namespace LORMETOLwdpUtility
                         else
                         {
                             Utility.writeToConsole("Failed reading configuration file: " + viewModel.ReadConfigFileErrorMsg);
-                            Utility.closeLog(2, "Error: Failed reading configuration file: " + viewModel.ReadConfigFileErrorMsg);
+                            Utility.closeLog(5, "Error: Failed reading configuration file: " + viewModel.ReadConfigFileErrorMsg);
                             return 5;
                         }
                     }

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using RMCoreLibrary.NewUpdates.ViewModels;
-using ControlLibrary.MVVM;
-using RMDataServiceLibrary.PublishingModel;
-using RepositoryManagerUtilitiesLib;
+using RepositoryManager.Utilities;
 
 namespace LORMETOSchedulerUI.Model
 {

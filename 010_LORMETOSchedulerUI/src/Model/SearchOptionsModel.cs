@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows.Input;
-using ControlLibrary.MVVM;
+using Torritix.LORMETO.UI.Core;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using RMCoreLibrary.NewUpdates.ViewModels;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
+using ListItem = RepositoryManager.Utilities.ListItem;
 using LORMETOSchedulerUI.ViewModel;
 using System.Windows.Forms;
 using RMDataServiceLibrary.DataServiceAPI;

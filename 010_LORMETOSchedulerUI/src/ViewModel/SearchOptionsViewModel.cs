@@ -33,7 +33,6 @@ namespace LORMETOSchedulerUI.ViewModel
         private static string EModelDetailsURL = "https://api.support.example/support/productselector/products/v2/";
         private static string EModelsSubURL = ".xml?c=us&l=en&r=us&s=dhs&cs=19&buid=11";
         private static string DriverapiKey = "&apikey=YOUR_API_KEY";
-        private readonly CollectionViewSource modelVw = new CollectionViewSource();
         private ObservableCollection<LatestComponent> _latestComponents;
         private static int RETRY_COUNT = 5;
 
@@ -42,7 +41,9 @@ namespace LORMETOSchedulerUI.ViewModel
             SearchFilters = model;
             lstModelList = new ObservableCollection<ModelCollection>();
             // The view is created over the same collection instance that GetTorritixModels clears
-            // and refills. Replacing lstModelList would detach it from the bound view.
+            // and refills. Replacing lstModelList would detach it from the bound view. The view
+            // source is made here, not in a field, so the LWDP utility can use this class without WPF.
+            CollectionViewSource modelVw = new CollectionViewSource();
             modelVw.Source = ModelList;
             SearchFilters.ModelCollectionView = modelVw.View;
         }

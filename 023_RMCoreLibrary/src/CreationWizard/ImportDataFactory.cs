@@ -48,17 +48,14 @@ namespace RMCoreLibrary.CreationWizard
             // OsSelection.All and any unlisted value both map to OperatingSystemFilter.None.
             switch(cwModelManager.GetOsSelectDataModel().OSSelected)
             {
-                case OsSelection.EmbeddedLinux:
-                    importData.OsFilter = OperatingSystemFilter.EmbeddedLinux;
+                case OsSelection.Windows:
+                    importData.OsFilter = OperatingSystemFilter.Windows;
                     break;
-                case OsSelection.EmbeddedMicrosoft:
-                    importData.OsFilter = OperatingSystemFilter.Embedded;
+                case OsSelection.Linux:
+                    importData.OsFilter = OperatingSystemFilter.Linux;
                     break;
-                case OsSelection.Server:
-                    importData.OsFilter = OperatingSystemFilter.Server;
-                    break;
-                case OsSelection.NonServer:
-                    importData.OsFilter = OperatingSystemFilter.NonServer;
+                case OsSelection.Other:
+                    importData.OsFilter = OperatingSystemFilter.Other;
                     break;
                 case OsSelection.All:
                 default:

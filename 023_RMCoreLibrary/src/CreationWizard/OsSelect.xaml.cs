@@ -4,13 +4,10 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using ControlLibrary;
 using Microsoft.Win32;
-using RepositoryManagerUtilities;
-using RepositoryManagerUtilities.Filters;
-using RepositoryManagerUtilities.HelperClasses;
-using RepositoryManagerUtilities.Results;
+using RepositoryManager.Utilities;
+using RepositoryManager.Utilities.Filters;
 using Utilities;
 using System.Linq.Expressions;
-using UtilityMethods = RepositoryManagerUtilities.UtilityMethods;
 using RMCoreLibrary.CreationWizard.ViewModels;
 namespace RMCoreLibrary.CreationWizard
 {

@@ -216,7 +216,7 @@ namespace RMCoreLibrary.RMCore
                     DownloadManager.Downloader bioslinkdownload = new DownloadManager.Downloader();
                     DownloadManager.Token biosToken = bioslinkdownload.DownloadFile(biosFileLink, tempDirPathAndFile);
 
-                    if (biosToken.Result == DownloadManager.Result.SUCCEEDED)
+                    if (biosToken.Result == DownloadManager.Result.Success)
                     {
                         Writers.DUPAddition package = new Writers.DUPAddition();
                         string fileName = package.ReadPackageXml(tempDirPathAndFile, tempDir);

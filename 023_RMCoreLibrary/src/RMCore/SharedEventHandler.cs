@@ -2,13 +2,11 @@ using ControlLibrary.Controls.Dialog;
 using QuabeDor;
 using QuabeDor.Dialogs;
 using Interfaces.Applications.Objects;
-using RepositoryManager.Properties;
 using RepositoryManager.Utilities;
 using RMCoreLibrary.CreationWizard;
 using RMCoreLibrary.CreationWizard.ViewModels;
 using RMCoreLibrary.RMCore;
 using RMDataModels;
-using RMDataModels.RepositoryStateModel;
 using RMLibrary;
 using RollingLog;
 using System;
@@ -16,7 +14,6 @@ using System.Windows;
 using System.Windows.Forms;
 using MessageBox = ControlLibrary.Controls.Dialog.Torritix_MessageBox;
 
-using QuabeDor.Dialog;
 
 namespace RMCoreLibrary.RMCore
 {
@@ -116,7 +113,7 @@ namespace RMCoreLibrary.RMCore
                     return;
                 }
 
-                LoadPleaseWaitViewModel model = new LoadPleaseWaitViewModel(Utility.RemoteRepositoryPath, out repository, true, true);
+                LoadPleaseWaitViewModel model = new LoadPleaseWaitViewModel(Utility.RemoteRepositoryPath, ref repository, true, true);
                 PleaseWaitDialog pleaseWaitDialog = new PleaseWaitDialog(model);
                 bool? dialogStatus = pleaseWaitDialog.ShowDialog();
                 // A null dialog result, for example when the window is closed, is treated as a

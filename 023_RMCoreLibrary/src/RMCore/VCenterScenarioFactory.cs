@@ -2,11 +2,7 @@ using RMCoreLibrary.CreationWizard;
 using RMCoreLibrary.CreationWizard.Rules;
 using RMCoreLibrary.CreationWizard.Scenarios;
 using RMCoreLibrary.CreationWizard.ViewModels;
-using RMCoreLibrary.CreationWizard.Wizards;
 using RMDataModels;
-using RMDataModels.DeviceModels;
-using RMDataModels.OsModels;
-using RMDataModels.RepositoryStateModel;
 using RMLibrary;
 
 namespace RMCoreLibrary.RMCore
@@ -35,10 +31,10 @@ namespace RMCoreLibrary.RMCore
             this.creationScenario.AddStep(this.GetVCenterInventoryStep());
 
             //update the OsSelection
-            cwModelManager.GetOsSelectDataModel().OSSelected = OsSelection.Windows2008;
+            cwModelManager.GetOsSelectDataModel().OSSelected = OsSelection.Windows;
 
-            // The OS selection is set to Windows2008 just before this, so the branding and system
-            // steps that follow see that value.
+            // The OS selection is set to Windows just before this, so the branding and system
+            // steps that follow see that value (its rule maps it to the OS filter by name).
             this.creationScenario.AddStep(AddBundleSystemRule(this.GetBrandingStep()));
 
             this.creationScenario.AddStep(AddSelectedBundlesRule(this.GetSystemModelStep()));

@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using RepositoryManager.Utilities;
-using RepositoryController.BusinessLogic;
-using RepositoryController.Enums;
 using RepositoryController.Objects;
 using Interfaces.Applications.Objects;
 using RMCoreLibrary.RMCore;
 using RMDataModels;
 using System.Windows;
-using RMDataModels.Enums;
 using System.Windows.Forms;
-using RepositoryController.Objects.Dups;
 using RMDataModels.BrandTreeDataModel.Config;
 using System.Collections;
 using System.Windows.Controls;
 using System.Net.Mail;
-using QuabeDor.Listers.StyledLister;
-using QuabeDor.Listers.GridLister;
 using QuabeDor.Dialogs;
-using QuabeDor.DriverCatalog;
 
 namespace RMCoreLibrary.CreationWizard.Rules
 {

@@ -232,7 +232,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
                 String saveToFile = string.Empty;
 
                 // Call the ShowDialog method to show the dialog box.
-                dlgSaveFile.Title = string.Format("Where would you like to save: {0}", repository.GetRepositoryName());
+                dlgSaveFile.Title = string.Format("Where would you like to save: {0}", Utility.GetRepositoryName(repository));
                 DialogResult dlgResult = dlgSaveFile.ShowDialog();
 
                 if (dlgResult == DialogResult.OK)  // Test result.

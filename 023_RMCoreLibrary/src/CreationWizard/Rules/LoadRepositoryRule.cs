@@ -83,7 +83,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
 
       // The second connection check, for the repository path itself, is evaluated once here and
       // passed in as a flag.
-      var vm = new LoadPleaseWaitViewModel(this.sourceRepositoryDataModel.RepositoryPath, out rmRepository, bFtpRepository, CheckConnectionUtility.CheckConnection(this.sourceRepositoryDataModel.RepositoryPath));
+      var vm = new LoadPleaseWaitViewModel(this.sourceRepositoryDataModel.RepositoryPath, ref rmRepository, bFtpRepository, CheckConnectionUtility.CheckConnection(this.sourceRepositoryDataModel.RepositoryPath));
       var dialog = new PleaseWaitDialog(vm);
       var result = dialog.ShowDialog() ?? false;
       if (result)

@@ -73,7 +73,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
 
             // Bundles and selections are reset after the query, so a failed search leaves empty
             // lists rather than stale results from an earlier pass.
-            BundleOperations.GetBundlesForRepository(searchFilters, this.sourceRepositoryDataModel.SourceRepository, out swresults, out error);
+            BundleOperations.GetBundlesForRepository(searchFilters, this.sourceRepositoryDataModel.SourceRepository, ref swresults, ref error);
             this.sourceRepositoryDataModel.Bundles = new List<IBundle>();
             this.sourceRepositoryDataModel.SelectedBundles = new List<IBundle>();
             List<IPlatform> results = new List<IPlatform>();
@@ -87,7 +87,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
                     this.sourceRepositoryDataModel.Bundles = swresults;
                     // The error from the systems lookup is not checked; any non-null result is
                     // sorted and used.
-                    BundleOperations.GetSystemsForBundles(swresults, out results, out error);
+                    BundleOperations.GetSystemsForBundles(swresults, ref results, ref error);
 
                     if (results != null)
                     {
@@ -142,14 +142,14 @@ namespace RMCoreLibrary.CreationWizard.Rules
             List<IComponent> componetResults = new List<IComponent>();
             string error = "";
 
-            ComponentOperations.GetComponentsForRepository(searchFilters, this.sourceRepositoryDataModel.SourceRepository, out componetResults, out error);
+            ComponentOperations.GetComponentsForRepository(searchFilters, this.sourceRepositoryDataModel.SourceRepository, ref componetResults, ref error);
             this.sourceRepositoryDataModel.Bundles = new List<IBundle>();
             this.sourceRepositoryDataModel.SelectedBundles = new List<IBundle>();
             List<IPlatform> results = new List<IPlatform>();
 
             // Errors from both component lookups are ignored; the results list is used as
             // returned.
-            ComponentOperations.GetSystemsForComponents(componetResults, out results, out error);
+            ComponentOperations.GetSystemsForComponents(componetResults, ref results, ref error);
 
             // Systems are kept only if their brand matches a chosen product line, then sorted by
             // brand and model.
@@ -281,7 +281,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
 
                     // Bundles are queried one at a time so each returned platform can be linked
                     // back to the bundle that produced it.
-                    IStatus s = c.GetSystemsForBundles(new List<IBundle>() { b }, out platforms);
+                    IStatus s = c.GetSystemsForBundles(new List<IBundle>() { b }, ref platforms);
 
                     if (s.Status == eStatus.Success && platforms.Count > 0)
                     {
@@ -366,7 +366,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
                     List<IBundle> result = new List<IBundle>();
                     string error = "";
 
-                    bool success = BundleOperations.GetBundlesForBundles(filters, platformDataModel.AvailableBundles.Select(b => b.Bundle).ToList(), out result, out error);
+                    bool success = BundleOperations.GetBundlesForBundles(filters, platformDataModel.AvailableBundles.Select(b => b.Bundle).ToList(), ref result, ref error);
 
                     if (success)
                     {

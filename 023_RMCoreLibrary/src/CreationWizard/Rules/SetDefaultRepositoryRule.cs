@@ -75,7 +75,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
       {
         // IsLoad is false, so the dialog only checks the repository and does not add it to the
         // loaded list.
-        var vm = new LoadPleaseWaitViewModel(this.sourceRepositoryDataModel.RepositoryPath, out rmRepository, bFtpRepository, CheckConnectionUtility.CheckConnection(this.sourceRepositoryDataModel.RepositoryPath)) { IsLoad = false };
+        var vm = new LoadPleaseWaitViewModel(this.sourceRepositoryDataModel.RepositoryPath, ref rmRepository, bFtpRepository, CheckConnectionUtility.CheckConnection(this.sourceRepositoryDataModel.RepositoryPath)) { IsLoad = false };
         var dialog = new PleaseWaitDialog(vm);
         var result = dialog.ShowDialog() ?? false;
         if (result)

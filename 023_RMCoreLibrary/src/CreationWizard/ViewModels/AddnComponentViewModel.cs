@@ -11,6 +11,7 @@ using RepositoryManager.Utilities;
 using RMDataServiceLibrary.DataServiceAPI;
 using Interfaces.Applications.Objects;
 using IComponent = Interfaces.Applications.Objects.IComponent;
+using BrandTreeDataModel = RMDataModels.BrandTreeDataModel;
 
 namespace RMCoreLibrary.CreationWizard.ViewModels
 {
@@ -68,7 +69,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             // With no unassigned IDs the list stays empty and the step shows no components.
             if (lstComponentIds.Count > 0)
             {
-                lstComponents = cwModelManager.GetSourceRepositoryDataModel().SourceRepository.Components.Where(
+                lstComponents = ((Repository)cwModelManager.GetSourceRepositoryDataModel().SourceRepository).Components.Where(
                     component => lstComponentIds.Contains(component.ID)).ToList();
             }
 

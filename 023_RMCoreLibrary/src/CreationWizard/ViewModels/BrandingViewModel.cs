@@ -4,7 +4,6 @@ using RMDataModels;
 using System.Collections.ObjectModel;
 using RMDataModels.BrandTreeDataModel.Config;
 using System.ComponentModel;
-using RMDataModels.Library;
 
 namespace RMCoreLibrary.CreationWizard.ViewModels
 {

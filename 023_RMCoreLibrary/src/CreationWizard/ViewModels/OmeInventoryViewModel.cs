@@ -3,6 +3,7 @@ using System.Data;
 using System.Xml.Linq;
 using ControlLibrary.Controls.Dialog;
 using QuabeDor.Dialog;
+using DialogBox = ControlLibrary.Controls.Dialog.DialogBox;
 using QuabeDor.Dialogs;
 using InvCollectors;
 using RMDataModels;
@@ -163,7 +164,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
 
                 dataModel.UseOMEDBMethod = false;
 
-                string password = dataModel.Password;
+                System.Security.SecureString password = dataModel.Password;
 
                 OMEPleaseWaitViewModel viewModel = new OMEPleaseWaitViewModel(
                     dataModel.OMEHost, dataModel.OMEUsername,

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using QuabeDor.Dialog;
+using DialogBox = ControlLibrary.Controls.Dialog.DialogBox;
 using RMDataModels;
 using System.Data;
 using ControlLibrary.Controls.Dialog;

@@ -202,13 +202,13 @@ namespace RMCoreLibrary.Updater.Updater
                 // Retrieve all components that had an error
                 var failures = gcomponentUpdaters.Where(c =>
                                                         c.ActionErrors != null && c.ActionErrors.Count > 0 &&
-                                                        c.ActionErrors.Any(e => e.ErrorLevel == UpdateErrorLevel.Critical || e.ErrorLevel == UpdateErrorLevel.Error ||
+                                                        c.ActionErrors.Any(e => e.ErrorLevel == UpdateErrorLevel.Fatal || e.ErrorLevel == UpdateErrorLevel.Error ||
                                                         e.ErrorLevel == UpdateErrorLevel.Warning));
 
                 foreach (ComponentUpdater c in failures)
                 {
                     rows.Add(getComponentDisplayRow(c, "Fail", type));
-                    var actionErrors = c.ActionErrors.Where(e => e.ErrorLevel == UpdateErrorLevel.Error || e.ErrorLevel == UpdateErrorLevel.Critical ||
+                    var actionErrors = c.ActionErrors.Where(e => e.ErrorLevel == UpdateErrorLevel.Error || e.ErrorLevel == UpdateErrorLevel.Fatal ||
                                                                   e.ErrorLevel == UpdateErrorLevel.Warning);
                     rows.Add(getActionErrorDisplayRow(actionErrors, type));
 

@@ -1,4 +1,4 @@
-using RepositoryManagerUtilities;
+using RepositoryManager.Utilities;
 
 namespace RMCoreLibrary.Updater.Updater
 {

@@ -128,7 +128,10 @@ namespace RMCoreLibrary.Updater.Updater
                 // never runs.
                 var cs = currentStatus + (i++ * 100 / total / 4);
                 setCurrentStatusType(cs, string.Format("Changing: {0} ...", changedFilesComponentUpdater.SourceComponent.FileName ?? "component"));
-                changedFilesComponentUpdater.RunActions();
+                // An updater without a destination component was already marked failed by the
+                // factory; running its empty action list would mark it successful.
+                if (changedFilesComponentUpdater.DestComponent != null)
+                    changedFilesComponentUpdater.RunActions();
             }
 
             currentStatus += 25;

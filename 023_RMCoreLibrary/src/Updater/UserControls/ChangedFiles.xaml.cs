@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using RMCoreLibrary.Updater.ViewModels;
-using RepositoryManagerUtilities;
+using RepositoryManager.Utilities;
 
 namespace RMCoreLibrary.Updater.UserControls
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using RepositoryManagerUtilities;
+using RepositoryManager.Utilities;
 using RMCoreLibrary.Updater.ViewModels;
 
 namespace RMCoreLibrary.Updater.UserControls

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using RMCoreLibrary.Updater.ViewModels;
-using RepositoryManagerUtilities;
+using RepositoryManager.Utilities;
 
 namespace RMCoreLibrary.Updater.UserControls
 {

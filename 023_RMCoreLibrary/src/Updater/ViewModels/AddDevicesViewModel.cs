@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Data;
-using ControlLibrary.WizardTemplate;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
 using RepositoryController;
@@ -361,13 +360,13 @@ namespace RMCoreLibrary.Updater.ViewModels
                 return new List<ComponentInfo>();
 
             List<ComponentInfo> DevGrid = new List<ComponentInfo>();
-            List<IComponent> repAFile;
-            List<IComponent> repBFile;
-            List<IComponent> removedComponents;
-            List<IComponent> addedComponents;
-            ((IController)controller).SearchRepositoryForComponents(null, DestinationRepository, out repAFile);
-            ((IController)controller).SearchRepositoryForComponents(null, SourceRepository, out repBFile);
-            ((IController)controller).DiffComponentsByAddedAndRemoved(repAFile, repBFile, out removedComponents, out addedComponents);
+            List<IComponent> repAFile = null;
+            List<IComponent> repBFile = null;
+            List<IComponent> removedComponents = null;
+            List<IComponent> addedComponents = null;
+            ((IController)controller).SearchRepositoryForComponents(null, DestinationRepository, ref repAFile);
+            ((IController)controller).SearchRepositoryForComponents(null, SourceRepository, ref repBFile);
+            ((IController)controller).DiffComponentsByAddedAndRemoved(repAFile, repBFile, ref removedComponents, ref addedComponents);
 
             // A component lands in every device group it names. For example, a file listing
             // devices A and B is added to both groups, so ticking either one shows it.
@@ -416,9 +415,9 @@ namespace RMCoreLibrary.Updater.ViewModels
             List<IComponent> addedComponents = null;
             List<IComponent> removedComponents = null;
            
-            ((IController)controller).SearchRepositoryForComponents(null, DestinationRepository, out repAFile);
-            ((IController)controller).SearchRepositoryForComponents(null, SourceRepository, out repBFile);
-            ((IController)controller).DiffComponentsByAddedAndRemoved(repAFile, repBFile, out addedComponents, out removedComponents);
+            ((IController)controller).SearchRepositoryForComponents(null, DestinationRepository, ref repAFile);
+            ((IController)controller).SearchRepositoryForComponents(null, SourceRepository, ref repBFile);
+            ((IController)controller).DiffComponentsByAddedAndRemoved(repAFile, repBFile, ref addedComponents, ref removedComponents);
 
             List<ComponentInfo> sysGrid = new List<ComponentInfo>();
             string SystemIndepedent = "System Independent";
