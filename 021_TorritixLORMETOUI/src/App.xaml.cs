@@ -13,7 +13,7 @@ using Torritix.LORMETO.UI.View;
 using Torritix.LORMETO.UI.ViewModel;
 using RMDataServiceLibrary.DataServiceAPI;
 using ControlLibrary.Controls.Dialog;
-using RMCoreLibrary;
+using RMCore = RMCoreLibrary.RMCore;
 using Torritix.LORMETO.UI.DataAccess;
 using System.Threading.Tasks;
 using System.Reflection;
@@ -25,6 +25,7 @@ using Torritix.LORMETO.UI.Core;
 using RepositoryManager.Utilities;
 using JobManager.JobService;
 using QuabeDor.Dialog;
+using DialogBox = ControlLibrary.Controls.Dialog.DialogBox;
 
 namespace Torritix.LORMETO.UI
 {

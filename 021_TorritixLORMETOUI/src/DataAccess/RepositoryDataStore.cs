@@ -18,11 +18,9 @@ using IPlatform = Interfaces.Applications.Objects.IPlatform;
 using IRepository = Interfaces.Applications.Objects.IRepository;
 using ReadDbOperatingSystem = RMDataServiceLibrary.RMDatabase.Read.ReadDbOperatingSystem;
 using Repository = RepositoryController.Objects.Repository;
-using OperatingSystem = RepositoryController.Objects.OperatingSystem;
 
 using ReadDbSystem = RMDataServiceLibrary.RMDatabase.Read.ReadDbSystem;
 using ReadDbDevice = RMDataServiceLibrary.RMDatabase.Read.ReadDbDevice;
-using RepositoryManager.Utilities.Routing;
 using System.IO;
 using RepositoryManager.Utilities.Filters;
 
@@ -215,10 +213,27 @@ namespace Torritix.LORMETO.UI.DataAccess
 
         public void SaveRepository(SoftwareRepository repository)
         {
+            SaveRepository(repository.Id, repository.Name, repository.Description);
         }
 
         public void SaveRepository(IRepository repository)
         {
+            SaveRepository(new Guid(repository.ID), repository.Name, repository.Description);
+        }
+
+        /// <summary>
+        /// Stores a changed name (unique among the repositories of the mode) and the description.
+        /// </summary>
+        private static void SaveRepository(Guid repositoryId, string name, string description)
+        {
+            var modifyRepository = new RMDataServiceLibrary.RMDatabase.Modify.ModifyDbRepository { ClientMode = Utility.IsClientMode };
+            if (DataServiceApi.Instance.GetRepository(repositoryId).Name != name)
+            {
+                var result = modifyRepository.UpdateRepositoryName(repositoryId, name);
+                if (result != RMDataServiceLibrary.RMDatabase.Modify.Error_Code_ModifyDbRepo.SUCCESS)
+                    throw new Exception(string.Format("The repository could not be renamed to \"{0}\": {1}", name, result));
+            }
+            modifyRepository.UpdateRepositoryDescription(repositoryId, description);
         }
 
         public void SaveBundle(Guid repositoryId, IBundle bundle)

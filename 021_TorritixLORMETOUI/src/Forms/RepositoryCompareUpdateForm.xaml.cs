@@ -20,6 +20,7 @@ using RollingLog;
 using RMCoreLibrary.Updater.ViewModels;
 using RMCoreLibrary.Updater.Updater;
 using Utils = RepositoryManager.Utilities.Utility;
+using Repository = RepositoryController.Objects.Repository;
 #endregion
 
 namespace Torritix.LORMETO.UI.Forms
@@ -148,7 +149,7 @@ namespace Torritix.LORMETO.UI.Forms
 
                 IRepository cmpRepository = null;
             // This updates the title bar
-            if (Utils.IsCompareRepositorySet && LoadedRepositories.IsLoaded("", Utils.CompareRepositoryPath, ref cmpRepository))
+            if (Utils.IsCompareRepositorySet && LoadedRepositories.IsLoaded("", Utils.CompareRepositoryPath, out cmpRepository))
             {
                 Utils.CompareRepositoryName = cmpRepository.Name;
             }

@@ -235,7 +235,7 @@ namespace Torritix.LORMETO.UI.Forms
 
                 switch (errorCode)
                 {
-                    case Error_Code_ModifyDbRepo.DuplicateFailure:
+                    case Error_Code_ModifyDbRepo.DUPLICATE_NAME:
                         MessageBox.Show("The name has been used by another repository.\nPlease choose an unique name and try again.", "Duplicate Name", MessageBoxButton.OK, MessageBoxImage.Stop);
                         // Only a duplicate name re-enables Apply so the user can pick another
                         // name. A general failure leaves it disabled and asks the user to reopen
@@ -243,11 +243,11 @@ namespace Torritix.LORMETO.UI.Forms
                         btnApplyChanges.IsEnabled = true;
                         return;
 
-                    case Error_Code_ModifyDbRepo.Failure:
+                    case Error_Code_ModifyDbRepo.REPOSITORY_NOT_FOUND:
                         MessageBox.Show("System encountered an internal failure, please close this window and try again.", "Invalid repository", MessageBoxButton.OK, MessageBoxImage.Stop);
                         return;
 
-                    case Error_Code_ModifyDbRepo.Success:
+                    case Error_Code_ModifyDbRepo.SUCCESS:
                         break;
                 }
 

@@ -1,6 +1,5 @@
 using System.Windows;
-using Microsoft.Windows.Controls;
-using RMCoreLibrary.Validation;
+using System.Windows.Controls;
 
 
 namespace Torritix.LORMETO.UI.Helpers

@@ -32,7 +32,7 @@ namespace Torritix.LORMETO.UI.View
 
                         if (sb != null)
                         {
-                            sb.Begin();
+                            sb.Begin(this);
                         }
                     }
                 }

@@ -21,7 +21,6 @@ using RMDataServiceLibrary.DataServiceAPI;
 using RMDataServiceLibrary.DataServiceAPIDataObjects;
 using RepositoryManager.Utilities;
 using RollingLog;
-using RMDataServiceLibrary.DataServiceManager;
 
 namespace Torritix.LORMETO.UI.ViewModel
 {

@@ -11,13 +11,12 @@ using ControlLibrary.Controls.Dialog;
 using Torritix.LORMETO.UI.Core;
 using Torritix.LORMETO.UI.DataAccess;
 using Torritix.LORMETO.UI.View;
-using RepositoryController.Helpers;
 using RepositoryController.Objects;
 using RMDataServiceLibrary.DataServiceAPI;
 using RMDataServiceLibrary.RMDatabase.Read;
-using RMDataServiceLibrary.RMDatabase.Write;
 using RMDataServiceLibrary.RMDataStructure;
 using RollingLog;
+using JobManager.Interfaces;
 
 namespace Torritix.LORMETO.UI.ViewModel
 {
@@ -39,7 +38,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// Constructor...
         /// Initializes a new instance of the AllRepositoriesViewModel class.
         public AllRepositoriesViewModel(IRepositoryDataStore repositoryDataStore)
-            : base(scheduleEventsMonitor: false)
+            : base(false)
         {
             if (repositoryDataStore == null)
                 throw new ArgumentNullException("repositoryDataStore");
@@ -496,10 +495,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                             if (AttachToRepo.Count() > 0)
                             {
                                 var StoppedProcessingJobs = AttachToRepo.Where(job =>
-                                    (job.JobStatusId == (uint)Interfaces.Enums.LORMETOJobStatus.Idle ||
-                                        job.JobStatusId == (uint)Interfaces.Enums.LORMETOJobStatus.Stopped ||
-                                        job.JobStatusId == (uint)Interfaces.Enums.LORMETOJobStatus.StopPending ||
-                                        job.JobStatusId == (uint)Interfaces.Enums.LORMETOJobStatus.Processing));
+                                    (job.JobStatusId == (uint)JobStatusField.QUEUED ||
+                                        job.JobStatusId == (uint)JobStatusField.Stopped ||
+                                        job.JobStatusId == (uint)JobStatusField.Stopping ||
+                                        job.JobStatusId == (uint)JobStatusField.Processing));
 
                                 if (StoppedProcessingJobs.Count() > 0)
                                 {

@@ -12,7 +12,6 @@ using System.Windows;
 using RepositoryManager.Utilities;
 using System.Collections.ObjectModel;
 using System.Linq;
-using RMCoreLibrary.Helpers;
 
 namespace Torritix.LORMETO.UI.ViewModel
 {

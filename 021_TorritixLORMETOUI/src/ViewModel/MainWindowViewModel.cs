@@ -699,7 +699,8 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 return new RelayCommand(p =>
                                             {
-                                                Torritix_MessageBox.Show("Not Implemented - Get Started");
+                                                // The Welcome page holds the getting-started tasks.
+                                                SharedEvents.WorkspaceAdd(new WelcomeViewModel(_repositoryDataStore) { WelcomeExpanded = true });
                                             });
             }
         }
@@ -710,7 +711,10 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 return new RelayCommand(p =>
                                             {
-                                                Torritix_MessageBox.Show("Not Implemented - New Features");
+                                                using (var welcome = new WelcomeViewModel(_repositoryDataStore))
+                                                {
+                                                    Torritix_MessageBox.Show(string.Join("\n\n", welcome.WhatsLormeto), "New Features");
+                                                }
                                             });
             }
         }
@@ -1323,10 +1327,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                   switch (op.Type.ToUpper())
                   {
                       case "SUU":
-                          t = PluginUtils.RMPLUGIN_TAG.RM_SUU;
+                          t = PluginUtils.RMPLUGIN_TAG.SUU;
                           break;
                       case "DDM":
-                          t = PluginUtils.RMPLUGIN_TAG.RM_DDM;
+                          t = PluginUtils.RMPLUGIN_TAG.DDM;
                           break;
                       default:
                           t = 0;
@@ -1335,7 +1339,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                   if (pUtil.GetLastestPlugin(LocalPluginPath, t, ref currentPluginPath, ref currentPluginVersion))
                   {
                       dr["CurrentVersion"] = currentPluginVersion;
-                      int ret = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(op.Version, currentPluginVersion);
+                      int ret = RepositoryController.VersioningUtilities.VersionStringCompareTo(op.Version, currentPluginVersion);
                       // A result of 1 means the online version is newer, so only a strictly newer
                       // version is preselected. Equal or older versions are left unselected.
                       if (ret == 1)
@@ -1402,7 +1406,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 dtFolderInfo.Columns.Add("filepath", typeof(string));
 
                 //get SUU plugin version
-                if (pUtil.GetLastestPlugin(payloadfolder, PluginUtils.RMPLUGIN_TAG.RM_SUU, ref newPluginPath, ref newPluginVersion))
+                if (pUtil.GetLastestPlugin(payloadfolder, PluginUtils.RMPLUGIN_TAG.SUU, ref newPluginPath, ref newPluginVersion))
                 {
                     // The path is saved before the local lookup because that call reuses
                     // newPluginPath and would overwrite the folder path.
@@ -1411,10 +1415,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                     dr["Name"] = "Torritix Server Update Utility Plug-in";
                     dr["NewVersion"] = newPluginVersion;
 
-                    if(pUtil.GetLastestPlugin(LocalPluginPath, PluginUtils.RMPLUGIN_TAG.RM_SUU, ref newPluginPath,ref currentPluginVersion))
+                    if(pUtil.GetLastestPlugin(LocalPluginPath, PluginUtils.RMPLUGIN_TAG.SUU, ref newPluginPath,ref currentPluginVersion))
                     {
                         dr["CurrentVersion"] = currentPluginVersion;
-                        int ret = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(newPluginVersion, currentPluginVersion);
+                        int ret = RepositoryController.VersioningUtilities.VersionStringCompareTo(newPluginVersion, currentPluginVersion);
                         if(ret == 1)
                         {
                             dr["Selected"] = true;
@@ -1438,7 +1442,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                     }
                     // In folder mode the update id is the plug-in tag value, not a list position
                     // as in online mode.
-                    dr["updateid"] = ((int)PluginUtils.RMPLUGIN_TAG.RM_SUU).ToString();
+                    dr["updateid"] = ((int)PluginUtils.RMPLUGIN_TAG.SUU).ToString();
                     dr["filepath"] = s;
                     dtFolderInfo.Rows.Add(dr);
                 }
@@ -1446,17 +1450,17 @@ namespace Torritix.LORMETO.UI.ViewModel
                 //get DDM plugin version 
                 currentPluginVersion = string.Empty;
                 newPluginVersion = string.Empty;
-                if (pUtil.GetLastestPlugin(payloadfolder, PluginUtils.RMPLUGIN_TAG.RM_DDM, ref newPluginPath, ref newPluginVersion))
+                if (pUtil.GetLastestPlugin(payloadfolder, PluginUtils.RMPLUGIN_TAG.DDM, ref newPluginPath, ref newPluginVersion))
                 {
                     DataRow dr = dtFolderInfo.NewRow();
                     dr["Name"] = "Torritix Bootable ISO Plug-in";
                     dr["NewVersion"] = newPluginVersion;
                     string s = newPluginPath;
 
-                    if (pUtil.GetLastestPlugin(LocalPluginPath, PluginUtils.RMPLUGIN_TAG.RM_DDM, ref newPluginPath, ref currentPluginVersion))
+                    if (pUtil.GetLastestPlugin(LocalPluginPath, PluginUtils.RMPLUGIN_TAG.DDM, ref newPluginPath, ref currentPluginVersion))
                     {
                         dr["CurrentVersion"] = currentPluginVersion;
-                        int ret = Utilities.BRIVOVO.BRIVOVOVersioningUtilities.VersionStringCompareTo(newPluginVersion, currentPluginVersion);
+                        int ret = RepositoryController.VersioningUtilities.VersionStringCompareTo(newPluginVersion, currentPluginVersion);
                         if (ret == 1)
                         {
                             dr["Selected"] = true;
@@ -1479,7 +1483,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                         if (m_pluginsettings.AutoDetectChecked)
                           lstPluginToDownload.Add(s);
                     }
-                    dr["UpdateId"] = ((int)PluginUtils.RMPLUGIN_TAG.RM_DDM).ToString();
+                    dr["UpdateId"] = ((int)PluginUtils.RMPLUGIN_TAG.DDM).ToString();
                     dr["filepath"] = s;
                     dtFolderInfo.Rows.Add(dr);
                 }

@@ -13,7 +13,6 @@ using RMDataServiceLibrary.DataServiceAPI;
 using RMDataServiceLibrary.DataServiceAPIDataObjects;
 using RMLibrary;
 using Utilities;
-using Utilities.AppLib;
 
 namespace Torritix.LORMETO.UI.Forms.Wizards
 {

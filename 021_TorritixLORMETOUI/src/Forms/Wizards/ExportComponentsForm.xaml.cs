@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Torritix.LORMETO.UI.Forms.Wizards.StepControls;
 
 using RepositoryController.Objects;
-using RepositoryController.ManagerImpl;
 using Interfaces.Applications;
 using RepositoryManager.Utilities;
 using Interfaces.Applications.Objects;

@@ -30,7 +30,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
         StepControls.ctrlSelectOperatingSystems m_ctrlSelectOperatingSystems;
         StepControls.ctrlSelectBundles m_ctrlSelectBundles;
         StepControls.ctrlImportBundlesSummary m_ctrlSummary;
-        StepControls.ctrlSelectBrandingView ctrlBrandingView;
+        internal StepControls.ctrlSelectBrandingView ctrlBrandingView;
 
         //For Manually created Bundle
         private StepControls.ctrlBundleNameAndVersion m_ctrlNameAndVersion;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using RepositoryManager.Interfaces;
 using System;
 using System.Windows.Forms;
 using DialogResult = System.Windows.Forms.DialogResult;

@@ -509,7 +509,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
                 
                 string strPayloadFolder = RepositoryManager.Utilities.Utility.GetAppDir() + "\\Payloads";
 
-                if (pluginutil.GetLastestPlugin(strPayloadFolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.ITDD, ref strSUUPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(strPayloadFolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
                 {
                     strSUUPluginVersion = latestversion;
                     SuuPayloadState = PayloadStates.Valid;
@@ -544,7 +544,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
 
                 string strPayloadFolder = RepositoryManager.Utilities.Utility.GetAppDir() + "\\Payloads";
 
-                if (pluginutil.GetLastestPlugin(strPayloadFolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDPBA, ref strISOPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(strPayloadFolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
                 {
                     strISOPluginVersion = latestversion;
                     BootableIsoPayloadState = PayloadStates.Valid;
@@ -579,7 +579,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
 
             if (nott.OnlineChecked)
             {
-                if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.ITDD, ref strSUUPluginCab, ref latestversion))
+                if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add("ftp.downloads.example/" + strSUUPluginCab);
                 }
@@ -587,7 +587,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             }
             else
             {
-                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.ITDD, ref strSUUPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add(strSUUPluginCab);
                 }
@@ -633,7 +633,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
 
             if (nott.OnlineChecked)
             {
-                if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.DDPBA, ref strISOPluginCab, ref latestversion))
+                if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add("ftp.downloads.example/" + strISOPluginCab);
                 }
@@ -641,7 +641,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             }
             else
             {
-                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDPBA, ref strISOPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add(strISOPluginCab);
                 }

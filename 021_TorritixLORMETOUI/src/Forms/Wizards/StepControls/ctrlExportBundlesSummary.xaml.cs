@@ -562,7 +562,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
         {
             var controller = Utility.CreateController();
             Dictionary<IBundle, IBundleValidation> extendedBundleValidation = null;
-            controller.ValidateBundlesAreSuitableForSUUExport(m_exportBundlesData.SelectedBundles, out extendedBundleValidation);
+            controller.ValidateBundlesAreSuitableForSUUExport(m_exportBundlesData.SelectedBundles, ref extendedBundleValidation);
 
             if (extendedBundleValidation != null)
             {

@@ -13,10 +13,7 @@ using InterfacesApp = Interfaces.Applications.Objects;
 using System.Windows.Controls.Primitives;
 using Torritix.LORMETO.UI.View;
 using Torritix.LORMETO.UI.ViewModel;
-using Torritix.RepositoryManager.Common;
-using RepositoryManager.Controller;
 using Interfaces.Applications.Objects;
-using RepositoryManager.Common;
 using RollingLog;
 using ValidationError = RepositoryManager.Utilities.ValidationError;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using RM = Torritix.LORMETO.UI.Forms.Wizards;
 using Torritix.LORMETO.UI.ViewModel;
-using Torritix.LORMETO.UI.ViewModel.Workflow;
 using InterfacesApp = Interfaces.Applications.Objects;
 using RepositoryManager.Utilities;
 

@@ -9,10 +9,7 @@ using Torritix.LORMETO.UI.ViewModel;
 using System.Windows.Data;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Torritix.LORMETO.UI.ViewModel.Workflow;
-using RepositoryManager.Controller;
 using Torritix.LORMETO.UI.Core;
-using Torritix.LORMETO.Common;
 using System.Linq;
 using Filters = RepositoryManager.Utilities.Filters;
 
