@@ -299,8 +299,9 @@ namespace DownloadManager
 		}
 
 		/// <summary>
-		/// Async path for one token, run on a worker thread. Handlers are called via BeginInvoke on
-		/// pool threads and receive this same token object.
+		/// Async path for one token, run on a worker thread. Handlers receive this same token object;
+		/// the Started one runs on this thread, so it cannot read the later result, the others are
+		/// called via BeginInvoke on pool threads.
 		/// </summary>
 		void DownloadFileAsyncHelper(Token infoToken) {
 
@@ -316,7 +317,7 @@ namespace DownloadManager
 				RollingLog.RollingTrace.TraceVerbose("[Downloader - File Started - " + infoToken.SourcePath + " ]");
 				if (DownloadStateChangedEvent != null) {
 					infoToken.Result = Result.Started;
-					DownloadStateChangedEvent.BeginInvoke(infoToken, null, null);
+					DownloadStateChangedEvent(infoToken);
 				}
 
 				// Error skips the remaining protocols for this round only; the next round still

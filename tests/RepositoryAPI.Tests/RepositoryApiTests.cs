@@ -172,11 +172,11 @@ namespace RepositoryAPITests
             var command = new AdvancedExportBundleLightDriverPack(strTarget);
             command.SetListOfDownloadFiles(files);
             Assert.Equal(eStatus.Success, command.Execute().Status);
-            // Each refused file is counted as finished or, when the receiver's two handlers race,
-            // only entered as an error (020 ImportExportReceiver), so either marks the end.
-            WaitFor(() => !command.loadThread.IsAlive && (command.CurrentDownloads >= 2 || command.Errors.Count == 2));
+            // Each refused file is counted as finished once, whichever of its events comes first.
+            WaitFor(() => !command.loadThread.IsAlive && command.CurrentDownloads == command.TotalDownloads);
             IReport report = command.GetReport();
 
+            Assert.Equal(2, command.Errors.Count);
             Assert.Contains("signature", command.GetLastErrorMessage());
             Assert.Contains(strTarget, report.Body);
             Assert.Contains("0 of 2 files downloaded", report.Body);

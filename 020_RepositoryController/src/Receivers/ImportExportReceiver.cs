@@ -256,9 +256,8 @@ namespace RepositoryController.Receivers
                         {
 
                             IFileAsset component = m_dicComponentTokens[token];
-                            // Add throws if this asset already has an error entry. The catch below
-                            // then logs it, and the completion check in this block is skipped.
-                            m_dicErrors.Add(component, token.Message);
+                            // The completion handler may have entered this asset's error first.
+                            m_dicErrors[component] = token.Message;
                         }
 
                         this.SetCurrentDownloads(this.CurrentDownloads + 1);
