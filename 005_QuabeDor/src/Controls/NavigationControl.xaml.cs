@@ -23,6 +23,7 @@ namespace QuabeDor
             SharedEvents.OnSetSearchFilters += SharedEvents_OnSetSearchFilters;
             SharedEvents.OnAddSearchFilter += SharedEvents_OnAddSearchFilter;
             SharedEvents.OnRemoveSearchFilter += SharedEvents_OnRemoveSearchFilter;
+            CurrentFilters.OnAltToggleFilters += bBundles => SharedEvents.SearchFilterChanged(CurrentFilters.Filters, CurrentFilters.SelectedFilter);
         }
 
         private void SharedEvents_OnRepositoryAdded(ListItem item, bool bSelected)
