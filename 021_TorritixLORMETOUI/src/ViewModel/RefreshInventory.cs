@@ -1,10 +1,7 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows;
-using System.Xml;
 using System.Xml.Linq;
-using System.Xml.Xsl;
 using ControlLibrary.Controls.Dialog;
 using Interfaces.Applications.Objects;
 using QuabeDor.Dialog;
@@ -82,19 +79,13 @@ namespace Torritix.LORMETO.UI.ViewModel
         }
 
         /// <summary>
-        /// An inventory collector file, turned into the inventory layout by the Ic2Lormeto
-        /// stylesheet that ships beside the program.
+        /// An inventory collector file, turned into the inventory layout as the creation wizard
+        /// does it.
         /// </summary>
         private static XDocument ConvertInventoryFile(string path)
         {
-            string stylesheet = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Ic2Lormeto.xsl");
-            var transform = new XslCompiledTransform();
-            transform.Load(stylesheet);
-            var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-            var result = new XDocument();
-            using (XmlReader reader = XmlReader.Create(path, settings))
-            using (XmlWriter writer = result.CreateWriter())
-                transform.Transform(reader, writer);
+            XDocument result = null;
+            RMCoreLibrary.CreationWizard.LoadComplianceRule.ConvertIc2LormetoXml(path, ref result);
             return result;
         }
 

@@ -318,7 +318,7 @@ namespace RMCoreLibrary.CreationWizard
         /// Applies Ic2Lormeto.xsl from the assembly folder to the inventory file and replaces lormetoXmlDoc
         /// with the parsed result.
         /// </summary>
-        private void ConvertIc2LormetoXml(string strIcXmlPath, ref XDocument lormetoXmlDoc)
+        public static void ConvertIc2LormetoXml(string strIcXmlPath, ref XDocument lormetoXmlDoc)
         {
             // CodeBase is a URI, so the combined path keeps its URI form, which
             // XslCompiledTransform.Load accepts.
