@@ -393,7 +393,7 @@ namespace RepositoryAPI.Receiver
         /// </summary>
         /// <param name="targetPath">User entered path for SUU ISO</param>
         /// <returns>The full path of the SUU ISO image inside the target folder</returns>
-        private static string GetSuuIsoName(string targetPath)
+        public static string GetSuuIsoName(string targetPath)
         {
             return string.Format("{0}{1}{2}", targetPath, Path.DirectorySeparatorChar, "SuuImage.iso");
         }

@@ -11,6 +11,7 @@ using DownloadManager;
 using Interfaces.Applications.Objects;
 using LinuxIsoCreation;
 using ObteRel;
+using RepositoryAPI.Receiver;
 using RepositoryController;
 using RepositoryController.Commands;
 using RMDataServiceLibrary.CatalogParser;
@@ -47,7 +48,7 @@ namespace JobManager.JobService
                     break;
                 case JobKind.ExportSUU:
                     done = work.Flag("Iso")
-                        ? SuuCreator.CreateSUUISO(target, work.CatalogXml, work.Files, ref work.RollingText, ref work.Progress, ref work.Error, ref work.HasWarnings, work.Token, ref work.CertWarnings)
+                        ? SuuCreator.CreateSUUISO(ExportBundlesReceiver.GetSuuIsoName(target), work.CatalogXml, work.Files, ref work.RollingText, ref work.Progress, ref work.Error, ref work.HasWarnings, work.Token, ref work.CertWarnings)
                         : SuuCreator.CreateSUUDirectory(target, work.CatalogXml, work.Files, ref work.RollingText, ref work.Progress, ref work.Error, ref work.HasWarnings, work.Token, ref work.CertWarnings);
                     break;
                 case JobKind.ExportBootableIso:
