@@ -116,7 +116,8 @@ namespace Utilities
                         strSubFolderProcessed += Path.DirectorySeparatorChar + strSplitFolder;
                     }
 
-                    if (!Directory.Exists(strSubFolderProcessed))
+                    // A rooted path without a drive (/tmp/...) starts with an empty segment.
+                    if (strSubFolderProcessed.Length > 0 && !Directory.Exists(strSubFolderProcessed))
                     {
                         Directory.CreateDirectory(strSubFolderProcessed);
                     }
