@@ -8,9 +8,11 @@ namespace QuabeDor.Dialogs
     /// <summary>
     /// Base of the please-wait view models. A subclass starts its work in Execute and starts
     /// dispatcherTimer; each tick polls the work through DispatcherTimerTick, and the subclass
-    /// raises RequestClose when the work has ended.
+    /// raises RequestClose when the work has ended. It carries IPleaseWaitViewModel's members and
+    /// its INotifyPropertyChanged, through which PleaseWaitForm's bindings follow the work; the
+    /// interface itself is not named, since its Visibility members would then be virtual.
     /// </summary>
-    public abstract class PleaseWaitViewModelBase
+    public abstract class PleaseWaitViewModelBase : INotifyPropertyChanged
     {
         /// <summary>
         /// Report severities shown by the report dialog; any other value shows no icon.
