@@ -32,6 +32,8 @@ namespace RMCoreLibrary.Settings.ViewModels
         private volatile string rollingMessage = string.Empty;
         private volatile int progressValue;
         private volatile bool isComplete;
+        private bool emptyTarget;
+        private Task work;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -87,14 +89,30 @@ namespace RMCoreLibrary.Settings.ViewModels
         }
 
         /// <summary>
-        /// Runs the move behind the please-wait dialog, reports the outcome and closes the view.
+        /// Asks before anything is deleted, runs the move behind the please-wait dialog, waits for
+        /// the worker's outcome (a cancel closes the dialog at once), reports it and closes the view.
         /// </summary>
         public void Move()
         {
-            new PleaseWaitDialog(new MoveFileStorePwVm(this)).ShowDialog();
+            string target = NewLocation;
+            emptyTarget = false;
+            if (!string.IsNullOrEmpty(target) && Directory.Exists(target) && Directory.EnumerateFileSystemEntries(target).Any())
+            {
+                if (Torritix_MessageBox.Show(string.Format(FileStoreErrorCodes.DeleteTargetConfirm, target), "FileStore", MessageBoxButton.YesNo, MessageBoxImage.Warning) != MessageBoxResult.Yes)
+                    return;
+                emptyTarget = true;
+            }
+            if (Torritix_MessageBox.Show(string.Format(FileStoreErrorCodes.DeleteOldWarning, CurrentLocation), "FileStore", MessageBoxButton.YesNo, MessageBoxImage.Warning) != MessageBoxResult.Yes)
+                return;
+
+            bool? result = new PleaseWaitDialog(new MoveFileStorePwVm(this)).ShowDialog();
+            if (work != null)
+            {
+                work.Wait();
+            }
             if (ErrorMessage == null)
             {
-                Torritix_MessageBox.Show(FileStoreMessages.MoveSuccess, "FileStore", MessageBoxButton.OK, MessageBoxImage.Information);
+                Torritix_MessageBox.Show(result == true ? FileStoreMessages.MoveSuccess : FileStoreErrorCodes.NoCancel, "FileStore", MessageBoxButton.OK, MessageBoxImage.Information);
                 Cancel();
             }
             else
@@ -117,7 +135,7 @@ namespace RMCoreLibrary.Settings.ViewModels
             IsComplete = false;
             ErrorMessage = null;
             string target = NewLocation;
-            Task.Factory.StartNew(() =>
+            work = Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -174,7 +192,18 @@ namespace RMCoreLibrary.Settings.ViewModels
 
             RollingMessage = FileStoreMessages.ChkEmpty;
             if (Directory.EnumerateFileSystemEntries(target).Any())
-                throw new InvalidOperationException(FileStoreErrorCodes.NotEmpty);
+            {
+                // Emptied only as confirmed in Move, and never when the FileStore lies inside it.
+                if (!emptyTarget || sourceFull.StartsWith(targetFull + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                    throw new InvalidOperationException(FileStoreErrorCodes.NotEmpty);
+                foreach (string entry in Directory.EnumerateFileSystemEntries(target).ToList())
+                {
+                    if (Directory.Exists(entry))
+                        Directory.Delete(entry, true);
+                    else
+                        File.Delete(entry);
+                }
+            }
 
             RollingMessage = FileStoreMessages.ChkWrAccess;
             try
