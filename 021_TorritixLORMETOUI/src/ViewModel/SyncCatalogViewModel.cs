@@ -47,6 +47,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 if (id != Guid.Empty)
                 {
                     UpdatedRepository = repositoryDataStore.GetRepository(id);
+                    SharedEvents.SourceCatalogUpdateClear(null, null);
                 }
                 _cts.Token.ThrowIfCancellationRequested();
             });
