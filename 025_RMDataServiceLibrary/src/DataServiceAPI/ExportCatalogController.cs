@@ -265,9 +265,9 @@ namespace RMDataServiceLibrary.DataServiceAPI
         {
 
             bool ret = true;
-            // CodeBase is a file URI, so the stylesheet path is built from a URI-form directory
-            // rather than a plain local path.
-            var strXsltPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase),
+            // CodeBase is a file URI (the assembly's own folder, not a shadow copy); its local path
+            // gives the folder the stylesheet is copied to.
+            var strXsltPath = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath),
                                            "Catalog2Html.xsl");
 
             // DTDs are parsed but XmlResolver is null, so no external entities or DTD files are
