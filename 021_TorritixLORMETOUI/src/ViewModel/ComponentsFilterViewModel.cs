@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Input;
 using Interfaces.Applications.Objects;
+using RepositoryManager.Utilities;
 using RepositoryManager.Utilities.Filters;
 using Torritix.LORMETO.UI.Core;
 using Torritix.LORMETO.UI.DataAccess;
@@ -16,6 +17,8 @@ namespace Torritix.LORMETO.UI.ViewModel
     {
         private readonly AllComponentsViewModel _owner;
         private readonly IRepositoryDataStore _repositoryDataStore;
+        private FilterBrandingViewModel _branding;
+        private SerializedFilter _selectedSavedFilter;
         private List<IBundle> _bundles;
         private bool _onlyUnassigned;
 
@@ -29,6 +32,54 @@ namespace Torritix.LORMETO.UI.ViewModel
 
         public SearchFilters Filters { get; private set; }
 
+        /// <summary>
+        /// The brand and platform tree of the repository; its selection is the platform criterion
+        /// of a search.
+        /// </summary>
+        public FilterBrandingViewModel Branding
+        {
+            get { return _branding ?? (_branding = new FilterBrandingViewModel { IsComponent = true, RepositoryId = _owner.Repository.Id }); }
+        }
+
+        public List<SerializedFilter> SavedFilters
+        {
+            get { return _repositoryDataStore.GetSavedFilters(false); }
+        }
+
+        /// <summary>
+        /// Choosing a saved filter applies it: its brands are selected in the tree and it searches.
+        /// </summary>
+        public SerializedFilter SelectedSavedFilter
+        {
+            get { return _selectedSavedFilter; }
+            set
+            {
+                _selectedSavedFilter = value;
+                OnPropertyChanged("SelectedSavedFilter");
+                if (value != null)
+                {
+                    Filters = Branding.SelectSaved(value);
+                    OnPropertyChanged("Filters");
+                    DoSearch();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the current filter, the tree's selection with it, under a name the user gives.
+        /// </summary>
+        public ICommand SaveFilterCommand
+        {
+            get
+            {
+                return new RelayCommand(p =>
+                {
+                    if (WinformAccess.ShowSaveFilterWindow(false, new SerializedFilter("", "", Branding.SelectionToSave(Filters))))
+                        OnPropertyChanged("SavedFilters");
+                });
+            }
+        }
+
         public ICommand SearchCommand
         {
             get { return new RelayCommand(p => DoSearch()); }
@@ -41,6 +92,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                 return new RelayCommand(p =>
                 {
                     Filters = new SearchFilters();
+                    if (Branding.IsLoaded)
+                        Branding.AllSelected = true;
+                    _selectedSavedFilter = null;
+                    OnPropertyChanged("SelectedSavedFilter");
                     OnPropertyChanged("Filters");
                     DoSearch();
                 });
@@ -52,7 +107,14 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// </summary>
         public ICommand ManageFiltersCommand
         {
-            get { return new RelayCommand(p => WinformAccess.ShowManageFiltersWindow(false)); }
+            get
+            {
+                return new RelayCommand(p =>
+                {
+                    WinformAccess.ShowManageFiltersWindow(false);
+                    OnPropertyChanged("SavedFilters");
+                });
+            }
         }
 
         public override void EnsureDataAvailable()
@@ -70,7 +132,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 
         /// <summary>
         /// Searches the components of the given bundles (all of the repository when null), or only
-        /// those in no bundle, and narrows the components tab to them.
+        /// those in no bundle, with the tree's selection as the platform criterion, and narrows the
+        /// components tab to them.
         /// </summary>
         public void DoComponentSearch(List<IBundle> bundles, bool onlyUnassigned)
         {
@@ -79,6 +142,8 @@ namespace Torritix.LORMETO.UI.ViewModel
             IRepository repository = _owner.Repository.RepositoryObject;
             if (repository == null && bundles == null)
                 return;
+            Filters = Branding.ApplySelection(Filters);
+            OnPropertyChanged("Filters");
             List<IComponent> components = _repositoryDataStore.GetComponents(repository, Filters, bundles, onlyUnassigned);
             _owner.FilterData(components ?? new List<IComponent>());
         }

@@ -8,6 +8,8 @@ using RMDataModels;
 using RMDataModels.BrandTreeDataModel.Config;
 using RMCoreLibrary.CreationWizard.ViewModels;
 using System.ComponentModel;
+using RepositoryManager.Utilities;
+using RepositoryManager.Utilities.Filters;
 
 namespace Torritix.LORMETO.UI.ViewModel
 {
@@ -213,6 +215,57 @@ namespace Torritix.LORMETO.UI.ViewModel
             }
 
             this.bReseting = false;
+        }
+
+        /// <summary>
+        /// The filters with the tree's selection as their platform criterion: the models of the
+        /// selected brands, or none while all are selected. The other criteria stay.
+        /// </summary>
+        public SearchFilters ApplySelection(SearchFilters filters)
+        {
+            SearchFilters result = new SearchFilters { Filters = filters.Filters.Where(f => !(f is SupportedPlatforms) && !(f is BrandNames)).ToList() };
+            if (this.isLoaded && !this.allSelected)
+            {
+                result.Filters = Utility.CreateSearchFilterForOSAndSystems(OperatingSystemFilter.All, false, this.SelectedPlatforms).Filters;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The filters to save: those of a search, and the selected brand names that SelectSaved
+        /// gives back to the tree.
+        /// </summary>
+        public SearchFilters SelectionToSave(SearchFilters filters)
+        {
+            SearchFilters result = ApplySelection(filters);
+            if (this.isLoaded && !this.allSelected)
+            {
+                result.AddFilter(new BrandNames(false, true, this.SelectedBrandNames));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Selects in the tree the brands a saved filter names (all when it names none) and
+        /// returns the filters of its search.
+        /// </summary>
+        public SearchFilters SelectSaved(SerializedFilter filter)
+        {
+            if (!this.isLoaded)
+            {
+                this.Load(this.repositoryId);
+            }
+            BrandNames brands = filter.Filters.Filters.OfType<BrandNames>().FirstOrDefault();
+            if (brands == null)
+            {
+                this.AllSelected = true;
+            }
+            else
+            {
+                this.SelectNodesByName(brands.SelectedBrands);
+                this.SomeSelected = true;
+            }
+            return ApplySelection(filter.Filters);
         }
 
         #endregion
