@@ -19,6 +19,8 @@ namespace RMCoreLibrary.RMCore
             creationScenario.AddStep(sourceStep);
             // The line of business is chosen before the OS step, whose rule reads it.
             creationScenario.AddStep(this.GetLineofBusinessStep());
+            // The Systems step offers the systems of the brands chosen here.
+            creationScenario.AddStep(this.GetBrandingStep());
             creationScenario.AddStep(AddBundleSystemRule(this.GetOsSelectStep()));
             creationScenario.AddStep(this.GetSystemModelStep());
             CreationStep summaryStep = this.GetSummaryStep();
