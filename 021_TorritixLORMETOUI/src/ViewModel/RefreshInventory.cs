@@ -46,7 +46,7 @@ namespace Torritix.LORMETO.UI.ViewModel
             }
 
             IRepository source = Legacy2ApiBridge.OpenRepositoryFromDb(info.SourceRepository_ID);
-            var compliance = new InvCompliancePleaseWaitViewModel(inventory, source, string.Empty, repository, info.GetAllDeviceUpdates, true, false);
+            var compliance = new InvCompliancePleaseWaitViewModel(inventory, source, BundleHeader(info.Repo_Type), repository, info.GetAllDeviceUpdates, true, false);
             bool? done = new PleaseWaitDialog(compliance).ShowDialog();
             if (done != true || compliance.bError)
             {
@@ -57,6 +57,23 @@ namespace Torritix.LORMETO.UI.ViewModel
             new CreateDbRefreshInfo().UpdateInventoryXML(repositoryId, info.Host, info.VCHost, info.SourceRepository_ID, inventory.ToString());
             InventoryXML = inventory;
             NewInventoryAvailable = true;
+        }
+
+        /// <summary>
+        /// The header of the names of the bundles added, as the creation wizard of the
+        /// repository's inventory source gives it.
+        /// </summary>
+        private static string BundleHeader(int repoType)
+        {
+            switch (repoType)
+            {
+                case 1:
+                    return "OME bundle for";
+                case 2:
+                    return "vCenter plug-in bundle for";
+                default:
+                    return "Inv bundle for";
+            }
         }
 
         /// <summary>
