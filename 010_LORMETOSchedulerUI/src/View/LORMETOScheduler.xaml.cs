@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Resources;
 using LORMETOSchedulerUI.ViewModel;
 using LORMETOSchedulerUI.Helpers;
+using LORMETOSchedulerUI.BackgroundService;
 using Microsoft.Win32.TaskScheduler;
 using System.Security;
 using System.Security.Principal;

@@ -12,13 +12,13 @@ namespace LORMETOSchedulerUI.ViewModel
 {
     /// <summary>
     /// The automatic search window's model: the configuration file (search options and actions),
-    /// the schedule, and the Windows task that runs the LWDP utility with that file. The LWDP
-    /// utility reads the same file through ReadConfigFile.
+    /// the schedule, and the Windows task that runs the automatic search with that file
+    /// (BackgroundService). The search and the LWDP utility read the file through ReadConfigFile.
     /// </summary>
     public class LORMETOSchedulerViewModel : INotifyPropertyChanged
     {
         /// <summary>
-        /// The program the task runs, from the folder of this program.
+        /// The LWDP utility, which the automatic search runs from its own folder for the packs.
         /// </summary>
         public const string UtilityFileName = "LORMETOLwdpUtility.exe";
 
@@ -166,9 +166,10 @@ namespace LORMETOSchedulerUI.ViewModel
         }
 
         /// <summary>
-        /// Registers the task that runs the LWDP utility with the configuration file, starting at
-        /// the chosen date and time and repeating as chosen. Errors of the Task Scheduler (access,
-        /// logon failure) are thrown to the caller.
+        /// Registers the task that runs the automatic search (this assembly's program) with the
+        /// configuration file and the LWDP utility's options, each path only when its action is
+        /// chosen, starting at the chosen date and time and repeating as chosen. Errors of the Task
+        /// Scheduler (access, logon failure) are thrown to the caller.
         /// </summary>
         public bool ScheduleTask(string userName, SecureString password)
         {
@@ -193,12 +194,19 @@ namespace LORMETOSchedulerUI.ViewModel
             }
             trigger.StartBoundary = start;
 
-            string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, UtilityFileName);
-            string arguments = string.Format("-r \"{0}\" -w \"{1}\" -c \"{2}\" -l \"{3}\" -s",
-                Path.Combine(ConfigFileModel.CreateLocalRepoPath, "catalog.xml"), ConfigFileModel.CreateLWDPPath, ConfigFilePath, Utility.GetAppDir());
+            string program = typeof(BackgroundService.AutomaticSearch).Assembly.Location;
+            string arguments = string.Format("-c \"{0}\" -l \"{1}\" -s", ConfigFilePath, Utility.GetAppDir());
+            if (ConfigFileModel.CreateLocalRepo)
+            {
+                arguments += string.Format(" -r \"{0}\"", Path.Combine(ConfigFileModel.CreateLocalRepoPath, "catalog.xml"));
+            }
+            if (ConfigFileModel.CreateLWDP)
+            {
+                arguments += string.Format(" -w \"{0}\"", ConfigFileModel.CreateLWDPPath);
+            }
 
             TaskDefinition definition = TaskScheduler.NewTask();
-            definition.RegistrationInfo.Description = "Repository Manager automatic search: exports the local repository as light-weight deployment packs.";
+            definition.RegistrationInfo.Description = "Repository Manager automatic search: finds the latest updates of the chosen systems and builds the chosen repositories and packs.";
             definition.Triggers.Add(trigger);
             definition.Actions.Add(new ExecAction(program, arguments, Path.GetDirectoryName(program)));
             return TaskScheduler.Register(definition, userName, password) != null;
