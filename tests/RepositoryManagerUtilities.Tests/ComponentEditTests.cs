@@ -9,11 +9,15 @@ using RepositoryManager.Utilities;
 using RepositoryManager.Utilities.Filters;
 using Xunit;
 
+// The loaded-repository, selection and changed lists are static, so no two tests may run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RepositoryManagerUtilities.Tests
 {
     /// <summary>
-    /// Component edits as the component view runs them on a catalog loaded into a repository that
-    /// holds its own data; each edit marks the repository changed, and the saved catalog shows it.
+    /// Component edits as the component view runs them on a repository built from a catalog's data
+    /// set, without the database; each edit marks the repository changed, and the saved catalog
+    /// shows it.
     /// </summary>
     public class ComponentEditTests : IDisposable
     {
@@ -89,56 +93,6 @@ namespace RepositoryManagerUtilities.Tests
             IStatus status = Utility.CreateController().SaveRepository(strTarget, _repository, ref downloadManager);
             Assert.True(status.Status == eStatus.Success, status.Message);
             return Load(strTarget);
-        }
-
-        /// <summary>
-        /// ctrlComponentsContent1.RemoveComponents with the given component selected: out of its
-        /// bundles if it has any, else out of the repository.
-        /// </summary>
-        private static void RemoveSelectedComponent(string strFileName)
-        {
-            RepositoryContext.SelectedComponentIds = new List<string> { strFileName };
-            List<IComponent> lstSelected = RepositoryContext.SelectedComponents;
-            List<IBundle> lstBundles = new List<IBundle>();
-            Utility.CreateController().GetBundlesForComponents(lstSelected, ref lstBundles);
-            string strMsg = "";
-            if (lstBundles.Count > 0)
-            {
-                Assert.True(BundleOperations.RemoveComponentsFromBundles(lstSelected, lstBundles, ref strMsg), strMsg);
-            }
-            else
-            {
-                Assert.True(RepositoryOperations.RemoveComponentsFromRepository(lstSelected, LoadedRepositories.SelectedRepository, ref strMsg), strMsg);
-            }
-            ChangedRepositories.AddRepository(LoadedRepositories.SelectedRepository);
-        }
-
-        private static List<IBundle> ViewBundles(IRepository repository)
-        {
-            List<IBundle> lstBundles = new List<IBundle>();
-            string strError = "";
-            Assert.True(BundleOperations.GetBundlesForRepository(new SearchFilters(), repository, ref lstBundles, ref strError), strError);
-            return lstBundles;
-        }
-
-        [Fact]
-        public void RemoveComponentTwice_FirstLeavesItsBundle_ThenTheRepository()
-        {
-            ViewComponents(_repository);
-            RemoveSelectedComponent("nic.exe");
-
-            Assert.True(ChangedRepositories.IsChangedRepository(_repository));
-            Assert.Empty(((RepositoryController.Objects.Bundle)Assert.Single(ViewBundles(_repository))).Components);
-            Assert.Equal(new[] { "nic.exe", "tool.exe" }, ViewComponents(_repository).Select(c => c.FileName));
-
-            RemoveSelectedComponent("nic.exe");
-
-            Assert.Equal("tool.exe", Assert.Single(ViewComponents(_repository)).FileName);
-            IRepository saved = SaveAndReload();
-            Assert.Equal("tool.exe", Assert.Single(ViewComponents(saved)).FileName);
-            IBundle bundle = Assert.Single(ViewBundles(saved));
-            Assert.Equal("Bundle One", bundle.Name);
-            Assert.Empty(((RepositoryController.Objects.Bundle)bundle).Components);
         }
 
         [Fact]

@@ -138,17 +138,13 @@ namespace RepositoryController.Objects
         }
 
         /// <summary>
-        /// In service mode every read clears the list and refetches bundles from the data service;
-        /// in legacy mode the bundles are those linked through AssociateBundle.
+        /// Every read clears the list and refetches bundles from the data service. Anything added
+        /// through AssociateBundle is dropped on the next read.
         /// </summary>
         public ICollection<IBundle> Bundles
         {
             get
             {
-                if (!this.repoIdSet)
-                {
-                    return this.m_lstBundles.AsReadOnly();
-                }
                 this.m_lstBundles.Clear();
                 // Bundles are requested for this component only and are scoped to this repository.
                 // Each one gets this component's Repository.
@@ -174,7 +170,7 @@ namespace RepositoryController.Objects
         }
 
         /// <summary>
-        /// Changes only the in-memory list, which in service mode the next Bundles read rebuilds.
+        /// Changes only the in-memory list, which the next Bundles read rebuilds.
         /// </summary>
         public bool DisassociateBundle(IBundle bundleToRemove)
         {
@@ -879,7 +875,7 @@ namespace RepositoryController.Objects
 
         /// <summary>
         /// Emptying the lists makes the next OperatingSystems, Devices or Platforms read reload
-        /// from the service. In service mode Bundles reloads on every read anyway.
+        /// from the service. Bundles reloads on every read anyway.
         /// </summary>
         protected override void DoInvalidate()
         {

@@ -809,21 +809,7 @@ namespace RepositoryController.Objects
                 componentToRemove = null;
                 delSuccess = true;
             }
-            else if (componentToRemove != null)
-            {
-                // In DataSet mode the file row and the bundle contents rows naming it are removed,
-                // then every object is rebuilt from the DataSet.
-                DataRow drFile = componentToRemove.GetDataRow();
-                DataTable dtBundleContents = drFile.Table.DataSet.Tables[BRIVOVOTableRelations.BundleContentsTableName];
-                foreach (DataRow drContents in dtBundleContents.Select("FileName='" + componentToRemove.FileName + "'"))
-                {
-                    dtBundleContents.Rows.Remove(drContents);
-                }
-                drFile.Table.Rows.Remove(drFile);
-                RegenerateObjectStructure();
-                componentToRemove = null;
-                delSuccess = true;
-            }
+            // DataSet-mode repositories are never changed here and always get false back.
             return delSuccess;
         }
 
@@ -840,16 +826,9 @@ namespace RepositoryController.Objects
                 bundleApiData.Id = bundleToRemove.BundleId;
 
                 dataServiceAPI.DeleteBundle(bundleApiData, repositoryApiId);
-                // Unlike RemoveComponent, the bundle keeps its Repository reference.
+                // Unlike RemoveComponent, the bundle keeps its Repository reference, and DataSet
+                // mode does nothing and gives no result.
                 BundleDict.Remove(bundleToRemove.BundleId.ToString());
-            }
-            else if (bundleToRemove != null)
-            {
-                // In DataSet mode the bundle row is removed, then every object is rebuilt from the
-                // DataSet, which drops the bundle from BundleDict.
-                DataRow drBundle = bundleToRemove.GetDataRow();
-                drBundle.Table.Rows.Remove(drBundle);
-                RegenerateObjectStructure();
             }
         }
 
@@ -1274,16 +1253,6 @@ namespace RepositoryController.Objects
             }
         }
 
-        /// <summary>
-        /// Makes this a repository that holds the given data itself, no longer bound to the data
-        /// service.
-        /// </summary>
-        internal void LoadDataSet(DataSet dsData)
-        {
-            repoIdSet = false;
-            InitRepo(dsData);
-        }
-
         private void RegenerateObjectStructure()
         {
             // Bundles and components are invalidated, while platforms, OSes and devices keep their
@@ -1398,6 +1367,8 @@ namespace RepositoryController.Objects
 
             foreach (IComponent component in staleComponents)
             {
+                // DisassociateComponent also calls the data service, even when the repository is
+                // in DataSet mode.
                 bundleParam.DisassociateComponent(component);
             }
         }
@@ -2168,23 +2139,12 @@ namespace RepositoryController.Objects
 
             public bool DisassociateComponent(IComponent componentToRemove)
             {
-                if (repoIdSet)
-                {
-                    DataServiceApi dataServiceAPI = DataServiceApi.Instance;
-                    ComponentApiData componentApiData = new ComponentApiData();
-                    componentApiData.Id = componentToRemove.ID;
-                    dataServiceAPI.RemoveComponentFromBundle(componentApiData, BundleId);
-                }
-                else
-                {
-                    // In DataSet mode the contents row that AddComponent adds is removed.
-                    DataTable dtBundleContents = GetDataRow().Table.DataSet.Tables[BRIVOVOTableRelations.BundleContentsTableName];
-                    foreach (DataRow drContents in dtBundleContents.Select("BundleID='" + ID + "' AND FileName='" + componentToRemove.FileName + "'"))
-                    {
-                        dtBundleContents.Rows.Remove(drContents);
-                    }
-                    ((Component)componentToRemove).DisassociateBundle(this);
-                }
+                DataServiceApi dataServiceAPI = DataServiceApi.Instance;
+                ComponentApiData componentApiData = new ComponentApiData();
+                componentApiData.Id = componentToRemove.ID;
+                // Always calls the service, even for a DataSet-mode bundle where BundleId is
+                // Guid.Empty.
+                dataServiceAPI.RemoveComponentFromBundle(componentApiData, BundleId);
                 m_lstComponents.Remove(componentToRemove);
                 return true;
             }
@@ -2867,12 +2827,8 @@ namespace RepositoryController.Objects
                 }
                 set
                 {
-                    if (repoIdSet)
-                    {
-                        Repository.dataServiceApi.ChangeBundleReleaseId(bundleApiId, value);
-                        return;
-                    }
-                    UpdateID(value);
+                    // Always calls the service, even in DataSet mode.
+                    Repository.dataServiceApi.ChangeBundleReleaseId(bundleApiId, value);
                 }
             }
 
@@ -2947,11 +2903,9 @@ namespace RepositoryController.Objects
                         // service here.
                         bundleApiData.Name = value;
                     }
-                    // In DataSet mode there is no service row, so the bundle's catalog row is set.
-                    DataRow drRow = dataRow ?? ((DataRowWrapper)this).GetDataRow();
-                    if (drRow != null)
+                    if (dataRow != null)
                     {
-                        drRow["Display"] = value;
+                        dataRow["Display"] = value;
                     }
                 }
             }
@@ -3006,10 +2960,9 @@ namespace RepositoryController.Objects
                         }
                         bundleApiData.VendorVersion = value;
                     }
-                    DataRow drRow = dataRow ?? ((DataRowWrapper)this).GetDataRow();
-                    if (drRow != null)
+                    if (dataRow != null)
                     {
-                        drRow["BundleVersion"] = value;
+                        dataRow["BundleVersion"] = value;
                     }
                 }
             }

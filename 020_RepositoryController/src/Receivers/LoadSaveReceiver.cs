@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using DownloadManager;
 using Interfaces.Applications.Objects;
 using ObteRel;
+using RMDataServiceLibrary.DataServiceAPI;
 using RepositoryController.Objects;
 using RollingLog;
 using Utilities;
@@ -120,7 +122,7 @@ namespace RepositoryController.Receivers
             try
             {
                 DataSet dsData = ReadCatalog(strCatalogURI);
-                SetRepositoryData(dsData, dtBundleSizes, dtComponentSizes, ref repository);
+                SetRepositoryData(strCatalogURI, dsData, dtBundleSizes, dtComponentSizes, ref repository);
                 return new CommandStatus(eStatus.Success);
             }
             catch (Exception e)
@@ -159,7 +161,7 @@ namespace RepositoryController.Receivers
                     }
                     BRIVOVOUtilities.SetCatalogURI(strTarget, dsData);
                     BRIVOVORepositoryWriter.UpdateBaseLocations(dsData);
-                    SetRepositoryData(dsData, null, null, ref repository);
+                    SetRepositoryData(strLocalFile, dsData, null, null, ref repository);
                 }
                 return new CommandStatus(eStatus.Success);
             }
@@ -198,10 +200,11 @@ namespace RepositoryController.Receivers
         }
 
         /// <summary>
-        /// Adds the size tables to the catalog data and puts it into the repository, which then
-        /// holds its data itself rather than in the data service; a null repository is created.
+        /// Adds the size tables to the catalog data and puts it into the repository: the catalog
+        /// file is merged into the repository's database record and the repository keeps the data
+        /// set, as a new empty repository does. A null repository is built from the data set alone.
         /// </summary>
-        private void SetRepositoryData(DataSet dsData, DataTable dtBundleSizes, DataTable dtComponentSizes, ref IRepository repository)
+        private void SetRepositoryData(string strCatalogFile, DataSet dsData, DataTable dtBundleSizes, DataTable dtComponentSizes, ref IRepository repository)
         {
             if (dtComponentSizes == null)
             {
@@ -225,11 +228,12 @@ namespace RepositoryController.Receivers
             if (repo == null)
             {
                 repository = new Repository(dsData);
+                return;
             }
-            else
-            {
-                repo.LoadDataSet(dsData);
-            }
+            DataServiceApi dataServiceApi = DataServiceApi.Instance;
+            string strFullPath = Path.GetFullPath(strCatalogFile);
+            dataServiceApi.MergeCatalog(strFullPath, repo.repositoryApiId, RepoCode.None, false, dataServiceApi.GetSourcePublishDate(strFullPath), CancellationToken.None);
+            repo.SetData(dsData);
         }
 
         /// <summary>
