@@ -226,16 +226,16 @@ namespace RepositoryManager.CreateRepositoryWizard
         }
 
         /// <summary>
-        /// Runs only after InitControls has consumed DirtyFlag. Loading happens only when
-        /// m_Repository no longer matches ImportData.Repository; the radio and list handlers null
-        /// m_Repository to force this.
+        /// Runs only after InitControls has consumed DirtyFlag. Loading happens when no repository
+        /// has been loaded for the chosen source yet or m_Repository no longer matches
+        /// ImportData.Repository; the radio and list handlers null m_Repository to force this.
         /// </summary>
         private void parent_NextButtonPressed(CancelEventArgs e)
         {
             if (!m_importData.DirtyFlag)
             {
                 IRepository repository = null;
-                if ((m_Repository != m_importData.Repository))
+                if ((m_Repository == null) || (m_Repository != m_importData.Repository))
                 {
                     // Already-loaded repositories are reused without the wait dialog: the global
                     // set first, then this page's cache.
