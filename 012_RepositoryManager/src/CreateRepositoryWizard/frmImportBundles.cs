@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Interfaces.Applications.Objects;
 using RepositoryManager.Utilities;
+using RepositoryManager.Utilities.Filters;
 
 namespace RepositoryManager.CreateRepositoryWizard
 {
@@ -62,7 +65,11 @@ namespace RepositoryManager.CreateRepositoryWizard
                         return;
                     }
                 }
-                // The bundles page reloads its list when it sees DirtyFlag.
+                // The source's bundles, from which the bundles page picks the most recent and
+                // custom ones; it reloads its list when it sees DirtyFlag.
+                string strError = "";
+                m_importData.Bundles = new List<IBundle>();
+                BundleOperations.GetBundlesForRepository(new SearchFilters(), m_importData.Repository, ref m_importData.Bundles, ref strError);
                 m_importData.DirtyFlag = true;
                 btnSelectRepository.Image = Properties.Resources.Check;
                 ShowPage(m_ctrlSelectBundles, btnSelectBundles, btnSelectRepository);

@@ -47,7 +47,7 @@ namespace RepositoryManager.ExportComponentsWizard
         PleaseWait waitWindow;
 
         // List to store validation results for repository
-        private List<Interfaces.Applications.Objects.IBundleValidation> m_lstValidationResults;
+        private List<Interfaces.Applications.Objects.IBundleValidation> m_lstValidationResults = new List<Interfaces.Applications.Objects.IBundleValidation>();
 
 
         // for event handler

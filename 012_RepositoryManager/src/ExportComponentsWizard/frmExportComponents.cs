@@ -74,7 +74,7 @@ namespace RepositoryManager.ExportComponentsWizard
 
         PleaseWait waitWindow;
 
-        List<IBundleValidation> m_lstValidationResults;
+        List<IBundleValidation> m_lstValidationResults = new List<IBundleValidation>();
 
         public frmExportComponents(Form parent, ref ExportData exportData)
         {
