@@ -30,9 +30,10 @@ namespace RepositoryController.Commands
             m_strTarget = strTargetDir;
             m_lstFileAssets = lstSaveMesSment;
             //Create a download manager for the files selected from UI
-            downloadManager = importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
             // The cast requires the receiver to return the concrete DownloadManager class.
-            m_downloadManager = (DownloadManager.DownloadManager)downloadManager;
+            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
+            // The receiver downloads the files itself, so the caller watches the receiver.
+            downloadManager = importExportReceiver;
         }
 
         /// <summary>
@@ -46,8 +47,9 @@ namespace RepositoryController.Commands
             ICollection<IFileAsset> lstSaveMesSment = lstComponents.ConvertAll<IFileAsset>(TypeConverter.ArbitraryCast<IComponent, IFileAsset>());
             m_strTarget = strTargetDir;
             m_lstFileAssets = lstSaveMesSment;
-            downloadManager = importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
-            m_downloadManager = (DownloadManager.DownloadManager)downloadManager;
+            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
+            // The receiver downloads the files itself, so the caller watches the receiver.
+            downloadManager = importExportReceiver;
         }
 
         /// <summary>
@@ -62,8 +64,9 @@ namespace RepositoryController.Commands
             m_lstFileAssets = lstFileAssets;
             m_strTarget = strTargetDir;
             //Create a download manager for the files selected from UI
-            downloadManager = importExportReceiver.CreateDownloadManager(strTargetDir, lstFileAssets);
-            m_downloadManager = (DownloadManager.DownloadManager)downloadManager;
+            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstFileAssets);
+            // The receiver downloads the files itself, so the caller watches the receiver.
+            downloadManager = importExportReceiver;
         }
 
         #region ICommand Members

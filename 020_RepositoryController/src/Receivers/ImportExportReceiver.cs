@@ -20,9 +20,10 @@ using System.Xml.Linq;
 namespace RepositoryController.Receivers
 {
     /// <summary>
-    /// Receiver for importing components and exporting files, scripts and drivers.
+    /// Receiver for importing components and exporting files, scripts and drivers. It downloads
+    /// the exported files itself, so it is the download manager its callers watch.
     /// </summary>
-    public class ImportExportReceiver
+    public class ImportExportReceiver : IDownloadManager
     {
         private List<IComponent> exportDriverResults;
         private int totalSteps;
@@ -561,6 +562,21 @@ namespace RepositoryController.Receivers
             get
             {
                 return m_dicErrors;
+            }
+        }
+
+        /// <summary>
+        /// The source paths of the files whose download failed and that are not retried or
+        /// ignored yet.
+        /// </summary>
+        public List<string> FailedFiles
+        {
+            get
+            {
+                lock (this)
+                {
+                    return m_dicErrors.Keys.Select(file => file.FullPath).ToList();
+                }
             }
         }
 
