@@ -63,6 +63,8 @@ namespace RepositoryManager
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoSize = true;
+            this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowOnly;
             this.ClientSize = new System.Drawing.Size(384, 101);
             this.ControlBox = false;
             this.Controls.Add(this.btnCancel);
@@ -70,6 +72,7 @@ namespace RepositoryManager
             this.Controls.Add(this.lblProgress);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "frmDownload";
+            this.Padding = new System.Windows.Forms.Padding(0, 0, 0, 12);
             this.ShowInTaskbar = false;
             this.Text = "Downloading";
             this.Load += new System.EventHandler(this.frmDownload_Load);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Interfaces.Applications.Objects;
 using RepositoryManager.Utilities;
@@ -7,12 +9,19 @@ namespace RepositoryManager
 {
     /// <summary>
     /// Progress dialog over a download manager whose downloads are already running. It closes with
-    /// OK when every download finished without error, Abort when some failed, Cancel when the user
-    /// cancelled.
+    /// OK when every download finished without error or the failed ones were ignored, Abort when
+    /// the user gave up failed ones, Cancel when the user cancelled.
     /// </summary>
     public partial class frmDownload : Form
     {
         private IDownloadManager m_downloadManager;
+        private readonly List<IFileAsset> m_lstIgnored = new List<IFileAsset>();
+
+        /// <summary>
+        /// The finished count when the awaited downloads began, and how many they are (-1: all).
+        /// </summary>
+        private int m_iMark;
+        private int m_iAwaited = -1;
         private Form m_parent;
 
         public frmDownload(IDownloadManager downloadManager, eDownloadOptions options, IRepository repository, Form parent)
@@ -50,7 +59,10 @@ namespace RepositoryManager
         }
 
         /// <summary>
-        /// Shows "n of m files" and closes once the count of finished downloads reaches the total.
+        /// Shows "n of m files". A file that failed counts as finished, whether or not the manager
+        /// also counts it among CurrentDownloads; once the awaited files have finished, the failed
+        /// ones are listed and the user retries, ignores or gives them up. The dialog closes with
+        /// OK when no failure is left but those ignored.
         /// </summary>
         private void UpdateProgress()
         {
@@ -59,21 +71,54 @@ namespace RepositoryManager
             progressBar.Maximum = Math.Max(iTotal, 1);
             progressBar.Value = iCurrent;
             lblProgress.Text = String.Format("Downloaded {0} of {1} file(s)", iCurrent, iTotal);
-            if (iCurrent < iTotal)
+            if (FinishedCount() - m_iMark < (m_iAwaited < 0 ? iTotal : m_iAwaited))
             {
                 return;
             }
             progressTimer.Stop();
-            if (m_downloadManager.Errors.Count > 0)
+            List<IFileAsset> lstFailed = m_downloadManager.Errors.Keys.Where(file => !m_lstIgnored.Contains(file)).ToList();
+            if (lstFailed.Count == 0)
             {
-                MessageBox.Show("The following file(s) could not be downloaded:\r\n" + String.Join("\r\n", m_downloadManager.FailedFiles.ToArray()) +
-                    "\r\n\r\n" + m_downloadManager.GetLastErrorMessage(), "Download Failure", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            DialogResult answer = MessageBox.Show("The following file(s) could not be downloaded:\r\n" + String.Join("\r\n", lstFailed.Select(file => file.FullPath).ToArray()) +
+                "\r\n\r\n" + m_downloadManager.GetLastErrorMessage(), "Download Failure", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
+            if (answer == DialogResult.Abort)
+            {
                 DialogResult = DialogResult.Abort;
+                return;
+            }
+            int iBefore = FinishedCount();
+            foreach (IFileAsset file in lstFailed)
+            {
+                if (answer == DialogResult.Retry)
+                {
+                    m_downloadManager.Retry(file);
+                }
+                else
+                {
+                    m_downloadManager.Ignore(file);
+                    m_lstIgnored.Add(file);
+                }
+            }
+            if (answer == DialogResult.Retry)
+            {
+                // From now on the retried files are awaited.
+                m_iMark = FinishedCount();
+                m_iAwaited = lstFailed.Count;
             }
             else
             {
-                DialogResult = DialogResult.OK;
+                // The ignored files stay finished.
+                m_iMark += FinishedCount() - iBefore;
             }
+            progressTimer.Start();
+        }
+
+        private int FinishedCount()
+        {
+            return m_downloadManager.CurrentDownloads + m_downloadManager.Errors.Count;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

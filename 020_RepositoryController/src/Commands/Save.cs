@@ -193,7 +193,7 @@ namespace RepositoryController.Commands
 
         public void Ignore(IFileAsset component)
         {
-            // do nothing
+            loadSaveReceiver.Ignore(component.FullPath);
         }
 
         public IStatus AlternateAction()

@@ -335,9 +335,13 @@ namespace RepositoryController.Receivers
             }
         }
 
+        /// <summary>
+        /// The catalog is written once every file is downloaded, or the files that failed are
+        /// ignored (Cancelled).
+        /// </summary>
         private void DownloadsCompleted(IStatus status)
         {
-            if (status.Status == eStatus.Success)
+            if (status.Status == eStatus.Success || status.Status == eStatus.Cancelled)
             {
                 WriteCatalog();
             }
@@ -509,6 +513,18 @@ namespace RepositoryController.Receivers
             if (asset != null)
             {
                 m_downloads.Retry(asset);
+            }
+        }
+
+        /// <summary>
+        /// Leaves out the listed file with the given source path, whose download failed.
+        /// </summary>
+        public void Ignore(string strFullPath)
+        {
+            IFileAsset asset = m_dicDownloadFiles.Keys.FirstOrDefault(file => file.FullPath == strFullPath);
+            if (asset != null)
+            {
+                m_downloads.Ignore(asset);
             }
         }
 
