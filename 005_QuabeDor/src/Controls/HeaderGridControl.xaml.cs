@@ -14,9 +14,15 @@ namespace QuabeDor
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Save is offered only when a repository is selected.
+        /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            LoadedRepositories.SaveSelected();
+            if (LoadedRepositories.SelectedRepository != null)
+            {
+                LoadedRepositories.SaveSelected();
+            }
         }
 
         private void btnHelp_Click(object sender, RoutedEventArgs e)
