@@ -105,6 +105,7 @@ namespace RepositoryManager
             this.Controls.Add(this.btYes);
             this.Controls.Add(this.btNo);
             this.Controls.Add(this.checkBoxDoNotShow);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmBundleDisclaimer";
             this.Text = "Bundle Disclaimer";
             this.Load += new System.EventHandler(this.frmBundleDisclaimer_Load);

@@ -103,6 +103,7 @@ namespace RepositoryManager
             this.Controls.Add(this.btYes);
             this.Controls.Add(this.btNo);
             this.Controls.Add(this.checkBoxDoNotShow);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmClientBundleDisclaimer";
             this.Text = "Bundle Disclaimer";
             this.Load += new System.EventHandler(this.frmBundleDisclaimer_Load);

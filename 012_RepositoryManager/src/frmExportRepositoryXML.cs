@@ -292,6 +292,7 @@ namespace RepositoryManager
             this.Controls.Add(this.lblComparisonRepository);
             this.Controls.Add(this.lblBaseRepository);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
+            this.Icon = (Icon)resources.GetObject("$this.Icon");
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmExportRepositoryXML";

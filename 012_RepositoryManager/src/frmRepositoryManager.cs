@@ -1666,6 +1666,7 @@ namespace RepositoryManager
             this.ClientSize = new System.Drawing.Size(792, 566);
             this.Controls.Add(this.mastHeadHost);
             this.Controls.Add(this.splitContainer1);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmRepositoryManager";
             this.Text = "Torritix Repository Manager";
             this.Load += new System.EventHandler(this.frmRepositoryManager_Load);

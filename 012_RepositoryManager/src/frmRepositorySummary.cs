@@ -521,6 +521,7 @@ namespace RepositoryManager
 			this.Controls.Add(this.panel3);
 			this.Controls.Add(this.panel1);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
+			this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "frmRepositorySummary";

@@ -940,6 +940,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             this.Controls.Add( this.ctrlPanel );
             this.Controls.Add( this.groupBox2 );
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Icon = (System.Drawing.Icon)resources.GetObject( "$this.Icon" );
             this.MaximizeBox = false;
             this.Name = "frmCreateRepository";
             this.Text = "Create/Load a Repository";

@@ -76,6 +76,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.lbComponents);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmViewUnAssignedComponents";
