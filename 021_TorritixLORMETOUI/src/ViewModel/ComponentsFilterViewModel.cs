@@ -1,11 +1,6 @@
 using System.Collections.Generic;
-using System.Windows.Input;
 using Interfaces.Applications.Objects;
-using RepositoryManager.Utilities;
-using RepositoryManager.Utilities.Filters;
-using Torritix.LORMETO.UI.Core;
 using Torritix.LORMETO.UI.DataAccess;
-using Torritix.LORMETO.UI.Helpers;
 
 namespace Torritix.LORMETO.UI.ViewModel
 {
@@ -13,119 +8,22 @@ namespace Torritix.LORMETO.UI.ViewModel
     /// The search filters of a repository's components tab; a search shows in the tab only the
     /// components the filters let through, of the bundles chosen when there are some.
     /// </summary>
-    public class ComponentsFilterViewModel : WorkspaceViewModel
+    public class ComponentsFilterViewModel : SearchFilterPaneViewModel
     {
         private readonly AllComponentsViewModel _owner;
-        private readonly IRepositoryDataStore _repositoryDataStore;
-        private FilterBrandingViewModel _branding;
-        private SerializedFilter _selectedSavedFilter;
         private List<IBundle> _bundles;
         private bool _onlyUnassigned;
 
-        public ComponentsFilterViewModel(AllComponentsViewModel owner, IRepositoryDataStore repositoryDataStore) : base(false)
+        public ComponentsFilterViewModel(AllComponentsViewModel owner, IRepositoryDataStore repositoryDataStore) : base(false, () => owner.Repository.Id, repositoryDataStore)
         {
             _owner = owner;
-            _repositoryDataStore = repositoryDataStore;
             DisplayName = "Component Filters";
-            Filters = new SearchFilters();
-        }
-
-        public SearchFilters Filters { get; private set; }
-
-        /// <summary>
-        /// The brand and platform tree of the repository; its selection is the platform criterion
-        /// of a search.
-        /// </summary>
-        public FilterBrandingViewModel Branding
-        {
-            get { return _branding ?? (_branding = new FilterBrandingViewModel { IsComponent = true, RepositoryId = _owner.Repository.Id }); }
-        }
-
-        public List<SerializedFilter> SavedFilters
-        {
-            get { return _repositoryDataStore.GetSavedFilters(false); }
-        }
-
-        /// <summary>
-        /// Choosing a saved filter applies it: its brands are selected in the tree and it searches.
-        /// </summary>
-        public SerializedFilter SelectedSavedFilter
-        {
-            get { return _selectedSavedFilter; }
-            set
-            {
-                _selectedSavedFilter = value;
-                OnPropertyChanged("SelectedSavedFilter");
-                if (value != null)
-                {
-                    Filters = Branding.SelectSaved(value);
-                    OnPropertyChanged("Filters");
-                    DoSearch();
-                }
-            }
-        }
-
-        /// <summary>
-        /// Saves the current filter, the tree's selection with it, under a name the user gives.
-        /// </summary>
-        public ICommand SaveFilterCommand
-        {
-            get
-            {
-                return new RelayCommand(p =>
-                {
-                    if (WinformAccess.ShowSaveFilterWindow(false, new SerializedFilter("", "", Branding.SelectionToSave(Filters))))
-                        OnPropertyChanged("SavedFilters");
-                });
-            }
-        }
-
-        public ICommand SearchCommand
-        {
-            get { return new RelayCommand(p => DoSearch()); }
-        }
-
-        public ICommand ClearCommand
-        {
-            get
-            {
-                return new RelayCommand(p =>
-                {
-                    Filters = new SearchFilters();
-                    if (Branding.IsLoaded)
-                        Branding.AllSelected = true;
-                    _selectedSavedFilter = null;
-                    OnPropertyChanged("SelectedSavedFilter");
-                    OnPropertyChanged("Filters");
-                    DoSearch();
-                });
-            }
-        }
-
-        /// <summary>
-        /// Opens the saved search filters for review, renaming and deletion.
-        /// </summary>
-        public ICommand ManageFiltersCommand
-        {
-            get
-            {
-                return new RelayCommand(p =>
-                {
-                    WinformAccess.ShowManageFiltersWindow(false);
-                    OnPropertyChanged("SavedFilters");
-                });
-            }
-        }
-
-        public override void EnsureDataAvailable()
-        {
-            OnPropertyChanged("Filters");
         }
 
         /// <summary>
         /// Searches again with the bundles last chosen.
         /// </summary>
-        public void DoSearch()
+        public override void DoSearch()
         {
             DoComponentSearch(_bundles, _onlyUnassigned);
         }
@@ -142,9 +40,7 @@ namespace Torritix.LORMETO.UI.ViewModel
             IRepository repository = _owner.Repository.RepositoryObject;
             if (repository == null && bundles == null)
                 return;
-            Filters = Branding.ApplySelection(Filters);
-            OnPropertyChanged("Filters");
-            List<IComponent> components = _repositoryDataStore.GetComponents(repository, Filters, bundles, onlyUnassigned);
+            List<IComponent> components = RepositoryDataStore.GetComponents(repository, ApplyBranding(), bundles, onlyUnassigned);
             _owner.FilterData(components ?? new List<IComponent>());
         }
     }
