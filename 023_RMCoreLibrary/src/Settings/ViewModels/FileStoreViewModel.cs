@@ -27,7 +27,7 @@ namespace RMCoreLibrary.Settings.ViewModels
         /// </summary>
         private static readonly string[] PendingJobStates = { "QUEUED", "Processing", "Stopping" };
 
-        private readonly CancellationTokenSource cancelSource = new CancellationTokenSource();
+        private CancellationTokenSource cancelSource = new CancellationTokenSource();
         private string newLocation;
         private volatile string rollingMessage = string.Empty;
         private volatile int progressValue;
@@ -135,11 +135,14 @@ namespace RMCoreLibrary.Settings.ViewModels
             IsComplete = false;
             ErrorMessage = null;
             string target = NewLocation;
+            cancelSource.Dispose();
+            cancelSource = new CancellationTokenSource();
+            CancellationToken token = cancelSource.Token;
             work = Task.Factory.StartNew(() =>
             {
                 try
                 {
-                    MoveFileStore(CurrentLocation, target, cancelSource.Token);
+                    MoveFileStore(CurrentLocation, target, token);
                     RollingMessage = FileStoreMessages.MoveSuccess;
                 }
                 catch (OperationCanceledException)
