@@ -102,9 +102,11 @@ namespace LORMETOSchedulerUI.Tests
                 catalog.SoftwareComponent.Select(c => c.path).OrderBy(p => p));
             Assert.Equal("2.1", catalog.SoftwareComponent.Single(c => c.path == "BIOS_AAA01_WN64_2.1.EXE").vendorVersion);
 
-            // Each package was fetched, and refused by the signature check (off Windows).
+            // Each package was fetched, and refused by the signature check (off Windows); the
+            // Linux package's signature file was fetched too and lies where the package goes.
             Assert.Contains("folder01/bios_aaa01_wn64_2.1.exe", _site.Requests);
-            Assert.Equal(new[] { "catalog.xml" }, Files(Repo));
+            Assert.Contains("folder01/nic_bbb02_ln64_1.5.bin.sign", _site.Requests);
+            Assert.Equal(new[] { "catalog.xml", "NIC_BBB02_LN64_1.5.BIN.sign" }, Files(Repo));
 
             // The LWDP utility read each model's list (and used it up) for its packs.
             string pack = Pack();

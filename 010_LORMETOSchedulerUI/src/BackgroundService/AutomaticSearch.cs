@@ -19,7 +19,6 @@ using RMDataServiceLibrary.CatalogParser;
 using RMDataServiceLibrary.RMDatabase.Read;
 using RMDataServiceLibrary.RMDataStructure;
 using RollingLog;
-using Torritix.LORMETO.UI.Core;
 
 namespace LORMETOSchedulerUI.BackgroundService
 {
@@ -201,7 +200,8 @@ namespace LORMETOSchedulerUI.BackgroundService
 
         /// <summary>
         /// Writes each list and the repository's catalog into the folder, then downloads each
-        /// component there through its signature check; a file the check refuses is left out.
+        /// component there through its signature check, a file the check refuses is left out, and
+        /// each Linux package's signature file beside it.
         /// </summary>
         public void WriteRepository(string folder, Dictionary<string, List<LatestComponent>> lists)
         {
@@ -240,12 +240,23 @@ namespace LORMETOSchedulerUI.BackgroundService
             Secure secure = new Secure { DisableFileSecurityWarning = true };
             foreach (LatestComponent component in components)
             {
-                Write("Downloading: " + component.FileLink);
-                Token token = new Downloader(secure).DownloadFile(component.FileLink, Path.Combine(folder, component.FileName));
-                if (token == null || token.Result != Result.Success)
+                Download(component.FileLink, Path.Combine(folder, component.FileName), secure);
+                // A Linux package's signature file goes beside it, under the name the LWDP utility
+                // copies; like Support Files' download, it has no signature of its own to check.
+                if (!string.IsNullOrEmpty(component.SignFileLink))
                 {
-                    Write("Not downloaded: " + (token == null ? component.FileLink : token.Message));
+                    Download(component.SignFileLink, Path.Combine(folder, component.FileName + ".sign"), new UnSecure());
                 }
+            }
+        }
+
+        private void Download(string link, string file, ISecurity security)
+        {
+            Write("Downloading: " + link);
+            Token token = new Downloader(security).DownloadFile(link, file);
+            if (token == null || token.Result != Result.Success)
+            {
+                Write("Not downloaded: " + (token == null ? link : token.Message));
             }
         }
 
@@ -290,30 +301,12 @@ namespace LORMETOSchedulerUI.BackgroundService
             bool started = false;
             try
             {
-                jobs.StartServices(!Configuration.ServerMode);
+                // Only this job runs here: the jobs queue of a running program keeps its own.
+                jobs.StartWorker(!Configuration.ServerMode);
                 started = true;
 
-                // Submitting announces the new job on this thread; the running jobs announce
-                // theirs on others.
-                Guid jobId = Guid.Empty;
-                int thread = Thread.CurrentThread.ManagedThreadId;
-                SharedUIEvents.MyJobDelegate submitted = (id, progress) =>
-                {
-                    if (jobId == Guid.Empty && Thread.CurrentThread.ManagedThreadId == thread)
-                    {
-                        jobId = id;
-                    }
-                };
-                SharedUIEvents.OnJobUpdate += submitted;
-                try
-                {
-                    jobs.SubmitSupportFilesExport(repositories, name, "Updates found by the automatic search on " + DateTime.Now,
-                        links, modelFiles, false, false);
-                }
-                finally
-                {
-                    SharedUIEvents.OnJobUpdate -= submitted;
-                }
+                Guid jobId = jobs.SubmitSupportFilesExport(repositories, name, "Updates found by the automatic search on " + DateTime.Now,
+                    links, modelFiles, false, false);
                 if (jobId == Guid.Empty)
                 {
                     Write("The import could not be added to the Jobs Queue.");

@@ -45,13 +45,6 @@ namespace JobManager.JobService
         /// </summary>
         public void StartServices(bool isClientMode)
         {
-            _isClientMode = isClientMode;
-            _stopping = false;
-            RepositoryController.Commands.ExportLWDPFromXML.OncheckConnection += CheckConnection;
-            RepositoryController.Commands.ExportRawDriverPack.OncheckConnection += CheckConnection;
-            LinuxIsoCreation.LinuxIsoCreator.OncheckConnection += CheckConnection;
-            SuuCreation.SuuCreator.OncheckConnection += CheckConnection;
-
             foreach (JobCoreModel job in new ReadDbJobs().ReadAllJobs()
                 .Where(j => (j.JobType ?? string.Empty).StartsWith(ClientPrefix) == isClientMode)
                 .OrderBy(j => j.SubmittedTime))
@@ -65,6 +58,22 @@ namespace JobManager.JobService
                     SetStatus(job.JobId, JobStatusField.Stopped, "Stopped when the application was closed.", 0);
                 }
             }
+
+            StartWorker(isClientMode);
+        }
+
+        /// <summary>
+        /// Starts the worker for the jobs submitted to this service only; the other jobs of the
+        /// database are left as they are.
+        /// </summary>
+        public void StartWorker(bool isClientMode)
+        {
+            _isClientMode = isClientMode;
+            _stopping = false;
+            RepositoryController.Commands.ExportLWDPFromXML.OncheckConnection += CheckConnection;
+            RepositoryController.Commands.ExportRawDriverPack.OncheckConnection += CheckConnection;
+            LinuxIsoCreation.LinuxIsoCreator.OncheckConnection += CheckConnection;
+            SuuCreation.SuuCreator.OncheckConnection += CheckConnection;
 
             _worker = new Thread(ProcessQueue) { IsBackground = true, Name = "JobProcessorService" };
             _worker.Start();
@@ -217,9 +226,10 @@ namespace JobManager.JobService
 
         /// <summary>
         /// Imports the support-site files into the chosen repositories, or into a new one, and
-        /// optionally bundles them per system model and replaces older files.
+        /// optionally bundles them per system model and replaces older files. Returns the job's id,
+        /// or an empty id when the job could not be recorded.
         /// </summary>
-        public void SubmitSupportFilesExport(List<Guid> repositoryIds, string newRepositoryName, string newRepositoryDescription,
+        public Guid SubmitSupportFilesExport(List<Guid> repositoryIds, string newRepositoryName, string newRepositoryDescription,
             List<string> fileLinks, Dictionary<string, List<LatestComponent>> modelFiles, bool createNewBundle, bool replaceFiles)
         {
             var models = new XElement("Models", modelFiles.Select(model => new XElement("Model",
@@ -237,7 +247,7 @@ namespace JobManager.JobService
                 { "ReplaceFiles", replaceFiles.ToString() },
                 { "Models", models.ToString() }
             };
-            Submit(JobKind.ExportSupportFiles, "Support Files Export",
+            return Submit(JobKind.ExportSupportFiles, "Support Files Export",
                 repositoryIds.Count == 1 ? repositoryIds[0] : Guid.Empty, null, null, param, LinkFiles(fileLinks));
         }
 
@@ -245,7 +255,7 @@ namespace JobManager.JobService
 
         #region Queue
 
-        private void Submit(JobKind kind, string name, Guid repositoryId, string catalogXml, string readMe,
+        private Guid Submit(JobKind kind, string name, Guid repositoryId, string catalogXml, string readMe,
             Dictionary<string, string> param, Dictionary<Guid, string> files, Guid jobId = default(Guid))
         {
             if (jobId == Guid.Empty)
@@ -268,7 +278,7 @@ namespace JobManager.JobService
             if (!dbJob.CreateJob(job))
             {
                 RollingTrace.TraceError("The job could not be added to the Jobs Queue: " + name);
-                return;
+                return Guid.Empty;
             }
             dbJob.CreateJobParams(jobId, catalogXml ?? string.Empty, WriteParams(param), readMe ?? string.Empty);
             if (files.Count > 0)
@@ -277,6 +287,7 @@ namespace JobManager.JobService
 
             SharedUIEvents.UpdateJobStatus(jobId, 0);
             Enqueue(jobId);
+            return jobId;
         }
 
         private void Enqueue(Guid jobId)
