@@ -18,16 +18,21 @@ namespace RepositoryManager
         private readonly List<IFileAsset> m_lstIgnored = new List<IFileAsset>();
 
         /// <summary>
-        /// The finished count when the awaited downloads began, and how many they are (-1: all).
+        /// The download managers of 006 and 016 count every outcome among CurrentDownloads, a
+        /// failed file included. 020's receivers (the save's, the download to a folder's) count a
+        /// failed file there only once it is retried or ignored, but one that ended Cancelled, as a
+        /// refused signature does, at once while listing it in Errors too, and once more when it is
+        /// retried or ignored: those second counts are kept in m_iCountedTwice.
         /// </summary>
-        private int m_iMark;
-        private int m_iAwaited = -1;
+        private readonly bool m_bFailuresCountedLater;
+        private int m_iCountedTwice;
         private Form m_parent;
 
         public frmDownload(IDownloadManager downloadManager, eDownloadOptions options, IRepository repository, Form parent)
         {
             InitializeComponent();
             m_downloadManager = downloadManager;
+            m_bFailuresCountedLater = downloadManager is RepositoryController.Receivers.ImportExportReceiver || downloadManager is RepositoryController.Commands.Save;
             m_parent = parent;
             switch (options)
             {
@@ -59,10 +64,9 @@ namespace RepositoryManager
         }
 
         /// <summary>
-        /// Shows "n of m files". A file that failed counts as finished, whether or not the manager
-        /// also counts it among CurrentDownloads; once the awaited files have finished, the failed
-        /// ones are listed and the user retries, ignores or gives them up. The dialog closes with
-        /// OK when no failure is left but those ignored.
+        /// Shows "n of m files". Once every file has finished, the failed ones are listed and the
+        /// user retries, ignores or gives them up. The dialog closes with OK when no failure is
+        /// left but those ignored.
         /// </summary>
         private void UpdateProgress()
         {
@@ -71,7 +75,7 @@ namespace RepositoryManager
             progressBar.Maximum = Math.Max(iTotal, 1);
             progressBar.Value = iCurrent;
             lblProgress.Text = String.Format("Downloaded {0} of {1} file(s)", iCurrent, iTotal);
-            if (FinishedCount() - m_iMark < (m_iAwaited < 0 ? iTotal : m_iAwaited))
+            if (FinishedCount() < iTotal)
             {
                 return;
             }
@@ -89,9 +93,12 @@ namespace RepositoryManager
                 DialogResult = DialogResult.Abort;
                 return;
             }
-            int iBefore = FinishedCount();
             foreach (IFileAsset file in lstFailed)
             {
+                if (m_bFailuresCountedLater && EndedCancelled(m_downloadManager.Errors[file]))
+                {
+                    m_iCountedTwice++;
+                }
                 if (answer == DialogResult.Retry)
                 {
                     m_downloadManager.Retry(file);
@@ -102,23 +109,32 @@ namespace RepositoryManager
                     m_lstIgnored.Add(file);
                 }
             }
-            if (answer == DialogResult.Retry)
-            {
-                // From now on the retried files are awaited.
-                m_iMark = FinishedCount();
-                m_iAwaited = lstFailed.Count;
-            }
-            else
-            {
-                // The ignored files stay finished.
-                m_iMark += FinishedCount() - iBefore;
-            }
             progressTimer.Start();
         }
 
+        /// <summary>
+        /// The files that have finished, each once, whether the manager counts it among
+        /// CurrentDownloads, lists it in Errors, or both. A retried file is unfinished again; 006's
+        /// managers raise TotalDownloads for it.
+        /// </summary>
         private int FinishedCount()
         {
-            return m_downloadManager.CurrentDownloads + m_downloadManager.Errors.Count;
+            int iFinished = m_downloadManager.CurrentDownloads - m_iCountedTwice;
+            if (m_bFailuresCountedLater)
+            {
+                iFinished += m_downloadManager.Errors.Values.Count(strError => !EndedCancelled(strError));
+            }
+            return iFinished;
+        }
+
+        /// <summary>
+        /// Whether a failed file ended Cancelled rather than failed, by the words of its error: a
+        /// refused signature or root certificate, or a cancelled download.
+        /// </summary>
+        private static bool EndedCancelled(string strError)
+        {
+            string strLower = strError.ToLower();
+            return strLower.Contains("signature") || strLower.Contains("root ca") || strLower.Contains("cancel");
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

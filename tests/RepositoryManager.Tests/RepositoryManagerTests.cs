@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Interfaces.Applications.Objects;
 using RepositoryController.Receivers;
@@ -15,15 +19,17 @@ namespace RepositoryManagerTests
 {
     /// <summary>
     /// The Windows Forms program's jobs that run without WPF and without the SQL CE database:
-    /// command-line help, the repository comparison and the bundle export to an existing
-    /// repository, on catalogs held in memory.
+    /// command-line help, the repository comparison, the bundle export to an existing repository
+    /// and the download dialog, on catalogs held in memory.
     /// </summary>
     public class RepositoryManagerTests : IDisposable
     {
         private readonly string m_dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "RepositoryManagerTests_" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly TcpListener m_server = new TcpListener(IPAddress.Loopback, 0);
 
         public void Dispose()
         {
+            m_server.Stop();
             Directory.Delete(m_dir, true);
         }
 
@@ -32,6 +38,11 @@ namespace RepositoryManagerTests
         /// version, md5, device); all run on system 0A1 under Windows Server 2012.
         /// </summary>
         private IRepository LoadCatalog(string strName, params (string File, string Version, string Md5, string Device)[] components)
+        {
+            return LoadCatalog(strName, "", components);
+        }
+
+        private IRepository LoadCatalog(string strName, string strBaseLocation, params (string File, string Version, string Md5, string Device)[] components)
         {
             string strComponents = string.Concat(components.Select(c =>
                 $@"<SoftwareComponent releaseID=""R-{c.File}"" path=""FOLDER1/{c.File}"" hashMD5=""{c.Md5}"" dateTime=""2020-01-01T00:00:00"" releaseDate=""January 01, 2020"" vendorVersion=""{c.Version}"" torritixVersion=""{c.Version}"" packageID=""{c.File}"" packageType=""LWXP"">
@@ -46,7 +57,7 @@ namespace RepositoryManagerTests
             string strPackages = string.Concat(components.Select(c => $@"<Package path=""{c.File}""/>"));
             string strPath = Path.Combine(Directory.CreateDirectory(Path.Combine(m_dir, strName)).FullName, "Catalog.xml");
             File.WriteAllText(strPath, $@"<?xml version=""1.0"" encoding=""utf-8""?>
-<Manifest baseLocation="""" dateTime=""2020-01-01T00:00:00"" releaseID=""{Guid.NewGuid()}"" name=""{strName}"" description=""test catalog"">
+<Manifest baseLocation=""{strBaseLocation}"" dateTime=""2020-01-01T00:00:00"" releaseID=""{Guid.NewGuid()}"" name=""{strName}"" description=""test catalog"">
 <SoftwareBundle bundleID=""B-{strName}"" dateTime=""2020-01-01T00:00:00"" vendorVersion=""1.0"" path=""B-{strName}.xml"">
   <Name><Display lang=""en"">Bundle {strName}</Display></Name>
   <TargetSystems><Brand key=""1"" prefix=""PE""><Display lang=""en"">PowerEdge</Display><Model systemID=""0A1""><Display lang=""en"">R1</Display></Model></Brand></TargetSystems>
@@ -66,6 +77,98 @@ namespace RepositoryManagerTests
         private static object Field(object target, string strName)
         {
             return target.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>
+        /// Shows the download dialog over the manager, as the program does once a download has
+        /// started. The user looks every 100 ms: a failure prompt is answered with the next of the
+        /// given buttons (Abort once they run out), noting the failed files it lists; otherwise the
+        /// dialog is handed to look.
+        /// </summary>
+        private static DialogResult ShowDownloadDialog(IDownloadManager manager, List<string[]> lstPrompts, Action<frmDownload> look, params string[] arrAnswers)
+        {
+            using (frmDownload form = new frmDownload(manager, eDownloadOptions.Download, null, null))
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                Form answered = null;
+                user.Tick += (sender, e) =>
+                {
+                    Form prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Download Failure" && f != answered);
+                    if (prompt == null)
+                    {
+                        look(form);
+                        return;
+                    }
+                    answered = prompt;
+                    lstPrompts.Add(manager.Errors.Keys.Select(file => Path.GetFileName(file.FullPath)).OrderBy(n => n).ToArray());
+                    string strAnswer = lstPrompts.Count <= arrAnswers.Length ? arrAnswers[lstPrompts.Count - 1] : "Abort";
+                    prompt.Controls.OfType<Button>().Single(b => b.Text == strAnswer).PerformClick();
+                };
+                user.Start();
+                return form.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Starts the local web server and returns its address (127.0.0.1:port): slow.exe comes a
+        /// second late, missing.exe is answered 404, any other file at once. A connection that
+        /// sends nothing, as a download's FTP attempt waiting for a greeting, is closed.
+        /// </summary>
+        private string StartServer()
+        {
+            m_server.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    TcpClient client;
+                    try { client = m_server.AcceptTcpClient(); }
+                    catch (Exception) { return; }
+                    ThreadPool.QueueUserWorkItem(state => Serve(client));
+                }
+            }) { IsBackground = true }.Start();
+            return "127.0.0.1:" + ((IPEndPoint)m_server.LocalEndpoint).Port;
+        }
+
+        private static void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                try
+                {
+                    NetworkStream stream = client.GetStream();
+                    stream.ReadTimeout = 500;
+                    StreamReader reader = new StreamReader(stream);
+                    string[] request = reader.ReadLine().Split(' ');
+                    while (reader.ReadLine().Length > 0)
+                    {
+                    }
+                    string strFile = Path.GetFileName(request[1]);
+                    bool bGet = request[0] == "GET";
+                    if (strFile == "slow.exe" && bGet)
+                    {
+                        Thread.Sleep(1000);
+                    }
+                    byte[] response = Encoding.ASCII.GetBytes(strFile == "missing.exe" ? "HTTP/1.0 404 Not Found\r\nContent-Length: 0\r\n\r\n" : "HTTP/1.0 200 OK\r\nContent-Length: 100\r\n\r\n");
+                    stream.Write(response, 0, response.Length);
+                    if (strFile != "missing.exe" && bGet)
+                    {
+                        stream.Write(new byte[100], 0, 100);
+                    }
+                }
+                catch (Exception)
+                {
+                    // An FTP attempt, which sends nothing, or a download that was cancelled.
+                }
+            }
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+            {
+                Thread.Sleep(100);
+            }
         }
 
         [Fact]
@@ -140,6 +243,97 @@ namespace RepositoryManagerTests
             RepositoryController.Objects.Repository target = (RepositoryController.Objects.Repository)destination;
             Assert.Contains("Bundle Source", target.Bundles.Select(b => b.Name));
             Assert.Equal(new[] { "a.exe", "b.exe", "c.exe" }, target.Components.Select(c => c.FileName).OrderBy(n => n));
+        }
+
+        /// <summary>
+        /// The deployment pack's download manager (006) counts every outcome, failures included,
+        /// among its finished downloads. With a file the local server answers 404 for and one it
+        /// sends late, the dialog prompts only once both have ended (off Windows the signature
+        /// check refuses the late one), awaits both again after Retry, and closes with OK once they
+        /// are ignored.
+        /// </summary>
+        [Fact]
+        public void DownloadDialogPromptsOnceEveryFileOfTheDeploymentPackManagerHasEnded()
+        {
+            string strUrl = "http://" + StartServer() + "/";
+            DownloadManager.Proxy.WebProxy = new WebProxy();
+            // ExportDeploymentPackForRepository's manager, which frmExportBundles hands the dialog.
+            var manager = new DownloadManager.DownloadManager(new DownloadManager.ProtocolPolicy());
+            string strPack = Directory.CreateDirectory(Path.Combine(m_dir, "pack")).FullName;
+            manager.SetTotalDownloads(2);
+            manager.SetListOfDownloadFiles(new Dictionary<IFileAsset, string>
+            {
+                { new DownloadManager.GenericFileAsset(strUrl + "missing.exe"), Path.Combine(strPack, "missing.exe") },
+                { new DownloadManager.GenericFileAsset(strUrl + "slow.exe"), Path.Combine(strPack, "slow.exe") },
+            });
+            manager.DownloadFiles();
+            var lstPrompts = new List<string[]>();
+
+            DialogResult result = ShowDownloadDialog(manager, lstPrompts, form => { }, "Retry", "Ignore");
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(2, lstPrompts.Count);
+            Assert.All(lstPrompts, prompt => Assert.Equal(new[] { "missing.exe", "slow.exe" }, prompt));
+        }
+
+        /// <summary>
+        /// A save's receiver (020) counts a failed file only once it is retried or ignored, but a
+        /// refused one at once while listing it too. With two files from the local server, off
+        /// Windows refused by the signature check, the second sent late, the dialog prompts once
+        /// both have ended, awaits both again after Retry, and closes with OK once they are
+        /// ignored: the save then writes its catalog.
+        /// </summary>
+        [Fact]
+        public void DownloadDialogPromptsOnceEveryFileOfASaveHasEndedAndIgnoringWritesTheCatalog()
+        {
+            IRepository repository = LoadCatalog("Source", StartServer() + "/repo", ("a.exe", "1.0", "AAA", "D1"), ("slow.exe", "1.0", "BBB", "D2"));
+            string strTarget = Path.Combine(m_dir, "Saved", "catalog.xml");
+            // frmRepositoryManager.SaveRepository
+            IDownloadManager dm = null;
+            Assert.Equal(eStatus.Success, Utility.CreateController().SaveRepository(strTarget, repository, ref dm).Status);
+            var lstPrompts = new List<string[]>();
+
+            DialogResult result = ShowDownloadDialog(dm, lstPrompts, form => { }, "Retry", "Ignore");
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(2, lstPrompts.Count);
+            Assert.All(lstPrompts, prompt => Assert.Equal(new[] { "a.exe", "slow.exe" }, prompt));
+            WaitFor(() => File.Exists(strTarget));
+            Assert.True(File.Exists(strTarget));
+        }
+
+        /// <summary>
+        /// Cancel on the dialog of a save while its second file is still coming: the save ends
+        /// cancelled and, once that file has ended too, has written no catalog.
+        /// </summary>
+        [Fact]
+        public void SaveCancelledFromTheDownloadDialogEndsCancelledWithoutItsCatalog()
+        {
+            IRepository repository = LoadCatalog("Source", StartServer() + "/repo", ("a.exe", "1.0", "AAA", "D1"), ("slow.exe", "1.0", "BBB", "D2"));
+            string strTarget = Path.Combine(m_dir, "Saved", "catalog.xml");
+            IDownloadManager dm = null;
+            Assert.Equal(eStatus.Success, Utility.CreateController().SaveRepository(strTarget, repository, ref dm).Status);
+            var lstStatuses = new List<IStatus>();
+            dm.DownloadCompleted += status => { lock (lstStatuses) { lstStatuses.Add(status); } };
+            var lstPrompts = new List<string[]>();
+
+            DialogResult result = ShowDownloadDialog(dm, lstPrompts, form =>
+            {
+                if (dm.Errors.Count > 0)
+                {
+                    ((Button)Field(form, "btnCancel")).PerformClick();
+                }
+            });
+            WaitFor(() => dm.Errors.Count == 2);
+            WaitFor(() => { lock (lstStatuses) { return lstStatuses.Count > 0; } });
+
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Empty(lstPrompts);
+            lock (lstStatuses)
+            {
+                Assert.Equal(eStatus.Cancelled, Assert.Single(lstStatuses).Status);
+            }
+            Assert.False(File.Exists(strTarget));
         }
     }
 }

@@ -44,6 +44,11 @@ namespace RepositoryController.Receivers
         /// </summary>
         private IStatus m_saveStatus;
 
+        /// <summary>
+        /// Set once the user cancelled the save's downloads.
+        /// </summary>
+        private bool m_bCancelled;
+
         public object Dispatcher;
         public object ParentWindow;
 
@@ -337,10 +342,14 @@ namespace RepositoryController.Receivers
 
         /// <summary>
         /// The catalog is written once every file is downloaded, or the files that failed are
-        /// ignored (Cancelled).
+        /// ignored (Cancelled), unless the user cancelled the save.
         /// </summary>
         private void DownloadsCompleted(IStatus status)
         {
+            if (m_bCancelled)
+            {
+                return;
+            }
             if (status.Status == eStatus.Success || status.Status == eStatus.Cancelled)
             {
                 WriteCatalog();
@@ -469,9 +478,14 @@ namespace RepositoryController.Receivers
             m_downloads.SetListOfDownloadFiles(m_dicDownloadFiles);
         }
 
+        /// <summary>
+        /// Stops the downloads; the save ends cancelled, without its catalog.
+        /// </summary>
         public void CancelDownload()
         {
+            m_bCancelled = true;
             m_downloads.CancelDownload();
+            EndSave(new CommandStatus(eStatus.Cancelled, "The save was cancelled."));
         }
 
         public int TotalDownloads
