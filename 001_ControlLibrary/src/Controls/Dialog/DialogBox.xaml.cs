@@ -121,13 +121,13 @@ namespace ControlLibrary.Controls.Dialog
         #endregion
 
         /// <summary>
-        /// Needs Application.Current and its MainWindow to be set, because the icon is copied from
-        /// it.
+        /// With an application, its MainWindow must be set, because the icon is copied from it;
+        /// without one the dialog has no icon.
         /// </summary>
         public DialogBox() {
             InitializeComponent();
             //set the window icon to the main window icon
-            this.Icon = Application.Current.MainWindow.Icon;
+            this.Icon = Application.Current?.MainWindow.Icon;
             // FooterContent is replaced before Buttons is subscribed, so every label added later
             // lands in this collection.
             FooterContent = new ObservableCollection<UIElement> { };

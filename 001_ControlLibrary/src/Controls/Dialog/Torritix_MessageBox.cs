@@ -291,7 +291,7 @@ namespace ControlLibrary.Controls.Dialog
                 // Labels come from an application string resource when one exists, otherwise from
                 // the English literal. Apps can therefore localise them by defining "OK",
                 // "Cancel", "Yes" and "No".
-                okButton.Content = (System.Windows.Application.Current.TryFindResource("OK") as string) ?? "OK";
+                okButton.Content = (System.Windows.Application.Current?.TryFindResource("OK") as string) ?? "OK";
                 // Keeps the button style's vertical padding and only widens the sides, to 16 on
                 // the left and 20 on the right.
                 okButton.Padding = new Thickness(16, okButton.Padding.Top, 20, okButton.Padding.Bottom);
@@ -304,7 +304,7 @@ namespace ControlLibrary.Controls.Dialog
                 Button okButton;
                 okButton = new Button();
 
-                okButton.Content = (System.Windows.Application.Current.TryFindResource("OK") as string) ?? "OK";
+                okButton.Content = (System.Windows.Application.Current?.TryFindResource("OK") as string) ?? "OK";
                 okButton.Padding = new Thickness(16, okButton.Padding.Top, 20, okButton.Padding.Bottom);
                 okButton.IsDefault = true;
                 okButton.Click += OKButton_Click;
@@ -312,7 +312,7 @@ namespace ControlLibrary.Controls.Dialog
                 Button cancelButton;
                 cancelButton = new Button();
 
-                cancelButton.Content = (System.Windows.Application.Current.TryFindResource("Cancel") as string) ?? "Cancel";
+                cancelButton.Content = (System.Windows.Application.Current?.TryFindResource("Cancel") as string) ?? "Cancel";
                 cancelButton.Click += CancelButton_Click;
 
                 dialog.FooterContent.Add(okButton);
@@ -324,14 +324,14 @@ namespace ControlLibrary.Controls.Dialog
                 Button yesButton;
                 yesButton = new Button();
 
-                yesButton.Content = (System.Windows.Application.Current.TryFindResource("Yes") as string) ?? "Yes";
+                yesButton.Content = (System.Windows.Application.Current?.TryFindResource("Yes") as string) ?? "Yes";
                 yesButton.Padding = new Thickness(16, yesButton.Padding.Top, 20, yesButton.Padding.Bottom);
                 yesButton.Click += YesButton_Click;
 
                 Button noButton;
                 noButton = new Button();
 
-                noButton.Content = (System.Windows.Application.Current.TryFindResource("No") as string) ?? "No";
+                noButton.Content = (System.Windows.Application.Current?.TryFindResource("No") as string) ?? "No";
                 noButton.Padding = new Thickness(16, noButton.Padding.Top, 20, noButton.Padding.Bottom);
                 // In the Yes/No layout, No is the default button, so Enter answers No. In the
                 // other layouts, the first button is the default.
@@ -346,7 +346,7 @@ namespace ControlLibrary.Controls.Dialog
                 Button yesButton;
                 yesButton = new Button();
 
-                yesButton.Content = (System.Windows.Application.Current.TryFindResource("Yes") as string) ?? "Yes";
+                yesButton.Content = (System.Windows.Application.Current?.TryFindResource("Yes") as string) ?? "Yes";
                 yesButton.Padding = new Thickness(16, yesButton.Padding.Top, 20, yesButton.Padding.Bottom);
                 yesButton.IsDefault = true;
                 yesButton.Click += YesButton_Click;
@@ -354,14 +354,14 @@ namespace ControlLibrary.Controls.Dialog
                 Button noButton;
                 noButton = new Button();
 
-                noButton.Content = (System.Windows.Application.Current.TryFindResource("No") as string) ?? "No";
+                noButton.Content = (System.Windows.Application.Current?.TryFindResource("No") as string) ?? "No";
                 noButton.Padding = new Thickness(16, noButton.Padding.Top, 20, noButton.Padding.Bottom);
                 noButton.Click += NoButton_Click;
 
                 Button cancelButton;
                 cancelButton = new Button();
 
-                cancelButton.Content = (System.Windows.Application.Current.TryFindResource("Cancel") as string) ?? "Cancel";
+                cancelButton.Content = (System.Windows.Application.Current?.TryFindResource("Cancel") as string) ?? "Cancel";
                 cancelButton.Click += CancelButton_Click;
 
                 dialog.FooterContent.Add(yesButton);
