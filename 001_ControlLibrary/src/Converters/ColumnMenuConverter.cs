@@ -39,7 +39,10 @@ namespace ControlLibrary.Converters
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {
-            this._dataGrid.Columns.Move(3, 0);
+            if (value is bool && (bool)value)
+            {
+                this._dataGrid.ColumnFromDisplayIndex(this._columnDisplayIndex).DisplayIndex = 0;
+            }
             return null;
         }
     }
