@@ -48,11 +48,10 @@ namespace RepositoryManager.Utilities.Filters
         public Criticality(bool bOptional, bool bRecommended, bool bUrgent)
             : base()
         {
-            // The positional arguments are stored crosswise: bRecommended goes into the urgent
-            // flag and bUrgent into the recommended flag.
+            // Each positional argument is stored in its matching flag.
             this.m_bOptional = bOptional;
-            this.m_bUrgent = bRecommended;
-            this.m_bRecommended = bUrgent;
+            this.m_bUrgent = bUrgent;
+            this.m_bRecommended = bRecommended;
             SearchCriteria = Interfaces.Applications.Objects.eSearchCriteria.Criticality;
         }
         #endregion Constructors
