@@ -125,12 +125,11 @@ namespace RepositoryManager.Utilities
         /// <summary>
         /// Overriden Get hash code
         /// </summary>
-        /// <returns>Based object code</returns>
+        /// <returns>Hash code of the filter name</returns>
         public override int GetHashCode()
         {
-            // The hash code is identity-based, so two instances that are equal by name usually
-            // hash differently. Hash-based lookup by name therefore does not find them.
-            return base.GetHashCode();
+            // The hash code is based on FilterName, matching Equals.
+            return m_strFilterName == null ? 0 : m_strFilterName.GetHashCode();
         }
         #endregion Methods
     }
