@@ -14,6 +14,7 @@ namespace ObteRel
 			try
 			{
 			certificate = new X509Certificate2(X509Certificate.CreateFromSignedFile(signedFileName));
+			bUntrustedRootCA = !VerifyRootCATrust(certificate);
 			X509SubjectKeyIdentifierExtension x509SubKey = GetX509SubKeyExtension(certificate);
 			if (x509SubKey != null)
 			{
