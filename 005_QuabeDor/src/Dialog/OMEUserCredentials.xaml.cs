@@ -29,6 +29,7 @@ namespace QuabeDor.Dialog
         }
 
         public OMEUserCredentials(string msg)
+            : this()
         {
             if (!string.IsNullOrEmpty(msg))
                 _message = msg;
