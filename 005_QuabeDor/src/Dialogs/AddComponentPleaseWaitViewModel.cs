@@ -187,9 +187,9 @@ namespace QuabeDor.Dialogs
         protected override void DispatcherTimerTick(object sender, EventArgs e)
         {
             this.RollingMessage = currentMessage;
-            // Completion is judged by the counter alone, not by the thread ending; with an empty
+            // Completion is judged by the counter or by the thread ending; with an empty
             // file array the first tick closes the dialog.
-            if (m_currentComponent > m_strFiles.Count())
+            if (m_currentComponent > m_strFiles.Count() || !importthread.IsAlive)
             {
                 this.RollingMessage = currentMessage;
                 this.isComplete = true;
@@ -213,7 +213,7 @@ namespace QuabeDor.Dialogs
             get { return title; }
         }
 
-        String IReportViewModel.ReportBody { get; set; }
+        String IReportViewModel.ReportBody { get { return ReportBody; } set { ReportBody = value; } }
 
         public String StatusIcon
         {
