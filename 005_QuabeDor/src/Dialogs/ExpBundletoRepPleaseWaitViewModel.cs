@@ -139,6 +139,12 @@ namespace QuabeDor.Dialogs
             {
                 dispatcherTimer.Start();
             }
+            else
+            {
+                this.ResultError = advancedController.ResultError;
+                IsComplete = true;
+                base.OnRequestClose();
+            }
         }
 
         public List<IRepository> GetReloadedRepositories()
