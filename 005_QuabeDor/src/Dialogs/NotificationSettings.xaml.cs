@@ -329,6 +329,7 @@ namespace QuabeDor.Dialogs
             {
 
                 Torritix_MessageBox.Show("Error saving settings: " + exp.Message, "Settings Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                throw;
 
             }
 
