@@ -115,6 +115,13 @@ namespace QuabeDor.Dialogs
             {
                 dispatcherTimer.Start();
             }
+            else
+            {
+                m_bError = true;
+                RollingMessage = status.Message;
+                isComplete = true;
+                OnRequestClose();
+            }
         }
 
         /// <summary>
