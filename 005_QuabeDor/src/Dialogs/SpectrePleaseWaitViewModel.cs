@@ -194,7 +194,7 @@ namespace QuabeDor.Dialogs
             m_currentStep = 1;
             try
             {
-                specClass.CertAccepted = true;
+                specClass.CertAccepted = mbCertAccepted;
                 SecureString sid = null;
                 if (m_bUseAdmin)
                 {
