@@ -253,8 +253,15 @@ namespace DownloadManager
                         {
                             try
                             {
-                                downloadClient.DownloadFile(token.SignFilePath,
-                                                            String.Format("{0}.{1}", strDestFile, "sign"));
+                                if (downloadClient != null)
+                                {
+                                    downloadClient.DownloadFile(token.SignFilePath,
+                                                                String.Format("{0}.{1}", strDestFile, "sign"));
+                                }
+                                else
+                                {
+                                    File.Copy(token.SignFilePath, String.Format("{0}.{1}", strDestFile, "sign"));
+                                }
                             }
                             catch (System.Exception)
                             {
