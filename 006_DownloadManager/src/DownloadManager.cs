@@ -167,7 +167,7 @@ namespace DownloadManager
                             var component = m_dicComponentTokens[token];
                             // Retry holds the same lock and removes the asset's error before this
                             // can run for the retried token.
-                            m_dicErrors.Add(component, token.Message);
+                            m_dicErrors[component] = token.Message;
                         }
                         _failedFiles.Add(token.SourcePath);
                         // The finally block still runs, so subscribers also receive the failed
@@ -258,6 +258,10 @@ namespace DownloadManager
                 SetTotalDownloads(TotalDownloads + 1);
                 string strSourceFile = component.FullPath;
                 string strDestination = m_hashListOfDownloadFiles[component];
+                if (string.IsNullOrEmpty(Path.GetFileName(strDestination)))
+                {
+                    strDestination += Path.DirectorySeparatorChar + Path.GetFileName(strSourceFile);
+                }
                 Token token = m_downloader.DownloadFileAsync(strSourceFile, strDestination);
                 m_dicComponentTokens.Add(token, component);
                 m_dicErrors.Remove(component);

@@ -136,6 +136,22 @@ namespace DownloadManagerTests
         }
 
         [Fact]
+        public void DownloadManager_AssetFailingInASecondRun_IsCountedAsFailedAgain()
+        {
+            var missing = new GenericFileAsset(Path.Combine(_served, "missing.cab"));
+            var manager = new DownloadManager.DownloadManager(new ProtocolPolicy());
+            manager.SetListOfDownloadFiles(new Dictionary<IFileAsset, string> { { missing, _out + Path.DirectorySeparatorChar } });
+
+            manager.DownloadFiles();
+            WaitUntil(() => manager.CurrentDownloads == 1);
+            manager.DownloadFiles();
+            WaitUntil(() => manager.CurrentDownloads == 2);
+
+            Assert.Equal(new List<string> { missing.FullPath, missing.FullPath }, manager.FailedFiles);
+            Assert.True(manager.Errors.ContainsKey(missing));
+        }
+
+        [Fact]
         public void LinuxDownloadManager_RetryOfFailedFile_RunsAgainAndKeepsOneErrorEntry()
         {
             var missing = new GenericFileAsset(Path.Combine(_served, "missing.rpm"));

@@ -163,9 +163,9 @@ namespace LinuxDownloadManager
                         {
                             IFileAsset componentRef = m_dicComponentTokens[token];
                             // An asset may hold only one entry here. Retry and Ignore remove it,
-                            // but a second failure while the entry is still present makes Add
-                            // throw.
-                            m_dicErrors.Add(componentRef, token.Message);
+                            // and a second failure while the entry is still present replaces
+                            // its message.
+                            m_dicErrors[componentRef] = token.Message;
                         }
                         // Adds the source path on every failed attempt. Retry and Ignore leave
                         // this list unchanged.
