@@ -402,7 +402,7 @@ namespace LORMETOLwdpUtility
             // A Linux script needs LF line endings. CRLF would break the shebang and every
             // command, so the writer is switched to LF before the first line is written.
             swWriter.NewLine = "\n";
-            swWriter.WriteLine("#!/bin/sh");
+            swWriter.WriteLine("#!/bin/bash");
             swWriter.WriteLine("RETURN_STATUS=0");
         }
         private static bool LinuxWriteApplicationScript(string FileName, StreamWriter swApplicationScript, string strLogFileName, bool bForceOption)
@@ -411,8 +411,7 @@ namespace LORMETOLwdpUtility
             swApplicationScript.WriteLine("echo Executing {0} | tee -a {1}", FileName, strLogFileName);
             swApplicationScript.WriteLine(bForceOption ? "./{0} -q -f | tee -a {1}" : "./{0} -q | tee -a {1}", FileName, strLogFileName);
             // PIPESTATUS[0] holds the exit code of the package itself rather than of tee, which
-            // always succeeds. PIPESTATUS is a bash array, so the script relies on /bin/sh being
-            // bash.
+            // always succeeds. PIPESTATUS is a bash array, so the script's shebang names bash.
             swApplicationScript.WriteLine("DUP_STATUS=${PIPESTATUS[0]}");
 
             // Exit codes 1, 9 and 127 (command not found) set the overall status to 1. Any other

@@ -865,7 +865,7 @@ namespace LinuxIsoCreation
             // The shell scripts must have LF line endings. CRLF would break the shebang and the
             // commands on Linux.
             swWriter.NewLine = "\n";
-            swWriter.WriteLine("#!/bin/sh");
+            swWriter.WriteLine("#!/bin/bash");
             // RETURN_STATUS starts at 0 and can only be raised by the per-file checks. The
             // teardown exits with this value.
             swWriter.WriteLine("RETURN_STATUS=0");
@@ -888,7 +888,7 @@ namespace LinuxIsoCreation
             // appended to the shared log.
             swApplicationScript.WriteLine("./{0} -q | tee -a {1}", FileName, strLogFileName);
             // PIPESTATUS[0] holds the exit code of the package rather than of tee. PIPESTATUS is a
-            // bash array, so the generated script relies on /bin/sh being bash on the boot image.
+            // bash array, so the generated script's shebang names bash.
             swApplicationScript.WriteLine("DUP_STATUS=${PIPESTATUS[0]}");
             // Only exit codes 1, 9 and 127 mark the whole run as failed. Any other non-zero code
             // from a package leaves RETURN_STATUS unchanged.

@@ -80,6 +80,32 @@ namespace LORMETOLwdpUtility.Tests
             Assert.False(File.Exists(Path.Combine(repo, "pe-r740.xml")));
         }
 
+        [Fact]
+        public void TheLinuxPacksScriptRunsUnderTheShellItNames()
+        {
+            string repo = Path.Combine(_root, "repo");
+            File.WriteAllText(Path.Combine(repo, "NIC_B01.BIN"), "linux dup");
+            File.WriteAllText(Path.Combine(repo, "pe-r740.xml"),
+                "<ArrayOfLatestComponent><LatestComponent><FileName>NIC_B01.BIN</FileName><FileOSType>LLXP</FileOSType><FileDate>2020-01-01T00:00:00</FileDate></LatestComponent></ArrayOfLatestComponent>");
+            ConfigFileModel config = new ConfigFileModel { SearchFilters = new SearchOptionsModel { SelectedBrand = "PowerEdge" }, CreateLWDP = true };
+            config.SearchFilters.SelectedModels.Add(new ModelCollection { ModelID = "pe-r740", ModelText = "R740" });
+            LORMETOSchedulerViewModel scheduler = new LORMETOSchedulerViewModel(config) { ConfigFilePath = Path.Combine(_root, "config.xml") };
+            scheduler.CreateConfigFile();
+            string output;
+            Assert.True(Run(string.Format("-r \"{0}\" -w \"{1}\" -c \"{2}\"", Path.Combine(repo, "catalog.xml"), Path.Combine(_root, "out"), scheduler.ConfigFilePath), out output) == 0, output);
+            string folder = Path.Combine(Directory.GetDirectories(Path.Combine(_root, "out"), "LightScripts_*").Single(), "PowerEdge-R740(Linux)");
+
+            // The package is not executable here, an error the script records without failing.
+            string script = Path.Combine(folder, "PowerEdge_R740_apply_components.sh");
+            ProcessStartInfo info = new ProcessStartInfo(File.ReadLines(script).First().Substring(2), "\"" + script + "\"") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true };
+            using (Process shell = Process.Start(info))
+            {
+                string errors = shell.StandardError.ReadToEnd();
+                shell.WaitForExit();
+                Assert.True(shell.ExitCode == 0, errors);
+            }
+        }
+
         [Theory]
         [InlineData("-h", 0, "--repository=PATH")]
         [InlineData("-r \"{0}/repo/missing.xml\" -w \"{0}/out\" -c \"{0}/config.xml\"", 3, "missing.xml does not exist")]
