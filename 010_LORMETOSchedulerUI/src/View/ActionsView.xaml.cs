@@ -245,12 +245,12 @@ namespace LORMETOSchedulerUI.View
         }
 
         /// <summary>
-        /// Precondition: ImportRepository has a selected item. SetRepositoryList sets the selection
+        /// With no selected item in ImportRepository the stored id is kept. SetRepositoryList sets the selection
         /// before checking this button.
         /// </summary>
         private void rdExistingRepo_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (_actionsVM != null)
+            if (_actionsVM != null && ImportRepository.SelectedItem != null)
             {
                 _actionsVM.ActionsModel.importExistingRepoID = (System.Guid)((ListItem)ImportRepository.SelectedItem).Value;
             }
