@@ -207,8 +207,11 @@ namespace LORMETOSchedulerUI.ViewModel
                     if (retryIndex < RETRY_COUNT)
                     {
                         retryIndex++;
-                        // The same HttpWebRequest object is passed again for the retry.
-                        return GetTorritixBrands(request);
+                        // A new HttpWebRequest with the same address, proxy and timeout is sent for the retry.
+                        HttpWebRequest retryRequest = (HttpWebRequest)WebRequest.Create(request.RequestUri);
+                        retryRequest.Proxy = request.Proxy;
+                        retryRequest.Timeout = request.Timeout;
+                        return GetTorritixBrands(retryRequest);
                     }
                 }
             }
@@ -235,8 +238,9 @@ namespace LORMETOSchedulerUI.ViewModel
                 string dictURL = dictBrandURLs[strBrandName];
              
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(EModelDetailsURL + dictURL + EModelsSubURL + DriverapiKey);
-                // This request has no proxy assigned and a 1 second timeout, unlike the brand
-                // requests. Timeouts are treated as retryable here.
+                // This request uses the same proxy as the brand requests but a 1 second timeout,
+                // unlike them. Timeouts are treated as retryable here.
+                request.Proxy = Proxy.WebProxy;
                 request.Timeout = 1000;
                
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
@@ -377,6 +381,7 @@ namespace LORMETOSchedulerUI.ViewModel
                 }
 
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(EProductSummaryURL + svcTag + DriverapiKey);
+                request.Proxy = Proxy.WebProxy;
                 request.Timeout = 5000;
 
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
