@@ -28,6 +28,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
             {
                 m_searchFilterBase = filter;
                 m_componentVersion = (ComponentVersion)m_searchFilterBase;
+                SetOptions();
             }
             else
             {
