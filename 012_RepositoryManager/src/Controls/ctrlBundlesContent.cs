@@ -403,7 +403,7 @@ namespace RepositoryManager.Controls
             if (lstBundles != null)
             {
                 m_lstSelectedBundles.Clear();
-                m_lstSelectedBundlesIds.Clear();
+                ClearSelection();
                 try
                 {
                     cbHeader.Selected = false;
