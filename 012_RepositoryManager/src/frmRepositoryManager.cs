@@ -450,6 +450,10 @@ namespace RepositoryManager
         void ClearContent()
         {
             panelContent.Controls.Clear();
+            if (m_componentsContent != null)
+                m_componentsContent.Dispose();
+            if (m_bundlesContent != null)
+                m_bundlesContent.Dispose();
             m_componentsContent = null;
             m_bundlesContent = null;
             m_bundlesToolBar = null;

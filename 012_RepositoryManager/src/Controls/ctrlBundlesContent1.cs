@@ -27,9 +27,15 @@ namespace RepositoryManager.Controls
         {
             InitializeComponent();
             m_parent = parent;
-            // The handler is added to a shared static event and never removed here, so each
-            // instance created stays subscribed.
+            // The handler is added to a shared static event and removed when this control is
+            // disposed, so each instance stays subscribed only while it exists.
             RepositoryManager.Utilities.SharedEvents.OnBundlesRowDoubleClick += new RowDoubleClickDelegate(SharedEvents_OnBundlesRowDoubleClick);
+            this.Disposed += new EventHandler(ctrlBundlesContent1_Disposed);
+        }
+
+        private void ctrlBundlesContent1_Disposed(object sender, EventArgs e)
+        {
+            RepositoryManager.Utilities.SharedEvents.OnBundlesRowDoubleClick -= new RowDoubleClickDelegate(SharedEvents_OnBundlesRowDoubleClick);
         }
 
         private void SharedEvents_OnBundlesRowDoubleClick(string strId)

@@ -54,9 +54,15 @@ namespace RepositoryManager.Controls
             InitializeComponent();
             elementHost1.Child = componentsContentControl1;
             m_parent = parent;
-            // The handler is added to a shared static event and never removed here, so each
-            // instance created stays subscribed.
+            // The handler is added to a shared static event and removed when this control is
+            // disposed, so each instance stays subscribed only while it exists.
             RepositoryManager.Utilities.SharedEvents.OnComponentsRowDoubleClick += new RowDoubleClickDelegate(SharedEvents_OnComponentsRowDoubleClick);
+            this.Disposed += new EventHandler(ctrlComponentsContent1_Disposed);
+        }
+
+        private void ctrlComponentsContent1_Disposed(object sender, EventArgs e)
+        {
+            RepositoryManager.Utilities.SharedEvents.OnComponentsRowDoubleClick -= new RowDoubleClickDelegate(SharedEvents_OnComponentsRowDoubleClick);
         }
 
         private void SharedEvents_OnComponentsRowDoubleClick(string strId)
