@@ -499,6 +499,7 @@ namespace RepositoryManager.Controls
                     }
                     else
                     {
+                        m_bCheckAll = false;
                         m_lstSelectedBundlesIds.Remove(grdBundles.Rows[e.RowIndex].Cells["BundleId"].Value.ToString());
                         m_lstSelectedBundles.Remove(GetBundle(grdBundles.Rows[e.RowIndex].Cells["BundleId"].Value.ToString()));
                     }

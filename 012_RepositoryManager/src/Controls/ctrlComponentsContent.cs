@@ -265,7 +265,7 @@ namespace RepositoryManager.Controls
                         // Reached only when the value is neither IBundle nor List<IBundle>. The
                         // cast assumes the remaining entries carry eCurrentSelection.
                         eCurrentSelection sel = (eCurrentSelection)item.Value;
-                        if (lstSelBundles.Count == 0 && sel == eCurrentSelection.UNASSIGNED)
+                        if (sel == eCurrentSelection.UNASSIGNED)
                         {
                             dataSet = ComponentOperations.GetComponentsData(filters, repository, ref this.m_lstComponents, true, ref strError);
                         }
@@ -328,7 +328,7 @@ namespace RepositoryManager.Controls
             {
                 return new DataSet
                 {
-                    Tables = { (DataTable)this.grdComponents.DataSource }
+                    Tables = { ((DataTable)this.grdComponents.DataSource).Copy() }
                 };
             }
             else
@@ -740,6 +740,7 @@ namespace RepositoryManager.Controls
                     }
                     else
                     {
+                        this.m_bCheckAll = false;
                         this.m_lstSelectedComponentIds.Remove(this.grdComponents.Rows[e.RowIndex].Cells["File Name"].Value.ToString());
                     }
                 }
