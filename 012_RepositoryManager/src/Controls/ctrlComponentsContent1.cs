@@ -131,9 +131,8 @@ namespace RepositoryManager.Controls
                     }
                     if (compNotInBundles.Count > 0)
                     {
-                        // The full selection is passed here too, so components linked to bundles
-                        // are also sent for repository removal when any unlinked one exists.
-                        if(RepositoryOperations.RemoveComponentsFromRepository(selectedComponents, 
+                        // Only components outside any bundle are sent for repository removal.
+                        if(RepositoryOperations.RemoveComponentsFromRepository(compNotInBundles, 
                             LoadedRepositories.SelectedRepository, ref strMsg))
                         {
                             deleteStatus = true;
