@@ -40,6 +40,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             m_RepData.BladeChassisFormFactor = false;
             m_RepData.TowerFormFactor = false;
             m_RepData.RackFormFactor = false;
+            InitControls();
         }
 
         protected override void OnPaint(PaintEventArgs e)
