@@ -130,6 +130,33 @@ namespace RepositoryManagerTests
         }
 
         /// <summary>
+        /// The bundles page shown again in manual mode highlights every bundle chosen before and
+        /// keeps them all selected.
+        /// </summary>
+        [Fact]
+        public void SelectBundlesPageShownAgainKeepsEveryChosenBundle()
+        {
+            IRepository source = LoadCatalog("Manual",
+                new[] { ("B1", "2019-01-01T00:00:00", "0A1", "a.exe"), ("B2", "2020-01-01T00:00:00", "0A1", "a.exe"), ("B3", "2021-01-01T00:00:00", "0A1", "a.exe") },
+                ("a.exe", "LWXP", "Microsoft"));
+            ImportData data = new ImportData();
+            using (frmImportBundles form = new frmImportBundles(null, ref data))
+            using (ctrlSelectBundlesList page = new ctrlSelectBundlesList(ref data, form))
+            {
+                List<IBundle> chosen = ((RepositoryController.Objects.Repository)source).Bundles.Where(b => b.ID != "B2").ToList<IBundle>();
+                data.Repository = source;
+                data.MostRecentBundles = false;
+                data.SelectedBundles = new List<IBundle>(chosen);
+                data.DirtyFlag = true;
+
+                Paint(page);
+
+                Assert.Equal(new[] { "B1", "B3" }, data.SelectedBundles.Select(b => b.ID).OrderBy(id => id));
+                Assert.Equal(2, ((ListBox)Field(page, "bundlesListBox")).SelectedItems.Count);
+            }
+        }
+
+        /// <summary>
         /// Export components to an existing bundle with a Linux package chosen for a Windows
         /// bundle: the export's worker ends, closing the wait window, with the broken rule
         /// reported for the package, and the bundle is left as it was.

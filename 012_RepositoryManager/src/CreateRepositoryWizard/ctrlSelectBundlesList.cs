@@ -163,10 +163,11 @@ namespace RepositoryManager.CreateRepositoryWizard
         /// </summary>
         private void SelectSelectedBundles()
         {
+            List<IBundle> selected = new List<IBundle>(this.m_RepData.SelectedBundles);
             foreach (object entry in this.bundlesListBox.Items)
             {
                 ListItem item = entry as ListItem;
-                if ((item != null) && this.m_RepData.SelectedBundles.Contains((IBundle) item.Tag))
+                if ((item != null) && selected.Contains((IBundle) item.Tag))
                 {
                     this.bundlesListBox.SetSelected(this.bundlesListBox.Items.IndexOf(item), true);
                 }
@@ -216,6 +217,7 @@ namespace RepositoryManager.CreateRepositoryWizard
             {
                 // A fresh, empty list here means the Contains check below never excludes anything.
                 this.m_RepData.SelectedBundles = new List<IBundle>();
+                this.bundlesListBox.ClearSelected();
                 foreach (object entry in this.bundlesListBox.Items)
                 {
                     ListItem item = entry as ListItem;
