@@ -92,7 +92,7 @@ namespace RepositoryManager.ExportBundlesWizard
         {
             base.OnPaint(e);
             _parent.SetTitle("Export Destination");
-            _parent.EnableNextButton(true);
+            Destination_CheckedChanged(this, EventArgs.Empty);
         }
 
         private void ctrlExportBundlesDestination_Load(object sender, EventArgs e)
