@@ -837,6 +837,8 @@ namespace RepositoryManager.ExportBundlesWizard
 					MessageBox.Show(status.Message, "SUU Plugin download encountered an error.", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 					SuuPluginUpdateStatus = PluginUpdateStates.DownloadFailed;
                     ValidateSUUPayload();
+                    if (SuuPayloadState != PayloadStates.Valid)
+                        this.Invoke((Action)(() => _parent.EnableNextButton(false)));
 				}
 				
                 // This explicit refresh covers the case where the setters above saw no change and
@@ -860,6 +862,8 @@ namespace RepositoryManager.ExportBundlesWizard
 					MessageBox.Show(status.Message, "Deployment Media Plugin download encountered an error.", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 					BootableISOPluginUpdateStatus = PluginUpdateStates.DownloadFailed;
                     ValidateBootableISOPayload();
+                    if (BootableISOPayloadState != PayloadStates.Valid)
+                        this.Invoke((Action)(() => _parent.EnableNextButton(false)));
 				}
                 // This explicit refresh covers the case where the setters above saw no change and
                 // so did not rebuild the text.
