@@ -9,6 +9,7 @@ using Interfaces.Applications.Objects;
 using RepositoryController.Receivers;
 using RepositoryManager;
 using RepositoryManager.CreateRepositoryWizard;
+using RepositoryManager.ExportBundlesWizard;
 using RepositoryManager.ExportComponentsWizard;
 using RepositoryManager.Utilities;
 using Xunit;
@@ -153,6 +154,36 @@ namespace RepositoryManagerTests
 
                 Assert.Equal(new[] { "B1", "B3" }, data.SelectedBundles.Select(b => b.ID).OrderBy(id => id));
                 Assert.Equal(2, ((ListBox)Field(page, "bundlesListBox")).SelectedItems.Count);
+            }
+        }
+
+        /// <summary>
+        /// Export bundles: SUU chosen first, then, back on the destination page, an existing
+        /// repository; after the repository page comes the summary, not the plugins page.
+        /// </summary>
+        [Fact]
+        public void ExportBundlesToARepositoryAfterChoosingSuuSkipsThePluginsPage()
+        {
+            IRepository source = LoadCatalog("Bundles", new[] { ("B1", "2020-01-01T00:00:00", "0A1", "a.exe") }, ("a.exe", "LWXP", "Microsoft"));
+            ExportData data = new ExportData();
+            data.Repository = source;
+            data.SelectedBundles = ((RepositoryController.Objects.Repository)source).Bundles.ToList();
+            using (frmExportBundles form = new frmExportBundles(null, ref data))
+            {
+                Action<string> click = strMethod => form.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                click("frmCreateRepository_Load");
+                click("btnNext_Click");
+                data.ExportToRepository = false;
+                data.ExportToSUUISO = true;
+                click("btnNext_Click");
+                click("btnBack_Click");
+                data.ExportToSUUISO = false;
+                data.ExportToRepository = true;
+                data.ExportToExisting = true;
+                click("btnNext_Click");
+                click("btnNext_Click");
+
+                Assert.IsType<ctrlExportBundlesSummary>(((Control)Field(form, "ctrlPanel")).Controls[0]);
             }
         }
 

@@ -30,8 +30,8 @@ namespace RepositoryManager.ExportBundlesWizard
         /// </summary>
         int m_iCurrent;
         /// <summary>
-        /// Index of the screen Back returns to. Back decrements it one step at a time, so it
-        /// assumes the path before the current screen has not been reordered.
+        /// Index of the screen Back returns to. Back decrements it one step at a time, and
+        /// RemoveScreenControl moves it down when a screen at or before it is removed.
         /// </summary>
         int m_iPrevious;
         /// <summary>
@@ -202,8 +202,9 @@ namespace RepositoryManager.ExportBundlesWizard
                             RemoveScreenControl(m_ctrlExportSelectRepository);
                             InsertScreenControl(m_ctrlNameAndDescription);
                         }
-                        // Repository exports never use a custom script.
+                        // Repository exports never use a custom script or the Plugins screen.
                         RemoveScreenControl(m_ctrlExportBundleSelectCustomScript);
+                        RemoveScreenControl(m_ctrlExportBundlesPlugins);
                     }
                     else if (m_exportBundlesData.ExportToSUUISO ||
                         m_exportBundlesData.ExportToSUUDirectory ||
@@ -455,8 +456,13 @@ namespace RepositoryManager.ExportBundlesWizard
         {
             if (m_lstControls.Contains(ctrl))
             {
+                int iIndex = m_lstControls.IndexOf(ctrl);
                 m_lstControls.Remove(ctrl);
                 m_iMax--;
+                if (iIndex < m_iCurrent)
+                    m_iCurrent--;
+                if (iIndex <= m_iPrevious)
+                    m_iPrevious--;
                 if (m_hashButtons.ContainsKey(ctrl))
                 {
                     UnCheckButton(m_hashButtons[ctrl]);
