@@ -188,6 +188,31 @@ namespace RepositoryManagerTests
         }
 
         /// <summary>
+        /// The new bundle's operating systems page keeps the systems the user chose when it is
+        /// painted again before Next.
+        /// </summary>
+        [Fact]
+        public void BundleOperatingSystemsPageKeepsTheChosenSystemWhenRepainted()
+        {
+            IRepository repository = LoadCatalog("Systems", new (string, string, string, string)[0], ("w.exe", "LWXP", "Microsoft"));
+            ExportData data = new ExportData();
+            data.Repository = repository;
+            data.SelectedOS = OSType.Windows;
+            using (frmExportComponents form = new frmExportComponents(null, ref data))
+            using (ctrlBundleOperatingSystems page = new ctrlBundleOperatingSystems(ref data, form))
+            {
+                Paint(page);
+                ((RadioButton)Field(page, "radioButtonSelectOS")).Checked = true;
+                ListBox systems = (ListBox)Field(page, "listBoxOperatingSystems");
+                systems.SetSelected(0, true);
+
+                Paint(page);
+
+                Assert.Equal(new[] { "OS 1" }, systems.SelectedItems.Cast<ListItem>().Select(item => item.Text.ToString()));
+            }
+        }
+
+        /// <summary>
         /// Export components to an existing bundle with a Linux package chosen for a Windows
         /// bundle: the export's worker ends, closing the wait window, with the broken rule
         /// reported for the package, and the bundle is left as it was.

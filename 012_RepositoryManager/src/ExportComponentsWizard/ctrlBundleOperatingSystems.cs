@@ -57,6 +57,9 @@ namespace RepositoryManager.ExportComponentsWizard
                 return;
 
                 // Items are cleared first so that repeated paints do not pile up entries.
+                List<string> lstSelectedOSes = new List<string>();
+                foreach (object selected in listBoxOperatingSystems.SelectedItems)
+                    lstSelectedOSes.Add(((Utilities.ListItem)selected).Text.ToString());
                 listBoxOperatingSystems.Items.Clear();
                 if (Utilities.Utility.GetOSesForRepository(m_exportData.Repository as RepositoryController.Objects.Repository, filter, ref m_lstOSes))
                 {
@@ -83,6 +86,12 @@ namespace RepositoryManager.ExportComponentsWizard
                         {
                             listBoxOperatingSystems.Items.Add(itmOS);
                         }
+                    }
+                    foreach (string strOS in lstSelectedOSes)
+                    {
+                        Utilities.ListItem found = FindOsItem(strOS);
+                        if (found != null)
+                            listBoxOperatingSystems.SetSelected(listBoxOperatingSystems.Items.IndexOf(found), true);
                     }
                 }
         }
