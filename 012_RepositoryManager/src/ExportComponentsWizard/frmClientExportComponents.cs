@@ -61,8 +61,8 @@ namespace RepositoryManager.ExportComponentsWizard
         public frmClientExportComponents(Form parent, ref ExportData exportData)
         {
             // The caller's reference is replaced when it passes null, so the caller gets back the
-            // same ExportData this wizard fills in. Repository must be set on it, because its
-            // Location is read below.
+            // same ExportData this wizard fills in. Its repository's Location is read below only
+            // when one is set.
             InitializeComponent();
             m_parent = parent;
             if (exportData == null)
@@ -77,7 +77,10 @@ namespace RepositoryManager.ExportComponentsWizard
             // changes it.
             m_exportData.ExportToExisting = true;
             m_importData.Repository = m_exportData.Repository;
-            m_importData.RepositorySource = m_exportData.Repository.Location;
+            if (m_exportData.Repository != null)
+            {
+                m_importData.RepositorySource = m_exportData.Repository.Location;
+            }
             m_exportData.ExistingRepositories = LoadedRepositories.GetLoadedRepositoriesList();
             InitializeControls();
             // m_iMax is the number of steps in the current path. Each WizardFor* method resets it

@@ -94,8 +94,11 @@ namespace RepositoryManager.ExportComponentsWizard
             // bundle and new flags first, so they must be cleared for this one to take effect.
             m_exportData.ExportToExisting = true;
             m_importData.Repository = m_exportData.Repository;
-            // Repository must be non-null here, or reading Location throws.
-            m_importData.RepositorySource = m_exportData.Repository.Location;
+            // Location is read only when a repository is set.
+            if (m_exportData.Repository != null)
+            {
+                m_importData.RepositorySource = m_exportData.Repository.Location;
+            }
             m_exportData.ExistingRepositories = LoadedRepositories.GetLoadedRepositoriesList();
             InitializeControls();
 
