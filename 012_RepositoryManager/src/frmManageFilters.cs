@@ -157,6 +157,7 @@ namespace RepositoryManager
                     if (SearchUtilities.DeleteSearchFilter(m_hashFilters[strSelFilter].FileName, !Utility.IsClientMode, ref strError))
                     {
                         arrIndexToRemove.Add(dgFilters.SelectedRows[i].Index);
+                        m_hashFilters.Remove(strSelFilter);
                     }
                 }
                 // Rows are removed from the highest index down so that each removal does not shift
