@@ -168,13 +168,17 @@ namespace RepositoryManager
 
         /// <summary>
         /// Both repositories are read with an empty first argument. The first failure stops the
-        /// loading and returns false, and the error text is not shown.
+        /// loading and returns false, and the error text is shown.
         /// </summary>
         private bool PopulateRepositoryComponents()
         {
             string strError = "";
-            if (!ComponentOperations.GetComponentsForRepository("", this.m_baseRepository, ref this.m_lstBaseComponents, ref strError)) return false;
-            if (!ComponentOperations.GetComponentsForRepository("", this.m_comparisonRepository, ref this.m_lstComparisonComponents, ref strError)) return false;
+            if (!ComponentOperations.GetComponentsForRepository("", this.m_baseRepository, ref this.m_lstBaseComponents, ref strError) ||
+                !ComponentOperations.GetComponentsForRepository("", this.m_comparisonRepository, ref this.m_lstComparisonComponents, ref strError))
+            {
+                MessageBox.Show(strError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
             return true;
         }
 
@@ -187,25 +191,35 @@ namespace RepositoryManager
             string strError = "";
             List<Interfaces.Applications.Objects.IBundle> lstBundles = new List<Interfaces.Applications.Objects.IBundle>();
             lstBundles.Add(m_baseBundle);
-            if (!ComponentOperations.GetComponentsForBundles(new SearchFilters(), lstBundles, ref this.m_lstBaseComponents, ref strError)) return false;
+            if (!ComponentOperations.GetComponentsForBundles(new SearchFilters(), lstBundles, ref this.m_lstBaseComponents, ref strError))
+            {
+                MessageBox.Show(strError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
             lstBundles.Clear();
             lstBundles.Add(m_comparisonBundle);
-            if (!ComponentOperations.GetComponentsForBundles(new SearchFilters(), lstBundles, ref this.m_lstComparisonComponents, ref strError)) return false;
+            if (!ComponentOperations.GetComponentsForBundles(new SearchFilters(), lstBundles, ref this.m_lstComparisonComponents, ref strError))
+            {
+                MessageBox.Show(strError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
             return true;
         }
 
 
         /// <summary>
-        /// Components are loaded before the grids are built, and a load failure leaves the lists as
-        /// they were. The grids must exist before the comparison steps below fill their tables.
+        /// Components are loaded before the grids are built, and a load failure leaves the grids
+        /// empty. The grids must exist before the comparison steps below fill their tables.
         /// </summary>
         private void ProcessDataGrids()
         {
+            bool bLoaded;
             if (m_baseBundle == null)
-                PopulateRepositoryComponents();
+                bLoaded = PopulateRepositoryComponents();
             else
-                PopulateBundlesComponents();
+                bLoaded = PopulateBundlesComponents();
             this.SetDataGrids();
+            if (!bLoaded) return;
             if (this.dgUpdatesToAdd.Columns.Count > 0)
                 this.dgUpdatesToAdd.Columns[0].ReadOnly = false;
             if (this.dgUpdatesToRemove.Columns.Count > 0)
@@ -681,7 +695,7 @@ namespace RepositoryManager
                     ComponentOperations.GetBundlesForComponent(componentToRemove, ref lstBundleTemp, ref strError);
                     if (lstBundleTemp.Count == 0)
                     {
-                        if (!RepositoryOperations.RemoveComponentFromRepository(componentToRemove, m_baseRepository, ref strError) ||
+                        if (RepositoryOperations.RemoveComponentFromRepository(componentToRemove, m_baseRepository, ref strError) &&
                             RepositoryOperations.AddComponentToRepository(componentToUpdate, this.m_baseRepository, ref strError))
                             continue;
                         else return false;
