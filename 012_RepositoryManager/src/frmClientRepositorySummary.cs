@@ -137,6 +137,10 @@ namespace RepositoryManager
                 }
                 else
                 {
+                    if (btnClose.DialogResult == DialogResult.OK)
+                    {
+                        m_repositoryInfo.Repository.Name = txtRepoName.Text.Trim();
+                    }
                     btnClose.DialogResult = DialogResult.Yes;
                 }
                 // Apply stays disabled until the name text changes again.

@@ -122,6 +122,10 @@ namespace RepositoryManager
 				}
 				else
 				{
+					if (btnClose.DialogResult == DialogResult.OK)
+					{
+						m_repositoryInfo.Repository.Name = txtRepoName.Text.Trim();
+					}
 					btnClose.DialogResult = DialogResult.Yes;
 				}
 				// Applying disables the button; the next edit to the name re-enables it through

@@ -219,6 +219,31 @@ namespace RepositoryManagerTests
         }
 
         /// <summary>
+        /// Repository details: a rename is applied, then the original name is typed back and
+        /// applied; the repository carries its original name again.
+        /// </summary>
+        [Fact]
+        public void RepositorySummaryRestoresTheOriginalNameTypedBack()
+        {
+            IRepository repository = LoadCatalog("Original", ("a.exe", "1.0", "AAA", "D1"));
+            // The summary's own refresh counts the bundles of each component in the SQL CE database.
+            RepositoryInformation info = new RepositoryInformation();
+            typeof(RepositoryInformation).GetField("m_repository", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(info, repository);
+
+            using (frmRepositorySummary form = new frmRepositorySummary(ref info, null))
+            {
+                MethodInfo apply = typeof(frmRepositorySummary).GetMethod("btnApplyChanges_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (string strName in new[] { "Renamed", "Original" })
+                {
+                    ((TextBox)Field(form, "txtRepoName")).Text = strName;
+                    apply.Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+            }
+
+            Assert.Equal("Original", repository.Name);
+        }
+
+        /// <summary>
         /// Export to an existing repository adds the selected bundles, with their components, to
         /// every destination the wizard collected.
         /// </summary>
