@@ -232,9 +232,12 @@ namespace InvCollectors
         public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
         {
             int headerPosition = request.Headers.FindHeader(CustomHeaderNames.CustomHeaderName, CustomHeaderNames.CustomHeaderNamespace);
+            if (headerPosition < 0)
+                return null;
             var headerReader = request.Headers.GetReaderAtHeader(headerPosition);
             var customHeader = SpectreCustomHeader.ReadHeader(headerReader);
-            OperationContext.Current.IncomingMessageProperties.Add("key", customHeader.Key);
+            if (customHeader != null)
+                OperationContext.Current.IncomingMessageProperties.Add("key", customHeader.Key);
             return null;
         }
 
