@@ -202,7 +202,7 @@ namespace InvCollectors
                     }
                     else
                     {
-                        return HostDetailsList;//just return the empty list
+                        continue;//no profiles for this console, check the next one
                     }
                 }
                 foreach (string EntityName in CollectorEntityNames)

@@ -108,5 +108,23 @@ namespace InvCollectors.Tests
                 Assert.Equal(expected, spectre.CheckSpectreConnection(server.Host));
             }
         }
+
+        [Fact]
+        public void GetHostList_KeepsTheOtherConsolesHosts_WhenOneConsoleHasNoProfiles()
+        {
+            using (SoapServer server = new SoapServer((path, body) =>
+                path == "/VCenter/ConsoleSDK" ? Ok("<FindRegisteredVCentersResponse xmlns=\"http://pg.torritix.com/vcenter/consolesdk/ws\">" +
+                    "<VCenter><HostName>vc1</HostName></VCenter><VCenter><HostName>vc2</HostName></VCenter></FindRegisteredVCentersResponse>") :
+                path == "/Spectre/ConnectionProfileService" ? Ok("<getConnectionProfilesByConsoleResponse xmlns=\"http://pg.torritix.com/spectre/connectionprofile/ws\"" +
+                    (body.Contains(">vc2<") ? "><ProfileEntityMap><consoleEntity><name>10.0.0.5</name></consoleEntity></ProfileEntityMap></getConnectionProfilesByConsoleResponse>" : "/>")) :
+                body.Contains("getInventoryCompletedHosts") ? Ok("<getInventoryCompletedHostsResponse xmlns=\"http://pg.torritix.com/spectre/inventoryservice/ws\">" +
+                    "<InventoryCompletedMap><hostIpaddress>10.0.0.5</hostIpaddress><inventoryComplete>true</inventoryComplete></InventoryCompletedMap></getInventoryCompletedHostsResponse>") :
+                Ok(Overview.Replace("</ServiceTag>", "</ServiceTag><NICIPAddress>10.0.0.5</NICIPAddress>"))))
+            {
+                SpectreInventoryCollection spectre = new SpectreInventoryCollection { CertAccepted = true };
+
+                Assert.Equal("10.0.0.5,PowerEdge R720", Assert.Single(spectre.GetHostList(server.Host, "vc.local", Secure("sid-1"))));
+            }
+        }
     }
 }
