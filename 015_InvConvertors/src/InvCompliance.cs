@@ -130,9 +130,9 @@ namespace InvConvertors
 
                     foreach (var deviceNode in systemNode.Descendants("Device"))
                     {
-                        // Every Device must have an Application child element. If it does not,
-                        // Element returns null and the run ends through the catch.
-                        if (deviceNode.Element("Application").Attribute("version") == null ||
+                        // A Device without an Application child element, or without a version or
+                        // component type on it, is dropped.
+                        if (deviceNode.Element("Application") == null || deviceNode.Element("Application").Attribute("version") == null ||
                         deviceNode.Element("Application").Attribute("componentType") == null)
                         {
                             RollingTrace.TraceWarning(string.Format("{0}: Dropping a device as no version or component type found", hostName));
@@ -965,10 +965,7 @@ namespace InvConvertors
                 // no need to check for bundles
                 if (((Repository)repository).RemoveComponent(ref comp1))
                 {
-                    if (((Repository)repository).ImportComponent((Component)componentToUpdate))
-                    {
-                        return false;
-                    }
+                    return ((Repository)repository).ImportComponent((Component)componentToUpdate);
                 }
             }
             else
@@ -977,11 +974,9 @@ namespace InvConvertors
                 {
                     foreach (Bundle bundle in listBundle)
                     {
-                        if (bundle.RemoveComponent(comp1))
-                        {
-                            return false;
-                        }
+                        bundle.RemoveComponent(comp1);
                     }
+                    return ((Repository)repository).ImportComponent((Component)componentToUpdate);
                 }
                 else
                 {
@@ -989,7 +984,7 @@ namespace InvConvertors
                 }
 
             }
-            return true;
+            return false;
         }
 
         /// <summary>

@@ -130,5 +130,18 @@ namespace InvConvertorsTests
             Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
             Assert.Equal(new[] { "esx2", "No inventory available" }, Assert.Single(InvCompliance.HostErrorlist));
         }
+
+        /// <summary>A device without an Application element is dropped; the system's other devices are matched.</summary>
+        [Fact]
+        public void Compliance_DropsADeviceWithoutApplicationAndMatchesTheOthers()
+        {
+            XElement inventory = new XElement("SVMInventory", new XElement("System",
+                new XAttribute("Name", "host1"), new XAttribute("systemID", "04A3"), new XAttribute("Model", "PowerEdge R1"),
+                new XElement("Device", new XAttribute("componentID", "D2")),
+                new XElement("Device", new XAttribute("componentID", "D1"),
+                    new XElement("Application", new XAttribute("componentType", "DRVR"), new XAttribute("version", "1.0")))));
+
+            Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
+        }
     }
 }
