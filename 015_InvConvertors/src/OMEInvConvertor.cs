@@ -21,7 +21,7 @@ namespace InvConvertors
         const string pattern = @"
                   (?xm)
                     ^(                           
-                        (?![\r\n]|$)                
+                        (?!(?<!,)(?:[\r\n]|$))      
                         (?([\x27\x22])              
                             (?:[\x27\x22])         
                             (?<Column>[^\x27\x22]*)

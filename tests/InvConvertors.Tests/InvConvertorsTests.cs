@@ -143,5 +143,17 @@ namespace InvConvertorsTests
 
             Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
         }
+
+        /// <summary>A device row whose last field (the express service code) is empty is a system.</summary>
+        [Fact]
+        public void OmeDevice_WithAnEmptyLastField_IsStillASystem()
+        {
+            XElement inventory = new XElement("SVMInventory");
+            OMEInvConvertor.DeviceConvertor(WriteCsv("Device.csv",
+                "DeviceId,DeviceName,Instr,DNS,Type,Global,Power,InvTime,StatTime,DiscTime,Protocols,Preferred,Asset,ServiceTag,SystemId,Model,Location,TorritixSystem,Subnet,Revision,ExpressCode",
+                "1,host1,i,host1.example,2,4,1,1700000000,0,0,wsman,wsman,A1,ST1,1187,PowerEdge R1,lab,1,0,1,"), ref inventory);
+
+            Assert.Equal("host1", (string)Assert.Single(inventory.Elements("System")).Attribute("Name"));
+        }
     }
 }
