@@ -71,9 +71,9 @@ namespace InvConvertors
                         throw new Exception("More than one instance of same system found in inventory XML");
                     }
                     
-                    // When no System has the host's ServiceTag, ElementAt throws and the method
-                    // returns false, so the null check below never sees a null here.
-                    ome2Xml = Query.ElementAt(0);
+                    // When no System has the host's ServiceTag, ome2Xml is null and the null
+                    // check below skips that host's software.
+                    ome2Xml = Query.FirstOrDefault();
 
                     foreach (SoftwareIdentity swi in swiArray)
                     {

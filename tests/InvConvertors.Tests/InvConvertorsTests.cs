@@ -155,5 +155,23 @@ namespace InvConvertorsTests
 
             Assert.Equal("host1", (string)Assert.Single(inventory.Elements("System")).Attribute("Name"));
         }
+
+        /// <summary>A host without a service tag has no system; the next host's software is still added.</summary>
+        [Fact]
+        public void SpectreSoftware_OfAHostWithoutSystem_IsSkipped()
+        {
+            SpectreInventoryCollection collection = new SpectreInventoryCollection();
+            collection.Host = new InventoryOverview { HostName = "esx1", SystemIDExt = 1187, ModelName = "PowerEdge R1", InventoryStatus = new DateTime(2020, 1, 1) };
+            collection.Host = new InventoryOverview { ServiceTag = "ST2", HostName = "esx2", SystemIDExt = 1187, ModelName = "PowerEdge R1", InventoryStatus = new DateTime(2020, 1, 1) };
+            SoftwareIdentity[] software = { new SoftwareIdentity { componentID = "D1", componentType = "DRVR", versionString = "1.0" } };
+            collection.HostSoftwareInventory = software;
+            collection.HostSoftwareInventory = software;
+
+            XElement inventory = new XElement("SVMInventory");
+            Assert.True(SpectreConvertor.HostConvertor(collection.HostDetails, ref inventory));
+            Assert.True(SpectreConvertor.SWInventoryConvertor(collection.HostDetails, collection.SoftwareInventoryList, ref inventory));
+
+            Assert.Equal("D1", (string)Assert.Single(inventory.Elements("System").Single(s => (string)s.Attribute("DeviceID") == "ST2").Elements("Device")).Attribute("componentID"));
+        }
     }
 }
