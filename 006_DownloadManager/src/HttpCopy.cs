@@ -73,7 +73,8 @@ namespace DownloadManager
         {
             strSourceFile = strSourceFile.ToLower().Replace("ftp.vendor.example", "downloads.vendor.example");
 
-            if (strSourceFile.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase) == false)
+            if (strSourceFile.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase) == false &&
+                strSourceFile.StartsWith("https://", StringComparison.CurrentCultureIgnoreCase) == false)
             {
                 strSourceFile = "http://" + strSourceFile;
             }

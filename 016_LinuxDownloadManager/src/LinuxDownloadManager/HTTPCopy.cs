@@ -39,7 +39,8 @@ namespace LinuxDownloadManager
 
         protected override string GetFormattedUrl(string strSourceFile)
         {
-            if (strSourceFile.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase) == false)
+            if (strSourceFile.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase) == false &&
+                strSourceFile.StartsWith("https://", StringComparison.CurrentCultureIgnoreCase) == false)
             {
                 strSourceFile = "http://" + strSourceFile;
             }
