@@ -232,10 +232,15 @@ namespace LinuxIsoCreation
                 string strFileDownloadDir = strBaseISODir + Path.DirectorySeparatorChar + "lormeto_files" + Path.DirectorySeparatorChar + "repository";
 
                 // create the correct apply_bundles.sh script
-                ReplaceOrAppendCustomBundleScript( strBaseISODir,
+                if (!ReplaceOrAppendCustomBundleScript( strBaseISODir,
                                                    strCustomBundleScript,
                                                    enumCustomBundleScript,
-                                                   ref strError );
+                                                   ref strError )
+                    && !string.IsNullOrEmpty(strCustomBundleScript)
+                    && !enumCustomBundleScript.Equals(BRIVOVOUtilities.enumCustomScript.NA))
+                {
+                    return false;
+                }
 
                 List<IBundle> createdBundles = null;
                 ISearch advSearch = null;
@@ -309,6 +314,12 @@ namespace LinuxIsoCreation
                                     Created = false;
                                     break;
                                 }
+                            }
+
+                            if (Created && (downloader.CheckError || !string.IsNullOrEmpty(downloader.GetLastErrorMessage())))
+                            {
+                                strError = downloader.GetLastErrorMessage();
+                                Created = false;
                             }
                         }
                     }
@@ -501,10 +512,15 @@ namespace LinuxIsoCreation
                 string strFileDownloadDir = strBaseISODir + Path.DirectorySeparatorChar + @"lormeto_files" + Path.DirectorySeparatorChar + "repository";
 
                 // create the correct apply_bundles.sh script
-                ReplaceOrAppendCustomBundleScript( strBaseISODir,
+                if (!ReplaceOrAppendCustomBundleScript( strBaseISODir,
                                                    strCustomBundleScript,
                                                    enumCustomBundleScript,
-                                                   ref strError );
+                                                   ref strError )
+                    && !string.IsNullOrEmpty(strCustomBundleScript)
+                    && !enumCustomBundleScript.Equals(BRIVOVOUtilities.enumCustomScript.NA))
+                {
+                    return false;
+                }
 
                 // Download repository to our prebuilt structure
 
