@@ -63,6 +63,7 @@ namespace PluginPayload
         public ICollection<String> GetFileListing()
         {
             List<String> lstFiles = null;
+            WebResponse response = null;
             StringBuilder resultStr = new StringBuilder();
             
             try
@@ -71,7 +72,7 @@ namespace PluginPayload
                 reqFTP.UseBinary = true;
                 reqFTP.Proxy = DownloadManager.Proxy.WebProxy;
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
-                WebResponse response = reqFTP.GetResponse();
+                response = reqFTP.GetResponse();
 
                 // Some servers answer with an HTML page instead of a plain name list; that page
                 // goes to ParseAsHTML.
@@ -106,6 +107,13 @@ namespace PluginPayload
             catch
             {
                 lstFiles = null;
+            }
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
+                }
             }
 
             return lstFiles;
