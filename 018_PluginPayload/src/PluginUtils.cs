@@ -307,9 +307,9 @@ namespace PluginPayload
                         strPayloadFileSet = GetPluginVerInCabFile(cab, ePluginTag);
                         if (strPayloadFileSet != string.Empty)
                         {
-                            // Versions are compared as strings ignoring case, so "10" sorts below
-                            // "9".
-                            if (string.Compare(strPayloadFileSet, strLatestVer, true) > 0)
+                            // Versions are compared part by part, numerically where both parts
+                            // are numbers.
+                            if (CompareVersions(strPayloadFileSet, strLatestVer) > 0)
                             {
                                 // update latest plugin
                                 strLatestVer = strPayloadFileSet;
@@ -333,7 +333,7 @@ namespace PluginPayload
                             // Substring(4) assumes a four-character filter, which holds for "SUU_"
                             // and "DTK_".
                             if (strFilename.ToUpper().StartsWith(strFilter) &&
-                                (string.Compare(strFilename.Substring(4, strFilename.Length - 4), strLatestWin8to11Ver) > 0))
+                                (CompareVersions(strFilename.Substring(4, strFilename.Length - 4), strLatestWin8to11Ver) > 0))
                             {
                                 // update latest plugin
                                 strLongFilenameCab = cab;
@@ -362,6 +362,22 @@ namespace PluginPayload
             }
 
             return bRes;
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                string sa = i < pa.Length ? pa[i] : string.Empty;
+                string sb = i < pb.Length ? pb[i] : string.Empty;
+                long na, nb;
+                int c = (long.TryParse(sa, out na) && long.TryParse(sb, out nb)) ? na.CompareTo(nb) : string.Compare(sa, sb, true);
+                if (c != 0)
+                    return c;
+            }
+            return 0;
         }
 
         /// <summary>
