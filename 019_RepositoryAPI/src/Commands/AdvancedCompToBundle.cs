@@ -76,7 +76,11 @@ namespace RepositoryAPI.Commands
             if (!added)
             {
                 // message holds whatever was last copied from the progress by GetProgress, or the
-                // text set by Cancel.
+                // text set by Cancel, or else the current progress text.
+                if (message == null)
+                {
+                    message = currentProgress.Message ?? string.Empty;
+                }
                 status = new CommandStatus(eStatus.Failure, message);
             }
         }
