@@ -72,19 +72,41 @@ namespace RepositoryAPI.Commands
                 // CreateNewRepository fills exportData.NewRepository through ref, so the following
                 // call receives the created repository.
                 RepositoryOperations.CreateNewRepository(ref exportData.NewRepository, importData.Name, fileName, importData.Description, null, new List<IComponent>(), ref errorMessage, this);
-                this.ExportToExistingRepositories(new List<IRepository> { exportData.NewRepository }, exportData.SelectedComponents, ref errorMessage);
+                if (exportData.NewRepository == null)
+                {
+                    this.SetFailure("Creating the new repository failed.");
+                    return;
+                }
+                if (!this.ExportToExistingRepositories(new List<IRepository> { exportData.NewRepository }, exportData.SelectedComponents, ref errorMessage))
+                {
+                    this.SetFailure("Copying components failed.");
+                }
                 SharedEvents.MyRepositoriesRefresh(null, null);
             }
             else if (exportData.ExportToExisting)
             {
                 // Snapshots are taken before anything is copied; Undo reloads these files.
                 dicRepoLocations = this.SaveRepositories(this.m_existingrepo);
-                this.ExportToExistingRepositories(exportData.SelectedRepositories, exportData.SelectedComponents, ref errorMessage);
+                if (!this.ExportToExistingRepositories(exportData.SelectedRepositories, exportData.SelectedComponents, ref errorMessage))
+                {
+                    this.SetFailure("Copying components failed.");
+                }
                 foreach (var repository in this.m_existingrepo)
                 {
                     SharedEvents.MyComponentViewRefresh(new Guid(repository.ID));
                 }
             }
+        }
+
+        private void SetFailure(string defaultMessage)
+        {
+            currentProgress.Completed = currentProgress.Total;
+            if (cancel)
+            {
+                return;
+            }
+            message = string.IsNullOrEmpty(errorMessage) ? defaultMessage : errorMessage;
+            status = new CommandStatus(eStatus.Failure, message);
         }
 
         public IStatus AlternateAction()
@@ -288,6 +310,10 @@ namespace RepositoryAPI.Commands
             if (components == null || components.Count == 0)
             {
                 return new CommandStatus(eStatus.Failure, "Component list is empty");
+            }
+            if (cancel)
+            {
+                return new CommandStatus(eStatus.Failure, "Copy components canceled...");
             }
             // The source repository is taken from the first component, so every component is
             // expected to come from that same repository.
