@@ -59,9 +59,10 @@ namespace RepositoryAPI.Commands
         {
             if (DownloadCompleted != null)
             {
-                // BeginInvoke raises the event on a thread pool thread so the receiver's thread is
-                // not held up. It works only on a single subscriber delegate.
-                DownloadCompleted.BeginInvoke(status, null, null);
+                // BeginInvoke raises the event on a thread pool thread for each subscriber, so the
+                // receiver's thread is not held up.
+                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                    handler.BeginInvoke(status, null, null);
             }
         }
 

@@ -44,7 +44,8 @@ namespace RepositoryController.Commands {
 
         void impExpReceiver_DownloadCompleted(IStatus status) {
             if (DownloadCompleted != null)
-                DownloadCompleted.BeginInvoke(status, null, null);
+                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                    handler.BeginInvoke(status, null, null);
         }
 
         void ExecuteThread() {

@@ -44,10 +44,11 @@ namespace RepositoryController.Commands
 
         private void loadSaveReceiver_DownloadCompleted(IStatus status)
         {
-            // BeginInvoke raises the event asynchronously, so handlers run off the receiver's
-            // thread; it requires exactly one subscriber.
+            // BeginInvoke raises the event asynchronously for each subscriber, so handlers run off
+            // the receiver's thread.
             if (DownloadCompleted != null)
-                DownloadCompleted.BeginInvoke(status, null, null);
+                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                    handler.BeginInvoke(status, null, null);
         }
 
         #region ICommand Members

@@ -269,7 +269,8 @@ namespace RepositoryController.Receivers
 
                             // notify the gui that the downloads are complete
                             if (DownloadCompleted != null)
-                                DownloadCompleted.BeginInvoke(s, null, null); // put this on its own thread
+                                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                                    handler.BeginInvoke(s, null, null); // put this on its own thread
                         }
                     }
                     catch (Exception ext)
@@ -320,7 +321,8 @@ namespace RepositoryController.Receivers
                 {
                     // notify the gui that the downloads are complete
                     if (DownloadCompleted != null)
-                        DownloadCompleted.BeginInvoke(s, null, null); // put this on its own thread
+                        foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                            handler.BeginInvoke(s, null, null); // put this on its own thread
                    
                 }
             }
@@ -632,7 +634,8 @@ namespace RepositoryController.Receivers
                     if (DownloadCompleted != null)
                     {
                         IStatus ignoreStatus = new CommandStatus(eStatus.Cancelled);
-                        DownloadCompleted.BeginInvoke(ignoreStatus, null, null);
+                        foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
+                            handler.BeginInvoke(ignoreStatus, null, null);
                     }
                 }
                 // Ignoring counts the file as finished. The completion event here fires only when
