@@ -68,10 +68,15 @@ namespace RepositoryAPI.Receiver
         {
             currentMessage = "Adding bundles to New repository...";
             totalSteps = lstBundles.Count;
-            // The success result of the repository creation is overwritten below, and
-            // NewResultrepository is added to the target list even if creation failed.
+            // A failed repository creation ends the export before any bundle is added.
             bool success = RepositoryOperations.CreateNewRepository(ref NewResultrepository,
                     strName, strLocation, strDescription, new List<IBundle>() , null, ref ResultError);
+            if (!success)
+            {
+                stepNum = totalSteps;
+                currentMessage = "Operation complete.";
+                return false;
+            }
 
             List<IRepository> lstimporttos = new List<IRepository>();
             lstimporttos.Add(NewResultrepository);
@@ -81,6 +86,7 @@ namespace RepositoryAPI.Receiver
             }
             catch(Exception ex)
             {
+                success = false;
                 RollingLog.RollingTrace.TraceError("Error importing bundles: \n" + ex);
             }
             stepNum = totalSteps;
