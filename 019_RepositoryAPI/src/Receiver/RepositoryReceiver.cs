@@ -233,7 +233,11 @@ namespace RepositoryAPI.Receiver
                 int index = 0;
                 var exportToExistingRepoCommand = new ExportBundlesReceiver();
                 // The index starts at 0 for the single destination repository.
-                exportToExistingRepoCommand.ExportToExistingRepositories(new List<IRepository>{newRepository}, lstBundles, ref index);
+                if (!exportToExistingRepoCommand.ExportToExistingRepositories(new List<IRepository>{newRepository}, lstBundles, ref index))
+                {
+                    strError = exportToExistingRepoCommand.ResultError;
+                    return false;
+                }
                 status = exportToExistingRepoCommand.CurrentProgress;
                 if (status != null && status.Status != eStatus.Ok)
                 {
@@ -255,10 +259,11 @@ namespace RepositoryAPI.Receiver
                 AdvancedCompToRepo command = new AdvancedCompToRepo(null, null, null);
                 bool bCommand = command.ExportToExistingRepositories(new List<IRepository> {newRepository}, lstComponents,
                                                                      ref strError);
-                // When the export returns false, status keeps the value from the bundle phase, and
-                // strError keeps the export's own error text.
-                if (bCommand)
-                    status = command.GetProgress();
+                // When the export returns false, the run stops, and strError keeps the export's own
+                // error text.
+                if (!bCommand)
+                    return false;
+                status = command.GetProgress();
                 if (status != null && status.Status != eStatus.Ok)
                 {
                     strError = status.Message;
@@ -283,8 +288,9 @@ namespace RepositoryAPI.Receiver
                 AdvancedCompToRepo command = new AdvancedCompToRepo(null, null, null);
                 bool bCommand = command.ExportToExistingRepositories(new List<IRepository> {newRepository},
                                                                      lstUnAssignedComponents, ref strError);
-                if (bCommand)
-                    status = command.GetProgress();
+                if (!bCommand)
+                    return false;
+                status = command.GetProgress();
                 if (status != null && status.Status != eStatus.Ok)
                 {
                     strError = status.Message;
