@@ -162,6 +162,17 @@ namespace RepositoryControllerTests
         }
 
         [Fact]
+        public void ReadmeOfARepositoryIsWritten()
+        {
+            string strReadme = Path.Combine(_dir, "ReadMe.html");
+
+            IStatus status = _controller.BRIVOVOReadme(Load(WriteCatalog("RepoA", ("y.exe", "1.0", "BBB", "D2"))), strReadme);
+
+            Assert.Equal(eStatus.Ok, status.Status);
+            Assert.True(File.Exists(strReadme));
+        }
+
+        [Fact]
         public void CompareFindsAddedRemovedChangedAndNewerComponentsAndWritesTheReport()
         {
             List<IComponent> baseComponents = Load(WriteCatalog("Old", ("x_A01.exe", "1.0", "AAA", "D1"), ("y.exe", "1.0", "BBB", "D2"))).Components.ToList();

@@ -284,13 +284,17 @@ namespace RepositoryController.Commands
             List<IOperatingSystem> lstOS = new List<IOperatingSystem>();
             List<IOperatingSystem> lstBundleOS = new List<IOperatingSystem>();
 
+            if (m_lstBundles == null)
+            {
+                return new CommandStatus(eStatus.Error, "No bundles available");
+            }
+
             // The constructor replaces lstBundleOS with a new list through the ref parameter, and
             // Execute fills that list.
             ICommand cmdGetOSesForBundles = new GetOSesForBundles(m_lstBundles, ref lstBundleOS);
             status = CommandUtilities.RunCommand(cmdGetOSesForBundles, "", "");
 
-            // PrintOS has no null check on m_lstBundles, so with the repository constructors this
-            // loop throws NullReferenceException.
+            // m_lstBundles was checked for null above, so this loop only runs when bundles exist.
             foreach (IBundle tbundle in m_lstBundles)
             {
                 lstTotalSystems.AddRange(((Bundle)tbundle).Components);
