@@ -643,7 +643,7 @@ namespace RepositoryController.Commands
                 writer.AddAttribute(HtmlTextWriterAttribute.Align, "Center");
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
-            writer.Write(strColumnText);
+            writer.Write(HttpUtility.HtmlEncode(strColumnText));
             writer.RenderEndTag();
         }
 

@@ -214,7 +214,7 @@ namespace RepositoryController.Commands
         private void WriteColumn(HtmlTextWriter writer, string strColumnText)
         {
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                writer.Write(strColumnText);
+                writer.Write(System.Web.HttpUtility.HtmlEncode(strColumnText));
             writer.RenderEndTag();
         }
 
