@@ -602,7 +602,7 @@ namespace RepositoryController.Commands
         {
             // The shell script needs LF line endings. It has to be set before the first WriteLine.
             swWriter.NewLine = "\n";
-            swWriter.WriteLine("#!/bin/sh");
+            swWriter.WriteLine("#!/bin/bash");
             swWriter.WriteLine("RETURN_STATUS=0");
         }
         private static bool LinuxWriteApplicationScript(string FileName, StreamWriter swApplicationScript, string strLogFileName, bool bForceOption)

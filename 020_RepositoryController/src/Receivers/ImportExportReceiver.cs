@@ -972,7 +972,7 @@ namespace RepositoryController.Receivers
             // Forces LF line endings, since a shell script with CRLF endings fails under sh. This
             // must be set before the first line is written.
             swWriter.NewLine = "\n";
-            swWriter.WriteLine("#!/bin/sh");
+            swWriter.WriteLine("#!/bin/bash");
             swWriter.WriteLine("RETURN_STATUS=0");
         }
 
