@@ -74,7 +74,7 @@ namespace RepositoryController.Commands
             bool bShowFTPLimitWarning = false;
             rollingText = "Initializing...";
 
-            bHasFileWarnings = bHasFileSecurityWarnings;
+            bHasFileSecurityWarnings = false;
 
             //Initialize dictionary
             InitializeOSHackDictionaries();
@@ -150,7 +150,7 @@ namespace RepositoryController.Commands
                                 if (component.ComponentType.First().value.ToUpper() == "DRVR" && strPackageType.Equals(BRIVOVOComponents.EnterpriseWindows))
                                 {
                                     //Check with component path is local file path
-                                    string strComponentFullPath = downloadLocationDictionary[component.path.ToUpper()];
+                                    string strComponentFullPath = downloadLocationDictionary[Path.GetFileName(component.path).ToUpper()];
                                     if (!bShowFTPLimitWarning)
                                     {
                                         if (!IsLocalPath(strComponentFullPath))
@@ -210,6 +210,7 @@ namespace RepositoryController.Commands
 
             TemporaryDirectory.ClearTempDirectories();
             lstResults = exportDriverResults.Select(component => Path.GetFileName(component.path)).ToList();
+            bHasFileWarnings = bHasFileSecurityWarnings;
             
             return true;
         }
