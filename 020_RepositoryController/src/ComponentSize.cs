@@ -236,9 +236,12 @@ namespace RepositoryController
                 }
                 finally
                 {
-                    // A row is added whether the size lookup worked or not, so a filename repeated
-                    // in the input violates the primary key.
-                    m_dtComponentSize.Rows.Add(newrow);
+                    // A row is added whether the size lookup worked or not, unless that filename
+                    // is already in the table.
+                    if (m_dtComponentSize.Rows.Find(filename) == null)
+                    {
+                        m_dtComponentSize.Rows.Add(newrow);
+                    }
                     m_stepscompleted++;
                 }
 
