@@ -686,12 +686,12 @@ namespace RepositoryController.Objects
                 }
             }
 
-            // A non-null value moves the component through the data service to value combined with
-            // its file name, in either mode. Only null reaches the row, where it is stored as
-            // empty.
+            // In repository mode a non-null value moves the component through the data service to
+            // value combined with its file name. Otherwise the value reaches the row, where null is
+            // stored as empty.
             set
             {
-                if (value != null)
+                if (this.repoIdSet && value != null)
                 {
                     string path = Path.Combine(value, this.componentApiData.FileName);
                     this.Repository.dataServiceApi.ChangeComponentPath(this.componentApiId, path);
@@ -724,7 +724,7 @@ namespace RepositoryController.Objects
                         return string.Empty;
                     }
 
-                    var lsd = this.GetDataRowProperty("SubFileLibDir");
+                    var lsd = this.GetDataRowProperty("SubFileLibDir") ?? string.Empty;
                     // Forward slashes become the platform separator. For example, base "C:\repo",
                     // sub dir "a/b" and file "x.exe" give "C:\repo\a\b\x.exe" on Windows.
                     lsd = lsd.Replace('/', Path.DirectorySeparatorChar);
