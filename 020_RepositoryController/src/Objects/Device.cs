@@ -156,16 +156,19 @@ namespace RepositoryController.Objects
         public List<string> PCIInfo
         {
             // Loaded once from the database cache on first read and then kept. Needs Repository
-            // and deviceApiData to be set. After ClearPCIInfo the list stays empty, because it is
-            // no longer null.
+            // to be set when deviceApiData is present; otherwise the list starts empty. After
+            // ClearPCIInfo the list stays empty, because it is no longer null.
             get
             {
                 if (this.m_strLstPCIInfoList == null)
                 {
                     this.m_strLstPCIInfoList = new List<string>();
-                    RMDatabaseCache rmDatabaseCache = RMDatabaseCache.Instance;
-                    var result = rmDatabaseCache.GetPciInfoString(this.Repository.repositoryApiId, this.deviceApiData.Id);
-                    this.m_strLstPCIInfoList.AddRange(result);
+                    if (this.deviceApiData != null)
+                    {
+                        RMDatabaseCache rmDatabaseCache = RMDatabaseCache.Instance;
+                        var result = rmDatabaseCache.GetPciInfoString(this.Repository.repositoryApiId, this.deviceApiData.Id);
+                        this.m_strLstPCIInfoList.AddRange(result);
+                    }
                 }
 
                 return this.m_strLstPCIInfoList;
