@@ -119,7 +119,7 @@ namespace RepositoryController.Objects
         /// <returns>this object's hash code</returns>
         public override int GetHashCode()
         {
-            return this.Id.GetHashCode();
+            return (this.OSCode ?? string.Empty).GetHashCode() ^ (this.Vendor ?? string.Empty).GetHashCode();
         }
 
         /// <summary>
