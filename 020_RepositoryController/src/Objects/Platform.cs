@@ -109,9 +109,8 @@ namespace RepositoryController.Objects
         #endregion
         public override int GetHashCode()
         {
-            // Hashing uses Id, not BiosID, so equal platforms need not share a hash. Row-backed
-            // platforms all return Guid.Empty here and share one hash.
-            return Id.GetHashCode();
+            // Hashing uses BiosID, matching Equals, so equal platforms share a hash.
+            return (BiosID ?? string.Empty).GetHashCode();
         }
 
         #region IPlatform Members
