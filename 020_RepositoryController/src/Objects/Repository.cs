@@ -283,7 +283,7 @@ namespace RepositoryController.Objects
                 {
                     // Filenames are concatenated into the filter, so a name that contains a single
                     // quote breaks the Select expression.
-                    var rows = dtSizes.Select("filename = '" + drFile["Filename"] + "'");
+                    var rows = dtSizes == null ? new DataRow[0] : dtSizes.Select("filename = '" + drFile["Filename"] + "'");
                     // A file counts as missing a size when it has no size row or when its first
                     // size row holds -1. The cast needs the bytes column to hold a long.
                     if (rows.Length == 0 || (long)rows[0]["bytes"] == -1)
@@ -460,11 +460,15 @@ namespace RepositoryController.Objects
         /// <summary>
         /// Keys are built as the primary-key values each followed by "_". This lookup only matches
         /// when Component.PrimaryKeys is the filename alone; in service mode the keys are component
-        /// ids, so it will not find anything.
+        /// ids, so the components are searched by file name instead.
         /// </summary>
         public Component FindComponentByFilename(string strName)
         {
             Component foundComponent;
+            if (repoIdSet)
+            {
+                return ComponentDict.Values.FirstOrDefault(c => c.FileName == strName);
+            }
             ComponentDict.TryGetValue(strName + "_", out foundComponent);
             return foundComponent;
         }
@@ -2997,6 +3001,14 @@ namespace RepositoryController.Objects
                             bundleApiData = Repository.dataServiceApi.GetBundle(repositoryApiId, bundleApiId);
                         }
                         bundleApiData.Description = value;
+                    }
+                    else
+                    {
+                        DataRow drBundle = GetDataRow();
+                        if (drBundle != null)
+                        {
+                            drBundle["Description"] = value;
+                        }
                     }
                 }
             }
