@@ -202,6 +202,7 @@ namespace RepositoryControllerTests
         [InlineData(eSearchCriteria.FileGUID, "z\\.exe driver", "z.exe")]
         [InlineData(eSearchCriteria.Device, "D2|D3", "y.exe,z.exe")]
         [InlineData(eSearchCriteria.Version, "2\\.0", "x_A02.exe")]
+        [InlineData(eSearchCriteria.DriverPack, "", "x_A02.exe,y.exe,z.exe")]
         public void SearchFiltersComponents(eSearchCriteria criterion, string strValue, string strExpected)
         {
             Repository repository = Load(WriteCatalog("New", ("x_A02.exe", "2.0", "DDD", "D1"), ("y.exe", "1.0", "EEE", "D2"), ("z.exe", "1.0", "FFF", "D3")));

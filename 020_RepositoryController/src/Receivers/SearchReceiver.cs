@@ -560,11 +560,11 @@ namespace RepositoryController.Receivers {
             }
             List<IBundle> lstResults = new List<IBundle>(lstBundles);
 
-            // An exception in the loop ends the filtering, and the bundles not yet checked are
-            // still in the list that gets returned.
-            try
+            // A bundle whose check throws is left out of the list that gets returned, and the
+            // remaining bundles are still checked.
+            foreach (IBundle bundle in lstBundles)
             {
-                foreach (IBundle bundle in lstBundles)
+                try
                 {
                     // for the sake of speed, we are hard coding this in place of the old method
                     if (strSearchString.Equals(BRIVOVOComponents.EnterpriseWindows)
@@ -590,12 +590,11 @@ namespace RepositoryController.Receivers {
                         lstResults.Remove(bundle);
                     }
                 }
-
-                return lstResults;
-            }
-            catch (Exception ex)
-            {
-                ex.ToString();
+                catch (Exception ex)
+                {
+                    ex.ToString();
+                    lstResults.Remove(bundle);
+                }
             }
 
             return lstResults;
@@ -907,7 +906,7 @@ namespace RepositoryController.Receivers {
         private List<IComponent> SearchDriverPack(string search, List<IComponent> components)
         {
             // Driver pack results based on devices
-            if (components.Count == 0)
+            if (components.Count == 0 || string.IsNullOrEmpty(search))
             {
                 return components;
             }
@@ -948,7 +947,7 @@ namespace RepositoryController.Receivers {
                     .ToList();
                 matchingDriverPackResults.AddRange(driverAssociatedToComponents);
             }
-            return matchingDriverPackResults;
+            return matchingDriverPackResults.Distinct().ToList();
         }
     }
 }
