@@ -279,12 +279,19 @@ namespace Torritix.LORMETO.UI
                 }
                 catch (DllNotFoundException x)
                 {
-                    // Only the version-mismatch message is handled. Any other DllNotFoundException
-                    // is swallowed and the loop retries with the same arguments.
+                    // Only the version-mismatch message gets its own text. Any other DllNotFoundException
+                    // is reported and the application exits.
                     if (x.Message == DataServiceApi.Instance.VersionMismatchErrorString)
                     {
                         Torritix_MessageBox.Show("An incompatible version of SQL Server CE 3.5 has been detected on the system."+
                             "Please uninstall any SQL Server CE lower than 3.5 SP2 and then re-start Repository Manager. The application will now exit.",
+                            "Database Error", MessageBoxButton.OK);
+                        isVerificationRequired = false;
+                        Environment.Exit(-1);
+                    }
+                    else
+                    {
+                        Torritix_MessageBox.Show(x.Message + " The application will now exit.",
                             "Database Error", MessageBoxButton.OK);
                         isVerificationRequired = false;
                         Environment.Exit(-1);
