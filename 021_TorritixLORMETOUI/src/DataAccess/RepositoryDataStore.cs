@@ -422,6 +422,7 @@ namespace Torritix.LORMETO.UI.DataAccess
                 }
             }
 
+            operatingSystems.RemoveAll(o => !allOsFilter(o));
 
             Utility.SortList(ref operatingSystems);
 
@@ -458,6 +459,8 @@ namespace Torritix.LORMETO.UI.DataAccess
             }
 
   
+
+            operatingSystems.RemoveAll(o => !allOsFilter(o));
 
             Utility.SortList(ref operatingSystems);
 
