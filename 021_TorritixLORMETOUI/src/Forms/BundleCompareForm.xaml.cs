@@ -64,6 +64,7 @@ namespace Torritix.LORMETO.UI.Forms
         private string m_strCurrentMessage = string.Empty;
         private readonly DataSet _dsData = new DataSet();
         private eStatus m_status = eStatus.OK;
+        private bool m_bComponentsLoadFailed = false;
         /// <summary>
         /// Starts as Error so the version-diff branch reports a failure when no controller could be
         /// created and DiffComponentsByVersion never ran.
@@ -150,6 +151,12 @@ namespace Torritix.LORMETO.UI.Forms
 
             if (m_bCancelClicked)
             {
+                return;
+            }
+
+            if (m_bComponentsLoadFailed)
+            {
+                Torritix_MessageBox.Show("Unable to retrieve the components of the selected bundles.", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
 
@@ -295,7 +302,7 @@ namespace Torritix.LORMETO.UI.Forms
 
         /// <summary>
         /// Fills the base list first, then the comparison list. It returns false when either lookup
-        /// fails, but ProcessData ignores the result.
+        /// fails, and ProcessData then stops without building the report.
         /// </summary>
         private bool PopulateBundlesComponents()
         {
@@ -578,7 +585,13 @@ namespace Torritix.LORMETO.UI.Forms
             // wait dialog through GetCurrentStatus.
             m_progTotal = 100;
 
-            PopulateBundlesComponents();
+            m_bComponentsLoadFailed = false;
+            if (!PopulateBundlesComponents())
+            {
+                m_bComponentsLoadFailed = true;
+                m_progressValue = m_progTotal;
+                return;
+            }
 
             // The tables are created on the first run only; later runs keep the schema and clear
             // the rows with DataSet.Clear.
