@@ -129,7 +129,7 @@ namespace Torritix.LORMETO.UI.Forms
                         DataRowView  rw = (DataRowView)dgFilters.SelectedItem;
                         rw["FilterName"] = propFilters.FilterName;
                         rw["Description"] = propFilters.Description;
-                        m_hashFilters.Add(propFilters.FilterName, propFilters);
+                        m_hashFilters[propFilters.FilterName] = propFilters;
 
                     }
                     else
@@ -164,8 +164,8 @@ namespace Torritix.LORMETO.UI.Forms
                 }
                 foreach (DataRow row in rowsToDelete)
                 {
-                    // Deleted names stay in the filter map, so a later save under the same name
-                    // still counts as a duplicate until reload.
+                    // Deleted names stay in the filter map until reload; a rename to such a name
+                    // replaces the stale entry.
                     row.Table.Rows.Remove(row);
                 }
             }
