@@ -135,7 +135,7 @@ namespace Torritix.LORMETO.UI.Forms
 
             // Only the parent folder must exist; the file itself may be new. A bare file name has
             // an empty directory part, which Directory.Exists rejects.
-            if ((tbSaveRepoPath.Text.Trim() != string.Empty) && (Directory.Exists(Path.GetDirectoryName(tbSaveRepoPath.Text.Trim()))))
+            if ((tbSaveRepoPath.Text.Trim() != string.Empty) && (tbSaveRepoPath.Text.Trim().IndexOfAny(Path.GetInvalidPathChars()) < 0) && (Directory.Exists(Path.GetDirectoryName(tbSaveRepoPath.Text.Trim()))))
             {
                 pathVerified = true;
                 OutputPath = tbSaveRepoPath.Text.Trim();
