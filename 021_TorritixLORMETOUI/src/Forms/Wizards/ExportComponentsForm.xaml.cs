@@ -160,8 +160,10 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
                             // With all operating systems chosen, the OS page is dropped and m_iMax
                             // shrinks with it. If the user goes back and picks a single OS, the
                             // branch below puts the page back at index 3.
-                            m_lstControls.Remove(m_ctrlBundleOperatingSystems);
-                            m_iMax--;
+                            if (m_lstControls.Remove(m_ctrlBundleOperatingSystems))
+                            {
+                                m_iMax--;
+                            }
                         }
                         else if (m_lstControls.Count > 3
                             && !(m_lstControls[3] is ctrlBundleOperatingSystems))
