@@ -53,17 +53,25 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
 
             BrandingTreeFactory brandingTreeFactory = new BrandingTreeFactory();
             // The tree is null on first load, after a repository change, or when StepModel was
-            // given a model without a tree. Only then are the view models rebuilt and the handlers
-            // reattached.
-            if (brandingDataModel.BrandTree == null)
+            // given a model without a tree. The view models are null after a StepModel swap. Only
+            // then are the view models rebuilt and the handlers reattached.
+            if (brandingDataModel.BrandTree == null || brandTypes == null)
             {
-                brandingDataModel.BrandTree = brandingTreeFactory.GetBrandTree(repositoryId);
+                if (brandingDataModel.BrandTree == null)
+                    brandingDataModel.BrandTree = brandingTreeFactory.GetBrandTree(repositoryId);
 
 
                 IEnumerable<BrandingBrandTypeViewModel> brandTypesViewModels = brandingDataModel.BrandTree.BrandTypes.Select(CreateBrandTypeViewModel);
 
                 List<BrandingBrandTypeViewModel> brandTypesList = brandTypesViewModels.ToList();
                 brandTypes = new ObservableCollection<BrandingBrandTypeViewModel>(brandTypesList);
+            }
+
+            bool isComplete = brandTypes.Count == 0 || brandTypes.Any(t => t.IsSelected != false);
+            if (isComplete != isRequiredComplete)
+            {
+                isRequiredComplete = isComplete;
+                OnPropertyChanged("IsRequiredComplete");
             }
 
             // Raised even when nothing was rebuilt, so the view rebinds after a StepModel swap.
@@ -102,7 +110,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
         public override object StepModel
         {
             // A value that is not a BrandingDataModel becomes null here.
-            set { brandingDataModel = value as BrandingDataModel; }
+            set { brandingDataModel = value as BrandingDataModel; brandTypes = null; }
             get { return brandingDataModel; }
         }
 
@@ -132,9 +140,8 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
 
                 }
 
-                // The notification is raised only when completeness actually flips. The starting
-                // value of true means a step with no selection reports a change on the first
-                // toggle.
+                // The notification is raised only when completeness actually flips. Load sets the
+                // starting value from the loaded tree.
                 if (isComplete != isRequiredComplete)
                 {
                     isRequiredComplete = isComplete;
