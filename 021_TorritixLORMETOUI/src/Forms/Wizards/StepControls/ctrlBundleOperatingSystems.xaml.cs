@@ -175,6 +175,11 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
             // Cleared first so repeated Next clicks replace the list rather than append to it;
             // with nothing selected the list stays empty.
             m_exportData.lstOperatingSystems.Clear();
+            if (!(this.radioButtonSelectOS.IsChecked ?? false))
+            {
+                return;
+            }
+
             for (int i = 0; i < this.listBoxOperatingSystems.SelectedItems.Count; i++)
             {
                 ListItem item = (ListItem)this.listBoxOperatingSystems.SelectedItems[i];
