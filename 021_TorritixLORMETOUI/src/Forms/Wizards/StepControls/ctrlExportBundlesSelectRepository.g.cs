@@ -96,6 +96,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             if (bDisplayed == false)
             {
                 bDisplayed = true;
+                m_bSelectedIndexChanged = false;
                 lstRepositories.Items.Clear();
                 InitControls();
             }
