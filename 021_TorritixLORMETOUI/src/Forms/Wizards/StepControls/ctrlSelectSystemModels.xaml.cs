@@ -183,7 +183,9 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
             BundleOperations.GetBundlesForRepository(filters, m_importData.Repository, ref m_importData.Bundles, ref sError); 
             // Okay, now we have the proper list of bundles, let's identify the models supported
             List<IPlatform> lstPlatforms = new List<IPlatform>();
+            lstSelectModels.SelectionChanged -= new SelectionChangedEventHandler(lstSelectModels_SelectionChanged);
             lstSelectModels.Items.Clear();
+            lstSelectModels.SelectionChanged += new SelectionChangedEventHandler(lstSelectModels_SelectionChanged);
             // This cast requires the parent wizard to be an ImportBundlesForm. Any other IWizard
             // throws InvalidCastException here.
             lstPlatforms = ((ImportBundlesForm)m_parent).ctrlBrandingView.GetSelectedPlatforms();
@@ -210,10 +212,9 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
                     int index = this.FindItem(platform);
                     if ( index >= 0 )
                     {
-                        // Items in the list are ListItem wrappers, so adding a raw IPlatform to
-                        // SelectedItems only has an effect if the ListBox can match it to one of
-                        // those items.
-                        lstSelectModels.SelectedItems.Add( platform );
+                        // Items in the list are ListItem wrappers, so the matching wrapper is
+                        // added to SelectedItems.
+                        lstSelectModels.SelectedItems.Add( lstSelectModels.Items[index] );
                     }
                 }
             }
@@ -233,12 +234,12 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls
             foreach (IPlatform platform in m_importData.SelectedSystemModels)
             {
                 ListItem lItem = new ListItem(platform.BrandName + " " + platform.ModelName, platform);
-                // FindName looks up named elements by the BrandName plus ModelName text. If it
-                // finds nothing, that platform stays unselected.
-                var obj = lstSelectModels.FindName(platform.BrandName + " " + platform.ModelName);
-                if (obj != null)
+                // FindItem looks up the list entry holding this platform. If it finds nothing,
+                // that platform stays unselected.
+                int index = this.FindItem(platform);
+                if (index >= 0)
                 {
-                    lstSelectModels.SelectedItems.Add(obj);
+                    lstSelectModels.SelectedItems.Add(lstSelectModels.Items[index]);
                 }
             }
 
