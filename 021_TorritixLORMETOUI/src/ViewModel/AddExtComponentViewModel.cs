@@ -214,9 +214,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                         }
                         catch (Exception)
                         {
-                            // Any exception marks the run as faulted but the loop continues with
-                            // the next file; the file is not listed as failed.
+                            // Any exception marks the run as faulted and lists the file as failed;
+                            // the loop continues with the next file.
                             Result = PopResult.Faulted;
+                            m_failed.Add(Path.GetFileName(filename));
                         }
                     }
 
