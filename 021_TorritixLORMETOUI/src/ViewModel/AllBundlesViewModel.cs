@@ -29,6 +29,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 		private readonly RepositoryViewModel _repository;
 		private readonly IRepositoryDataStore _repositoryDataStore;
 		CancellationTokenSource _cts = new CancellationTokenSource();
+		private readonly object _loadLock = new object();
+		private int _loadGeneration;
 		private BundlesFilterViewModel _filterWorkspace = null;
 		ReadOnlyCollection<CommandViewModel> _bundleTaskCommands;
 
@@ -330,6 +332,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 		{
 			Task.Factory.StartNew(() =>
 			{
+				int generation;
+				lock (_loadLock) generation = ++_loadGeneration;
 				List<BundleViewModel> bundleVMList = CreateBundles();
 				// IsBusy stays set until the final AddBatch call, which is passed resetIsBusy =
 				// true. Intermediate batches leave it unchanged.
@@ -377,7 +381,11 @@ namespace Torritix.LORMETO.UI.ViewModel
 						// A copy is handed over because templist is cleared straight after. The
 						// sleep gives the UI scheduler time to take each batch before the next one
 						// is queued.
-						_ = AddBatch(new List<BundleViewModel>(templist), false);		//async the next batch will make the view into the inner one
+						lock (_loadLock)
+						{
+							if (generation != _loadGeneration) return;
+							_ = AddBatch(new List<BundleViewModel>(templist), false);		//async the next batch will make the view into the inner one
+						}
 						Thread.Sleep(100);
 
 						templist.Clear();
@@ -388,7 +396,12 @@ namespace Torritix.LORMETO.UI.ViewModel
 					// the totals.
 					if (i == bundleVMList.Count - 1)
 					{
-						var taskLast = AddBatch(templist, true);
+						Task taskLast;
+						lock (_loadLock)
+						{
+							if (generation != _loadGeneration) return;
+							taskLast = AddBatch(templist, true);
+						}
 						_ = taskLast.ContinueWith(lastT =>
 						{
 							SetComponentFilter();	//when all added, let it set the filter of the component once

@@ -54,6 +54,8 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// waiting for a size.
         /// </summary>
         private int _ctmissingcount = 999;
+        private readonly object _loadLock = new object();
+        private int _loadGeneration;
         #endregion
 
         #region Ctors
@@ -268,6 +270,8 @@ namespace Torritix.LORMETO.UI.ViewModel
         {
             Task.Factory.StartNew(() =>  // load part one of the data on bg thread                   
                 {
+                    int generation;
+                    lock (_loadLock) generation = ++_loadGeneration;
                     var components = CreateComponents();
                     IsBusy = components.Count > 0;
 
@@ -287,7 +291,11 @@ namespace Torritix.LORMETO.UI.ViewModel
                             batchsize = 0;
                             // The batch is copied because batchlist is cleared right afterwards,
                             // while the UI task that reads it may not have run yet.
-                            AddBatch(new List<ComponentViewModel>(batchlist), false);
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                AddBatch(new List<ComponentViewModel>(batchlist), false);
+                            }
                             Thread.Sleep(100);
                             batchlist.Clear();
                         }
@@ -296,7 +304,12 @@ namespace Torritix.LORMETO.UI.ViewModel
                         // waits for it before polling sizes so every component is counted.
                         if (i == (components.Count - 1))
                         {
-                            var t = AddBatch(batchlist, true);
+                            Task t;
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                t = AddBatch(batchlist, true);
+                            }
                             Task.WaitAll(t);
                             // load missing comp sizes in the bg once the first batch of components are loaded
                             FillMissingCompSizes();

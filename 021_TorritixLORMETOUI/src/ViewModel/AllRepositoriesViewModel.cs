@@ -31,6 +31,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 
         private readonly IRepositoryDataStore _repositoryDataStore;
         private readonly CancellationTokenSource _cts = new CancellationTokenSource();
+        private readonly object _loadLock = new object();
+        private int _loadGeneration;
         #endregion
 
         #region Initialization...
@@ -287,6 +289,8 @@ namespace Torritix.LORMETO.UI.ViewModel
         // creates workspaces for repositories
         public override void EnsureDataAvailable()
         {
+            int generation;
+            lock (_loadLock) generation = ++_loadGeneration;
             Task.Factory
                 .StartNew(() => // 1. dataTask...
                 {
@@ -317,13 +321,21 @@ namespace Torritix.LORMETO.UI.ViewModel
                         if (++count == 100)
                         {
                             count = 0;
-                            AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
+                            }
                             Thread.Sleep(100); // give the UI sometime to breathe...
                             slice.Clear();
                         }
 
                         if (i == task.Result.Count - 1) // push the last slice to the UI...
-                            AddBatch(slice, resetIsBusy: true);
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                AddBatch(slice, resetIsBusy: true);
+                            }
                     }
                 }
                 , _cts.Token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Default);
