@@ -125,6 +125,7 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 // Deserialize the refresh info from the stream.
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new RefreshInfoBinder();
                 var repoInfo = (RepositoryRefreshInfo)formatter.Deserialize(memoryStream);
 
                 if (catalogReleaseID.ToLower() != repoInfo.RepoID.ToLower())
@@ -151,6 +152,17 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 RollingTrace.TraceError("Exception deserializing referesh info: " + ex.Message);
                 return null;
+            }
+        }
+
+        // Lets only the refresh info type be created while reading a repository refresh file.
+        private sealed class RefreshInfoBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName != typeof(RepositoryRefreshInfo).FullName)
+                    throw new System.Runtime.Serialization.SerializationException("Unexpected type in repository refresh file: " + typeName);
+                return typeof(RepositoryRefreshInfo);
             }
         }
 
