@@ -255,12 +255,13 @@ namespace Torritix.LORMETO.UI.ViewModel
         }
 
         /// <summary>
-        /// This returns the reference-based hash, so two instances that are equal by ID can still
-        /// have different hashes.
+        /// This hashes ID the same case-insensitive way Equals compares it, so instances that are
+        /// equal by ID have the same hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            var id = ID;
+            return id == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(id);
         }
     }
 }
