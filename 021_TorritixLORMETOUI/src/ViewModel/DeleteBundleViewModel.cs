@@ -160,6 +160,8 @@ namespace Torritix.LORMETO.UI.ViewModel
                     }
                     catch (Exception)
                     {
+                        if (_cts.Token.IsCancellationRequested)
+                            return false;
                         if (currentItem != null)
                         {
                             // Set back to not deleted.
@@ -183,6 +185,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 }
 
                 Task.WaitAll(listFrontTasks.ToArray());
+                _cts.Token.ThrowIfCancellationRequested();
 
                 // This message is reported after every bundle has been handled, just before the
                 // dialog closes.
@@ -192,7 +195,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 });
 
 
-                return true;
+                return taskAddWidget.Result;
             }, _cts.Token);
             rFast.RegisterContinuation(task,
                 () =>
@@ -208,6 +211,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                     {
                         this.Result = PopResult.Canceled;
                         RollingMessage = "Action has been canceled";
+                    }
+                    else if (!task.Result)
+                    {
+                        this.Result = PopResult.Faulted;
                     }
 
                     CloseCommand.Execute(null);
