@@ -150,9 +150,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                 }, _cts.Token, TaskCreationOptions.None, TaskScheduler.Default);
 
                 tasks.Add(taskDelete);
-                // DeleteTask catches its own exceptions and returns false, so a failed delete does
-                // not fault this wait; only cancellation of the token surfaces here.
+                // A failed whole-component delete returns false and does not fault this wait; a
+                // failed bundle detach or cancellation of the token surfaces here.
                 System.Threading.Tasks.Task.WaitAll(tasks.ToArray());
+                _cts.Token.ThrowIfCancellationRequested();
 
                 progress.ReportProgress(() =>
                 {
@@ -255,6 +256,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                 }
                 catch (Exception)
                 {
+                    if (this._cts.Token.IsCancellationRequested)
+                    {
+                        return false;
+                    }
                     if (component != null)
                     {
                         {
@@ -305,8 +310,9 @@ namespace Torritix.LORMETO.UI.ViewModel
                 catch (Exception)
                 {
                     // A failure here leaves earlier components already detached from their
-                    // bundles, and the cache is not reset.
-                    return false;
+                    // bundles, so the cache is reset before the error is passed on.
+                    RMDatabaseCache.Instance.ResetCache(this._repository.Id);
+                    throw;
                 }
             }
 
