@@ -137,6 +137,11 @@ namespace Torritix.LORMETO.UI.ViewModel
                     {
                         foreach (var jobToDelete in _selJobs)
                         {
+                            if (_cts.IsCancellationRequested)
+                            {
+                                AllDeleted = false;
+                                break;
+                            }
                             List<Task> listRemove = new List<Task>();
                             if (jobToDelete != null)
                             {
@@ -161,7 +166,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                                 {
                                     _allJobs.Remove(jobToDelete);
                                     return true;
-                                }, _cts.Token, TaskCreationOptions.None, ApplicationLoader.UiScheduler);
+                                }, CancellationToken.None, TaskCreationOptions.None, ApplicationLoader.UiScheduler);
 
                                 listRemove.Add(showTask);
                                 Task.WaitAll(listRemove.ToArray());
@@ -183,6 +188,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 // The outer task blocks until the inner deletion task has finished, so the
                 // continuation runs after all removals.
                 Task.WaitAll(listFrontTasks.ToArray());
+                _cts.Token.ThrowIfCancellationRequested();
 
                 return true;
             }, _cts.Token);
