@@ -199,6 +199,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                         // runs on the UI scheduler and only after the delete succeeded.
                         Task taskClear = taskDelete.ContinueWith((taskprv) =>
                         {
+                            if (taskprv.IsCanceled)
+                            {
+                                return;
+                            }
                             if (taskprv.Result == true)
                             {
                                 RepositoryManager.Utilities.SharedEvents.WorkspaceRemove(item2);
@@ -208,7 +212,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                             {
                                 Torritix_MessageBox.Show("Unable to delete " + item2.Name);
                             }
-                        }, _cts.Token, TaskContinuationOptions.None, ApplicationLoader.UiScheduler);
+                        }, CancellationToken.None, TaskContinuationOptions.None, ApplicationLoader.UiScheduler);
 
                         tasks.Add(taskClear);
                         if (++i == 100)
@@ -222,6 +226,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 // Waits only for the continuations; for database cleanup the list is empty and
                 // this returns at once.
                 Task.WaitAll(tasks.ToArray());
+                this._cts.Token.ThrowIfCancellationRequested();
             }, _cts.Token);
 
             progress.RegisterContinuation(task, () =>
