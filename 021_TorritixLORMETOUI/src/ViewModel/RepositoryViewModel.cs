@@ -33,8 +33,9 @@ namespace Torritix.LORMETO.UI.ViewModel
     public class RepositoryViewModel : WorkspaceViewModel
     {
         /// <summary>
-        /// Replaced on each EnsureDataAvailable call and cancelled before a reload or on dispose,
-        /// so one token covers only the current load's continuations.
+        /// Replaced on each EnsureDataAvailable call not made during an unfinished load, and
+        /// cancelled before a reload or on dispose, so one token covers only the current load's
+        /// continuations.
         /// </summary>
         CancellationTokenSource _cts;
         SoftwareRepository _repository;
@@ -43,6 +44,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         ReadOnlyCollection<CommandViewModel> _commands;
         IRepository _legacyRepository;
         WorkspaceViewModel _activeRepositoryWorkspace;
+        Task _loadTask;
 
         /// <summary>
         /// Initalize a new instance of RepositoryViewModel.
@@ -230,6 +232,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// </summary>
         public override void EnsureDataAvailable()
         {
+            if (_loadTask != null && !_loadTask.IsCompleted && !_cts.IsCancellationRequested) { return; }
             // A new token is made before the early return, so the later continuations and the
             // catalog-check handling use a token that has not been cancelled.
             _cts = new CancellationTokenSource();
@@ -287,6 +290,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 return;
             }, _cts.Token, TaskContinuationOptions.OnlyOnRanToCompletion,
             ApplicationLoader.UiScheduler);
+            _loadTask = showDataTask;
 
             #region fetch count of bundles and components
 
@@ -519,13 +523,12 @@ namespace Torritix.LORMETO.UI.ViewModel
                     {
                         // After a sync this view model points at the new repository, so its Id
                         // changes and InternalId must follow it.
+                        // The background sizer of the old repository is stopped before its Id is
+                        // replaced, and pending loads are stopped before the tabs are disposed.
+                        DupSizer.StopProcessing(_repository.Id);
                         _repository = syncVm.UpdatedRepository;
                         InternalId = _repository.Id;
 
-                        // The background sizer and any pending loads are stopped before the tabs
-                        // are disposed. Because the Id was just replaced, the stop call receives
-                        // the new Id.
-                        DupSizer.StopProcessing(_repository.Id);
                         _cts.Cancel();
 
                         foreach (var workspaceViewModel in RepositoryWorkspaces)
