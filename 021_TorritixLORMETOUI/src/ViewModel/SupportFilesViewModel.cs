@@ -892,7 +892,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 
           public ObservableCollection<ModelCollection> SelectedModels
           {
-              get { return lstModelList; }
+              get { return lstSelectedModelList; }
           }
 
           public string SelectedText
