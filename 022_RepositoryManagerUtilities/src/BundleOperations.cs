@@ -64,7 +64,7 @@ namespace RepositoryManager.Utilities
                     dr["Description"] = bundle.Description;
                     DateTime tmpDate;
                     // TryParse uses the current culture, so the same date string can parse on one
-                    // machine and fail on another. On failure the raw text is kept.
+                    // machine and fail on another. On failure the date is left empty.
                     if (DateTime.TryParse(bundle.Date, out tmpDate)) //common gotcha, some date strings cannot be parsed if the culture is not defined
                     {
                         // Keeps the date part only, so time-of-day never affects sorting or the
@@ -73,7 +73,7 @@ namespace RepositoryManager.Utilities
                     }
                     else
                     {
-                        dr["Date"] = bundle.Date;
+                        dr["Date"] = DBNull.Value;
                     }
                     dr["Version"] = bundle.Version;
                     dr["OS"] = bundle.OSType;
@@ -102,7 +102,7 @@ namespace RepositoryManager.Utilities
                     }
                    
                     // For the generation and brand, we first look up the list of platforms
-                    if (((Bundle)bundle).Platforms != null && ((Bundle)bundle).Platforms.Count == 0)
+                    if (((Bundle)bundle).Platforms == null || ((Bundle)bundle).Platforms.Count == 0)
                     {
                         dr["Generation"] = "None";
                         dr["GenConverted"] = "None";
@@ -148,8 +148,8 @@ namespace RepositoryManager.Utilities
                         // we only ever have 1, 2 or c
                         switch (bundleGenerations.Count)
                         {
-                            // Reached when Platforms is null, because the branch above catches
-                            // only a non-null empty list.
+                            // Not expected to be reached, because the branch above catches a null
+                            // or empty list.
                             case 0:
                                 // If there were no platforms at all, then we can't show a generation
                                 // Instead, we'll copy whatever brand was listed BrandName in the platform
@@ -1006,7 +1006,11 @@ namespace RepositoryManager.Utilities
                 List<IBundleValidation> lstValidations = new List<IBundleValidation>() {validationResult};
                 // The validation list passed here is local, so its contents are dropped after the
                 // call.
-                AddComponentsToBundles(lstWindowsComponents, lstBundles, ref lstValidations);
+                if (!AddComponentsToBundles(lstWindowsComponents, lstBundles, ref lstValidations))
+                {
+                    strError = "Adding components to the bundle failed";
+                    return false;
+                }
             }
 
             if (lstLinuxComponents.Count > 0)
@@ -1018,7 +1022,11 @@ namespace RepositoryManager.Utilities
 
                 List<IBundle> lstBundles = new List<IBundle>() {linbundle};
                 List<IBundleValidation> lstValidations = new List<IBundleValidation>() {validationResult};
-                AddComponentsToBundles(lstLinuxComponents, lstBundles, ref lstValidations);
+                if (!AddComponentsToBundles(lstLinuxComponents, lstBundles, ref lstValidations))
+                {
+                    strError = "Adding components to the bundle failed";
+                    return false;
+                }
             }
 
             lstNewBundles = new List<IBundle>();
@@ -1113,7 +1121,7 @@ namespace RepositoryManager.Utilities
             }
 
             List<IBundle> distinctBundles = lstValidBundles.Distinct().ToList();
-            List<IBundle> lstTorritixBundles = FindTorritixRecommendedBundles(distinctBundles);
+            List<IBundle> lstTorritixBundles = FindTorritixRecommendedBundles(lstBundles.Distinct().ToList());
             string strError = "";
 
             if (ShouldCancel(comReporter))

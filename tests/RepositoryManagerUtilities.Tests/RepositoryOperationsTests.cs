@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using Interfaces.Applications.Objects;
 using RepositoryController.Receivers;
 using RepositoryManager.Utilities;
@@ -82,6 +84,21 @@ namespace RepositoryManagerUtilities.Tests
             LoadedRepositories.RemoveRepository(strName);
             Assert.False(ChangedRepositories.IsChangedRepository(repository));
             Assert.True(ChangedRepositories.IsEmpty());
+        }
+
+        [Fact]
+        public void BundleGrid_BundleWithoutDate_IsListedWithAnEmptyDate()
+        {
+            string catalogPath = Path.Combine(_dir, "Catalog.xml");
+            File.WriteAllText(catalogPath, string.Format(Catalog, _dir).Replace("dateTime=\"2011-03-04T10:15:00-06:00\" vendorVersion", "dateTime=\"\" vendorVersion"));
+            IRepository repository = null;
+            IStatus status = new LoadSaveReceiver().Load(catalogPath, ref repository);
+            Assert.True(status.Status == eStatus.OK, status.Message);
+
+            List<IBundle> lstBundles = null;
+            string strError = "";
+            DataSet dsBundles = BundleOperations.GetBundlesData(new SearchFilters(), repository, ref lstBundles, ref strError);
+            Assert.Equal(DBNull.Value, Assert.Single(dsBundles.Tables[0].Rows.Cast<DataRow>())["Date"]);
         }
 
         [Fact]
