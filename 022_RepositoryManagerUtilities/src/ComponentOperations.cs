@@ -536,6 +536,8 @@ namespace RepositoryManager.Utilities
                             }
                             lstComponents.Clear();
                             lstComponents.AddRange(lstComponent);
+                            tmpComponents.Clear();
+                            tmpComponents.AddRange(lstComponent);
                             continue;
                         }
                         else
