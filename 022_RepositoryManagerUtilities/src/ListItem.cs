@@ -35,7 +35,7 @@ namespace RepositoryManager.Utilities
                 return
                 (string.Compare(this.Text, objItem.Text, StringComparison.InvariantCultureIgnoreCase) == 0
                 && (
-                    this.Value.ToString().Equals(objItem.Value.ToString(), StringComparison.InvariantCultureIgnoreCase)
+                    string.Equals(this.Value == null ? null : this.Value.ToString(), objItem.Value == null ? null : objItem.Value.ToString(), StringComparison.InvariantCultureIgnoreCase)
                     )
                 );
             }
@@ -44,9 +44,10 @@ namespace RepositoryManager.Utilities
 
         public override int GetHashCode()
         {
-            // The hash is the reference-based one, so equal items can have different hashes in
-            // dictionaries and sets.
-            return base.GetHashCode();
+            // The hash uses Text and Value.ToString() ignoring case, matching Equals.
+            string strValue = this.Value == null ? null : this.Value.ToString();
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.Text ?? string.Empty)
+                ^ StringComparer.InvariantCultureIgnoreCase.GetHashCode(strValue ?? string.Empty);
         }
     }
 }
