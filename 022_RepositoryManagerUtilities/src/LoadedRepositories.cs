@@ -160,7 +160,7 @@ namespace RepositoryManager.Utilities
         {
             repository = null;
             //the two names are the same then we have the repository
-            if (m_hashRepositories.ContainsKey(strRepositoryName))
+            if (strRepositoryName != null && m_hashRepositories.ContainsKey(strRepositoryName))
             {
                 repository = m_hashRepositories[strRepositoryName];
                 return true;
