@@ -50,7 +50,7 @@ namespace RepositoryManager.Utilities
                 // is copied in, so the caller's list and this one stay separate after the set.
                 if (value != null)
                 {
-                    List<IBundle> lstBudles = value;
+                    List<IBundle> lstBudles = new List<IBundle>(value);
                     m_lstBundles.Clear();
                     m_lstBundles.AddRange(lstBudles);
                 }
@@ -69,7 +69,7 @@ namespace RepositoryManager.Utilities
             {
                 if (value != null)
                 {
-                    List<IComponent> lstBudles = value;
+                    List<IComponent> lstBudles = new List<IComponent>(value);
                     m_lstComponents.Clear();
                     m_lstComponents.AddRange(lstBudles);
                 }
@@ -86,7 +86,7 @@ namespace RepositoryManager.Utilities
             {
                 if (value != null)
                 {
-                    List<IComponent> lstBudles = value;
+                    List<IComponent> lstBudles = new List<IComponent>(value);
                     m_lstSelectedComponents.Clear();
                     m_lstSelectedComponents.AddRange(lstBudles);
                 }
@@ -103,7 +103,7 @@ namespace RepositoryManager.Utilities
             {
                 if (value != null)
                 {
-                    List<IBundle> lstBudles = value;
+                    List<IBundle> lstBudles = new List<IBundle>(value);
                     m_lstSelectedBundles.Clear();
                     m_lstSelectedBundles.AddRange(lstBudles);
                 }
@@ -120,7 +120,7 @@ namespace RepositoryManager.Utilities
             {
                 if (value != null)
                 {
-                    List<string> lstBudles = value;
+                    List<string> lstBudles = new List<string>(value);
                     m_lstSelectedBundleIds.Clear();
                     m_lstSelectedBundleIds.AddRange(lstBudles);
                 }
@@ -137,7 +137,7 @@ namespace RepositoryManager.Utilities
             {
                 if (value != null)
                 {
-                    List<string> lstBudles = value;
+                    List<string> lstBudles = new List<string>(value);
                     m_lstSelectedComponentIds.Clear();
                     m_lstSelectedComponentIds.AddRange(lstBudles);
                 }
