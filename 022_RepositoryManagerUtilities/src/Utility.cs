@@ -644,6 +644,7 @@ namespace RepositoryManager.Utilities
                     Stream s = webClient.OpenRead(strPath);
                     if (s != null)
                     {
+                        s.Close();
                         return true;
                     }
                     return false;
@@ -653,6 +654,10 @@ namespace RepositoryManager.Utilities
                     // Any failure to open the remote path, including authentication errors, is
                     // reported as "does not exist".
                     return false;
+                }
+                finally
+                {
+                    webClient.Dispose();
                 }
             }
             else
@@ -1123,7 +1128,7 @@ namespace RepositoryManager.Utilities
                 case OperatingSystemFilter.All:
                     filterPredicate = delegate(IOperatingSystem os)
                     {
-                        return false;
+                        return true;
                     };
                     break;
             }

@@ -87,6 +87,21 @@ namespace RepositoryManagerUtilities.Tests
         }
 
         [Fact]
+        public void OperatingSystems_AllFilter_ListsEveryOperatingSystemOfTheRepository()
+        {
+            string catalogPath = Path.Combine(_dir, "Catalog.xml");
+            File.WriteAllText(catalogPath, string.Format(Catalog, _dir));
+            IRepository repository = null;
+            IStatus status = new LoadSaveReceiver().Load(catalogPath, ref repository);
+            Assert.True(status.Status == eStatus.OK, status.Message);
+
+            List<IOperatingSystem> lstOSes = null;
+            Assert.True(Utility.GetOSesForRepository((RepositoryController.Objects.Repository)repository, new OperatingSystems(OperatingSystemFilter.All, new List<string>()), ref lstOSes));
+            Assert.NotEmpty(lstOSes);
+            Assert.Equal(((RepositoryController.Objects.Repository)repository).OperatingSystems.Count, lstOSes.Count);
+        }
+
+        [Fact]
         public void BundleGrid_BundleWithoutDate_IsListedWithAnEmptyDate()
         {
             string catalogPath = Path.Combine(_dir, "Catalog.xml");
