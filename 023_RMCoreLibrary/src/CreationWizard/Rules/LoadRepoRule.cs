@@ -100,7 +100,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
                         return false;
                     }
                 }
-                else if (invDatamodel != null)
+                else if (invDatamodel != null && invDatamodel.CompliantRepo != null)
                 {
                     RepoRefreshCoreModel repoRefreshModel = new RepoRefreshCoreModel();
                     repoRefreshModel.Repository_Id = new Guid(sourceRepository.ID);
