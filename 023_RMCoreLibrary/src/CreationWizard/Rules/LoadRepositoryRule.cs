@@ -73,11 +73,14 @@ namespace RMCoreLibrary.CreationWizard.Rules
       // This value is always overwritten by the out parameter of IsLoaded just below.
       IRepository rmRepository = this.sourceRepositoryDataModel.SourceRepository;
 
-      // A repository that is already loaded counts as success, but the reload flags are left as
-      // they were, so a later run tries again.
+      // A repository that is already loaded counts as success; it becomes the source repository
+      // and the reload flags are updated as after a new load.
       if (LoadedRepositories.IsLoaded("", this.sourceRepositoryDataModel.RepositoryPath, out rmRepository))
       {
         Torritix_MessageBox.Show("Repository is already loaded!", "Duplicate Repository", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+        this.sourceRepositoryDataModel.SourceRepository = rmRepository;
+        this.cwModelManager.GetSourceRepositoryDataModel().ReloadRepository = false;
+        this.cwModelManager.GetSystemDataModel().ReloadModels = true;
         return true;
       }
 
@@ -113,8 +116,8 @@ namespace RMCoreLibrary.CreationWizard.Rules
         return false;
       }
 
-      // The reload flag is cleared only after a successful new load, and dependent models are
-      // marked for reload.
+      // The reload flag is cleared after a successful new load, and dependent models are marked
+      // for reload.
       this.cwModelManager.GetSourceRepositoryDataModel().ReloadRepository = false;
       this.cwModelManager.GetSystemDataModel().ReloadModels = true;
 
