@@ -88,5 +88,20 @@ namespace RMCoreLibrary.Tests
 
             Assert.Equal(new[] { "Latitude E6440", "OptiPlex 7010", "Precision T3600" }, Offered(new SystemModelViewModel()));
         }
+
+        [Fact]
+        public void ABrandingStepLoadedAgainShowsTheTreeItsModelHolds()
+        {
+            SeedSystems(("1", "PowerEdge", "R720"), ("3", "OptiPlex", "7010"));
+            var first = new BrandingViewModel();
+            first.Load();
+            first.BrandTypes[1].IsSelected = false;
+
+            var again = new BrandingViewModel();
+            again.Load();
+
+            Assert.Equal(new[] { "Servers", "Client Systems" }, again.BrandTypes.Select(t => t.Name));
+            Assert.False(Assert.Single(again.BrandTypes[1].Brands).IsSelected);
+        }
     }
 }

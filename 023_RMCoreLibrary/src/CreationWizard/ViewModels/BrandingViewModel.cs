@@ -37,14 +37,15 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             BrandingTreeFactory brandTreeFactory = new BrandingTreeFactory();
 
             // The brand tree is built only once per data model, so returning to this step keeps
-            // earlier choices; brandTypes stays null if the model already had a tree when this
-            // instance loads.
+            // earlier choices; the brand type views are built from whichever tree the model holds.
             if (brandingDataModel.BrandTree == null)
             {
                 brandingDataModel.BrandTree = brandTreeFactory.GetBrandTree(sourceRepositoryId);
-                var brandTypeViews = brandingDataModel.BrandTree.BrandTypes.Select(CreateBrandTypeViewModel).ToList();
-                brandTypes = new ObservableCollection<BrandingBrandTypeViewModel>(brandTypeViews);
             }
+            var brandTypeViews = brandingDataModel.BrandTree.BrandTypes.Select(CreateBrandTypeViewModel).ToList();
+            brandTypes = new ObservableCollection<BrandingBrandTypeViewModel>(brandTypeViews);
+            isRequiredComplete = brandTypes.Count == 0 || brandTypes.Any(t => !t.IsSelected.HasValue || t.IsSelected.Value);
+            OnPropertyChanged("IsRequiredComplete");
             OnPropertyChanged("BrandTypes");
             OnPropertyChanged("UserMessage");
         }
