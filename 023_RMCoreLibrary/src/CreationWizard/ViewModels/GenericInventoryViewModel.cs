@@ -15,6 +15,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
         private GenericInventoryDataModel dataModel;
         private string filename;
         private string validationMessage;
+        private bool hasSchemaError;
 
         public string Filename
         {
@@ -59,12 +60,14 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
         }
 
         /// <summary>
-        /// Reads the whole file through a schema-validating reader; returns false only when an
-        /// exception is thrown, so warnings reported to the callback still count as success.
+        /// Reads the whole file through a schema-validating reader; returns false when an
+        /// exception is thrown or a schema error is reported, while warnings reported to the
+        /// callback still count as success.
         /// </summary>
         private bool ValidateInventoryFile(string inventoryFile)
         {
             bool rtn = true;
+            this.hasSchemaError = false;
 
             try
             {
@@ -97,7 +100,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             // Header goes on top of whatever errors or warnings were collected, e.g. "inv.xml
             // validation complete" followed by the messages.
             ValidationMessage = inventoryFile + " validation complete\r\n\r\n" + validationMessage;
-            return rtn;
+            return rtn && !this.hasSchemaError;
         }
 
         private void ValidationCallBack(object sender, ValidationEventArgs args)
@@ -105,6 +108,10 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             // Newer messages go first, so the final text lists problems in reverse order of
             // discovery.
             ValidationMessage = args.Exception.Message + "\r\n" + validationMessage;
+            if (args.Severity == XmlSeverityType.Error)
+            {
+                this.hasSchemaError = true;
+            }
         }
 
         public override object StepModel
