@@ -286,7 +286,8 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             if (serverCredsEntered)
             {
                 // Only the second comparison uses the host name as returned, without lowering it.
-                // A non-local host leaves bOMEVersion1_Method as it was.
+                // A non-local host clears bOMEVersion1_Method.
+                bOMEVersion1_Method = false;
                 if (control.Host.ToLower() == System.Environment.MachineName.ToLower() ||
                     control.Host.ToLower() == Dns.GetHostName() ||
                     control.Host.ToLower() == "localhost")
