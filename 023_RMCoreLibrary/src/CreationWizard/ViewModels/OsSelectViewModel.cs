@@ -32,6 +32,15 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             set
             {
                 osDataModel = value as OsSelectDataModel;
+                if (osDataModel != null && osSelected != osDataModel.OSSelected)
+                {
+                    osSelected = osDataModel.OSSelected;
+                    OnPropertyChanged("OSSelected");
+                    OnPropertyChanged("IsAll");
+                    OnPropertyChanged("IsWindows");
+                    OnPropertyChanged("IsLinux");
+                    OnPropertyChanged("IsOther");
+                }
             }
         }
 
