@@ -135,7 +135,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
                 // instead.
                 bCertAccepted = false;
 
-                // Set before the host lookup, so Next stays enabled even if the lookup then fails.
+                // Set before the host lookup; a failed or empty lookup clears it again.
                 vCenterInvDataModel.UseInventory = true;
 
                 PopulateHostDetails();
@@ -182,6 +182,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
                 {
                     Torritix_MessageBox.Show("There are no systems available for inventory.\nPlease try again from another Torritix Management Appliance.",
                         "Torritix Management Appliance inventory",MessageBoxButton.OK,MessageBoxImage.Warning );
+                    vCenterInvDataModel.UseInventory = false;
                     HostName = string.Empty;
                     vCenterInvDataModel.VCHost = string.Empty;
                     vCenterInvDataModel.VCUsername = string.Empty;                   
@@ -202,6 +203,7 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
                 {
                     Torritix_MessageBox.Show("Error connecting to Torritix Management Virtual Appliance.\nPlease check logs for details",
                        "Connection error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    vCenterInvDataModel.UseInventory = false;
                     HostName = string.Empty;
                     vCenterInvDataModel.VCHost = string.Empty;
                     vCenterInvDataModel.VCUsername = string.Empty;
