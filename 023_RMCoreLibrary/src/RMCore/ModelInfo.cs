@@ -73,6 +73,12 @@ namespace RMCoreLibrary.RMCore
                         return null;
                     }
 
+                    if (!new ObteRel.Secure().Verify(fileName))
+                    {
+                        RollingTrace.TraceError("Temporary Catalog signature check failed");
+                        return null;
+                    }
+
                     using (Utilities.BRIVOVO.TemporaryDirectory extractTempDir = new Utilities.BRIVOVO.TemporaryDirectory())
                     {
                         System.IO.FileInfo downloadedFile = new System.IO.FileInfo(fileName);
