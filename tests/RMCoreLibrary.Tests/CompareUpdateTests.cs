@@ -90,5 +90,25 @@ namespace RMCoreLibrary.Tests
             Assert.Equal(UpdateErrorLevel.Warning, error.ErrorLevel);
             Assert.True(gone.IsCompleted && !gone.IsSuccessful && !gone.IsSelected);
         }
+
+        [Fact]
+        public void ANewerVersionWhoseFilesAreGoneIsReportedAndLeftUnselected()
+        {
+            UpdaterModelManager models = ModelManager.Instance.GetUpdateModelManager();
+            models.GetUpdateSummaryDataModel().DestinationRepository = Load(WriteCatalog("Old", ("y.exe", "1.0", "BBB", "WIN")));
+            models.GetUpdateSummaryDataModel().SourceRepository = Load(WriteCatalog("New", ("v.exe", "1.0", "EEE", "WIN")));
+            var gone = new UpdateVersionComponentInfo { SourceFileName = "x_A02.exe", DestinationFileName = "x_A01.exe", IsSelected = true };
+            models.GetUpdateVersionDataModel().ComponentList.Add(gone);
+            models.GetChangedFilesDataModel().ChangedComponents = new ObservableCollection<ComponentDM>();
+            models.GetRemoveFilesDataModel().RemoveComponents = new ObservableCollection<ComponentDM>();
+
+            var director = new UpdateDirector((value, message) => { });
+            director.Update();
+
+            UpdateActionError error = Assert.Single(Assert.Single(director.UpdateVersionComponentUpdaters).ActionErrors);
+            Assert.Equal("x_A02.exe", error.ComponentName);
+            Assert.True(gone.IsCompleted && !gone.IsSuccessful && !gone.IsSelected);
+            new ComponentUpdateReport(director).ToHtml();
+        }
     }
 }

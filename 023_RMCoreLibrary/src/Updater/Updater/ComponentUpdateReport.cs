@@ -268,13 +268,13 @@ namespace RMCoreLibrary.Updater.Updater
             {
                 return new XElement("tr",
                             new XElement("td", result, new XAttribute("class", "content"), resultStyle),
-                            new XElement("td", component.SourceComponent.FileName, new XAttribute("class", "content")),
+                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).FileName, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).FileName, new XAttribute("class", "content")),
-                            new XElement("td", component.SourceComponent.UpdateType, new XAttribute("class", "content")),
-                            new XElement("td", component.SourceComponent.Urgency, new XAttribute("class", "content")),
-                            new XElement("td", component.SourceComponent.Version, new XAttribute("class", "content")),
+                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).UpdateType, new XAttribute("class", "content")),
+                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Urgency, new XAttribute("class", "content")),
+                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Version, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).Version, new XAttribute("class", "content")),
-                            new XElement("td", component.SourceComponent.Date, new XAttribute("class", "content")),
+                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Date, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).Date, new XAttribute("class", "content")));
             }
 

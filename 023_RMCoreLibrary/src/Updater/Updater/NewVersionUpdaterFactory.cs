@@ -49,7 +49,7 @@ namespace RMCoreLibrary.Updater.Updater
                 // 'Dest' is where update is currently located TO BE REMOVED and REPLACED with 'Source'
                 var destComponent = GetDestComponent(c.DestinationFileName);
                 // Null unless exactly one match is found, and it is stored without a check. The
-                // missing-destination branch below reads its FileName.
+                // missing-destination branch below then names the listed source file instead.
                 var sourceComponent = GetSourceComponent(c.SourceFileName);
                 ComponentUpdater componentUpdater = null; 
 
@@ -97,7 +97,7 @@ namespace RMCoreLibrary.Updater.Updater
                     
                     componentUpdater.ActionErrors.Add(new UpdateActionError
                     {
-                        ComponentName = sourceComponent.FileName,
+                        ComponentName = sourceComponent != null ? sourceComponent.FileName : c.SourceFileName,
                         ErrorLevel = UpdateErrorLevel.Warning,
                         ErrorMessage = "Component to update no longer exists in Destination Repository. "
                     });
