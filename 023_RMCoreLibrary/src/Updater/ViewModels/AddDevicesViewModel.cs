@@ -192,7 +192,8 @@ namespace RMCoreLibrary.Updater.ViewModels
         private void sys_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != "IsSelected") return;
-            OnPropertyChanged(new PropertyChangedEventArgs("AllSystemsSelected"));
+            OnPropertyChanged(new PropertyChangedEventArgs("AllDeviceSelected"));
+            OnPropertyChanged(new PropertyChangedEventArgs("AllPlatSelected"));
             ComponentsView.Refresh();
         }
 
@@ -204,6 +205,8 @@ namespace RMCoreLibrary.Updater.ViewModels
                 OnPropertyChanged(new PropertyChangedEventArgs("SelectedComponents"));
                 OnPropertyChanged(new PropertyChangedEventArgs("AllDeviceSelected"));
                 OnPropertyChanged(new PropertyChangedEventArgs("AllPlatSelected"));
+                OnPropertyChanged(new PropertyChangedEventArgs("AllSelected"));
+                OnPropertyChanged(new PropertyChangedEventArgs("SelectedViewComponents"));
             }
 
         }
