@@ -120,7 +120,7 @@ namespace RMDataModels
         public List<RMDataServiceLibrary.RMDatabase.System> GetSelectedSystems()
         {
             if (current && selectSystems != null)
-                return selectSystems;
+                return selectSystems.Distinct(new PlatformComparer()).ToList();
 
             selectSystems = new List<RMDataServiceLibrary.RMDatabase.System>();
             selectedNames = new List<string>();
@@ -167,7 +167,7 @@ namespace RMDataModels
         public List<string> GetSelectedBrandNames()
         {
             if (current && selectedNames != null)
-                return selectedNames;
+                return selectedNames.Distinct().ToList();
 
             selectedNames = new List<string>();
 
