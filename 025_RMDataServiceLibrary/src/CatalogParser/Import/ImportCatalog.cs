@@ -21,12 +21,14 @@ namespace RMDataServiceLibrary.CatalogParser.Import
         public Manifest ReadManifest(string catalogPath)
         {
             var serializer = new XmlSerializer(typeof(Manifest));
-            TextReader reader = new StreamReader(catalogPath);
+            using (TextReader reader = new StreamReader(catalogPath))
             // DTD processing is ignored and no resolver is set, so external entities and DTDs are
             // never fetched while parsing.
-            var xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
-            var currentManifest = (Manifest)serializer.Deserialize(xmlReader);
-            return currentManifest;
+            using (var xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
+            {
+                var currentManifest = (Manifest)serializer.Deserialize(xmlReader);
+                return currentManifest;
+            }
         }
 
         public RepositoryCoreModel ReadCatalog(string catalogPath, DateTime sourcePublishDate, string sourcePublishPath)
