@@ -95,6 +95,14 @@ namespace RMDataServiceLibrary.Tests
             Assert.Equal(described, Describe(new ImportCatalog().ReadCatalog(written, DateTime.Now, written)));
         }
 
+        [Fact]
+        public void BrandWithoutDisplayIsReadWithoutBrandName()
+        {
+            File.WriteAllText(source, CatalogXml.Replace(@"<Display lang=""en"">Server</Display>", ""), Encoding.Unicode);
+
+            Assert.Contains("Sys 1 TX  0ABC T100", Describe(new ImportCatalog().ReadCatalog(source, DateTime.Now, source)));
+        }
+
         /// <summary>
         /// The model as text without its generated ids, one line per bundle and component.
         /// </summary>

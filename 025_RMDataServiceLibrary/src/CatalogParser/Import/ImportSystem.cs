@@ -77,9 +77,8 @@ namespace RMDataServiceLibrary.CatalogParser.Import
 
             systemModel.BrandKey = brand.key;
             systemModel.BrandPrefix = brand.prefix;
-            // Display is dereferenced without a null check, so a brand with no Display element
-            // throws here.
-            if (brand.Display.Length > 0)
+            // Display is optional, so a brand with no Display element leaves BrandName unset.
+            if (!ImporterUtilities.ArrayNullOrEmpty(brand.Display))
             {
                 systemModel.BrandName = brand.Display[0].Value;
             }
