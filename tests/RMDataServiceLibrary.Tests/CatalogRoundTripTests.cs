@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Xml.Linq;
 using RMDataServiceLibrary.CatalogParser;
 using RMDataServiceLibrary.CatalogParser.Export;
 using RMDataServiceLibrary.CatalogParser.Import;
+using RMDataServiceLibrary.RMDatabase;
 using RMDataServiceLibrary.RMDataStructure;
 using Xunit;
 
@@ -101,6 +103,30 @@ namespace RMDataServiceLibrary.Tests
             File.WriteAllText(source, CatalogXml.Replace(@"<Display lang=""en"">Server</Display>", ""), Encoding.Unicode);
 
             Assert.Contains("Sys 1 TX  0ABC T100", Describe(new ImportCatalog().ReadCatalog(source, DateTime.Now, source)));
+        }
+
+        /// <summary>
+        /// The import into the database tables links a system whose brand and model have no
+        /// Display to the component and then finds it again for the bundle.
+        /// </summary>
+        [Fact]
+        public void ImporterLinksASystemWithoutBrandAndModelDisplay()
+        {
+            File.WriteAllText(source, CatalogXml.Replace(@"<Display lang=""en"">Server</Display>", "")
+                .Replace(@"<Display lang=""en"">T100</Display></Model>", "</Model>"), Encoding.Unicode);
+            Manifest manifest = new ImportCatalog().ReadManifest(source);
+            var tables = new RepositoryTables();
+            Type importerType = typeof(ImportCatalog).Assembly.GetType("RMDataServiceLibrary.CatalogParser.ImportCatalog.SystemImporter");
+            object importer = Activator.CreateInstance(importerType, tables);
+            foreach (object systems in new object[] { manifest.SoftwareComponent[0].SupportedSystems, manifest.SoftwareBundle[0].TargetSystems })
+            {
+                importerType.GetMethod("ReadSystem", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { systems.GetType(), typeof(Guid) }, null)
+                    .Invoke(importer, new[] { systems, Guid.NewGuid() });
+            }
+
+            Assert.Equal("1 TX  0ABC ", string.Join("|", tables.Systems.Select(s => string.Join(" ", s.BrandKey, s.BrandPrefix, s.BrandName, s.ModelId, s.ModelName))));
+            Assert.Single(tables.ComponentSystem);
+            Assert.Single(tables.BundleSystem);
         }
 
         /// <summary>

@@ -32,8 +32,8 @@ namespace RMDataServiceLibrary.CatalogParser.ImportCatalog
             mainBundleId = bundleid;
             if (systems != null && systems.Length > 0 )
             {
-                // Brand is not null-checked here, unlike the component overload.
-                if (systems[0].Brand.Length > 0){
+                // Brand is null-checked here, as in the component overload.
+                if (systems[0].Brand != null && systems[0].Brand.Length > 0){
                     foreach (Brand brand in systems[0].Brand)
                     {
                         List<RMDatabase.System> brandSystemList = ReadBrand(brand);
@@ -92,7 +92,7 @@ namespace RMDataServiceLibrary.CatalogParser.ImportCatalog
                         }
 
                         // pick the one with the shortest model string
-                        systemId = group.OrderBy(sys => sys.ModelName.Length).First();
+                        systemId = group.OrderBy(sys => (sys.ModelName ?? String.Empty).Length).First();
 
                         ComponentSystem componentSystem = new ComponentSystem();
                         componentSystem.Component_Id = componentId;
@@ -119,8 +119,8 @@ namespace RMDataServiceLibrary.CatalogParser.ImportCatalog
             string brandKey = brand.key;
             string brandPrefix = brand.prefix;
             string brandName = "";
-            // Display is not null-checked; a brand without one throws.
-            if (brand.Display.Length > 0)
+            // A brand without a Display keeps an empty brand name.
+            if (brand.Display != null && brand.Display.Length > 0)
             {
                 brandName = brand.Display[0].Value;
             }
@@ -141,7 +141,7 @@ namespace RMDataServiceLibrary.CatalogParser.ImportCatalog
                 // Dock and Tablet System IDs are assigned same model names, these needs to be differentiated by 
                 // checking the unqieness of system ID and model name combination
                 RMDatabase.System sys = (from s in repositoryTables.Systems 
-                                          where s.ModelId == systemId && String.Compare(s.ModelName.Trim(), modelName.Trim(), true) == 0 select s).FirstOrDefault();
+                                          where s.ModelId == systemId && String.Compare((s.ModelName ?? String.Empty).Trim(), modelName.Trim(), true) == 0 select s).FirstOrDefault();
                 
                
                 if (sys != null)
