@@ -90,7 +90,10 @@ namespace RMDataServiceLibrary.DataServiceAPI
                     // Inner join against the cached OS list, so a supported OS id missing from
                     // that list produces no pair here even though it still counts toward the
                     // vendor lookup.
-                    bundleApiData.OsTypeIds.AddRange(_dicBundleOsCoreModels[repositoryId].Join(bundleCoreModel.SupportedOsIds, osCoreModel => osCoreModel.Id, supportedOsId => supportedOsId, (osCoreModel, supportedOsId) => new PairApiData { Id = osCoreModel.Id, Value = osCoreModel.OsName }));
+                    lock (_dicBundleOsCoreModels)
+                    {
+                        bundleApiData.OsTypeIds.AddRange(_dicBundleOsCoreModels[repositoryId].Join(bundleCoreModel.SupportedOsIds, osCoreModel => osCoreModel.Id, supportedOsId => supportedOsId, (osCoreModel, supportedOsId) => new PairApiData { Id = osCoreModel.Id, Value = osCoreModel.OsName }));
+                    }
                     // Only the first supported OS decides the OS type; any vendor other than
                     // exactly "Microsoft", including the empty vendor of an unknown id, yields
                     // "Linux".
