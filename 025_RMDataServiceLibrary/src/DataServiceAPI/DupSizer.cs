@@ -42,7 +42,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
             }
 
             // The repository lookup happens outside the lock, so two callers can both pass the
-            // check above; the second Add then throws for the duplicate key.
+            // check above; the check is repeated under the lock before adding.
             var repo = DataServiceApi.Instance.GetRepository(repositoryId);
             if (repo == null)
                 return null;
@@ -50,6 +50,8 @@ namespace RMDataServiceLibrary.DataServiceAPI
             var cts = new CancellationTokenSource();
             lock (SyncRoot)
             {
+                if (ReposInProcess.ContainsKey(repositoryId))
+                    return RepoTasks[repositoryId];
                 ReposInProcess.Add(repositoryId, cts);
 
                 // Passing the token means a job canceled before it is scheduled never runs
@@ -253,8 +255,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
                     long size = isFtp ? GetFtpSize(location) :
                         GetUncSize(location);
                     //Update UpdateFile associated with filepath in repository
-                    var uf = context.UpdateFiles.FirstOrDefault(f => f.MD5Hash.ToLower() == path.Key.ToLower());
-                    if (uf != null)
+                    foreach (var uf in context.UpdateFiles.Where(f => f.MD5Hash.ToLower() == path.Key.ToLower()).ToList())
                     {
                         uf.Size = size;
                         // Saving after each file keeps sizes already found when the loop is
