@@ -69,5 +69,23 @@ namespace RMDataServiceLibrary.Tests
                 new[] { "BIOS|2.0.1|Driver|Network|2020-03-01|BIOS_3.EXE" },
             }, tables);
         }
+
+        /// <summary>
+        /// Post-processing wraps display texts in CDATA and keeps a Display written with open and
+        /// close tags but no text.
+        /// </summary>
+        [Fact]
+        public void PostProcessingKeepsADisplayWithoutText()
+        {
+            string catalog = Path.Combine(dir, "Catalog.xml");
+            File.WriteAllText(catalog, $@"<Manifest>{Component("NIC_1.EXE", "NIC driver", "1.2.3").Replace(@"<Display lang=""en"">Network</Display>", @"<Display lang=""en""></Display>")}</Manifest>");
+
+            ExportCatalogController.PostProcessXmlOutput(catalog);
+
+            XElement[] displays = XElement.Load(catalog).Descendants("Display").ToArray();
+            Assert.Equal(new[] { "NIC driver", "Driver", "" }, displays.Select(d => d.Value));
+            Assert.IsType<XCData>(displays[0].FirstNode);
+            Assert.Null(displays[2].FirstNode);
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
         {
             get
             {
-                return a => !a.IsEmpty && a.FirstNode.NodeType == XmlNodeType.Text;
+                return a => !a.IsEmpty && a.FirstNode != null && a.FirstNode.NodeType == XmlNodeType.Text;
             }
         }
 
