@@ -284,8 +284,8 @@ namespace RMDataServiceLibrary.DataServiceAPI
 		}
 
 		/// <summary>
-		/// A non-cab file that exists yields null; a cab must contain Catalog.xml or an xml named
-		/// after the cab, or this throws.
+		/// A non-cab file that exists is copied to its own temporary directory and that path is
+		/// returned; a cab must contain Catalog.xml or an xml named after the cab, or this throws.
 		/// </summary>
 		private string ExtractCabFile(string cabPath)
 		{
@@ -313,6 +313,12 @@ namespace RMDataServiceLibrary.DataServiceAPI
 						}
 					}
 					resultPath = catalogXmlPath;
+				}
+				else
+				{
+					extractedDirectory = new TemporaryDirectory();
+					resultPath = Path.Combine(extractedDirectory.TempDirectoryString, cabFi.Name);
+					File.Copy(cabPath, resultPath);
 				}
 			}
 			else
