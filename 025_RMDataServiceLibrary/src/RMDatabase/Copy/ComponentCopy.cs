@@ -121,10 +121,10 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
                             VersionHash = fromComp1.VersionHash
                         };
                         entities.Components.AddObject(newComp);
-                        // Only the kept representative of each hash is added here; other source
-                        // components with that hash stay unmapped, and the link re-pointing then
-                        // throws for them.
-                        updateComponent.Add(fromCompDict[newCompKey].Id, newComp.Id);
+                        // Every source component with this hash maps to the new component; only the
+                        // kept representative is recorded as just created.
+                        foreach (Component sameHashComp in fromComp[newCompKey])
+                            updateComponent.Add(sameHashComp.Id, newComp.Id);
                         justNewComponents.Add(fromCompDict[newCompKey].Id, newComp.Id);
                     }
                 }
