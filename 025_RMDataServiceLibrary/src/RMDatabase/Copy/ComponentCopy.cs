@@ -78,9 +78,8 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
                 }
 
                 List<Component> toComps = entities.Components.Where(comp => comp.Repository_Id == toRepositoryId).ToList();
-                // ToDictionary throws when two target components share a hash; that rule must hold
-                // in the target repository.
-                Dictionary<string, Guid> toCompDict = toComps.ToDictionary(comp => comp.HashMD5, comp => comp.Id);
+                // When two or more target components share a hash, the first one is used.
+                Dictionary<string, Guid> toCompDict = toComps.GroupBy(comp => comp.HashMD5).ToDictionary(g => g.Key, g => g.First().Id);
                 // A source component whose hash already exists in the target reuses that target
                 // component and is not copied.
                 updateComponent = compFilter1.Where(comp => toCompDict.ContainsKey(comp.HashMD5))

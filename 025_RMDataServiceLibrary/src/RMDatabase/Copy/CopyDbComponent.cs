@@ -24,7 +24,7 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
     {
       var copied = CopyComponentsImpl(currentRepoId, nextRepoId, Guid.Empty, Guid.Empty, currentComponentId);
       // Only a single mapped entry yields an id; if the source hash matched more than one target
-      // component the count exceeds one and Guid.Empty is returned.
+      // component the first match is used.
       return copied && componentDict.Count == 1 ? componentDict[currentComponentId] : Guid.Empty;
     }
 
@@ -95,9 +95,9 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
           dupComponents.Select(h => new {Comp1Id = h.component.Id, Comp2Id = h.component2.Id, DupComp = h.component})
                        .ToList();
 
-        // ToDictionary throws on a duplicate key, which happens when one source component's hash
-        // matches two or more components in the target repository.
-        componentDict = dupList.ToDictionary(a => a.Comp1Id, a => a.Comp2Id);
+        // When one source component's hash matches two or more components in the target
+        // repository, the first match is used.
+        componentDict = dupList.GroupBy(a => a.Comp1Id).ToDictionary(g => g.Key, g => g.First().Comp2Id);
         // Except relies on reference equality of entities tracked by this context; the remaining
         // components are the ones that need new rows.
         var removedComps = componentList.Except(dupList.Select(tc => tc.DupComp)).ToList();
