@@ -75,7 +75,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
 
                             // File with the md5 exists in the store already
                             if (File.Exists(fileStoreDownloadPath) &&
-                                GetMD5HashString(filePath).ToLower() == componentCoreModel.HashMd5.ToLower())
+                                GetMD5HashString(fileStoreDownloadPath).ToLower() == componentCoreModel.HashMd5.ToLower())
                             {
                                 updateFileStore.ActualLocation = fileStoreDownloadPath;
                                 updateFileStore.DownloadDate = DateTime.Now.ToString();
