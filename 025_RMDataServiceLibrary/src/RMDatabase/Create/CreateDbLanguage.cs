@@ -49,6 +49,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
                 return;
             }
             
+            language = new Language();
             CreateLanguageAttr(languageCoreModel);
 
             // Add the language for saving
