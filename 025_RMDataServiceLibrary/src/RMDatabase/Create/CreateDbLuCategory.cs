@@ -33,6 +33,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             }
             else
             {
+                luCategory = new LuCategory();
                 CreateLuCategoryAttr(luCategoryCoreModel);
                 // Add the luCategory for saving
                 repositoryTables.LuCategories.Add(luCategory);
