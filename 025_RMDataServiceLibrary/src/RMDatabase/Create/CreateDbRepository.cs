@@ -275,7 +275,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             }
 
             // BaseLocation is used first, and Location only when BaseLocation is null or empty.
-            var fileBase = String.IsNullOrEmpty(header.BaseLocation) ? header.Location : header.BaseLocation;           
+            var fileBase = (String.IsNullOrEmpty(header.BaseLocation) ? header.Location : header.BaseLocation) ?? String.Empty;           
             
             Uri uri;
             if (Uri.TryCreate(fileBase, UriKind.Absolute, out uri))
