@@ -29,6 +29,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             }
             else
             {
+                subComponent = new SubComponent();
                 CreateSubComponentAttr(subComponentCoreModel);
                 repositoryTables.SubComponentSet.Add(subComponent);
             }
