@@ -78,14 +78,15 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             if (existingSystem != null) {
                 this.system = existingSystem;
             } else {
+                this.system = new System();
                 CreateSystemAttr(systemCoreModel);
                 repositoryTables.Systems.Add(system);
             }
         }
 
         /// <summary>
-        /// Writes onto the existing system object rather than a new one. A null BrandName is stored
-        /// as an empty string.
+        /// Writes onto the system object, which the callers first set to a new one. A null BrandName
+        /// is stored as an empty string.
         /// </summary>
         private void CreateSystemAttr(RMDataStructure.SystemCoreModel systemCoreModel) {
             system.BrandKey = systemCoreModel.BrandKey;
@@ -110,6 +111,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
        
             using (RM15DatabaseEntities context = DatabaseSetup.CreateContext())
             {
+                system = new System();
                 CreateSystemAttr(systemCoreModel);
                 repositoryTables.Systems.Add(system);
                 context.Systems.AddObject(system);
