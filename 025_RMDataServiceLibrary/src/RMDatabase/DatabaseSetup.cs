@@ -81,9 +81,9 @@ namespace RMDataServiceLibrary.RMDatabase
                     }
 
                     Version ServerVersion = new Version(connection.ServerVersion);
-                    // Any engine other than build 3.5.8082 is rejected, using the same message as
+                    // Any engine other than build 3.5.8080 is rejected, using the same message as
                     // an empty ServerVersion.
-                    if ((ServerVersion.Major != 3 || ServerVersion.Minor != 5 || ServerVersion.Build != 8082))
+                    if ((ServerVersion.Major != 3 || ServerVersion.Minor != 5 || ServerVersion.Build != 8080))
                     {
                         throw new global::System.DllNotFoundException(VersionMismatchErrorString);
                     }
