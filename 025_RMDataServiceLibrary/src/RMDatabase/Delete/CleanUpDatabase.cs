@@ -101,7 +101,7 @@ namespace RMDataServiceLibrary.RMDatabase.Delete
             }
             catch (Exception ex)
             { 
-                ex.ToString();
+                throw;
             }
         }
 
