@@ -56,12 +56,11 @@ namespace RMDataServiceLibrary.RMDatabase.Modify
                 {
                     return;
                 }
-                // The release id is set from the bundle id, not from the releaseId argument, so
-                // the argument is never stored. The write is skipped when the value already
-                // matches, but the cache is reset either way.
-                if (bundleId.ToString() != bundle.ReleaseId)
+                // The release id is set from the releaseId argument. The write is skipped when
+                // the value already matches, but the cache is reset either way.
+                if (releaseId != bundle.ReleaseId)
                 {
-                    bundle.ReleaseId = bundleId.ToString();
+                    bundle.ReleaseId = releaseId;
                     rm15DatabaseEntities.SaveChanges();
                 }
                 RMDatabaseCache.Instance.ResetCache(bundle.Repository_Id);
@@ -81,8 +80,7 @@ namespace RMDataServiceLibrary.RMDatabase.Modify
                 bundle.Name = bundleName;
 
                 bundle.VendorVersion = bundleVersion;
-                // As in UpdateBundleReleaseId, the releaseId argument goes unused and the bundle
-                // id becomes the release id.
+                // The releaseId argument goes unused and the bundle id becomes the release id.
                 if (bundleId.ToString() != bundle.ReleaseId)
                 {
                     bundle.ReleaseId = bundleId.ToString();
