@@ -20,6 +20,8 @@ namespace RMDataServiceLibrary.RMDatabase
        /// </summary>
        private Dictionary<Guid, RMDatabaseTables> dictCache;
 
+       private readonly object cacheLock = new object();
+
         /// <summary>
         /// Reset cache for specific repository Id
         /// </summary>
@@ -28,9 +30,9 @@ namespace RMDataServiceLibrary.RMDatabase
        {
            // Does nothing when the repository has no entry. After removal, the next request for
            // that repository creates fresh tables and reloads from the database.
-           if( dictCache.ContainsKey(repositoryId))
+           lock (cacheLock)
            {
-               lock( dictCache)
+               if( dictCache.ContainsKey(repositoryId))
                 {
                     dictCache.Remove(repositoryId); 
                 }
@@ -43,7 +45,7 @@ namespace RMDataServiceLibrary.RMDatabase
        {
            // Replaces the whole dictionary instead of clearing it. Every repository starts empty
            // and is reloaded on its next request.
-           dictCache = new Dictionary<Guid, RMDatabaseTables>(); 
+           lock (cacheLock) dictCache = new Dictionary<Guid, RMDatabaseTables>(); 
        }
        
        
@@ -54,15 +56,15 @@ namespace RMDataServiceLibrary.RMDatabase
        /// </summary>
        private RMDatabaseTables GetRMDatabaseTables(Guid repositoryId)
        {
-           lock (dictCache)
+           lock (cacheLock)
            {
                if (!dictCache.ContainsKey(repositoryId))
                {
                    dictCache.Add(repositoryId, new RMDatabaseTables());
                }
-           }
 
-           return dictCache[repositoryId];
+               return dictCache[repositoryId];
+           }
        }
        #region Bundle & Component
        public List<RMDataStructure.BundleCoreModel> GetBundles(Guid repositoryId)
@@ -86,8 +88,11 @@ namespace RMDataServiceLibrary.RMDatabase
            RMDatabaseTables db = GetRMDatabaseTables(repositoryId);
            // Loads only when the cached list is empty. An empty database result is therefore
            // queried again on each call.
-           if (db.AltBundles.Count == 0)
-               QueryAltBundles(repositoryId);
+           lock (db.AltBundles)
+           {
+               if (db.AltBundles.Count == 0)
+                   QueryAltBundles(repositoryId);
+           }
            return db.AltBundles;
        }
 
@@ -111,8 +116,11 @@ namespace RMDataServiceLibrary.RMDatabase
        public List<Component> GetAltComponents(Guid repositoryId)
        {
            RMDatabaseTables db = GetRMDatabaseTables(repositoryId);
-           if (db.AltComponents.Count == 0)
-               QueryAltComponents(repositoryId);
+           lock (db.AltComponents)
+           {
+               if (db.AltComponents.Count == 0)
+                   QueryAltComponents(repositoryId);
+           }
            return db.AltComponents;
        }
 
@@ -163,11 +171,11 @@ namespace RMDataServiceLibrary.RMDatabase
 
             // ToDictionary throws if two cached bundles share an Id. The same holds for components
             // on the next line.
-            Dictionary<Guid, Bundle> dicBundle = db.AltBundles.ToDictionary(bun => bun.Id, bun => bun);
+            Dictionary<Guid, Bundle> dicBundle = GetAltBundles(repositoryId).ToDictionary(bun => bun.Id, bun => bun);
 
-            Dictionary<Guid, Component> dicComponent = db.AltComponents.ToDictionary(comp => comp.Id, comp => comp);
+            Dictionary<Guid, Component> dicComponent = GetAltComponents(repositoryId).ToDictionary(comp => comp.Id, comp => comp);
             // Keeps a bundle-component pair only when both its bundle id and its component id are
-            // in the cached alternate lists. Those lists must already be loaded before this runs.
+            // in the cached alternate lists. Those lists are loaded first when they are empty.
             // If either list is empty, both lookups come out empty.
             List<BundleComponent> validBC = (from bc in AllBundleComponent where dicBundle.ContainsKey(bc.Bundle_Id) && dicComponent.ContainsKey(bc.Components_Id) select bc).ToList(); 
 
