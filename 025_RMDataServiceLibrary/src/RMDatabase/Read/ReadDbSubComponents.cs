@@ -34,12 +34,12 @@ namespace RMDataServiceLibrary.RMDatabase.Read
                 // subcomponent ids, so a subcomponent is returned only when its Id equals the
                 // device id; an unknown device gives an empty list.
                 var subComponentGuids = (from d in context.Devices where d.Id == deviceId select d.Id).ToList<Guid>();
-                // The mapper runs inside the query, so the provider must be able to handle it; the
+                // The mapper runs in memory after the entities are loaded; the
                 // list is materialized before the context is disposed.
                 readAllSubComponent =
                     (from sc in context.SubComponentSet
                      where subComponentGuids.Contains(sc.Id)
-                     select MapDbSubComponent2CoreModel(sc)).ToList<SubComponentCoreModel>();
+                     select sc).AsEnumerable().Select(MapDbSubComponent2CoreModel).ToList<SubComponentCoreModel>();
             }
             return readAllSubComponent;
         }
