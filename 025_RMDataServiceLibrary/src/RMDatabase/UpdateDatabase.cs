@@ -185,6 +185,9 @@ namespace RMDataServiceLibrary.RMDatabase
             {
                 try
                 {
+                    // tables skipped in an earlier script do not affect this one
+                    this.table2Skip.Clear();
+
                     // cut the file into lines
                     string[] sqlStatements = sqlScript.Split(new[] { "\r\nGO\r\n", "\r\nGO" }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -226,8 +229,8 @@ namespace RMDataServiceLibrary.RMDatabase
         private bool ShouldSkip(string sqlQuery)
         {
             // Once a CREATE TABLE has been skipped because the table exists, every later statement
-            // that mentions that table as a token is skipped too. For example, an ALTER or INSERT
-            // on the same table is not run again.
+            // in the same script that mentions that table as a token is skipped too. For example,
+            // an ALTER or INSERT on the same table is not run again.
             if (this.table2Skip.Count > 0)
             {
                 var tokens = sqlQuery.Split(new[] { ' ', ';', '[', ']', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
