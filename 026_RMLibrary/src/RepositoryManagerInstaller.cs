@@ -351,6 +351,7 @@ namespace RMLibrary
                                     m_msiLocation = nodeMsiLocation.InnerText;
                                     m_releaseDate = nodeReleaseDate.InnerText;
 
+                                    error = string.Empty;
                                     return nodeApplicationVersion.InnerText;
                                 }
                                 else
@@ -594,8 +595,7 @@ namespace RMLibrary
                 }
                 else
                 {
-                    if (RepositoryManager.Utilities.Utility.CheckConnection(ref Error))
-                        return true;
+                    returnValue = RepositoryManager.Utilities.Utility.CheckConnection(ref Error);
                 }
             }
             catch (UnauthorizedAccessException uaex)
