@@ -143,7 +143,7 @@ namespace RollingLog
             StreamWriter sw = (StreamWriter)Writer;
             FileStream fileStream = (FileStream)sw.BaseStream;
             // Flushed before the copy so the archive holds everything written so far.
-            fileStream.Flush ( );
+            sw.Flush ( );
             if ( baseFileName != null )
             {
                 string logDir = Path.GetDirectoryName ( baseFileName );
