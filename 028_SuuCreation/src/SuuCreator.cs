@@ -32,6 +32,8 @@ namespace SuuCreation
 
 
         private static List<DownloadManager.Token> downloadFiletokenList = new List<Token>();
+        private static readonly object downloadTokenLock = new object();
+        private static HashSet<DownloadManager.Token> completedBeforeAdd = new HashSet<Token>();
         
         private static int iTotalProgress = CREATE_SUU_REPO_STEPS;       //total progress value to be percentage in customize progress bar
         public delegate bool CheckConnection();
@@ -520,7 +522,12 @@ namespace SuuCreation
                 string strSourcepath = updateFile.Value;
                 strSourcepath = strSourcepath.Replace("/", "\\");
 
-                tokenList.Add(downloader.DownloadFileAsync(strSourcepath, strOutputFilename));
+                lock (downloadTokenLock)
+                {
+                    DownloadManager.Token token = downloader.DownloadFileAsync(strSourcepath, strOutputFilename);
+                    if (!completedBeforeAdd.Remove(token))
+                        tokenList.Add(token);
+                }
 
             }
             return true;
@@ -533,7 +540,11 @@ namespace SuuCreation
             {
                 strErrorMessage = Path.GetFileName(dToken.SourcePath);
             }
-            downloadFiletokenList.Remove(dToken);
+            lock (downloadTokenLock)
+            {
+                if (!downloadFiletokenList.Remove(dToken))
+                    completedBeforeAdd.Add(dToken);
+            }
         }
 
         /// <summary>
@@ -711,6 +722,7 @@ namespace SuuCreation
             UpdateInterval(0, 0, commandReporter);
             UpdateProgress(100, 100, progress, commandReporter);
 
+            tempDir.Dispose();
             return bStatus;
         }
 
