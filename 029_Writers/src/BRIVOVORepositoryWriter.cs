@@ -98,10 +98,12 @@ namespace Writers
         // succeeded.
         if (result)
         {
-          // Both writers catch and log their own errors and return false; Write does not check
-          // those results.
-          WriteCatalogXml(strTarget);
-          WriteBundleXml(strTarget);
+          // Both writers catch and log their own errors and return false; Write throws when
+          // either of them fails.
+          if (!WriteCatalogXml(strTarget) || !WriteBundleXml(strTarget))
+          {
+            throw new Exception("Writing the catalog or bundle XML failed.");
+          }
         }
       }
       //All component files now exist on disk. Call API to Delete extra files.
