@@ -35,6 +35,11 @@ namespace Writers
 
                 string strPackageXmlLocation = ReadPackageXml(strInputFilePath, tempDir);
 
+                if (strPackageXmlLocation == null)
+                {
+                    return null;
+                }
+
                 BRIVOVOComponentWriter writer = new BRIVOVOComponentWriter(BRIVOVOTableRelations.FileInfoTableName, null);
 
                 DataSet inputDataSet = writer.Read(strPackageXmlLocation);

@@ -152,6 +152,17 @@ namespace Writers.Tests
         }
 
         [Fact]
+        public void DupAddition_PackageWithoutPackageXml_ReadsAsNothing()
+        {
+            string packageDir = Directory.CreateDirectory(Path.Combine(_dir, "pkg")).FullName;
+            File.WriteAllText(Path.Combine(packageDir, "readme.txt"), "no package description");
+            string dup = Path.Combine(_dir, "Network_Driver.exe");
+            ZipFile.CreateFromDirectory(packageDir, dup);
+
+            Assert.Null(new DUPAddition().Read(dup));
+        }
+
+        [Fact]
         public void DownloadList_HoldsOnlyFilesFromElsewhere_UntilBaseLocationsPointAtTheRepository()
         {
             DataSet ds = CreateRepositoryDataSet();

@@ -226,7 +226,9 @@ namespace RMCoreLibrary.RMCore
                     {
                         Writers.DUPAddition package = new Writers.DUPAddition();
                         string fileName = package.ReadPackageXml(tempDirPathAndFile, tempDir);
-                        
+                        if (fileName == null)
+                            return null;
+
                         using (System.IO.StreamReader sr = new System.IO.StreamReader(fileName))
                         using (System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(sr, new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Ignore, XmlResolver = null }))
                         {
