@@ -232,10 +232,15 @@ namespace LinuxIsoCreation
                 string strFileDownloadDir = strBaseISODir + Path.DirectorySeparatorChar + "lormeto_files" + Path.DirectorySeparatorChar + "repository";
 
                 // create the correct apply_bundles.sh script
-                ReplaceOrAppendCustomBundleScript( strBaseISODir,
+                if (!ReplaceOrAppendCustomBundleScript( strBaseISODir,
                                                    strCustomBundleScript,
                                                    enumCustomBundleScript,
-                                                   ref strError );
+                                                   ref strError )
+                    && !string.IsNullOrEmpty(strCustomBundleScript)
+                    && !enumCustomBundleScript.Equals(BRIVOVOUtilities.enumCustomScript.NA))
+                {
+                    return false;
+                }
 
                 List<IBundle> createdBundles = null;
                 ISearch advSearch = null;
@@ -309,6 +314,12 @@ namespace LinuxIsoCreation
                                     Created = false;
                                     break;
                                 }
+                            }
+
+                            if (Created && (downloader.CheckError || !string.IsNullOrEmpty(downloader.GetLastErrorMessage())))
+                            {
+                                strError = downloader.GetLastErrorMessage();
+                                Created = false;
                             }
                         }
                     }
@@ -501,10 +512,15 @@ namespace LinuxIsoCreation
                 string strFileDownloadDir = strBaseISODir + Path.DirectorySeparatorChar + @"lormeto_files" + Path.DirectorySeparatorChar + "repository";
 
                 // create the correct apply_bundles.sh script
-                ReplaceOrAppendCustomBundleScript( strBaseISODir,
+                if (!ReplaceOrAppendCustomBundleScript( strBaseISODir,
                                                    strCustomBundleScript,
                                                    enumCustomBundleScript,
-                                                   ref strError );
+                                                   ref strError )
+                    && !string.IsNullOrEmpty(strCustomBundleScript)
+                    && !enumCustomBundleScript.Equals(BRIVOVOUtilities.enumCustomScript.NA))
+                {
+                    return false;
+                }
 
                 // Download repository to our prebuilt structure
 
@@ -865,7 +881,7 @@ namespace LinuxIsoCreation
             // The shell scripts must have LF line endings. CRLF would break the shebang and the
             // commands on Linux.
             swWriter.NewLine = "\n";
-            swWriter.WriteLine("#!/bin/sh");
+            swWriter.WriteLine("#!/bin/bash");
             // RETURN_STATUS starts at 0 and can only be raised by the per-file checks. The
             // teardown exits with this value.
             swWriter.WriteLine("RETURN_STATUS=0");
@@ -888,7 +904,7 @@ namespace LinuxIsoCreation
             // appended to the shared log.
             swApplicationScript.WriteLine("./{0} -q | tee -a {1}", FileName, strLogFileName);
             // PIPESTATUS[0] holds the exit code of the package rather than of tee. PIPESTATUS is a
-            // bash array, so the generated script relies on /bin/sh being bash on the boot image.
+            // bash array, so the generated script's shebang names bash.
             swApplicationScript.WriteLine("DUP_STATUS=${PIPESTATUS[0]}");
             // Only exit codes 1, 9 and 127 mark the whole run as failed. Any other non-zero code
             // from a package leaves RETURN_STATUS unchanged.

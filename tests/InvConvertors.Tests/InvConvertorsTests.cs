@@ -130,5 +130,48 @@ namespace InvConvertorsTests
             Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
             Assert.Equal(new[] { "esx2", "No inventory available" }, Assert.Single(InvCompliance.HostErrorlist));
         }
+
+        /// <summary>A device without an Application element is dropped; the system's other devices are matched.</summary>
+        [Fact]
+        public void Compliance_DropsADeviceWithoutApplicationAndMatchesTheOthers()
+        {
+            XElement inventory = new XElement("SVMInventory", new XElement("System",
+                new XAttribute("Name", "host1"), new XAttribute("systemID", "04A3"), new XAttribute("Model", "PowerEdge R1"),
+                new XElement("Device", new XAttribute("componentID", "D2")),
+                new XElement("Device", new XAttribute("componentID", "D1"),
+                    new XElement("Application", new XAttribute("componentType", "DRVR"), new XAttribute("version", "1.0")))));
+
+            Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
+        }
+
+        /// <summary>A device row whose last field (the express service code) is empty is a system.</summary>
+        [Fact]
+        public void OmeDevice_WithAnEmptyLastField_IsStillASystem()
+        {
+            XElement inventory = new XElement("SVMInventory");
+            OMEInvConvertor.DeviceConvertor(WriteCsv("Device.csv",
+                "DeviceId,DeviceName,Instr,DNS,Type,Global,Power,InvTime,StatTime,DiscTime,Protocols,Preferred,Asset,ServiceTag,SystemId,Model,Location,TorritixSystem,Subnet,Revision,ExpressCode",
+                "1,host1,i,host1.example,2,4,1,1700000000,0,0,wsman,wsman,A1,ST1,1187,PowerEdge R1,lab,1,0,1,"), ref inventory);
+
+            Assert.Equal("host1", (string)Assert.Single(inventory.Elements("System")).Attribute("Name"));
+        }
+
+        /// <summary>A host without a service tag has no system; the next host's software is still added.</summary>
+        [Fact]
+        public void SpectreSoftware_OfAHostWithoutSystem_IsSkipped()
+        {
+            SpectreInventoryCollection collection = new SpectreInventoryCollection();
+            collection.Host = new InventoryOverview { HostName = "esx1", SystemIDExt = 1187, ModelName = "PowerEdge R1", InventoryStatus = new DateTime(2020, 1, 1) };
+            collection.Host = new InventoryOverview { ServiceTag = "ST2", HostName = "esx2", SystemIDExt = 1187, ModelName = "PowerEdge R1", InventoryStatus = new DateTime(2020, 1, 1) };
+            SoftwareIdentity[] software = { new SoftwareIdentity { componentID = "D1", componentType = "DRVR", versionString = "1.0" } };
+            collection.HostSoftwareInventory = software;
+            collection.HostSoftwareInventory = software;
+
+            XElement inventory = new XElement("SVMInventory");
+            Assert.True(SpectreConvertor.HostConvertor(collection.HostDetails, ref inventory));
+            Assert.True(SpectreConvertor.SWInventoryConvertor(collection.HostDetails, collection.SoftwareInventoryList, ref inventory));
+
+            Assert.Equal("D1", (string)Assert.Single(inventory.Elements("System").Single(s => (string)s.Attribute("DeviceID") == "ST2").Elements("Device")).Attribute("componentID"));
+        }
     }
 }

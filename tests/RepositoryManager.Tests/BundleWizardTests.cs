@@ -9,6 +9,7 @@ using Interfaces.Applications.Objects;
 using RepositoryController.Receivers;
 using RepositoryManager;
 using RepositoryManager.CreateRepositoryWizard;
+using RepositoryManager.ExportBundlesWizard;
 using RepositoryManager.ExportComponentsWizard;
 using RepositoryManager.Utilities;
 using Xunit;
@@ -126,6 +127,88 @@ namespace RepositoryManagerTests
                 Assert.Same(source, data.Repository);
                 Assert.Equal(new[] { "CUSTOM", "NEW" }, data.SelectedBundles.Select(b => b.ID).OrderBy(id => id));
                 Assert.True(((Button)Field(form, "btnNext")).Enabled);
+            }
+        }
+
+        /// <summary>
+        /// The bundles page shown again in manual mode highlights every bundle chosen before and
+        /// keeps them all selected.
+        /// </summary>
+        [Fact]
+        public void SelectBundlesPageShownAgainKeepsEveryChosenBundle()
+        {
+            IRepository source = LoadCatalog("Manual",
+                new[] { ("B1", "2019-01-01T00:00:00", "0A1", "a.exe"), ("B2", "2020-01-01T00:00:00", "0A1", "a.exe"), ("B3", "2021-01-01T00:00:00", "0A1", "a.exe") },
+                ("a.exe", "LWXP", "Microsoft"));
+            ImportData data = new ImportData();
+            using (frmImportBundles form = new frmImportBundles(null, ref data))
+            using (ctrlSelectBundlesList page = new ctrlSelectBundlesList(ref data, form))
+            {
+                List<IBundle> chosen = ((RepositoryController.Objects.Repository)source).Bundles.Where(b => b.ID != "B2").ToList<IBundle>();
+                data.Repository = source;
+                data.MostRecentBundles = false;
+                data.SelectedBundles = new List<IBundle>(chosen);
+                data.DirtyFlag = true;
+
+                Paint(page);
+
+                Assert.Equal(new[] { "B1", "B3" }, data.SelectedBundles.Select(b => b.ID).OrderBy(id => id));
+                Assert.Equal(2, ((ListBox)Field(page, "bundlesListBox")).SelectedItems.Count);
+            }
+        }
+
+        /// <summary>
+        /// Export bundles: SUU chosen first, then, back on the destination page, an existing
+        /// repository; after the repository page comes the summary, not the plugins page.
+        /// </summary>
+        [Fact]
+        public void ExportBundlesToARepositoryAfterChoosingSuuSkipsThePluginsPage()
+        {
+            IRepository source = LoadCatalog("Bundles", new[] { ("B1", "2020-01-01T00:00:00", "0A1", "a.exe") }, ("a.exe", "LWXP", "Microsoft"));
+            ExportData data = new ExportData();
+            data.Repository = source;
+            data.SelectedBundles = ((RepositoryController.Objects.Repository)source).Bundles.ToList();
+            using (frmExportBundles form = new frmExportBundles(null, ref data))
+            {
+                Action<string> click = strMethod => form.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                click("frmCreateRepository_Load");
+                click("btnNext_Click");
+                data.ExportToRepository = false;
+                data.ExportToSUUISO = true;
+                click("btnNext_Click");
+                click("btnBack_Click");
+                data.ExportToSUUISO = false;
+                data.ExportToRepository = true;
+                data.ExportToExisting = true;
+                click("btnNext_Click");
+                click("btnNext_Click");
+
+                Assert.IsType<ctrlExportBundlesSummary>(((Control)Field(form, "ctrlPanel")).Controls[0]);
+            }
+        }
+
+        /// <summary>
+        /// The new bundle's operating systems page keeps the systems the user chose when it is
+        /// painted again before Next.
+        /// </summary>
+        [Fact]
+        public void BundleOperatingSystemsPageKeepsTheChosenSystemWhenRepainted()
+        {
+            IRepository repository = LoadCatalog("Systems", new (string, string, string, string)[0], ("w.exe", "LWXP", "Microsoft"));
+            ExportData data = new ExportData();
+            data.Repository = repository;
+            data.SelectedOS = OSType.Windows;
+            using (frmExportComponents form = new frmExportComponents(null, ref data))
+            using (ctrlBundleOperatingSystems page = new ctrlBundleOperatingSystems(ref data, form))
+            {
+                Paint(page);
+                ((RadioButton)Field(page, "radioButtonSelectOS")).Checked = true;
+                ListBox systems = (ListBox)Field(page, "listBoxOperatingSystems");
+                systems.SetSelected(0, true);
+
+                Paint(page);
+
+                Assert.Equal(new[] { "OS 1" }, systems.SelectedItems.Cast<ListItem>().Select(item => item.Text.ToString()));
             }
         }
 

@@ -31,6 +31,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 
         private readonly IRepositoryDataStore _repositoryDataStore;
         private readonly CancellationTokenSource _cts = new CancellationTokenSource();
+        private readonly object _loadLock = new object();
+        private int _loadGeneration;
         #endregion
 
         #region Initialization...
@@ -123,6 +125,7 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 // Deserialize the refresh info from the stream.
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new RefreshInfoBinder();
                 var repoInfo = (RepositoryRefreshInfo)formatter.Deserialize(memoryStream);
 
                 if (catalogReleaseID.ToLower() != repoInfo.RepoID.ToLower())
@@ -149,6 +152,17 @@ namespace Torritix.LORMETO.UI.ViewModel
             {
                 RollingTrace.TraceError("Exception deserializing referesh info: " + ex.Message);
                 return null;
+            }
+        }
+
+        // Lets only the refresh info type be created while reading a repository refresh file.
+        private sealed class RefreshInfoBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName != typeof(RepositoryRefreshInfo).FullName)
+                    throw new System.Runtime.Serialization.SerializationException("Unexpected type in repository refresh file: " + typeName);
+                return typeof(RepositoryRefreshInfo);
             }
         }
 
@@ -287,6 +301,8 @@ namespace Torritix.LORMETO.UI.ViewModel
         // creates workspaces for repositories
         public override void EnsureDataAvailable()
         {
+            int generation;
+            lock (_loadLock) generation = ++_loadGeneration;
             Task.Factory
                 .StartNew(() => // 1. dataTask...
                 {
@@ -317,13 +333,21 @@ namespace Torritix.LORMETO.UI.ViewModel
                         if (++count == 100)
                         {
                             count = 0;
-                            AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
+                            }
                             Thread.Sleep(100); // give the UI sometime to breathe...
                             slice.Clear();
                         }
 
                         if (i == task.Result.Count - 1) // push the last slice to the UI...
-                            AddBatch(slice, resetIsBusy: true);
+                            lock (_loadLock)
+                            {
+                                if (generation != _loadGeneration) return;
+                                AddBatch(slice, resetIsBusy: true);
+                            }
                     }
                 }
                 , _cts.Token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Default);
