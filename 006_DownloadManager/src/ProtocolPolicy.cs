@@ -17,9 +17,9 @@ namespace DownloadManager
         {
             m_lstProtocols = new List<Protocol>();
 
-            foreach (Protocol xx in Enum.GetValues(typeof(Protocol)))
+            foreach (Protocol protocol in Enum.GetValues(typeof(Protocol)))
             {
-                m_lstProtocols.Add(xx);
+                m_lstProtocols.Add(protocol);
             }
 
             m_iRetryCount = Defaults.DEFAULT_RETRY_COUNT;
@@ -55,16 +55,16 @@ namespace DownloadManager
 
             if (arrProtocols != null)
             {
-                foreach (Protocol xx in arrProtocols)
+                foreach (Protocol protocol in arrProtocols)
                 {
-                    m_lstProtocols.Add(xx);
+                    m_lstProtocols.Add(protocol);
                 }
             }
             else
             {
-                foreach (Protocol xx in Enum.GetValues(typeof(Protocol)))
+                foreach (Protocol protocol in Enum.GetValues(typeof(Protocol)))
                 {
-                    m_lstProtocols.Add(xx);
+                    m_lstProtocols.Add(protocol);
                 }
             }
 
@@ -101,9 +101,9 @@ namespace DownloadManager
 
                     if (arrProtocols.Length > 0)
                     {
-                        foreach (Protocol xx in arrProtocols)
+                        foreach (Protocol protocol in arrProtocols)
                         {
-                            m_lstProtocols.Add(xx);
+                            m_lstProtocols.Add(protocol);
                         }
                     }
                 }
