@@ -103,12 +103,12 @@ namespace DownloadManager
         /// For identifying number of bytes downloaded each time
         /// So that progress will be more acurate 
         /// </summary>
-        /// <param name="strTo">Destination Path</param>
         /// <param name="strFrom">Source Path</param>
+        /// <param name="strTo">Destination Path</param>
         /// <returns></returns>
-        private String MakeDownloadLengthKey(String strTo, String strFrom)
+        private String MakeDownloadLengthKey(String strFrom, String strTo)
         {
-            return (strTo + "_" + strFrom);
+            return (strFrom + "_" + strTo);
         }
 
         /// <summary>
