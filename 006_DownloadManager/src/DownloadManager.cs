@@ -74,7 +74,7 @@ namespace DownloadManager
                 m_secureFunction.DisableFileSecurityWarning = true;
             }
 
-            m_downloader = new Downloader(m_protocolPolicy, (ISecurity)m_secureFunction);
+            m_downloader = new Downloader(m_protocolPolicy, m_secureFunction);
             m_downloader.FileDownloadCompleted += new DownloadFileCompletedDelegate(m_downloader_FileDownloadCompleted);
             m_downloader.DownloadStateChangedEvent += new DownloadStateChangedDelegate(m_downloader_DownloadStateChangedEvent);
 
