@@ -71,7 +71,7 @@ namespace LinuxDownloadManager
 
             foreach (KeyValuePair<IFileAsset, string> hashListOfDownloadFile in m_hashListOfDownloadFiles)
             {
-                Token strDownloadToken = null;
+                Token downloadToken = null;
                 string strSource = hashListOfDownloadFile.Key.FullPath;
                 string fileName = Path.GetFileName(strSource);
                 string strDestination = hashListOfDownloadFile.Value;
@@ -82,8 +82,8 @@ namespace LinuxDownloadManager
                 {
                     strDestination = strDestination + Path.DirectorySeparatorChar + fileName;
                 }
-                strDownloadToken = m_downloader.DownloadFileAsync(strSource, strDestination);
-                m_dicComponentTokens.Add(strDownloadToken, hashListOfDownloadFile.Key);
+                downloadToken = m_downloader.DownloadFileAsync(strSource, strDestination);
+                m_dicComponentTokens.Add(downloadToken, hashListOfDownloadFile.Key);
             }
         }
 
@@ -285,8 +285,8 @@ namespace LinuxDownloadManager
                 {
                     strDestination = strDestination + Path.DirectorySeparatorChar + Path.GetFileName(strSource);
                 }
-                Token strDownloadToken = m_downloader.DownloadFileAsync(strSource, strDestination);
-                m_dicComponentTokens.Add(strDownloadToken, component);
+                Token downloadToken = m_downloader.DownloadFileAsync(strSource, strDestination);
+                m_dicComponentTokens.Add(downloadToken, component);
                 // Removed only after the new download is queued. The failed path stays in
                 // FailedFiles.
                 m_dicErrors.Remove(component);
