@@ -44,13 +44,13 @@ namespace ObteRel
 		#region Public Routines:
 		public virtual bool Verify(string strFile)
 		{
-			string sigFile = "\"" + strFile + "\"";
-			string sigFile1 = "\"" + strFile + ".sign\"";
-			if( ValidateWindowsSignature(sigFile))
+			string signedFile = "\"" + strFile + "\"";
+			string signFile = "\"" + strFile + ".sign\"";
+			if( ValidateWindowsSignature(signedFile))
 				return true;
 			
 			LinuxSigVerifier rpmVerifier = new LinuxSigVerifier();
-			if( rpmVerifier.ValidateLinuxSignature(sigFile1, sigFile) )
+			if( rpmVerifier.ValidateLinuxSignature(signFile, signedFile) )
 				return true;	
 			return false;
 		}
@@ -83,20 +83,20 @@ namespace ObteRel
 			{
 			m_strFilename = strFilename;
 			m_dispatcher = (Dispatcher)dispatcher;
-			X509Certificate2 strCertificate = null;
-			WindowsCA cert = new WindowsCA();
-			if (cert.IsCertTrusted(strFileLocation, ref strCertificate, ref m_bUntrustedRoot))
+			X509Certificate2 certificate = null;
+			WindowsCA windowsCA = new WindowsCA();
+			if (windowsCA.IsCertTrusted(strFileLocation, ref certificate, ref m_bUntrustedRoot))
 				return true;
 			else
 			{
 				HasWarnings = true;
 				m_bAccepted = false;
-				m_publisher = cert.GetPublisherName(strCertificate);
-				string exp = cert.GetExpiryDate(strCertificate);
-				string valid = cert.GetValidDate(strCertificate);
+				m_publisher = windowsCA.GetPublisherName(certificate);
+				string exp = windowsCA.GetExpiryDate(certificate);
+				string valid = windowsCA.GetValidDate(certificate);
 				if (DisableFileSecurityWarning)
 				{
-					X509SubjectKeyIdentifierExtension objX509SubKeyIdExt = cert.GetX509SubKeyExtension(strCertificate);
+					X509SubjectKeyIdentifierExtension objX509SubKeyIdExt = windowsCA.GetX509SubKeyExtension(certificate);
 					if (objX509SubKeyIdExt != null && !lstSubjectkey.Contains(objX509SubKeyIdExt.SubjectKeyIdentifier))
 					{
 						
@@ -105,7 +105,7 @@ namespace ObteRel
 							 string dataInfo = String.Format("Filename: {0}\nIssued to: {1}\nIssued by: {2}\nValid From {3} to {4}", 
 															strFilename, 
 															m_publisher, 
-															cert.GetIssuer(strCertificate), 
+															windowsCA.GetIssuer(certificate), 
 															valid, 
 															exp);
 
@@ -116,26 +116,26 @@ namespace ObteRel
 					}
 					else if (objX509SubKeyIdExt == null)
 					{
-						if (strCertificate.Thumbprint != null && !lstSubjectkey.Contains(strCertificate.Thumbprint))
+						if (certificate.Thumbprint != null && !lstSubjectkey.Contains(certificate.Thumbprint))
 						{
 							string str = String.Format("Filename: {0}\nIssued to: {1}\nIssued by: {2}\nValid From {3} to {4}",
 															strFilename,
 															m_publisher,
-															cert.GetIssuer(strCertificate),
+															windowsCA.GetIssuer(certificate),
 															valid,
 															exp);
 							FileCertificateInfo.Add(strFilename, str);
-							lstSubjectkey.Add(strCertificate.Thumbprint);
+							lstSubjectkey.Add(certificate.Thumbprint);
 						}
 					}
 
 					return true;
 				}
-				LaunchFileSecurityWarning(strCertificate);
-				if (m_bAccepted && strCertificate != null)
+				LaunchFileSecurityWarning(certificate);
+				if (m_bAccepted && certificate != null)
 				{
 					if (!m_bAcceptforNow)
-						cert.ImportCertificate(strCertificate, StoreName.TrustedPublisher, StoreLocation.CurrentUser);
+						windowsCA.ImportCertificate(certificate, StoreName.TrustedPublisher, StoreLocation.CurrentUser);
                     return true;
 				}
 				RollingTrace.TraceError(string.Format("Windows signature verification failed for: {0}", strFilename));
