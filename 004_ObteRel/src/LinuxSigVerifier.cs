@@ -60,11 +60,8 @@ namespace ObteRel
                return false;
             }
 			
-			string signFile = signedFile ;	
-			string binaryFile = binFile;
-			
 			string _cmdLineGPG = "GPG\\gpg";
-			string VerifyArguments = "--verify " + signFile + " " + binaryFile;
+			string VerifyArguments = "--verify " + signedFile + " " + binFile;
              
 			ProcessRunner runnerSignVerifier = new ProcessRunner();
 		 
@@ -94,10 +91,10 @@ namespace ObteRel
 			// check for success
 			if (_status == 0 && _stError.ToUpper().Contains(TORRITIX_KEYID) )
 			{
-				RollingTrace.TraceInformation(String.Format("Linux signature verification successful for {0}",signFile)); 
+				RollingTrace.TraceInformation(String.Format("Linux signature verification successful for {0}",signedFile)); 
 				return true;
 			}
-			RollingTrace.TraceInformation(String.Format("Linux signature verification failed for {0}",signFile)); 
+			RollingTrace.TraceInformation(String.Format("Linux signature verification failed for {0}",signedFile)); 
 			return false;
 
 		}
