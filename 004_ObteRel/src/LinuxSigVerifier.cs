@@ -49,19 +49,19 @@ namespace ObteRel
 		/// <summary>
 		/// Validates the Linux Signature using the gpg tool
 		/// </summary>
-		/// <param name="signedFile">Signature File</param>
+		/// <param name="signFile">Signature File</param>
 		/// <param name="binFile">Linux package to be verified</param>
 		/// <returns>bool</returns>
-		public bool ValidateLinuxSignature(string signedFile, string binFile)
+		public bool ValidateLinuxSignature(string signFile, string binFile)
 		{
            
-            if (string.IsNullOrEmpty(signedFile) || string.IsNullOrEmpty(binFile))
+            if (string.IsNullOrEmpty(signFile) || string.IsNullOrEmpty(binFile))
             {
                return false;
             }
 			
 			string _cmdLineGPG = "GPG\\gpg";
-			string VerifyArguments = "--verify " + signedFile + " " + binFile;
+			string VerifyArguments = "--verify " + signFile + " " + binFile;
              
 			ProcessRunner runnerSignVerifier = new ProcessRunner();
 		 
@@ -91,10 +91,10 @@ namespace ObteRel
 			// check for success
 			if (_status == 0 && _stError.ToUpper().Contains(TORRITIX_KEYID) )
 			{
-				RollingTrace.TraceInformation(String.Format("Linux signature verification successful for {0}",signedFile)); 
+				RollingTrace.TraceInformation(String.Format("Linux signature verification successful for {0}",signFile)); 
 				return true;
 			}
-			RollingTrace.TraceInformation(String.Format("Linux signature verification failed for {0}",signedFile)); 
+			RollingTrace.TraceInformation(String.Format("Linux signature verification failed for {0}",signFile)); 
 			return false;
 
 		}
