@@ -149,8 +149,8 @@ namespace RepositoryManager.Utilities.Filters
                 if (!String.IsNullOrEmpty(strFilterPath))
                 {
                     fileStream = File.Open(strFilterPath + "\\" + strFileName, FileMode.OpenOrCreate);
-                    var xmlFormatSearches = new BinaryFormatter();
-                    xmlFormatSearches.Serialize(fileStream, objSearch);
+                    var binaryFormatter = new BinaryFormatter();
+                    binaryFormatter.Serialize(fileStream, objSearch);
                     return true;
                 }
             }
@@ -325,11 +325,11 @@ namespace RepositoryManager.Utilities.Filters
             //that is the assembly where these classes
             //are defined.
             string[] parts = assemblyName.Split(new char[] { ',' });
-            string fullClassName = parts[0];
-            if (fullClassName == "RepositoryManager")
-                fullClassName = "TalnoRa";
+            string assemblyShortName = parts[0];
+            if (assemblyShortName == "RepositoryManager")
+                assemblyShortName = "TalnoRa";
 
-            typeToDeserialize = Type.GetType(typeName + "," + fullClassName);
+            typeToDeserialize = Type.GetType(typeName + "," + assemblyShortName);
 
             if (typeToDeserialize == null)
             {
@@ -342,8 +342,8 @@ namespace RepositoryManager.Utilities.Filters
                 else if (typeName.ToLower().Contains("list")
                     && typeName.ToLower().Contains("string"))
                 {
-                    var strFilterPath = new List<string>();
-                    typeToDeserialize = strFilterPath.GetType();
+                    var strings = new List<string>();
+                    typeToDeserialize = strings.GetType();
                 }
             }
 
