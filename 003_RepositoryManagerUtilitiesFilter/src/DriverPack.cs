@@ -45,11 +45,11 @@ namespace RepositoryManager.Utilities.Filters
             string str = string.Empty;
             if(Pedriver)
             {
-                str += "26896|";
+                str += SearchStrings.PEDRIVERPACK + "|";
             }
             if(Uscdriver)
             {
-                str += "18981|";
+                str += SearchStrings.USCDRIVERPACK + "|";
             }
 
             // The trailing "|" is kept here. For example, both flags set gives "26896|18981|".
