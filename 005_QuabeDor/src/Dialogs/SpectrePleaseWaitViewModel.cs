@@ -212,14 +212,14 @@ namespace QuabeDor.Dialogs
                 {
                     this.HostErrorlist = specClass.HostErrorlist;
 
-                    XElement null2 = new XElement("SVMInventory");
-                    null2.SetAttributeValue("lang", "en");
-                    null2.SetAttributeValue("schemaVersion", "1.0");
+                    XElement svmInventory = new XElement("SVMInventory");
+                    svmInventory.SetAttributeValue("lang", "en");
+                    svmInventory.SetAttributeValue("schemaVersion", "1.0");
 
-                    InvConvertors.SpectreConvertor.HostConvertor(specClass.HostDetails, ref null2);
-                    InvConvertors.SpectreConvertor.SWInventoryConvertor(specClass.HostDetails, specClass.SoftwareInventoryList, ref null2);
+                    InvConvertors.SpectreConvertor.HostConvertor(specClass.HostDetails, ref svmInventory);
+                    InvConvertors.SpectreConvertor.SWInventoryConvertor(specClass.HostDetails, specClass.SoftwareInventoryList, ref svmInventory);
 
-                    m_invXML.Add(null2);
+                    m_invXML.Add(svmInventory);
 
                     if (m_invXML.Descendants("System").Count() <= 0)
                     {
