@@ -270,17 +270,17 @@ namespace QuabeDor.PluginDialogs
                 txtlocation.Text = m_strupdatelocation;
 
                 ThreadStart ts = GetPluginVersions;
-                Thread thrUrlCaller2 = new Thread(ts);
-                thrUrlCaller2.SetApartmentState(ApartmentState.STA);
-                thrUrlCaller2.Start();
+                Thread thrUrlCaller = new Thread(ts);
+                thrUrlCaller.SetApartmentState(ApartmentState.STA);
+                thrUrlCaller.Start();
 
                 // Show the Waiting dialog box
                 QuabeDor.Dialogs.PleaseWaitDialog pw = new QuabeDor.Dialogs.PleaseWaitDialog(pwViewModel);
                 bool? dialogResult = pw.ShowDialog();
                 if (dialogResult.Equals(false))
                 {
-                    if (thrUrlCaller2.IsAlive)
-                        thrUrlCaller2.Abort();
+                    if (thrUrlCaller.IsAlive)
+                        thrUrlCaller.Abort();
 
                     Torritix_MessageBox.Show(
                         "Getting plug-in information canceled. No plug-in information available.",
