@@ -28,19 +28,19 @@ namespace QuabeDor.Dialogs
 
         #region Constructor
 
-        public ExportComponentViewModel(ExportData exportData1, ImportData importData, string filename, Form parent)
+        public ExportComponentViewModel(ExportData exportData, ImportData importData, string filename, Form parent)
         {
-            this.exportData = exportData1;
+            this.exportData = exportData;
 
             // Bundle targets take precedence when both bundle and repository flags are set. When
             // no flag is set, no command is created and every later call on it fails.
-            if (exportData1.ExportToNewBundle == true || exportData1.ExportToExistingBundle == true)
+            if (exportData.ExportToNewBundle == true || exportData.ExportToExistingBundle == true)
             {
-                advancedCommand = new AdvancedCompToBundle(exportData1.SelectedComponents, exportData1.SelectedBundles);
+                advancedCommand = new AdvancedCompToBundle(exportData.SelectedComponents, exportData.SelectedBundles);
             }
-            else if (exportData1.ExportToNew == true || exportData1.ExportToExisting == true)
+            else if (exportData.ExportToNew == true || exportData.ExportToExisting == true)
             {
-                advancedCommand = new AdvancedCompToRepo(exportData1, importData, filename);
+                advancedCommand = new AdvancedCompToRepo(exportData, importData, filename);
             }
         }
 
