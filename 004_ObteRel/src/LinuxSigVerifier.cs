@@ -49,22 +49,19 @@ namespace ObteRel
 		/// <summary>
 		/// Validates the Linux Signature using the gpg tool
 		/// </summary>
-		/// <param name="signedFile">Signature File</param>
+		/// <param name="signFile">Signature File</param>
 		/// <param name="binFile">Linux package to be verified</param>
 		/// <returns>bool</returns>
-		public bool ValidateLinuxSignature(string signedFile, string binFile)
+		public bool ValidateLinuxSignature(string signFile, string binFile)
 		{
            
-            if (string.IsNullOrEmpty(signedFile) || string.IsNullOrEmpty(binFile))
+            if (string.IsNullOrEmpty(signFile) || string.IsNullOrEmpty(binFile))
             {
                return false;
             }
 			
-			string signFile = signedFile ;	
-			string binaryFile = binFile;
-			
 			string _cmdLineGPG = "GPG\\gpg";
-			string VerifyArguments = "--verify " + signFile + " " + binaryFile;
+			string VerifyArguments = "--verify " + signFile + " " + binFile;
              
 			ProcessRunner runnerSignVerifier = new ProcessRunner();
 		 
