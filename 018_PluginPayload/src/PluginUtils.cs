@@ -7,7 +7,6 @@ using Utilities.BRIVOVO;
 using System.Xml;
 using System.Collections.Generic;
 using System.Net;
-using existingCode = DownloadManager;
 using ObteRel;
 using System.Security.Cryptography.X509Certificates;
 using RollingLog;
@@ -107,7 +106,7 @@ namespace PluginPayload
                     securityManagerForRMReport.DisableFileSecurityWarning = true;
                 }
 
-                existingCode.Downloader pluginPayloadDownloader = new existingCode.Downloader(securityManagerForRMReport);
+                DownloadManager.Downloader pluginPayloadDownloader = new DownloadManager.Downloader(securityManagerForRMReport);
 
                 //Define the name of the file and folder that needs to be downloaded.
                 String strTemporaryDirectory = brivovoTempDir.TempDirectoryString;
@@ -115,10 +114,10 @@ namespace PluginPayload
                 String pluginDcabPath = strTemporaryDirectory + Path.DirectorySeparatorChar + fileName;
 
                 //Start the download actiivty
-                existingCode.Token t = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
+                DownloadManager.Token t = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
                 String strPluginXML = string.Empty;
                 //Verify if download and signature verification are fine
-                if (t.Result == existingCode.Result.Success)
+                if (t.Result == DownloadManager.Result.Success)
                 {
                     FileInfo file = new FileInfo(pluginDcabPath);
                     
