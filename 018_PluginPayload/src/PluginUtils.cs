@@ -114,10 +114,10 @@ namespace PluginPayload
                 String pluginDcabPath = strTemporaryDirectory + Path.DirectorySeparatorChar + fileName;
 
                 //Start the download actiivty
-                DownloadManager.Token t = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
+                DownloadManager.Token downloadToken = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
                 String strPluginXML = string.Empty;
                 //Verify if download and signature verification are fine
-                if (t.Result == DownloadManager.Result.Success)
+                if (downloadToken.Result == DownloadManager.Result.Success)
                 {
                     FileInfo file = new FileInfo(pluginDcabPath);
                     
@@ -293,7 +293,7 @@ namespace PluginPayload
             string strLatestCab = string.Empty;
             string strLatestVer = string.Empty;
             string strLongFilenameCab = string.Empty;  // for win7, fileset can be retrived by reading cab filename
-            string strLatestWin8to11Ver = string.Empty;
+            string strLongFilenameVer = string.Empty;
             try
             {
                 string[] astrCabFile = Directory.GetFiles(Regex.Replace (strFolder, "[*?<>|]+",""), "*.cab");
@@ -332,11 +332,11 @@ namespace PluginPayload
                             // Substring(4) assumes a four-character filter, which holds for "SUU_"
                             // and "DTK_".
                             if (strFilename.ToUpper().StartsWith(strFilter) &&
-                                (CompareVersions(strFilename.Substring(4, strFilename.Length - 4), strLatestWin8to11Ver) > 0))
+                                (CompareVersions(strFilename.Substring(4, strFilename.Length - 4), strLongFilenameVer) > 0))
                             {
                                 // update latest plugin
                                 strLongFilenameCab = cab;
-                                strLatestWin8to11Ver = strFilename.Substring(4);
+                                strLongFilenameVer = strFilename.Substring(4);
                             }
                         }
                     }
@@ -348,10 +348,10 @@ namespace PluginPayload
                     strVer = strLatestVer;
                     bRes = true;
                 }
-                else if (strLatestWin8to11Ver != string.Empty)
+                else if (strLongFilenameVer != string.Empty)
                 {
                     strCabFile = strLongFilenameCab;
-                    strVer = strLatestWin8to11Ver;
+                    strVer = strLongFilenameVer;
                     bRes = true;
                 }
             }
