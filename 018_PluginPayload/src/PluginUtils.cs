@@ -23,7 +23,6 @@ namespace PluginPayload
 
         bool bDisableFileWarnings = false;
 
-        //synopsys bug fixes
         public bool DisableFileSecurityWarning
         {
             get { return bDisableFileWarnings; }
@@ -100,7 +99,6 @@ namespace PluginPayload
 
                 Secure securityManagerForRMReport = new Secure();
 
-                //Synopsys Bug Fixes
                 if (bDisableFileWarnings)
                 {
                     securityManagerForRMReport.DisableFileSecurityWarning = true;
