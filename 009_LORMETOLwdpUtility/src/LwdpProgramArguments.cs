@@ -218,11 +218,11 @@ namespace LORMETOLwdpUtility
         /// <summary>
         /// Writes out a list of the available arguments available with a description.
         /// </summary>
-        /// <param name="o"></param>
-        public void WriteOptionDescriptions(TextWriter o)
+        /// <param name="writer"></param>
+        public void WriteOptionDescriptions(TextWriter writer)
         {
-            // The option list goes to o, but the return codes always go to the console.
-            Options.WriteOptionDescriptions(o);
+            // The option list goes to writer, but the return codes always go to the console.
+            Options.WriteOptionDescriptions(writer);
             Console.WriteLine("Return Codes: 0 - success");
             Console.WriteLine("              2 - no location provided for catalog.xml");
             Console.WriteLine("              3 - parsing error");

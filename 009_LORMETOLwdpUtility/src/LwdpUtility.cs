@@ -20,26 +20,26 @@ namespace LORMETOLwdpUtility
         {
 
             //Setup argument parser
-            LwdpProgramArguments a = new LwdpProgramArguments(args);
+            LwdpProgramArguments arguments = new LwdpProgramArguments(args);
 #region exportLWDP
             try
             {
                 //parse argurments
-                bool parseSuccess = a.ParseArgs();
+                bool parseSuccess = arguments.ParseArgs();
 
                 // Web requests through the default proxy use the current user's credentials.
                 WebRequest.DefaultWebProxy.Credentials = CredentialCache.DefaultCredentials;
 
-                if (a.Help)
-                    a.WriteOptionDescriptions(Console.Out);
+                if (arguments.Help)
+                    arguments.WriteOptionDescriptions(Console.Out);
                 else if (parseSuccess)
                 {
                     // Silent mode is applied only after parsing succeeds.
-                    Utility.isSilent = a.Silent;
+                    Utility.isSilent = arguments.Silent;
                     string msg;
                     // ParseArgs already rejects an empty catalog path, so this is only a second
                     // guard.
-                    if(Utility.isNullWhiteSpaceEmpty(a.RepoLocation))
+                    if(Utility.isNullWhiteSpaceEmpty(arguments.RepoLocation))
                     {
                      msg = "No location provided for the catalog.xml";
                      Utility.writeToConsole(msg);
@@ -58,8 +58,8 @@ namespace LORMETOLwdpUtility
 
                         bool ReadConfigFileSuccess = false;
 
-                        ReadConfigFileSuccess = viewModel.ReadConfigFile(model, a.ConfigFileLocation);
-                        msg = "Reading configuration file from: "+a.ConfigFileLocation + "...";
+                        ReadConfigFileSuccess = viewModel.ReadConfigFile(model, arguments.ConfigFileLocation);
+                        msg = "Reading configuration file from: "+arguments.ConfigFileLocation + "...";
                         Utility.writeToConsole(msg);
                         Utility.writeToLog("Configuration File: " + msg);
 
@@ -67,18 +67,18 @@ namespace LORMETOLwdpUtility
                         {
                             // Uses the model as filled in by the view model when it read the file.
                             model = viewModel.ConfigFileModel;
-                            msg = "Exporting catalog.xml as LWDP to : " + a.LWDPLocation + "...";
+                            msg = "Exporting catalog.xml as LWDP to : " + arguments.LWDPLocation + "...";
                             Utility.writeToConsole(msg);
                             Utility.writeToLog(msg);
                             
                             //strip catalog.xml off the repo location
-                            int startIndex = a.RepoLocation.IndexOf("\\catalog.xml",0);
-                            string tempString = startIndex >= 0
-                                ? a.RepoLocation.Remove(startIndex)
-                                : Path.GetDirectoryName(Path.GetFullPath(a.RepoLocation));
-                            Utility.exportLWDP(model, a.LWDPLocation, tempString);
+                            int startIndex = arguments.RepoLocation.IndexOf("\\catalog.xml",0);
+                            string repoFolder = startIndex >= 0
+                                ? arguments.RepoLocation.Remove(startIndex)
+                                : Path.GetDirectoryName(Path.GetFullPath(arguments.RepoLocation));
+                            Utility.exportLWDP(model, arguments.LWDPLocation, repoFolder);
 
-                            msg = "Catalog.xml located in: " + a.RepoLocation + " was exported successfully to: " + a.LWDPLocation + " as a LWDP.";
+                            msg = "Catalog.xml located in: " + arguments.RepoLocation + " was exported successfully to: " + arguments.LWDPLocation + " as a LWDP.";
                             Utility.writeToConsole(msg);
                             Utility.closeLog(0, msg);
                         
@@ -101,10 +101,10 @@ namespace LORMETOLwdpUtility
                 }
                 else
                 {
-                    string msg = "Error: " + a.parseError;
+                    string msg = "Error: " + arguments.parseError;
                     Utility.writeToConsole(msg);
                     Utility.closeLog(3, msg);
-                    a.WriteOptionDescriptions(Console.Out);
+                    arguments.WriteOptionDescriptions(Console.Out);
                     return 3;
                 }
             }//end: try
@@ -112,7 +112,7 @@ namespace LORMETOLwdpUtility
             {
                 Utility.writeToConsole(err.Message);
                 Utility.closeLog(3, "Error: "+err.Message);
-                a.WriteOptionDescriptions(Console.Out);
+                arguments.WriteOptionDescriptions(Console.Out);
                 return 3;
             }
 #endregion

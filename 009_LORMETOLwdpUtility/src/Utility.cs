@@ -521,8 +521,8 @@ namespace LORMETOLwdpUtility
                     IEnumerable<String> updatesListLinux = listOfUpdates.Where(u => u.FileOSType == "LLXP").Select(u => u.FileName);
 
                     //Get Platform ID if it is not there
-                    SearchOptionsViewModel sm = new SearchOptionsViewModel();
-                    filename = sm.GetProductIDFromSVCTag(filename);
+                    SearchOptionsViewModel searchOptions = new SearchOptionsViewModel();
+                    filename = searchOptions.GetProductIDFromSVCTag(filename);
                     createLWDP(listOfUpdates, updatesListWindows.ToList(),
                         updatesListLinux.ToList(), repoPath, String.Empty, filename, packagePath);
                 }
