@@ -60,17 +60,17 @@ namespace LORMETOSchedulerUI.View
                 else
                 {
                     bool bExists = false;
-                    int n;
+                    int index;
                     foreach(RepositoryApiData oRepoApiData in lstRepositories)
                     {
-                        n = ImportRepository.Items.Add(new ListItem(oRepoApiData.Name, oRepoApiData.Id));
+                        index = ImportRepository.Items.Add(new ListItem(oRepoApiData.Name, oRepoApiData.Id));
                         //Set the selected repository while building the combo from client or a server
                         if (oRepoApiData.Id == _actionsVM.ActionsModel.importExistingRepoID)
                         {
                             // The selection must be set before the radio button is checked,
                             // because rdExistingRepo_Checked reads ImportRepository.SelectedItem
                             // and casts it.
-                            ImportRepository.SelectedIndex = n;
+                            ImportRepository.SelectedIndex = index;
                             rdExistingRepo.IsChecked = true;
                             bExists = true;
 

@@ -144,17 +144,17 @@ namespace LORMETOSchedulerUI.View
                 return;
             }
                       
-            var seek = true;
+            var confirmed = true;
 
             if (bIsConnected)
             {
-                seek = Torritix_MessageBox.Show("This task will run an executable file.\nDo you want to create this task?",
+                confirmed = Torritix_MessageBox.Show("This task will run an executable file.\nDo you want to create this task?",
                                             "Task Creation",
                                             MessageBoxButton.YesNo,
                                             MessageBoxImage.Warning) == MessageBoxResult.Yes;
             }
 
-            if (bIsConnected && seek)
+            if (bIsConnected && confirmed)
             {
                 ScheduleControl.MainWindowModel.TaskScheduler = _taskScheduler;
 
@@ -162,7 +162,7 @@ namespace LORMETOSchedulerUI.View
                 string currentUser = windowsIdentity.Name;
 
                 bool bResult = false;
-                bool bReruyWithCred = false;
+                bool bRetryWithCred = false;
 
 
                 // When a password is required and the credentials dialog is cancelled, bResult
@@ -180,9 +180,9 @@ namespace LORMETOSchedulerUI.View
 
                     ScheduleControl.UserCredentials.userNameBox.Text = currentUser;
 
-                    bReruyWithCred = dlgBox.ShowDialog() == true;
+                    bRetryWithCred = dlgBox.ShowDialog() == true;
 
-                    if (bReruyWithCred == true)
+                    if (bRetryWithCred == true)
                         bResult = RegisterDisableTask(currentUser, ScheduleControl.UserCredentials.passwordBox.SecurePassword);
                 }
                 else
@@ -263,9 +263,9 @@ namespace LORMETOSchedulerUI.View
 
                         ScheduleControl.UserCredentials.userNameBox.Text = userName;
 
-                        bool bReruyWithCred = dlgBox.ShowDialog() == true;
+                        bool bRetryWithCred = dlgBox.ShowDialog() == true;
 
-                        if (bReruyWithCred == true)
+                        if (bRetryWithCred == true)
                         {
                             bResult = RegisterDisableTask(userName, ScheduleControl.UserCredentials.passwordBox.SecurePassword);
                             return bResult;

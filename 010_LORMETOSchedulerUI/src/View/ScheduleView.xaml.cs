@@ -107,8 +107,8 @@ namespace LORMETOSchedulerUI.View
                 // as an error and re-checks the box.
                 if (dialog.ShowDialog() == true)
                 {
-                    SecureString p = UserCredentials.passwordBox.SecurePassword;
-                    result = MainWindowModel.DisableTask(userName, p);
+                    SecureString password = UserCredentials.passwordBox.SecurePassword;
+                    result = MainWindowModel.DisableTask(userName, password);
                 }
             }
             else
