@@ -399,8 +399,7 @@ namespace InvConvertors
                     }
                 }
 
-                IRepository tmpRepo = ConvertToRepo((Repository)sourceRepository, strBundleNameHeader, strRepoName, strRepoDesc);
-                return tmpRepo;
+                return ConvertToRepo((Repository)sourceRepository, strBundleNameHeader, strRepoName, strRepoDesc);
             }
             catch (Exception ex)
             {

@@ -786,8 +786,7 @@ namespace SuuCreation
                 String errorResult = "";
                 int exitCode = 1;
                 runner.RunProcess(toolFile, argString, timeOut, ref outResult, ref errorResult, ref exitCode);                
-                bool bStatus = (exitCode == 0);
-                return bStatus;
+                return exitCode == 0;
             }
             finally
             {
