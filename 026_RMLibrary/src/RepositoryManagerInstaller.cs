@@ -614,7 +614,7 @@ namespace RMLibrary
         {
             try
             {
-                string appDrExePath = Utility.GetAppDir() as string;
+                string appDrExePath = Utility.GetAppDir();
 
                 if (!string.IsNullOrEmpty(appDrExePath))
                 {
