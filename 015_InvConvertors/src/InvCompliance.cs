@@ -673,11 +673,11 @@ namespace InvConvertors
                     {
                         if (((Repository)repository).ImportComponent((Component)compList.FirstOrDefault()))
                         {
-                            ICollection<IComponent> c  = ((Repository)repository).Components;
-                            IComponent c1 = (from cm in c where (cm.MD5Hash.ToLower() == compList.FirstOrDefault().MD5Hash.ToLower()) select cm).FirstOrDefault();
-                            if (c1 != null)
+                            ICollection<IComponent> repositoryComponents  = ((Repository)repository).Components;
+                            IComponent importedComponent = (from cm in repositoryComponents where (cm.MD5Hash.ToLower() == compList.FirstOrDefault().MD5Hash.ToLower()) select cm).FirstOrDefault();
+                            if (importedComponent != null)
                             {
-                                if (!((Bundle)tmpBundle).AddComponent(c1))
+                                if (!((Bundle)tmpBundle).AddComponent(importedComponent))
                                 {
                                     RollingTrace.TraceError("Error adding component to bundle: " + tmpBundle.BundleId);
                                 }
@@ -754,8 +754,8 @@ namespace InvConvertors
                 Component componentToAdd = (Component)component;
 
                 IComponent comp = (from component1 in ((Repository)currentRepository).Components where component1.MD5Hash.ToLower() == componentToAdd.MD5Hash.ToLower() select component1).FirstOrDefault();
-                IComponent comp1 = null;
-                // comp1 is set only when the component was newly imported. Otherwise comp points
+                IComponent importedComponent = null;
+                // importedComponent is set only when the component was newly imported. Otherwise comp points
                 // to the copy already in the repository, and the branches below choose whichever
                 // is set.
                 if (comp == null) // componentnot already existing in the repo
@@ -765,9 +765,9 @@ namespace InvConvertors
                         RollingTrace.TraceError("Error importing new component to repository");
                         return false;
                     }
-                    ICollection<IComponent> c = ((Repository)currentRepository).Components;
-                    comp1 = (from comp2 in c where (comp2.MD5Hash.ToLower() == componentToAdd.MD5Hash.ToLower()) select comp2).FirstOrDefault(); // after import, get the newly imported component
-                    NewComponentIds.Add(comp1.ID);
+                    ICollection<IComponent> repositoryComponents = ((Repository)currentRepository).Components;
+                    importedComponent = (from comp2 in repositoryComponents where (comp2.MD5Hash.ToLower() == componentToAdd.MD5Hash.ToLower()) select comp2).FirstOrDefault(); // after import, get the newly imported component
+                    NewComponentIds.Add(importedComponent.ID);
                     addedNewItem = true;
                     newComponentAdded++;
                 }
@@ -806,7 +806,7 @@ namespace InvConvertors
                     }
                     newBundlesAdded.Add(newbundle); //Added for US134361
                     newbundleCount++;
-                    if (comp1 == null) // not new
+                    if (importedComponent == null) // not new
                     {
                         if (!((Bundle)newbundle).AddComponent(comp))
                         {
@@ -815,16 +815,16 @@ namespace InvConvertors
                     }
                     else
                     {
-                        if (!((Bundle)newbundle).AddComponent(comp1))
+                        if (!((Bundle)newbundle).AddComponent(importedComponent))
                         {
-                            RollingTrace.TraceError("Error adding new component to bundle: " + comp1.FileName);
+                            RollingTrace.TraceError("Error adding new component to bundle: " + importedComponent.FileName);
                         }
                     }
                     addedNewItem = true;
                 }
                 else  // existing bundle, just add component
                 {
-                    if (comp1 == null)
+                    if (importedComponent == null)
                     {
                         if (!existingBundle.AddComponent(comp)) // not new
                         {
@@ -833,9 +833,9 @@ namespace InvConvertors
                     }
                     else
                     {
-                        if (!existingBundle.AddComponent(comp1))
+                        if (!existingBundle.AddComponent(importedComponent))
                         {
-                            RollingTrace.TraceError("Error adding new component to bundle: " + comp1.FileName);
+                            RollingTrace.TraceError("Error adding new component to bundle: " + importedComponent.FileName);
                         }
                     }
                     addedNewItem = true;

@@ -482,7 +482,7 @@ namespace Writers
                 displayName.SetAttribute("lang", "en");
                 displayName.InnerText = strBrandName;
                 brand.AppendChild(displayName);
-                XmlElement model1 = doc.CreateElement("Model");
+                XmlElement modelElement = doc.CreateElement("Model");
                 // systemID is padded to an even length with one leading zero, so "5A3" is written
                 // as "05A3" and "05A3" stays as it is.
                 int biosLength = strBiosID.Length;
@@ -491,12 +491,12 @@ namespace Writers
                     strBiosID = "0" + strBiosID;
                 }
 
-                model1.SetAttribute("systemID", strBiosID);
+                modelElement.SetAttribute("systemID", strBiosID);
                 XmlElement modDisplayName = doc.CreateElement("Display");
                 modDisplayName.SetAttribute("lang", "en");
                 modDisplayName.InnerText = strModelName;
-                model1.AppendChild(modDisplayName);
-                brand.AppendChild(model1);
+                modelElement.AppendChild(modDisplayName);
+                brand.AppendChild(modelElement);
                 tgtSystems.AppendChild(brand);
             }
 
