@@ -721,7 +721,7 @@ namespace InvConvertors
             List<IComponent> oldList = null;
             List<IComponent> currentList = new List<IComponent>();
             List<IComponent> changedItems = null;
-            List<IBundle> newBundlesAdded = new List<IBundle>(); //Added for US134361
+            List<IBundle> newBundlesAdded = new List<IBundle>();
 
             strReportText = string.Empty; // reset
             NewComponentIds.Clear();
@@ -804,7 +804,7 @@ namespace InvConvertors
                     {
                         return false;
                     }
-                    newBundlesAdded.Add(newbundle); //Added for US134361
+                    newBundlesAdded.Add(newbundle);
                     newbundleCount++;
                     if (importedComponent == null) // not new
                     {
@@ -920,7 +920,7 @@ namespace InvConvertors
                 RollingTrace.TraceWarning("No system added to bundle");
                 // If no system is linked and the model is empty or "unknown", a placeholder name
                 // is used. The leading space here is in addition to the one added below.
-                if (strModel == string.Empty || strModel.ToLower().Equals("unknown")) // US118256 - added check for model name being "unknown"
+                if (strModel == string.Empty || strModel.ToLower().Equals("unknown")) // added check for model name being "unknown"
                 {
                     strModel = " unknown system";
                 }
