@@ -7,7 +7,6 @@ using Utilities.BRIVOVO;
 using System.Xml;
 using System.Collections.Generic;
 using System.Net;
-using existingCode = DownloadManager;
 using ObteRel;
 using System.Security.Cryptography.X509Certificates;
 using RollingLog;
@@ -24,7 +23,6 @@ namespace PluginPayload
 
         bool bDisableFileWarnings = false;
 
-        //synopsys bug fixes
         public bool DisableFileSecurityWarning
         {
             get { return bDisableFileWarnings; }
@@ -101,13 +99,12 @@ namespace PluginPayload
 
                 Secure securityManagerForRMReport = new Secure();
 
-                //Synopsys Bug Fixes
                 if (bDisableFileWarnings)
                 {
                     securityManagerForRMReport.DisableFileSecurityWarning = true;
                 }
 
-                existingCode.Downloader pluginPayloadDownloader = new existingCode.Downloader(securityManagerForRMReport);
+                DownloadManager.Downloader pluginPayloadDownloader = new DownloadManager.Downloader(securityManagerForRMReport);
 
                 //Define the name of the file and folder that needs to be downloaded.
                 String strTemporaryDirectory = brivovoTempDir.TempDirectoryString;
@@ -115,10 +112,10 @@ namespace PluginPayload
                 String pluginDcabPath = strTemporaryDirectory + Path.DirectorySeparatorChar + fileName;
 
                 //Start the download actiivty
-                existingCode.Token t = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
+                DownloadManager.Token downloadToken = pluginPayloadDownloader.DownloadFile(m_strFtpPluginCABPath, strTemporaryDirectory + Path.DirectorySeparatorChar);
                 String strPluginXML = string.Empty;
                 //Verify if download and signature verification are fine
-                if (t.Result == existingCode.Result.Success)
+                if (downloadToken.Result == DownloadManager.Result.Success)
                 {
                     FileInfo file = new FileInfo(pluginDcabPath);
                     
@@ -294,7 +291,7 @@ namespace PluginPayload
             string strLatestCab = string.Empty;
             string strLatestVer = string.Empty;
             string strLongFilenameCab = string.Empty;  // for win7, fileset can be retrived by reading cab filename
-            string strLatestWin8to11Ver = string.Empty;
+            string strLongFilenameVer = string.Empty;
             try
             {
                 string[] astrCabFile = Directory.GetFiles(Regex.Replace (strFolder, "[*?<>|]+",""), "*.cab");
@@ -333,11 +330,11 @@ namespace PluginPayload
                             // Substring(4) assumes a four-character filter, which holds for "SUU_"
                             // and "DTK_".
                             if (strFilename.ToUpper().StartsWith(strFilter) &&
-                                (CompareVersions(strFilename.Substring(4, strFilename.Length - 4), strLatestWin8to11Ver) > 0))
+                                (CompareVersions(strFilename.Substring(4, strFilename.Length - 4), strLongFilenameVer) > 0))
                             {
                                 // update latest plugin
                                 strLongFilenameCab = cab;
-                                strLatestWin8to11Ver = strFilename.Substring(4);
+                                strLongFilenameVer = strFilename.Substring(4);
                             }
                         }
                     }
@@ -349,10 +346,10 @@ namespace PluginPayload
                     strVer = strLatestVer;
                     bRes = true;
                 }
-                else if (strLatestWin8to11Ver != string.Empty)
+                else if (strLongFilenameVer != string.Empty)
                 {
                     strCabFile = strLongFilenameCab;
-                    strVer = strLatestWin8to11Ver;
+                    strVer = strLongFilenameVer;
                     bRes = true;
                 }
             }
