@@ -47,7 +47,7 @@ namespace RepositoryManager
         protected override void OnLoad(EventArgs e)
         {
             // Positions this window relative to the parent before the base load runs.
-            Utility.SetChildWindowPosition(m_parent, (Form)this);
+            Utility.SetChildWindowPosition(m_parent, this);
             base.OnLoad(e);
         }
 

@@ -33,7 +33,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
 
             if (filter != null)
             {
-                m_searchFilterBase = (SearchFilterBase)filter;
+                m_searchFilterBase = filter;
                 // A filter that is not an OperatingSystems throws InvalidCastException here.
                 m_Oses = (OperatingSystems)m_searchFilterBase;
             }

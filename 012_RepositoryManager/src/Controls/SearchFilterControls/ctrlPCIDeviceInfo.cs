@@ -28,7 +28,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
 
             if (filter != null)
             {
-                m_searchFilterBase = (SearchFilterBase)filter;
+                m_searchFilterBase = filter;
                 m_deviceInfo = (PCIDeviceInfo)m_searchFilterBase;
             }
             else
@@ -119,7 +119,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
         {
             if (pciDeviceInfoFilter != null)
             {
-                m_searchFilterBase = (SearchFilterBase)pciDeviceInfoFilter;
+                m_searchFilterBase = pciDeviceInfoFilter;
                 m_deviceInfo = (PCIDeviceInfo)pciDeviceInfoFilter;
             }
             else

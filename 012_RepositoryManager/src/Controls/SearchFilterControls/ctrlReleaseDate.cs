@@ -27,7 +27,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
 
             if (filter != null)
             {
-                m_searchFilterBase = (SearchFilterBase)filter;
+                m_searchFilterBase = filter;
                 m_releaseDate = (ReleaseDate)m_searchFilterBase;
             }
             else

@@ -174,7 +174,7 @@ namespace RepositoryManager.Controls.SearchFilterControls
                 {
                     // now find the list item
                     ListItem listItem = null; 
-                    listItem = FindItem((string)m_supportedDevices.SelectedDevices[i]);
+                    listItem = FindItem(m_supportedDevices.SelectedDevices[i]);
                     if(listItem == null || !lbDevices.Items.Contains(listItem))
                     {
                         // we could not find the device in the list remove it from our filter
