@@ -232,31 +232,31 @@ namespace RepositoryManager
             // m_iReportOptions is a bit mask. 1 is newer versions, 2 is changed files, 4 is
             // updates only in the base, and 8 is updates only in the comparison. A tab whose bit
             // is clear is removed from the tab control rather than hidden.
-            if ((this.m_iReportOptions & 1) > 0)
+            if ((this.m_iReportOptions & (int)eDiffReportOptions.NewerVersions) > 0)
             {
                 this.tpgNewerVersions.Show();
                 this.SetVersionComparisonData();
             }
             else this.tabContents.TabPages.Remove(this.tpgNewerVersions);
-            if ((this.m_iReportOptions & 2) > 0)
+            if ((this.m_iReportOptions & (int)eDiffReportOptions.ChangedFiles) > 0)
                 this.SetComparisonData(eComparisonOperation.CompareChangedFiles);
             else this.tabContents.TabPages.Remove(this.tpgChangedFiles);
             // One diff call fills both the added and removed lists, so it runs once if either bit
             // 4 or bit 8 is set.
-            if ((this.m_iReportOptions & 4) > 0 ||
-                (m_iReportOptions & 8) > 0)
+            if ((this.m_iReportOptions & (int)eDiffReportOptions.AddedUpdates) > 0 ||
+                (m_iReportOptions & (int)eDiffReportOptions.RemovedUpdates) > 0)
                 this.SetComparisonData(eComparisonOperation.CompareAdded);
             // Bit 4 keeps the "Updates to Remove" tab, which is fed from m_lstRemovedComponents.
             // Bit 8 keeps the "Updates to Add" tab, fed from m_lstAddedComponents. Turning a bit
             // off nulls the list behind that tab so the report and the Add or Remove handlers skip
             // it. For example, options 5 keep Newer Versions and Updates to Remove, and null the
             // added list.
-            if ((this.m_iReportOptions & 4) <= 0)
+            if ((this.m_iReportOptions & (int)eDiffReportOptions.AddedUpdates) <= 0)
             {
                 this.tabContents.TabPages.Remove(this.tpgAddedUpdates);
                 this.m_lstRemovedComponents = null;
             }
-            if ((this.m_iReportOptions & 8) <= 0)
+            if ((this.m_iReportOptions & (int)eDiffReportOptions.RemovedUpdates) <= 0)
             {
                 this.tabContents.TabPages.Remove(this.tpgRemovedUpdates);
                 this.m_lstAddedComponents = null;
