@@ -360,7 +360,7 @@ namespace RepositoryManager
                     status = ctrl.DiffComponentsByAddedAndRemoved(this.m_lstBaseComponents,
                         this.m_lstComparisonComponents, ref this.m_lstAddedComponents, ref this.m_lstRemovedComponents);
                     table = (DataTable)this.dgUpdatesToRemove.DataSource;
-                    DataTable table2 = (DataTable)this.dgUpdatesToAdd.DataSource;
+                    DataTable addedTable = (DataTable)this.dgUpdatesToAdd.DataSource;
                     if (status.Status == Interfaces.Applications.Objects.eStatus.Success)
                     {
                         foreach (Interfaces.Applications.Objects.IComponent component in this.m_lstRemovedComponents)
@@ -377,7 +377,7 @@ namespace RepositoryManager
                         }
                         foreach (Interfaces.Applications.Objects.IComponent component in this.m_lstAddedComponents)
                         {
-                            DataRow row = table2.NewRow();
+                            DataRow row = addedTable.NewRow();
                             row[COLUMN_FILENAME] = component.FileName;
                             object dtCol = this.GetDateTimeObject(component.Date);
                             if (dtCol != null) row[COLUMN_RELEASEDATE] = ((DateTime)dtCol).Date;
@@ -385,7 +385,7 @@ namespace RepositoryManager
                             row[COLUMN_UPDATETYPE] = component.UpdateType;
                             row[COLUMN_CRITICALITY] = component.Urgency;
                             row[COLUMN_COMPONENT] = component;
-                            table2.Rows.Add(row);
+                            addedTable.Rows.Add(row);
                         }
                     }
                     else

@@ -809,17 +809,17 @@ namespace RepositoryManager
                 System.Windows.Interop.WindowInteropHelper winHelper = new System.Windows.Interop.WindowInteropHelper(dbWelcome);
                 winHelper.Owner = this.Handle;
 
-                QuabeDor.Dialog.DialogContentBase dia1 = null;
+                QuabeDor.Dialog.DialogContentBase welcomeContent = null;
                 if (m_bClientMode)
                 {
-                    dia1 = new QuabeDor.WelcomeScreenClientContent();
+                    welcomeContent = new QuabeDor.WelcomeScreenClientContent();
                 }
                 else
                 {
-                    dia1 = new QuabeDor.WelcomeScreenContent();
+                    welcomeContent = new QuabeDor.WelcomeScreenContent();
                 }
-                dia1.ContentCompleted += new EventHandler<QuabeDor.Dialog.ContentCompletedEventArgs>(dbWelcome.OnContentCompleted);
-                dbWelcome.MainContent = dia1;
+                welcomeContent.ContentCompleted += new EventHandler<QuabeDor.Dialog.ContentCompletedEventArgs>(dbWelcome.OnContentCompleted);
+                dbWelcome.MainContent = welcomeContent;
 
                 dbWelcome.State = QuabeDor.Dialog.DialogBox.States.OkCancel;
                 dbWelcome.Title = "Welcome";
@@ -1250,9 +1250,9 @@ namespace RepositoryManager
             dbWelcome.Title = "Network Credentials";
             dbWelcome.State = QuabeDor.Dialog.DialogBox.States.OkCancel;
             dbWelcome.ShowInTaskbar = true;
-            QuabeDor.NetworkCredentialsContent dia1 = new QuabeDor.NetworkCredentialsContent();
-            dia1.ContentCompleted += new EventHandler<QuabeDor.Dialog.ContentCompletedEventArgs>(dbWelcome.OnContentCompleted);
-            dbWelcome.MainContent = dia1;
+            QuabeDor.NetworkCredentialsContent credentialsContent = new QuabeDor.NetworkCredentialsContent();
+            credentialsContent.ContentCompleted += new EventHandler<QuabeDor.Dialog.ContentCompletedEventArgs>(dbWelcome.OnContentCompleted);
+            dbWelcome.MainContent = credentialsContent;
 
             if (parent != null)
             {

@@ -390,10 +390,10 @@ namespace RepositoryManager.Controls
         private void LoadFilters()
         {
             lstFilters.Items.Clear();
-            ListItem listItem1 = new ListItem("Select Search Filter", "");
-            lstFilters.Items.Add(listItem1);
-            listItem1 = new ListItem("Manage Search Filters", "");
-            lstFilters.Items.Add(listItem1);
+            ListItem listItem = new ListItem("Select Search Filter", "");
+            lstFilters.Items.Add(listItem);
+            listItem = new ListItem("Manage Search Filters", "");
+            lstFilters.Items.Add(listItem);
             List<object> lstObjects = null;
 
             string escMessage = "";
@@ -406,8 +406,8 @@ namespace RepositoryManager.Controls
                     try
                     {
                         serializedFilter = (SerializedFilter)obj;
-                        listItem1 = new ListItem(serializedFilter.FilterName, serializedFilter);
-                        lstFilters.Items.Add(listItem1);
+                        listItem = new ListItem(serializedFilter.FilterName, serializedFilter);
+                        lstFilters.Items.Add(listItem);
                     }
                     catch (Exception) { }
                 }

@@ -236,11 +236,11 @@ namespace RepositoryManager.Controls.SearchFilterControls
                     // Walking backwards lets RemoveAt drop stale entries without shifting the ones
                     // still to visit. An entry may be an OS code or a description, since FindItem
                     // matches either.
-                    ListItem li1 = null;
-                    li1 = FindItem(m_Oses.SelectedOSes[i]);
-                    if (li1 != null)
+                    ListItem selectedItem = null;
+                    selectedItem = FindItem(m_Oses.SelectedOSes[i]);
+                    if (selectedItem != null)
                     {
-                        lbOperatingSystems.SelectedItems.Add(li1);
+                        lbOperatingSystems.SelectedItems.Add(selectedItem);
                     }
                     else
                     {
