@@ -52,20 +52,20 @@ namespace DriverInstallPack
                 File.Copy(dpinstx86_path, dpinstx86, true);
                 File.Copy(dpinstx64_path, dpinstx64, true);
 
-                Assembly a = Assembly.GetExecutingAssembly();
+                Assembly assembly = Assembly.GetExecutingAssembly();
 
-                StreamReader sr = new StreamReader(a.GetManifestResourceStream(a.GetName().Name + ".TorritixDrvrInstall.bat"));
+                StreamReader sr = new StreamReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".TorritixDrvrInstall.bat"));
 
-                string strOtherDevices = sr.ReadToEnd();
+                string strBatchHeader = sr.ReadToEnd();
                 string strBatchURI = MakeBatchFileURI(strOutTarget);
                 // The batch header from the embedded resource is written only when the file is
                 // new, so later packages append commands after it instead of replacing earlier
                 // ones.
                 if (!File.Exists(strBatchURI)) {
-                    StreamWriter SR = new StreamWriter(strBatchURI);
-                    SR.Write(strOtherDevices);
-                    SR.WriteLine();
-                    SR.Close();
+                    StreamWriter batchWriter = new StreamWriter(strBatchURI);
+                    batchWriter.Write(strBatchHeader);
+                    batchWriter.WriteLine();
+                    batchWriter.Close();
                 }
 
                 return strBatchURI;
@@ -127,10 +127,10 @@ namespace DriverInstallPack
                         // /w makes each install finish before the next line of the batch starts;
                         // /q runs DPInst quietly.
                         strBatchFileCommandLine = "start /w .\\DPInst /PATH \"" + dpInstPathArg + "\" /q";
-                        StreamWriter SWBMAchHOEM = File.AppendText(strBatchURI);
-                        SWBMAchHOEM.WriteLine("echo applying {0}", (object)driverPackageFolder);
-                        SWBMAchHOEM.WriteLine(strBatchFileCommandLine);
-                        SWBMAchHOEM.Close();
+                        StreamWriter batchWriter = File.AppendText(strBatchURI);
+                        batchWriter.WriteLine("echo applying {0}", (object)driverPackageFolder);
+                        batchWriter.WriteLine(strBatchFileCommandLine);
+                        batchWriter.Close();
                     }
                     return driverPackageFolder;
                 }
