@@ -42,7 +42,7 @@ namespace RepositoryController
             List<string> lstVersionErrors = SelectLatestComponentVersions(lstComponents, ref outComponents);
             if (lstVersionErrors.Count > 0)
             {
-                List<IComponent> out2 = new List<IComponent>();
+                List<IComponent> supersededComponents = new List<IComponent>();
                 foreach (string err in lstVersionErrors)
                 {
                     // most components with version errors in validation will be superseded by other components
@@ -53,10 +53,10 @@ namespace RepositoryController
                     Objects.Component supersededComponent = lstComponents.Find(delegate(Objects.Component c) { return string.Compare(c.FileName, oldFileName, StringComparison.InvariantCultureIgnoreCase) == 0; });
                     // components objects will only be null were superseded deeper in the tree
                     if (supersededComponent != null)
-                        out2.Add(supersededComponent);
+                        supersededComponents.Add(supersededComponent);
                     result.ComponentErrors.Add(err);
                 }
-                result.ValidationResults.Add(eValidationState.VERSION, out2);
+                result.ValidationResults.Add(eValidationState.VERSION, supersededComponents);
             }
         }
 

@@ -511,17 +511,17 @@ namespace RepositoryController
             string strHashKey = "";
             foreach (DataColumn dcOne in drData.Table.Columns)
             {
-                bool bFlag = false;
+                bool bExempt = false;
                 foreach (string strExemptColumnName in strArrExemptColumnNames)
                 {
                     // Exempt names are matched with trimming and without case.
                     if (dcOne.ColumnName.Trim().ToLower().Equals(strExemptColumnName.Trim().ToLower()))
                     {
-                        bFlag = true;
+                        bExempt = true;
                         break;
                     }
                 }
-                if (!bFlag)
+                if (!bExempt)
                 {
                     strHashKey += drData[dcOne.ColumnName].ToString().Trim();
                 }

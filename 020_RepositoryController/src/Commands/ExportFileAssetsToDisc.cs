@@ -25,13 +25,13 @@ namespace RepositoryController.Commands
         {
             // Every component is cast to IFileAsset; the cast helper decides what happens when an
             // item does not implement it.
-            ICollection<IFileAsset> lstSaveMesSment = lstComponents.ConvertAll<IFileAsset>(TypeConverter.ArbitraryCast<IInventoryComponent, IFileAsset>());
+            ICollection<IFileAsset> lstFileAssets = lstComponents.ConvertAll<IFileAsset>(TypeConverter.ArbitraryCast<IInventoryComponent, IFileAsset>());
 
             m_strTarget = strTargetDir;
-            m_lstFileAssets = lstSaveMesSment;
+            m_lstFileAssets = lstFileAssets;
             //Create a download manager for the files selected from UI
             // The cast requires the receiver to return the concrete DownloadManager class.
-            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
+            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstFileAssets);
             // The receiver downloads the files itself, so the caller watches the receiver.
             downloadManager = importExportReceiver;
         }
@@ -44,10 +44,10 @@ namespace RepositoryController.Commands
         /// <param name="downloadManager"></param>
         public ExportFileAssetsToDisc(string strTargetDir, List<IComponent> lstComponents, ref IDownloadManager downloadManager)
         {
-            ICollection<IFileAsset> lstSaveMesSment = lstComponents.ConvertAll<IFileAsset>(TypeConverter.ArbitraryCast<IComponent, IFileAsset>());
+            ICollection<IFileAsset> lstFileAssets = lstComponents.ConvertAll<IFileAsset>(TypeConverter.ArbitraryCast<IComponent, IFileAsset>());
             m_strTarget = strTargetDir;
-            m_lstFileAssets = lstSaveMesSment;
-            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstSaveMesSment);
+            m_lstFileAssets = lstFileAssets;
+            m_downloadManager = (DownloadManager.DownloadManager)importExportReceiver.CreateDownloadManager(strTargetDir, lstFileAssets);
             // The receiver downloads the files itself, so the caller watches the receiver.
             downloadManager = importExportReceiver;
         }

@@ -340,9 +340,9 @@ namespace RepositoryController.Objects
 
             foreach (DeviceApiData device in devices)
             {
-                Device temp2 = new Device(device, this.componentApiData.ReleaseID);
-                temp2.Repository = this.Repository;
-                this.m_lstDevices.Add(temp2);
+                Device newDevice = new Device(device, this.componentApiData.ReleaseID);
+                newDevice.Repository = this.Repository;
+                this.m_lstDevices.Add(newDevice);
             }
         }
 
@@ -717,25 +717,25 @@ namespace RepositoryController.Objects
                 }
                 else
                 {
-                    var bl = this.GetDataRowProperty("BaseLocation");
+                    var baseLocation = this.GetDataRowProperty("BaseLocation");
 
-                    if (bl == null)
+                    if (baseLocation == null)
                     {
                         return string.Empty;
                     }
 
-                    var lsd = this.GetDataRowProperty("SubFileLibDir") ?? string.Empty;
+                    var subFileLibDir = this.GetDataRowProperty("SubFileLibDir") ?? string.Empty;
                     // Forward slashes become the platform separator. For example, base "C:\repo",
                     // sub dir "a/b" and file "x.exe" give "C:\repo\a\b\x.exe" on Windows.
-                    lsd = lsd.Replace('/', Path.DirectorySeparatorChar);
+                    subFileLibDir = subFileLibDir.Replace('/', Path.DirectorySeparatorChar);
                     // An empty sub dir avoids a doubled separator: "C:\repo\x.exe".
-                    if (lsd.Length > 0)
+                    if (subFileLibDir.Length > 0)
                     {
-                        return bl + Path.DirectorySeparatorChar + lsd + Path.DirectorySeparatorChar + this.FileName;
+                        return baseLocation + Path.DirectorySeparatorChar + subFileLibDir + Path.DirectorySeparatorChar + this.FileName;
                     }
                     else
                     {
-                        return bl + Path.DirectorySeparatorChar + this.FileName;
+                        return baseLocation + Path.DirectorySeparatorChar + this.FileName;
                     }
                 }
             }

@@ -1010,9 +1010,9 @@ namespace RepositoryController.Objects
                 }
                 if (ds.Tables.Contains(BRIVOVOTableRelations.CatalogInfoTableName))
                 {
-                    string strGStr = BRIVOVOUtilities.GetCatalogID(ds);
-                    if (strGStr != null)
-                        return strGStr;
+                    string strCatalogID = BRIVOVOUtilities.GetCatalogID(ds);
+                    if (strCatalogID != null)
+                        return strCatalogID;
                     return "";
                 }
                 return "";
@@ -1927,13 +1927,13 @@ namespace RepositoryController.Objects
             }
             else
             {
-                DataTable dt1 = ds.Tables["BundleSizes"];
-                DataRow newRow = dt1.NewRow();
+                DataTable dtBundleSizes = ds.Tables["BundleSizes"];
+                DataRow newRow = dtBundleSizes.NewRow();
                 newRow["BundleID"] = strNewBundleIdAndBiosId;
                 // An empty bundle starts at 0 bytes and is flagged empty.
                 newRow["bytes"] = 0;
                 newRow["empty"] = true;
-                dt1.Rows.Add(newRow);
+                dtBundleSizes.Rows.Add(newRow);
             }
         }
 
