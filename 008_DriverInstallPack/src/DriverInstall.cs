@@ -128,7 +128,7 @@ namespace DriverInstallPack
                         // /q runs DPInst quietly.
                         strBatchFileCommandLine = "start /w .\\DPInst /PATH \"" + dpInstPathArg + "\" /q";
                         StreamWriter batchWriter = File.AppendText(strBatchURI);
-                        batchWriter.WriteLine("echo applying {0}", (object)driverPackageFolder);
+                        batchWriter.WriteLine("echo applying {0}", driverPackageFolder);
                         batchWriter.WriteLine(strBatchFileCommandLine);
                         batchWriter.Close();
                     }

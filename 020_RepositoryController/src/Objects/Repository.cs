@@ -1362,7 +1362,7 @@ namespace RepositoryController.Objects
                     throw new Exception("No component found corresponding to bundle content entry");
                 }
 
-                staleComponents.Remove((IComponent)foundComponent);
+                staleComponents.Remove(foundComponent);
 
                 bundleParam.AssociateComponent(foundComponent);
                 // Links both ways, so component and bundle each list the other.

@@ -1042,7 +1042,7 @@ namespace RepositoryController.Receivers
 
             // Cancellation is polled before, during and after each bundle, so a cancel takes
             // effect at the next component boundary.
-            if (((object)commandReporter != null) && commandReporter.ShouldCancel())
+            if ((commandReporter != null) && commandReporter.ShouldCancel())
             {
                 return new CommandStatus(eStatus.Cancelled, "Export Drivers has been cancelled");
             }
@@ -1050,7 +1050,7 @@ namespace RepositoryController.Receivers
             Progress progress = new Progress();
 
             // Each bundle is worth 100 progress units. With 3 bundles, Total is 300.
-            progress.Total = ((int)m_lstBundles.Count) * 100;
+            progress.Total = m_lstBundles.Count * 100;
             progress.Completed = 0;
             progress.Message = "Initializing ...";
 
@@ -1109,7 +1109,7 @@ namespace RepositoryController.Receivers
                     searchBundlesStatus = searchReceiver.SearchBundlesForComponentsExec(null, lstInputBundle, ref lstFoundComponents);
                     
                     //We're not done yet, so make sure the user hasn't clicked cancel
-                    if (((object)commandReporter != null) && commandReporter.ShouldCancel())
+                    if ((commandReporter != null) && commandReporter.ShouldCancel())
                     {
                         return new CommandStatus(eStatus.Cancelled, "Export Drivers has been cancelled");
                     }
@@ -1139,7 +1139,7 @@ namespace RepositoryController.Receivers
                             }
 
                             //We're not done yet, so make sure the user hasn't clicked cancel
-                            if (((object)commandReporter != null) && commandReporter.ShouldCancel())
+                            if ((commandReporter != null) && commandReporter.ShouldCancel())
                             {
                                 return new CommandStatus(eStatus.Cancelled, "Export Drivers has been cancelled");
                             }
@@ -1162,7 +1162,7 @@ namespace RepositoryController.Receivers
 
 
                     //We're not done yet, so make sure the user hasn't clicked cancel
-                    if (((object)commandReporter != null) && commandReporter.ShouldCancel())
+                    if ((commandReporter != null) && commandReporter.ShouldCancel())
                     {
                         return new CommandStatus(eStatus.Cancelled, "Export Drivers has been cancelled");
                     }
@@ -1170,7 +1170,7 @@ namespace RepositoryController.Receivers
                 }
 
                 // (To Cancel)
-                if (((object)commandReporter != null) && commandReporter.ShouldCancel())
+                if ((commandReporter != null) && commandReporter.ShouldCancel())
                 {
                     return new CommandStatus(eStatus.Cancelled, "Export Drivers has been cancelled");
                 }

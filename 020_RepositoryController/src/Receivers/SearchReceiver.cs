@@ -937,7 +937,7 @@ namespace RepositoryController.Receivers {
                 //With foreach device GUID associated with a search driver pack GUID
                 var driverAssociatedToComponents = components
                     //select a display name and releaes guid foreach component as IBundle
-                    .Select(component2 => new { display = component2, releaseid = ((IComponent)component2).ReleaseID })
+                    .Select(component2 => new { display = component2, releaseid = component2.ReleaseID })
                     //Of those conmponents select all components which are embeding directly the target driver pack guid
                     .SelectMany(results => deviceLookup[search2], (results, item) => new {candidate = results, item})     
                     //throw away all the componnetns who have a pack guid which doesn;t mat                
