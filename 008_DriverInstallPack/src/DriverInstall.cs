@@ -78,14 +78,12 @@ namespace DriverInstallPack
 
         public static string MakeBatchFileURI(string strOutTarget)
         {
-            string str = strOutTarget + Path.DirectorySeparatorChar + "TorritixDrvrInstall.bat";
-            return str;
+            return strOutTarget + Path.DirectorySeparatorChar + "TorritixDrvrInstall.bat";
         }
 
         public static string GetBatchFileContainingFolder(string strOutTarget)
         {
-            string str = strOutTarget + Path.DirectorySeparatorChar + "RawDrivers";
-            return str;
+            return strOutTarget + Path.DirectorySeparatorChar + "RawDrivers";
         }
 
         public string Write(string strOutTarget)

@@ -933,13 +933,12 @@ namespace RepositoryController.Receivers {
             //Find how what components are associated with the target driverpack Device GUID.  eg which pack/os files is embedding the device.
             foreach (string deviceSearchParameter in deviceSearchParameters)
             {
-                string search2 = deviceSearchParameter;
                 //With foreach device GUID associated with a search driver pack GUID
                 var driverAssociatedToComponents = components
                     //select a display name and releaes guid foreach component as IBundle
                     .Select(component2 => new { display = component2, releaseid = component2.ReleaseID })
                     //Of those conmponents select all components which are embeding directly the target driver pack guid
-                    .SelectMany(results => deviceLookup[search2], (results, item) => new {candidate = results, item})     
+                    .SelectMany(results => deviceLookup[deviceSearchParameter], (results, item) => new {candidate = results, item})     
                     //throw away all the componnetns who have a pack guid which doesn;t mat                
                     .Where(a => a.item == a.candidate.releaseid)
                     //return the components for display
