@@ -134,8 +134,8 @@ namespace RepositoryAPI.Commands
 
                 list.Add(datarepo);
 
-                SaveRepositoryXML cc = new SaveRepositoryXML(datarepo.RepositoryPath, string.Empty, repo);
-                cc.Execute();
+                SaveRepositoryXML saveCommand = new SaveRepositoryXML(datarepo.RepositoryPath, string.Empty, repo);
+                saveCommand.Execute();
 
             }
             return list;

@@ -140,18 +140,18 @@ namespace RepositoryAPI.Receiver
             ISearch search = null;
             repositoryMgr.CreateSearch(ref search);
             string strMessage = "";
-            foreach (var reposrt in newrepolist)
+            foreach (var addedRepository in newrepolist)
             {
-                repository = LoadedRepositories.GetRepository(reposrt.Name);
+                repository = LoadedRepositories.GetRepository(addedRepository.Name);
                 var bundles = new List<IBundle>();
                 BundleOperations.GetBundlesForRepository("", repository, ref bundles, ref strMessage);
                 // The join on bundle name yields each repository bundle once for every added
                 // bundle with the same name, so duplicate names cause repeated removal attempts.
                 var bundlestoDelete = bundles.Join(m_bundlesadded, bundle => bundle.Name, bundle1 => bundle1.Name,
                                                    (bundle, bundle1) => bundle).ToList();
-                foreach (IBundle bundlet in bundlestoDelete)
+                foreach (IBundle bundleToDelete in bundlestoDelete)
                 {
-                    IStatus s=repositoryMgr.RemoveBundleFromRepository(bundlet, repository);
+                    IStatus s=repositoryMgr.RemoveBundleFromRepository(bundleToDelete, repository);
                     // This compares object references, so a freshly created status never matches
                     // and this branch cannot be taken.
                     if (s == new CommandStatus(eStatus.FAILURE))
