@@ -115,7 +115,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         {
             _cts = new CancellationTokenSource();
 
-            ProgressReporter rFast = new ProgressReporter();
+            ProgressReporter progress = new ProgressReporter();
 
             var task = Task.Factory.StartNew(() =>
             {
@@ -123,7 +123,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 List<Task> listFrontTasks = new List<Task>();
                 BundleViewModel currentItem = null;
 
-                var taskAddWidget = Task<bool>.Factory.StartNew(() =>
+                var taskDeleteBundles = Task<bool>.Factory.StartNew(() =>
                 {
                     try
                     {
@@ -134,10 +134,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                                 // being deleted is finished before the loop stops.
                                 _cts.Token.ThrowIfCancellationRequested();
 
-                                List<Task> listWidUpdateProgress = new List<Task>();
+                                List<Task> listRemove = new List<Task>();
 
                                 //Deleting Bundle
-                                rFast.ReportProgress(() =>
+                                progress.ReportProgress(() =>
                                 {
                                     if (item != null) { RollingMessage = "Deleting bundle " + item.DisplayName + "..."; }
                                 });
@@ -154,8 +154,8 @@ namespace Torritix.LORMETO.UI.ViewModel
                                     return true;
                                 }, _cts.Token, TaskCreationOptions.None, ApplicationLoader.UiScheduler);
 
-                                listWidUpdateProgress.Add(showTask);
-                                Task.WaitAll(listWidUpdateProgress.ToArray());
+                                listRemove.Add(showTask);
+                                Task.WaitAll(listRemove.ToArray());
                             }
                     }
                     catch (Exception)
@@ -174,7 +174,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                     return true;
                 }, _cts.Token, TaskCreationOptions.None, TaskScheduler.Default);
 
-                listFrontTasks.Add(taskAddWidget);
+                listFrontTasks.Add(taskDeleteBundles);
 
                 // This block runs once per call, so pauseTest only reaches 1 and the sleep never
                 // runs.
@@ -189,15 +189,15 @@ namespace Torritix.LORMETO.UI.ViewModel
 
                 // This message is reported after every bundle has been handled, just before the
                 // dialog closes.
-                rFast.ReportProgress(() =>
+                progress.ReportProgress(() =>
                 {
                     RollingMessage = "Optimizing Database";
                 });
 
 
-                return taskAddWidget.Result;
+                return taskDeleteBundles.Result;
             }, _cts.Token);
-            rFast.RegisterContinuation(task,
+            progress.RegisterContinuation(task,
                 () =>
                 {
                     ProgressValue = 100;

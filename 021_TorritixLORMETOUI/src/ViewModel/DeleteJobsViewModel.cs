@@ -123,15 +123,15 @@ namespace Torritix.LORMETO.UI.ViewModel
         {
             _cts = new CancellationTokenSource();
 
-            ProgressReporter rFast = new ProgressReporter();
+            ProgressReporter progress = new ProgressReporter();
             List<Task> listFrontTasks = new List<Task>();
             #region Single background task for Removing single case jobs
 
             var taskDelete = Task.Factory.StartNew(() =>
             {
-                rFast.ReportProgress(() => { if (String.IsNullOrEmpty(DisplayMessage)) { RollingMessage = "Removing jobs..."; } });
+                progress.ReportProgress(() => { if (String.IsNullOrEmpty(DisplayMessage)) { RollingMessage = "Removing jobs..."; } });
 
-                var taskRemoveDepartment = Task<bool>.Factory.StartNew(() =>
+                var taskDeleteJobs = Task<bool>.Factory.StartNew(() =>
                 {
                     try
                     {
@@ -183,7 +183,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                     return true;
                 }, _cts.Token, TaskCreationOptions.None, TaskScheduler.Default);
 
-                listFrontTasks.Add(taskRemoveDepartment);
+                listFrontTasks.Add(taskDeleteJobs);
 
                 // The outer task blocks until the inner deletion task has finished, so the
                 // continuation runs after all removals.
@@ -192,7 +192,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 
                 return true;
             }, _cts.Token);
-            rFast.RegisterContinuation(taskDelete,
+            progress.RegisterContinuation(taskDelete,
                 () =>
                 {
                     // Result is Completed unless the task faulted or was canceled; a failure
