@@ -523,9 +523,9 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
                 }
             });
 
-            Task task1 = Task.Factory.StartNew(task);
+            Task validationTask = Task.Factory.StartNew(task);
 
-            task1.ContinueWith(
+            validationTask.ContinueWith(
                     prevTask =>
                     {
                         SetSuuPluginUpdateText();
@@ -558,9 +558,9 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
                 }
             });
 
-            Task task1 = Task.Factory.StartNew(task);
+            Task validationTask = Task.Factory.StartNew(task);
 
-            task1.ContinueWith(
+            validationTask.ContinueWith(
                     prevTask =>
                     {
                         SetBootableIsoPluginUpdateText();
@@ -574,10 +574,10 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
         {
             PluginPayload.PluginUtils pluginutil = new PluginPayload.PluginUtils();
             string latestversion = string.Empty;
-            QuabeDor.Dialogs.NotificationSettings nott = new QuabeDor.Dialogs.NotificationSettings(string.Empty);
+            QuabeDor.Dialogs.NotificationSettings notificationSettings = new QuabeDor.Dialogs.NotificationSettings(string.Empty);
 
 
-            if (nott.OnlineChecked)
+            if (notificationSettings.OnlineChecked)
             {
                 if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
                 {
@@ -587,7 +587,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             }
             else
             {
-                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(notificationSettings.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, ref strSUUPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add(strSUUPluginCab);
                 }
@@ -628,10 +628,10 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             filelistToDownload = new List<string>();
             PluginPayload.PluginUtils pluginutil = new PluginPayload.PluginUtils();
             string latestversion = string.Empty;
-            QuabeDor.Dialogs.NotificationSettings nott = new QuabeDor.Dialogs.NotificationSettings(string.Empty);
+            QuabeDor.Dialogs.NotificationSettings notificationSettings = new QuabeDor.Dialogs.NotificationSettings(string.Empty);
 
 
-            if (nott.OnlineChecked)
+            if (notificationSettings.OnlineChecked)
             {
                 if (CheckConnection() && pluginutil.GetLatestOnlinePlugin(PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
                 {
@@ -641,7 +641,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards.StepControls {
             }
             else
             {
-                if (pluginutil.GetLastestPlugin(nott.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
+                if (pluginutil.GetLastestPlugin(notificationSettings.Payloadfolder, PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, ref strISOPluginCab, ref latestversion))
                 {
                     filelistToDownload.Add(strISOPluginCab);
                 }
