@@ -1322,21 +1322,21 @@ namespace Torritix.LORMETO.UI.ViewModel
                   dr["Name"] = op.Desc;
                   dr["NewVersion"] = op.Version;
 
-                  PluginUtils.RMPLUGIN_TAG t = 0;
+                  PluginUtils.RMPLUGIN_TAG pluginTag = 0;
                   // Types other than SUU and DDM fall back to tag 0 before the local lookup.
                   switch (op.Type.ToUpper())
                   {
                       case "SUU":
-                          t = PluginUtils.RMPLUGIN_TAG.SUU;
+                          pluginTag = PluginUtils.RMPLUGIN_TAG.SUU;
                           break;
                       case "DDM":
-                          t = PluginUtils.RMPLUGIN_TAG.DDM;
+                          pluginTag = PluginUtils.RMPLUGIN_TAG.DDM;
                           break;
                       default:
-                          t = 0;
+                          pluginTag = 0;
                           break;
                   }
-                  if (pUtil.GetLastestPlugin(LocalPluginPath, t, ref currentPluginPath, ref currentPluginVersion))
+                  if (pUtil.GetLastestPlugin(LocalPluginPath, pluginTag, ref currentPluginPath, ref currentPluginVersion))
                   {
                       dr["CurrentVersion"] = currentPluginVersion;
                       int ret = RepositoryController.VersioningUtilities.VersionStringCompareTo(op.Version, currentPluginVersion);
@@ -1366,11 +1366,11 @@ namespace Torritix.LORMETO.UI.ViewModel
 
                   if (m_pluginsettings.AutoDetectChecked && ((bool)dr["Selected"]))
                   {
-                      string x = "ftp.downloads.example/" + op.Filename;
+                      string pluginDownloadPath = "ftp.downloads.example/" + op.Filename;
                       // Download paths use forward slashes, so any backslash in the file name is
                       // converted.
-                      x = x.Replace('\\', '/');
-                      lstPluginToDownload.Add(x);
+                      pluginDownloadPath = pluginDownloadPath.Replace('\\', '/');
+                      lstPluginToDownload.Add(pluginDownloadPath);
                   }
                 
                 }    
@@ -1410,7 +1410,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                 {
                     // The path is saved before the local lookup because that call reuses
                     // newPluginPath and would overwrite the folder path.
-                    string s = newPluginPath;
+                    string payloadPluginPath = newPluginPath;
                     DataRow dr = dtFolderInfo.NewRow();
                     dr["Name"] = "Torritix Server Update Utility Plug-in";
                     dr["NewVersion"] = newPluginVersion;
@@ -1423,7 +1423,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                         {
                             dr["Selected"] = true;
                             if (m_pluginsettings.AutoDetectChecked)
-                              lstPluginToDownload.Add(s);
+                              lstPluginToDownload.Add(payloadPluginPath);
 
                             bNewPluginAvailable = true;
                         }
@@ -1438,12 +1438,12 @@ namespace Torritix.LORMETO.UI.ViewModel
                         dr["Selected"] = true;
                         bNewPluginAvailable = true;
                         if(m_pluginsettings.AutoDetectChecked)
-                          lstPluginToDownload.Add(s);
+                          lstPluginToDownload.Add(payloadPluginPath);
                     }
                     // In folder mode the update id is the plug-in tag value, not a list position
                     // as in online mode.
                     dr["updateid"] = ((int)PluginUtils.RMPLUGIN_TAG.SUU).ToString();
-                    dr["filepath"] = s;
+                    dr["filepath"] = payloadPluginPath;
                     dtFolderInfo.Rows.Add(dr);
                 }
 
@@ -1455,7 +1455,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                     DataRow dr = dtFolderInfo.NewRow();
                     dr["Name"] = "Torritix Bootable ISO Plug-in";
                     dr["NewVersion"] = newPluginVersion;
-                    string s = newPluginPath;
+                    string payloadPluginPath = newPluginPath;
 
                     if (pUtil.GetLastestPlugin(LocalPluginPath, PluginUtils.RMPLUGIN_TAG.DDM, ref newPluginPath, ref currentPluginVersion))
                     {
@@ -1465,7 +1465,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                         {
                             dr["Selected"] = true;
                             if (m_pluginsettings.AutoDetectChecked)
-                                lstPluginToDownload.Add(s);
+                                lstPluginToDownload.Add(payloadPluginPath);
 
                             bNewPluginAvailable = true;
                         }
@@ -1481,10 +1481,10 @@ namespace Torritix.LORMETO.UI.ViewModel
                         dr["Selected"] = true;
                         bNewPluginAvailable = true;
                         if (m_pluginsettings.AutoDetectChecked)
-                          lstPluginToDownload.Add(s);
+                          lstPluginToDownload.Add(payloadPluginPath);
                     }
                     dr["UpdateId"] = ((int)PluginUtils.RMPLUGIN_TAG.DDM).ToString();
-                    dr["filepath"] = s;
+                    dr["filepath"] = payloadPluginPath;
                     dtFolderInfo.Rows.Add(dr);
                 }
 
