@@ -309,13 +309,13 @@ namespace Torritix.LORMETO.UI.Helpers
             {
                 // Only the first file in the download list is queued. The second argument selects
                 // the plug-in kind: 1 for the SUU branch and 2 for the Bootable ISO branch.
-                ApplicationLoader.JobService.DownloadPluginJob(form.m_ctrlExportBundlesPlugins.filelistToDownload[0], 1, string.Empty);
+                ApplicationLoader.JobService.DownloadPluginJob(form.m_ctrlExportBundlesPlugins.filelistToDownload[0], (int)PluginPayload.PluginUtils.RMPLUGIN_TAG.SUU, string.Empty);
                 var message = "The SUU Plug-in download has been submitted to the Jobs Queue.\nPlease check the Jobs Queue for progress on the operation.\nAfter download is complete start the export operation again.";
                 Torritix_MessageBox.Show(message, "Plug-in Download Queued", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else if (form.m_ctrlExportBundlesPlugins.InitiateDDMPluginDownload && form.m_ctrlExportBundlesPlugins.filelistToDownload.Count > 0)
             {
-                ApplicationLoader.JobService.DownloadPluginJob(form.m_ctrlExportBundlesPlugins.filelistToDownload[0], 2, string.Empty);
+                ApplicationLoader.JobService.DownloadPluginJob(form.m_ctrlExportBundlesPlugins.filelistToDownload[0], (int)PluginPayload.PluginUtils.RMPLUGIN_TAG.DDM, string.Empty);
                 var message = "The Bootable ISO Plug-in download has been submitted to the Jobs Queue.\nPlease check the Jobs Queue for progress on the operation.\nAfter download is complete start the export operation again.";
                 Torritix_MessageBox.Show(message, "Plug-in Download Queued", MessageBoxButton.OK, MessageBoxImage.Information);
             }
