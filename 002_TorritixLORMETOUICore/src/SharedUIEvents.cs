@@ -11,10 +11,10 @@ namespace Torritix.LORMETO.UI.Core
     {
         #region events n delegates
 
-        public delegate void MyJobDelegate(Guid repositoryId, int progressValue);
+        public delegate void MyJobDelegate(Guid jobId, int progressValue);
         public static event MyJobDelegate OnJobUpdate;
 
-        public delegate void MyJobDelegate2(Guid repositoryId, string name);
+        public delegate void MyJobDelegate2(Guid jobId, string name);
         public static event MyJobDelegate2 OnJobPropUpdate;
 
         public delegate void MyFileCompleteDelegate(int fileIndex, int totalCount);
