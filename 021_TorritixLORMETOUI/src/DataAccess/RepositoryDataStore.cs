@@ -22,7 +22,6 @@ using Repository = RepositoryController.Objects.Repository;
 using ReadDbSystem = RMDataServiceLibrary.RMDatabase.Read.ReadDbSystem;
 using ReadDbDevice = RMDataServiceLibrary.RMDatabase.Read.ReadDbDevice;
 using System.IO;
-using RepositoryManager.Utilities.Filters;
 
 using ApiBundle = RMDataServiceLibrary.DataServiceAPIDataObjects.BundleApiData;
 using ApiComponent = RMDataServiceLibrary.DataServiceAPIDataObjects.ComponentApiData;
