@@ -370,11 +370,11 @@ namespace Torritix.LORMETO.UI.ViewModel
 				// byte. For 250 bundles, two batches of 100 are added asynchronously and the last
 				// 50 are added together with the final-batch work.
 				byte resettrigger = 0;		//only update on the last one, or when it hits 100 counter
-				var templist = new List<BundleViewModel>(100);
+				var templist = new List<BundleViewModel>(GridRowBatchSize);
 				for (int i = 0; i < bundleVMList.Count; i++)
 				{
 					templist.Add(bundleVMList[i]);
-					if ((++resettrigger) == 100)
+					if ((++resettrigger) == GridRowBatchSize)
 					{
 						resettrigger = 0;
 
@@ -386,7 +386,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 							if (generation != _loadGeneration) return;
 							_ = AddBatch(new List<BundleViewModel>(templist), false);		//async the next batch will make the view into the inner one
 						}
-						Thread.Sleep(100);
+						Thread.Sleep(GridRefreshSleepTime);
 
 						templist.Clear();
 					}
@@ -471,7 +471,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 		private void FillMissingBundleSizes()
 		{
 			//need to recheck if complete
-			int maxretry = 60;	//60 retries max, * 30 seconds
+			int maxretry = SizePollingRetryCount;	//60 retries max, * 30 seconds
 			int countmiss;
 			do
 			{
@@ -516,7 +516,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 						IsBusy = false;
 						RollingTrace.TraceError(ex.Message);
 					}
-					Thread.Sleep(30000);
+					Thread.Sleep(SizePollingDelayMs);
 				}
 			} while ((--maxretry) > 0 && countmiss > 0);
 		}

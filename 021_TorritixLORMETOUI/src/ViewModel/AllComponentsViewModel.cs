@@ -282,11 +282,11 @@ namespace Torritix.LORMETO.UI.ViewModel
                     // the UI thread can render between adds. For example 250 components go in as
                     // 100, 100 and then 50.
                     byte batchsize = 0;
-                    var batchlist = new List<ComponentViewModel>(100);
+                    var batchlist = new List<ComponentViewModel>(GridRowBatchSize);
                     for (int i = 0; i < components.Count; ++i)
                     {
                         batchlist.Add(components[i]);
-                        if ((++batchsize) == 100)
+                        if ((++batchsize) == GridRowBatchSize)
                         {
                             batchsize = 0;
                             // The batch is copied because batchlist is cleared right afterwards,
@@ -296,7 +296,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                                 if (generation != _loadGeneration) return;
                                 AddBatch(new List<ComponentViewModel>(batchlist), false);
                             }
-                            Thread.Sleep(100);
+                            Thread.Sleep(GridRefreshSleepTime);
                             batchlist.Clear();
                         }
                         // The final part is added with resetIsBusy set. When the count is a
@@ -346,7 +346,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// </summary>
         private void FillMissingCompSizes()
         {
-            int retrycount = 60; // 30 sec x 60 retries = 30 min
+            int retrycount = SizePollingRetryCount; // 30 sec x 60 retries = 30 min
             int missingcount;
             do
             {
@@ -395,7 +395,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                         IsBusy = false;
                         RollingTrace.TraceError(ex.Message);
                     }
-                    Thread.Sleep(30000);
+                    Thread.Sleep(SizePollingDelayMs);
                 }
             } while (--retrycount > 0 && missingcount > 0);
         }

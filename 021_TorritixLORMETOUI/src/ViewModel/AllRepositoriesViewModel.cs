@@ -326,11 +326,11 @@ namespace Torritix.LORMETO.UI.ViewModel
                 .ContinueWith((task) => // 3. sliceTask...
                 {
                     byte count = 0;
-                    var slice = new List<RepositoryViewModel>(100);
+                    var slice = new List<RepositoryViewModel>(GridRowBatchSize);
                     for (int i = 0; i < task.Result.Count; i++)
                     {
                         slice.Add(task.Result[i]);
-                        if (++count == 100)
+                        if (++count == GridRowBatchSize)
                         {
                             count = 0;
                             lock (_loadLock)
@@ -338,7 +338,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                                 if (generation != _loadGeneration) return;
                                 AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
                             }
-                            Thread.Sleep(100); // give the UI sometime to breathe...
+                            Thread.Sleep(GridRefreshSleepTime); // give the UI sometime to breathe...
                             slice.Clear();
                         }
 
