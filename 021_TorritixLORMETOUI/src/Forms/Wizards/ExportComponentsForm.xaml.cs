@@ -410,7 +410,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
                 m_exportData.ExportToNewBundle = true;
                 m_exportData.ExportToExisting = false;
 
-                WizardForExportToNewBundle2();
+                WizardForPreselectedNewBundle();
             }
             else
             {
@@ -483,7 +483,7 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
         }
         #endregion
 
-        void WizardForExportToNewBundle2()
+        void WizardForPreselectedNewBundle()
         {
             m_lstControls.Clear();
 
