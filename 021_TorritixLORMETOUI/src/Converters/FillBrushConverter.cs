@@ -17,12 +17,12 @@ namespace Torritix.LORMETO.UI.Converters
 
             // New brushes are built on every call, so no brush instance is shared between bound
             // elements.
-            LinearGradientBrush yellow = new LinearGradientBrush();
-            yellow.StartPoint = new Point(0.0, 0.0);
-            yellow.EndPoint = new Point(1.0, 0.0);
+            LinearGradientBrush cyan = new LinearGradientBrush();
+            cyan.StartPoint = new Point(0.0, 0.0);
+            cyan.EndPoint = new Point(1.0, 0.0);
 
-            yellow.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromArgb(255, 32, 175, 189), 0.182));
-            yellow.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromArgb(255, 38, 214, 231), 0.833));
+            cyan.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromArgb(255, 32, 175, 189), 0.182));
+            cyan.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromArgb(255, 38, 214, 231), 0.833));
 
             LinearGradientBrush green = new LinearGradientBrush();
             green.StartPoint = new Point(0.0, 0.0);
@@ -36,7 +36,7 @@ namespace Torritix.LORMETO.UI.Converters
             if ((int)value < 100)
             {
 
-                return yellow;
+                return cyan;
             }
             else
             {
