@@ -28,8 +28,8 @@ namespace RMCoreLibrary.CreationWizard.Rules
             String initialComponentID = "";
 
             CreateRepositoryViewModel viewModel = new CreateRepositoryViewModel(importData, initialComponentID);
-            PleaseWaitDialog dialoga = new PleaseWaitDialog(viewModel);
-            bool? result = dialoga.ShowDialog();
+            PleaseWaitDialog createDialog = new PleaseWaitDialog(viewModel);
+            bool? result = createDialog.ShowDialog();
 
             // A dialog closed without a result counts as failure.
             bool success = result.HasValue && result.Value;
@@ -47,7 +47,7 @@ namespace RMCoreLibrary.CreationWizard.Rules
                 {
                     LoadedRepositories.AddRepository(importData.NewRepository, true);
                 }
-                ExportComponentViewModel viewModelb = null;
+                ExportComponentViewModel exportViewModel = null;
                 if (shimmedComponents.Count() > 0)
                 {
                     ExportData exportData = new ExportData()
@@ -58,11 +58,11 @@ namespace RMCoreLibrary.CreationWizard.Rules
                     exportData.SelectedRepositories.Add(importData.NewRepository);
                     exportData.SelectedComponents.AddRange(shimmedComponents);
 
-                    viewModelb = new ExportComponentViewModel(exportData, importData, "", null);
-                    PleaseWaitDialog dialog = new PleaseWaitDialog(viewModelb);
-                    bool? resultb = dialog.ShowDialog();
-                    bool success2 = resultb.HasValue && resultb.Value;
-                    if (!success2)
+                    exportViewModel = new ExportComponentViewModel(exportData, importData, "", null);
+                    PleaseWaitDialog dialog = new PleaseWaitDialog(exportViewModel);
+                    bool? exportResult = dialog.ShowDialog();
+                    bool exportSuccess = exportResult.HasValue && exportResult.Value;
+                    if (!exportSuccess)
                     {
                         // If copying extra components fails the repository is removed and the
                         // wizard reports failure without showing the report.
@@ -75,15 +75,15 @@ namespace RMCoreLibrary.CreationWizard.Rules
 
                 RMDataModels.ModelManager.Instance.GetCreationWizardModelManager().GetSummaryDataModel().CreatedRepository = importData.NewRepository;
 
-                if (viewModelb != null)
+                if (exportViewModel != null)
                 {
-                    System.Text.StringBuilder b = new System.Text.StringBuilder(viewModel.ReportBody);
+                    System.Text.StringBuilder reportBody = new System.Text.StringBuilder(viewModel.ReportBody);
                     // The creation report was written before any extra components were copied, so
                     // its count of zero is replaced with the real count.
-                    b.Replace(String.Format("{0} Additional components added", 0), String.Format("{0} Additional components added", shimmedComponents.Count()));
+                    reportBody.Replace(String.Format("{0} Additional components added", 0), String.Format("{0} Additional components added", shimmedComponents.Count()));
                     viewModel.StatusIcon = SimpleReport.STATUS_ICON_SUCCESS;
                     viewModel.StatusMessage = "New repository was created successfully.";
-                    viewModel.ReportBody = b.ToString();
+                    viewModel.ReportBody = reportBody.ToString();
                 }
                 
 
