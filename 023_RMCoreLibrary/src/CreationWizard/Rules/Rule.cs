@@ -289,11 +289,11 @@ namespace RMCoreLibrary.CreationWizard.Rules
                         {
                             // Systems are matched by BIOS ID and model name; SingleOrDefault
                             // throws if two selected systems share both.
-                            PlatformDM outPlatformx = selectedSystems.SingleOrDefault(f => f.BiosID == outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
+                            PlatformDM selectedSystem = selectedSystems.SingleOrDefault(f => f.BiosID == outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
 
-                            if (outPlatformx != null)
+                            if (selectedSystem != null)
                             {
-                                outPlatformx.AvailableBundles.Add(new BundleDM(b));
+                                selectedSystem.AvailableBundles.Add(new BundleDM(b));
                             }
 
                             var selectedBundle = selectedBundlesList.SingleOrDefault(f => f.BiosID ==  outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
