@@ -325,15 +325,15 @@ namespace RMCoreLibrary.CreationWizard.Rules
                     bool? dialogResult = wDialog.ShowDialog();
 
                     // A dialog closed with no result is treated the same as true.
-                    var cancelled = dialogResult == null ? true : (bool)dialogResult;
+                    var completed = dialogResult == null ? true : (bool)dialogResult;
 
-                    if (cancelled)
+                    if (completed)
                     {
                         this.cwModelManager.GetBundleDataModel().ReloadBundles = false;
                     }
 
                     SharedEvents.SetBundleDisclaimer(disc);
-                    return cancelled;
+                    return completed;
                 }
             }
             else
