@@ -82,11 +82,11 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
                 settings.ValidationFlags |= System.Xml.Schema.XmlSchemaValidationFlags.ReportValidationWarnings;
                 settings.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(ValidationCallBack);
 
-                XmlTextReader readerx = new XmlTextReader(inventoryFile);
+                XmlTextReader inventoryReader = new XmlTextReader(inventoryFile);
                 // With no resolver, external entities and DTD references in the inventory file are
                 // not fetched.
-                readerx.XmlResolver = null;
-                XmlReader validatingReader = XmlReader.Create(readerx, settings);
+                inventoryReader.XmlResolver = null;
+                XmlReader validatingReader = XmlReader.Create(inventoryReader, settings);
 
                 // Reading to the end is what drives validation; nothing from the content is kept.
                 while (validatingReader.Read()) { }
