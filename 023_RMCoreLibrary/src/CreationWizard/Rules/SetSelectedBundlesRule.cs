@@ -83,12 +83,12 @@ namespace RMCoreLibrary.CreationWizard.Rules
 
             // With no selected systems, the existing selection is left as it is and the chain
             // still continues.
-            bool bsts = true;
+            bool bStatus = true;
             if (nextRule != null)
             {
-                bsts = nextRule.Execute();
+                bStatus = nextRule.Execute();
             }
-            return bsts;
+            return bStatus;
         }
     }
 }
