@@ -121,8 +121,8 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
             //Show the dialog
             var rtn = dialog.ShowDialog();
             // A null dialog result, when closed without a result, counts as cancel.
-            bool b = rtn.HasValue ? rtn.Value : false;
-            if (b)
+            bool bConfirmed = rtn.HasValue ? rtn.Value : false;
+            if (bConfirmed)
             {
                 HostName = ucSpectreHost.SpectreHost;
                 vCenterInvDataModel.VCHost = ucSpectreHost.VCHost;
