@@ -23,16 +23,16 @@ namespace RepositoryManager.Utilities
         private void PingConnection()
         {
             string errorMsg = "";
-            bool b = false;
+            bool bConnected = false;
             try
             {
-                b = Utility.CheckConnection(ref errorMsg);
+                bConnected = Utility.CheckConnection(ref errorMsg);
             }
             catch (System.Exception)
             {
                 // A thrown check counts as no connection; errorMsg keeps whatever the check set
                 // before it threw.
-                b = false;
+                bConnected = false;
             }
             // Raised on the worker thread, not the UI thread, so handlers must marshal before
             // touching controls; exceptions from handlers are swallowed.
@@ -40,7 +40,7 @@ namespace RepositoryManager.Utilities
             {
                 try
                 {
-                    PingCompleted(b, errorMsg);
+                    PingCompleted(bConnected, errorMsg);
                 }
                 catch (System.Exception)
                 {
