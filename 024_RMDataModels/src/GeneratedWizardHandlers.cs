@@ -507,13 +507,13 @@ namespace RMDataModels.BrandTreeDataModel.Config
             //Deserialize BrandingTree
             var ser = new XmlSerializer(typeof(RepositoryCreationConfig));
             var settings = new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Prohibit, XmlResolver = null };
-            RepositoryCreationConfig my;
+            RepositoryCreationConfig config;
             using (System.IO.TextReader textReader = new System.IO.StreamReader(creationConfigPath))
             using (var xmlReader = System.Xml.XmlReader.Create(textReader, settings))
             {
-                my = (RepositoryCreationConfig)ser.Deserialize(xmlReader);
+                config = (RepositoryCreationConfig)ser.Deserialize(xmlReader);
             }
-            return my;
+            return config;
         }
     }
 }
