@@ -25,7 +25,7 @@ namespace RMCoreLibrary.CreationWizard
         // Setting the view model also rebinds DataContext, so a swapped model becomes the bound
         // one; Loaded calls Load on whichever model is current at that time.
         brandingViewModel = value;
-        this.DataContext = (object) brandingViewModel;
+        this.DataContext = brandingViewModel;
       }
     }
 
