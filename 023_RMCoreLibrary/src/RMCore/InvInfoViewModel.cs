@@ -88,7 +88,7 @@ namespace RMCoreLibrary.RMCore
                     string osArch = OS.Attribute("osArch") != null ? OS.Attribute("osArch").Value.ToLower() : string.Empty;
                     // The service pack is omitted when the attribute is absent or "0"; "2" becomes
                     // "SP2".
-                    string osSv = OS.Attribute("spMajorVersion") != null && OS.Attribute("spMajorVersion").Value.ToString() != "0" ? "SP" + OS.Attribute("spMajorVersion").Value.ToUpper() : string.Empty;
+                    string osSv = OS.Attribute("spMajorVersion") != null && OS.Attribute("spMajorVersion").Value != "0" ? "SP" + OS.Attribute("spMajorVersion").Value.ToUpper() : string.Empty;
                     string vendor = OS.Attribute("osVendor") != null ? OS.Attribute("osVendor").Value : string.Empty;
                     // The vendor match ignores case. For other vendors, only the vendor name is
                     // shown.
