@@ -289,11 +289,11 @@ namespace RMCoreLibrary.CreationWizard.Rules
                         {
                             // Systems are matched by BIOS ID and model name; SingleOrDefault
                             // throws if two selected systems share both.
-                            PlatformDM outPlatformx = selectedSystems.SingleOrDefault(f => f.BiosID == outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
+                            PlatformDM selectedSystem = selectedSystems.SingleOrDefault(f => f.BiosID == outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
 
-                            if (outPlatformx != null)
+                            if (selectedSystem != null)
                             {
-                                outPlatformx.AvailableBundles.Add(new BundleDM(b));
+                                selectedSystem.AvailableBundles.Add(new BundleDM(b));
                             }
 
                             var selectedBundle = selectedBundlesList.SingleOrDefault(f => f.BiosID ==  outPlatform.BiosID && f.ModelName == outPlatform.ModelName);
@@ -325,15 +325,15 @@ namespace RMCoreLibrary.CreationWizard.Rules
                     bool? dialogResult = wDialog.ShowDialog();
 
                     // A dialog closed with no result is treated the same as true.
-                    var cancelled = dialogResult == null ? true : (bool)dialogResult;
+                    var completed = dialogResult == null ? true : (bool)dialogResult;
 
-                    if (cancelled)
+                    if (completed)
                     {
                         this.cwModelManager.GetBundleDataModel().ReloadBundles = false;
                     }
 
                     SharedEvents.SetBundleDisclaimer(disc);
-                    return cancelled;
+                    return completed;
                 }
             }
             else
