@@ -43,7 +43,7 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
       deviceDict = deviceComponentList.ToDictionary(d => d.Id, d => Guid.NewGuid());
 
       // use that device Component join list to populate the new devices
-      var wee =
+      var newDevices =
         deviceComponentList.Select(device1 => new {device1, compId = device1.Component_Id})
                            .Select(
                                    a => new Device
@@ -55,9 +55,9 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
                                      Name = a.device1.Name
                                    });
 
-      foreach (var e in wee)
+      foreach (var newDevice in newDevices)
       {
-        context.Devices.AddObject(e);
+        context.Devices.AddObject(newDevice);
       }
       // One SaveChanges for all devices; it runs within the caller's context, after the components
       // it references were saved.
