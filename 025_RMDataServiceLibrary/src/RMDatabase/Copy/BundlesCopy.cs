@@ -93,8 +93,8 @@ namespace RMDataServiceLibrary.RMDatabase.Copy
                 // does not change the result.
                 var notCopiedBundleComponents = entities.Bundles.Where(bun => bun.Repository_Id == fromRepositoryId)
                     .Join(entities.BundleComponent, bun => bun.Id, bc => bc.Bundle_Id, (bun, bc) => new {bun, bc})
-                    .Where(h__TransparentIdentifier0 => h__TransparentIdentifier0.bun.Repository_Id == fromRepositoryId)
-                    .Select(h__TransparentIdentifier0 => h__TransparentIdentifier0.bc).ToList();
+                    .Where(pair => pair.bun.Repository_Id == fromRepositoryId)
+                    .Select(pair => pair.bc).ToList();
 
                 // Links are rebuilt against the new bundle ids; their component ids still point at
                 // source components until ComponentCopy maps them.
