@@ -412,12 +412,12 @@ namespace RMDataServiceLibrary.DataServiceAPI
                     {
                         // An entry with no stored location is checked at its source path instead:
                         // base location, then a separator, then the relative path.
-                        string file1 = file.ActualLocation == string.Empty ? file.BaseLocation + Path.DirectorySeparatorChar + file.Path : file.ActualLocation;
-                        if (File.Exists(file1))
+                        string filePath = file.ActualLocation == string.Empty ? file.BaseLocation + Path.DirectorySeparatorChar + file.Path : file.ActualLocation;
+                        if (File.Exists(filePath))
                         {
                             // A hash mismatch drops the stored location, the date and the size, so
                             // the entry counts as not downloaded.
-                            if (!VerifyMD5Hash(file, file1))
+                            if (!VerifyMD5Hash(file, filePath))
                             {
                                 file.ActualLocation = string.Empty;
                                 file.DownloadDate = string.Empty;
@@ -426,9 +426,9 @@ namespace RMDataServiceLibrary.DataServiceAPI
                             }
                             else if (string.IsNullOrEmpty(file.ActualLocation) == true)
                             {
-                                file.ActualLocation = file1;
+                                file.ActualLocation = filePath;
                                 file.DownloadDate = string.Empty;
-                                FileInfo info = new FileInfo(file1);
+                                FileInfo info = new FileInfo(filePath);
                                 file.Size = info.Length;
                                 fDBChanged = true;
                             }
