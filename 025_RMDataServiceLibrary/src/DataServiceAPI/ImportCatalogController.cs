@@ -228,10 +228,10 @@ namespace RMDataServiceLibrary.DataServiceAPI
 		private string GetLocalCatalogFile(string catalogPath)
 		{
 			// Download manager for downloading catalog
-			var m_downloader = new Downloader(new Secure());
+			var downloader = new Downloader(new Secure());
 
-			object m_uiSynchronizationContext = null;
-			m_downloader.ThreadDispatcher = m_uiSynchronizationContext;
+			object uiSynchronizationContext = null;
+			downloader.ThreadDispatcher = uiSynchronizationContext;
 
 			Token token = null;
 
@@ -261,7 +261,7 @@ namespace RMDataServiceLibrary.DataServiceAPI
 					? DataServiceApi.UiScheduler
 					: TaskScheduler.Default;
 				var dlTask = Task.Factory.StartNew(
-					() => { token = m_downloader.DownloadFile(strSourceFile, strDestinationFile + Path.DirectorySeparatorChar); },
+					() => { token = downloader.DownloadFile(strSourceFile, strDestinationFile + Path.DirectorySeparatorChar); },
 					CancellationToken.None,
 					TaskCreationOptions.None,
 					uiScheduler
