@@ -267,13 +267,13 @@ namespace RMDataServiceLibrary.RMDatabase.Read
                             // One component still updating makes the whole total unknown, so the
                             // sentinel is returned at once rather than a sum that would be too
                             // small.
-                            if (comp.Size != (long)ReadDbBundle.SIZES_UPDATING)
+                            if (comp.Size != ReadDbBundle.SIZES_UPDATING)
                             {
                                 size += comp.Size;
                             }
                             else
                             {
-                                return (long)ReadDbBundle.SIZES_UPDATING;
+                                return ReadDbBundle.SIZES_UPDATING;
                             }
                         }
                     }
