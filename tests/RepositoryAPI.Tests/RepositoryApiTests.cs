@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Interfaces.Applications;
 using Interfaces.Applications.Objects;
@@ -113,6 +114,9 @@ namespace RepositoryAPITests
             Assert.Equal(eStatus.Success, command.Execute().Status);
             IProgress progress = null;
             WaitFor(() => (progress = command.GetProgress()).Completed == progress.Total);
+            // The last step is counted before the worker rebuilds the repository's bundles, so
+            // their components are read once the worker has ended.
+            ((Thread)typeof(AdvancedCompToBundle).GetField("exportThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(command)).Join();
             IReport report = command.GetReport();
 
             if (bWindowsBundle)
