@@ -21,6 +21,33 @@ namespace Torritix.LORMETO.UI.Core
         /// </summary>
         protected const int SizePollingDelayMs = 30 * 1000; // 30 seconds
 
+        private readonly object _loadLock = new object();
+        private int _loadGeneration;
+
+        /// <summary>
+        /// Starts a new load of the grid and returns its number; any earlier load is then stale.
+        /// </summary>
+        protected int BeginLoad()
+        {
+            lock (_loadLock) return ++_loadGeneration;
+        }
+
+        /// <summary>
+        /// Runs addBatch only while the given load is still the newest, so a refresh that starts
+        /// during an earlier load does not also get that load's rows. Returns false for a stale
+        /// load, which should then stop.
+        /// </summary>
+        protected bool AddBatchIfCurrent(int generation, Action addBatch)
+        {
+            lock (_loadLock)
+            {
+                if (generation != _loadGeneration)
+                    return false;
+                addBatch();
+                return true;
+            }
+        }
+
         #region Constructor
 
         protected WorkspaceViewModel()

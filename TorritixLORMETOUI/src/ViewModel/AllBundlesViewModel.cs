@@ -29,8 +29,6 @@ namespace Torritix.LORMETO.UI.ViewModel
 		private readonly RepositoryViewModel _repository;
 		private readonly IRepositoryDataStore _repositoryDataStore;
 		CancellationTokenSource _cts = new CancellationTokenSource();
-		private readonly object _loadLock = new object();
-		private int _loadGeneration;
 		private BundlesFilterViewModel _filterWorkspace = null;
 		ReadOnlyCollection<CommandViewModel> _bundleTaskCommands;
 
@@ -332,8 +330,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 		{
 			Task.Factory.StartNew(() =>
 			{
-				int generation;
-				lock (_loadLock) generation = ++_loadGeneration;
+				int generation = BeginLoad();
 				List<BundleViewModel> bundleVMList = CreateBundles();
 				// IsBusy stays set until the final AddBatch call, which is passed resetIsBusy =
 				// true. Intermediate batches leave it unchanged.
@@ -381,11 +378,7 @@ namespace Torritix.LORMETO.UI.ViewModel
 						// A copy is handed over because templist is cleared straight after. The
 						// sleep gives the UI scheduler time to take each batch before the next one
 						// is queued.
-						lock (_loadLock)
-						{
-							if (generation != _loadGeneration) return;
-							_ = AddBatch(new List<BundleViewModel>(templist), false);		//async the next batch will make the view into the inner one
-						}
+						if (!AddBatchIfCurrent(generation, () => AddBatch(new List<BundleViewModel>(templist), false))) return;		//async the next batch will make the view into the inner one
 						Thread.Sleep(GridRefreshSleepTime);
 
 						templist.Clear();
@@ -396,12 +389,8 @@ namespace Torritix.LORMETO.UI.ViewModel
 					// the totals.
 					if (i == bundleVMList.Count - 1)
 					{
-						Task taskLast;
-						lock (_loadLock)
-						{
-							if (generation != _loadGeneration) return;
-							taskLast = AddBatch(templist, true);
-						}
+						Task taskLast = null;
+						if (!AddBatchIfCurrent(generation, () => taskLast = AddBatch(templist, true))) return;
 						_ = taskLast.ContinueWith(lastT =>
 						{
 							SetComponentFilter();	//when all added, let it set the filter of the component once

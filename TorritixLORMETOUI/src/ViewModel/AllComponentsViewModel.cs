@@ -54,8 +54,6 @@ namespace Torritix.LORMETO.UI.ViewModel
         /// waiting for a size.
         /// </summary>
         private int _ctmissingcount = 999;
-        private readonly object _loadLock = new object();
-        private int _loadGeneration;
         #endregion
 
         #region Ctors
@@ -270,8 +268,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         {
             Task.Factory.StartNew(() =>  // load part one of the data on bg thread                   
                 {
-                    int generation;
-                    lock (_loadLock) generation = ++_loadGeneration;
+                    int generation = BeginLoad();
                     var components = CreateComponents();
                     IsBusy = components.Count > 0;
 
@@ -291,11 +288,7 @@ namespace Torritix.LORMETO.UI.ViewModel
                             batchsize = 0;
                             // The batch is copied because batchlist is cleared right afterwards,
                             // while the UI task that reads it may not have run yet.
-                            lock (_loadLock)
-                            {
-                                if (generation != _loadGeneration) return;
-                                AddBatch(new List<ComponentViewModel>(batchlist), false);
-                            }
+                            if (!AddBatchIfCurrent(generation, () => AddBatch(new List<ComponentViewModel>(batchlist), false))) return;
                             Thread.Sleep(GridRefreshSleepTime);
                             batchlist.Clear();
                         }
@@ -304,12 +297,8 @@ namespace Torritix.LORMETO.UI.ViewModel
                         // waits for it before polling sizes so every component is counted.
                         if (i == (components.Count - 1))
                         {
-                            Task t;
-                            lock (_loadLock)
-                            {
-                                if (generation != _loadGeneration) return;
-                                t = AddBatch(batchlist, true);
-                            }
+                            Task t = null;
+                            if (!AddBatchIfCurrent(generation, () => t = AddBatch(batchlist, true))) return;
                             Task.WaitAll(t);
                             // load missing comp sizes in the bg once the first batch of components are loaded
                             FillMissingCompSizes();

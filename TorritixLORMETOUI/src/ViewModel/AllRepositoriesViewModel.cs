@@ -31,8 +31,6 @@ namespace Torritix.LORMETO.UI.ViewModel
 
         private readonly IRepositoryDataStore _repositoryDataStore;
         private readonly CancellationTokenSource _cts = new CancellationTokenSource();
-        private readonly object _loadLock = new object();
-        private int _loadGeneration;
         #endregion
 
         #region Initialization...
@@ -301,8 +299,7 @@ namespace Torritix.LORMETO.UI.ViewModel
         // creates workspaces for repositories
         public override void EnsureDataAvailable()
         {
-            int generation;
-            lock (_loadLock) generation = ++_loadGeneration;
+            int generation = BeginLoad();
             Task.Factory
                 .StartNew(() => // 1. dataTask...
                 {
@@ -333,21 +330,13 @@ namespace Torritix.LORMETO.UI.ViewModel
                         if (++count == GridRowBatchSize)
                         {
                             count = 0;
-                            lock (_loadLock)
-                            {
-                                if (generation != _loadGeneration) return;
-                                AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false);
-                            }
+                            if (!AddBatchIfCurrent(generation, () => AddBatch(new List<RepositoryViewModel>(slice), resetIsBusy: false))) return;
                             Thread.Sleep(GridRefreshSleepTime); // give the UI sometime to breathe...
                             slice.Clear();
                         }
 
                         if (i == task.Result.Count - 1) // push the last slice to the UI...
-                            lock (_loadLock)
-                            {
-                                if (generation != _loadGeneration) return;
-                                AddBatch(slice, resetIsBusy: true);
-                            }
+                            AddBatchIfCurrent(generation, () => AddBatch(slice, resetIsBusy: true));
                     }
                 }
                 , _cts.Token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Default);
