@@ -57,13 +57,9 @@ namespace RepositoryAPI.Commands
 
         void impExpReceiver_DownloadCompleted(IStatus status)
         {
-            if (DownloadCompleted != null)
-            {
-                // BeginInvoke raises the event on a thread pool thread for each subscriber, so the
-                // receiver's thread is not held up.
-                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                    handler.BeginInvoke(status, null, null);
-            }
+            // The event is raised on a thread pool thread for each subscriber, so the receiver's
+            // thread is not held up.
+            DownloadCompleted.BeginInvokeEach(status);
         }
 
         /// <summary>

@@ -43,9 +43,7 @@ namespace RepositoryController.Commands {
         }
 
         void impExpReceiver_DownloadCompleted(IStatus status) {
-            if (DownloadCompleted != null)
-                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                    handler.BeginInvoke(status, null, null);
+            DownloadCompleted.BeginInvokeEach(status);
         }
 
         void ExecuteThread() {

@@ -44,11 +44,9 @@ namespace RepositoryController.Commands
 
         private void loadSaveReceiver_DownloadCompleted(IStatus status)
         {
-            // BeginInvoke raises the event asynchronously for each subscriber, so handlers run off
-            // the receiver's thread.
-            if (DownloadCompleted != null)
-                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                    handler.BeginInvoke(status, null, null);
+            // The event is raised asynchronously for each subscriber, so handlers run off the
+            // receiver's thread.
+            DownloadCompleted.BeginInvokeEach(status);
         }
 
         #region ICommand Members

@@ -268,9 +268,7 @@ namespace RepositoryController.Receivers
                             IStatus s = GetTokenStatus(token);
 
                             // notify the gui that the downloads are complete
-                            if (DownloadCompleted != null)
-                                foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                                    handler.BeginInvoke(s, null, null); // put this on its own thread
+                            DownloadCompleted.BeginInvokeEach(s); // put this on its own thread
                         }
                     }
                     catch (Exception ext)
@@ -320,9 +318,7 @@ namespace RepositoryController.Receivers
                 if (this.CurrentDownloads == this.TotalDownloads)
                 {
                     // notify the gui that the downloads are complete
-                    if (DownloadCompleted != null)
-                        foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                            handler.BeginInvoke(s, null, null); // put this on its own thread
+                    DownloadCompleted.BeginInvokeEach(s); // put this on its own thread
                    
                 }
             }
@@ -631,12 +627,8 @@ namespace RepositoryController.Receivers
                 }
                 if (m_dicErrors.Count == 0)
                 {
-                    if (DownloadCompleted != null)
-                    {
-                        IStatus ignoreStatus = new CommandStatus(eStatus.Cancelled);
-                        foreach (DownloadCompletedDelegate handler in DownloadCompleted.GetInvocationList())
-                            handler.BeginInvoke(ignoreStatus, null, null);
-                    }
+                    IStatus ignoreStatus = new CommandStatus(eStatus.Cancelled);
+                    DownloadCompleted.BeginInvokeEach(ignoreStatus);
                 }
                 // Ignoring counts the file as finished. The completion event here fires only when
                 // no errors remain, with status Cancelled.
