@@ -266,15 +266,16 @@ namespace RMCoreLibrary.Updater.Updater
             // For Component Updates, we have have a to include those componentss that may have been deleted.
             if (type == NEWER_VERSIONS)
             {
+                IComponent sourceComponent = component.SourceComponent ?? getBlankComponent();
                 return new XElement("tr",
                             new XElement("td", result, new XAttribute("class", "content"), resultStyle),
-                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).FileName, new XAttribute("class", "content")),
+                            new XElement("td", sourceComponent.FileName, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).FileName, new XAttribute("class", "content")),
-                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).UpdateType, new XAttribute("class", "content")),
-                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Urgency, new XAttribute("class", "content")),
-                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Version, new XAttribute("class", "content")),
+                            new XElement("td", sourceComponent.UpdateType, new XAttribute("class", "content")),
+                            new XElement("td", sourceComponent.Urgency, new XAttribute("class", "content")),
+                            new XElement("td", sourceComponent.Version, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).Version, new XAttribute("class", "content")),
-                            new XElement("td", (component.SourceComponent ?? getBlankComponent()).Date, new XAttribute("class", "content")),
+                            new XElement("td", sourceComponent.Date, new XAttribute("class", "content")),
                             new XElement("td", getDeletedIfNoDestComponent(component).Date, new XAttribute("class", "content")));
             }
 
