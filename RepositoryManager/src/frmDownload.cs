@@ -18,11 +18,12 @@ namespace RepositoryManager
         private readonly List<IFileAsset> m_lstIgnored = new List<IFileAsset>();
 
         /// <summary>
-        /// The download managers of DownloadManager and LinuxDownloadManager count every outcome among CurrentDownloads, a
-        /// failed file included. RepositoryController's receivers (the save's, the download to a folder's) count a
-        /// failed file there only once it is retried or ignored, but one that ended Cancelled, as a
-        /// refused signature does, at once while listing it in Errors too, and once more when it is
-        /// retried or ignored: those second counts are kept in m_iCountedTwice.
+        /// The download managers of DownloadManager and LinuxDownloadManager count every outcome
+        /// among CurrentDownloads, a failed file included. RepositoryController's receivers (the
+        /// save's, the download to a folder's) count a failed file there only once it is retried or
+        /// ignored, but one that ended Cancelled, as a refused signature does, at once while
+        /// listing it in Errors too, and once more when it is retried or ignored: those second
+        /// counts are kept in m_iCountedTwice.
         /// </summary>
         private readonly bool m_bFailuresCountedLater;
         private int m_iCountedTwice;
@@ -114,8 +115,8 @@ namespace RepositoryManager
 
         /// <summary>
         /// The files that have finished, each once, whether the manager counts it among
-        /// CurrentDownloads, lists it in Errors, or both. A retried file is unfinished again; DownloadManager's
-        /// managers raise TotalDownloads for it.
+        /// CurrentDownloads, lists it in Errors, or both. A retried file is unfinished again; the
+        /// download managers raise TotalDownloads for it.
         /// </summary>
         private int FinishedCount()
         {

@@ -271,11 +271,11 @@ namespace RepositoryManagerTests
         }
 
         /// <summary>
-        /// The deployment pack's download manager (DownloadManager) counts every outcome, failures included,
-        /// among its finished downloads. With a file the local server answers 404 for and one it
-        /// sends late, the dialog prompts only once both have ended (off Windows the signature
-        /// check refuses the late one), awaits both again after Retry, and closes with OK once they
-        /// are ignored.
+        /// The deployment pack's download manager (DownloadManager) counts every outcome, failures
+        /// included, among its finished downloads. With a file the local server answers 404 for and
+        /// one it sends late, the dialog prompts only once both have ended (off Windows the
+        /// signature check refuses the late one), awaits both again after Retry, and closes with OK
+        /// once they are ignored.
         /// </summary>
         [Fact]
         public void DownloadDialogPromptsOnceEveryFileOfTheDeploymentPackManagerHasEnded()
@@ -302,11 +302,11 @@ namespace RepositoryManagerTests
         }
 
         /// <summary>
-        /// A save's receiver (RepositoryController) counts a failed file only once it is retried or ignored, but a
-        /// refused one at once while listing it too. With two files from the local server, off
-        /// Windows refused by the signature check, the second sent late, the dialog prompts once
-        /// both have ended, awaits both again after Retry, and closes with OK once they are
-        /// ignored: the save then writes its catalog.
+        /// A save's receiver (RepositoryController) counts a failed file only once it is retried or
+        /// ignored, but a refused one at once while listing it too. With two files from the local
+        /// server, off Windows refused by the signature check, the second sent late, the dialog
+        /// prompts once both have ended, awaits both again after Retry, and closes with OK once
+        /// they are ignored: the save then writes its catalog.
         /// </summary>
         [Fact]
         public void DownloadDialogPromptsOnceEveryFileOfASaveHasEndedAndIgnoringWritesTheCatalog()
