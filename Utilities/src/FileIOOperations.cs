@@ -53,11 +53,11 @@ namespace Utilities
 
                             File.Copy(strSourceFilePath, strDestinationFilePath, bOverwrite);
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
-                            // A failure on one file is swallowed and the loop moves on to the
-                            // next, so a partial copy gives no error.
-                            e.ToString();
+                            // A failure on one file stops the copy and reaches the caller, so a
+                            // partial copy is never taken for a finished one.
+                            throw;
                         }
                     }
                 }
