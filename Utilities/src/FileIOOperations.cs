@@ -37,9 +37,10 @@ namespace Utilities
 
                         if (strSourceFilePath.StartsWith(strSourcePath))
                         {
-                            // The +1 skips the separator after the source root. For example,
-                            // C:\src\a\b.txt under C:\src gives a\b.txt.
-                            strPathFragment = strSourceFilePath.Substring(nSourceSubStrStartIndex + 1);
+                            // The separator after the source root is trimmed, whether or not the
+                            // source ended with one. For example, C:\src\a\b.txt under C:\src
+                            // or C:\src\ gives a\b.txt.
+                            strPathFragment = strSourceFilePath.Substring(nSourceSubStrStartIndex).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                         }
 
                         string strDestinationFilePath = strDestinationPath + Path.DirectorySeparatorChar + strPathFragment;

@@ -26,6 +26,14 @@ namespace RepositoryManagerUtilities.Tests
         }
 
         [Fact]
+        public void CopyDirectory_SourceWithTrailingSeparator_KeepsTheRelativePaths()
+        {
+            FileIOOperations.CopyDirectory(Path.Combine(_dir, "src") + Path.DirectorySeparatorChar, Path.Combine(_dir, "out"));
+
+            Assert.Equal("nic", File.ReadAllText(Path.Combine(_dir, "out", "win7", "nic.inf")));
+        }
+
+        [Fact]
         public void CopyDirectory_FileThatCannotBeCopied_ReportsTheFailure()
         {
             Directory.CreateDirectory(Path.Combine(_dir, "out", "win7"));
