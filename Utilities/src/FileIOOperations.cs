@@ -191,8 +191,8 @@ namespace Utilities
 
                     try
                     {
-                        // An unreadable or vanished folder is logged and skipped. Its subfolders
-                        // are still listed below.
+                        // An unreadable or vanished folder is logged and skipped. Listing its
+                        // subfolders below is guarded the same way.
                         fileInfoArray = currentDir.GetFiles("*.*");
                     }
                     catch (UnauthorizedAccessException e)
@@ -215,12 +215,21 @@ namespace Utilities
                     {
                         if (bRecursive)
                         {
-                            // Unlike GetFiles above, this call is not guarded, so an access error
-                            // here propagates to the caller.
-                            DirectoryInfo[] curChildDirs = currentDir.GetDirectories();
-                            foreach (var curChildDir in curChildDirs)
+                            try
                             {
-                                directories.Insert(1, new DirectoryInfo(curChildDir.FullName));
+                                DirectoryInfo[] curChildDirs = currentDir.GetDirectories();
+                                foreach (var curChildDir in curChildDirs)
+                                {
+                                    directories.Insert(1, new DirectoryInfo(curChildDir.FullName));
+                                }
+                            }
+                            catch (UnauthorizedAccessException e)
+                            {
+                                RollingLog.RollingTrace.TraceError(e.Message);
+                            }
+                            catch (DirectoryNotFoundException e)
+                            {
+                                RollingLog.RollingTrace.TraceError(e.Message);
                             }
                         }
 
