@@ -37,9 +37,10 @@ namespace Utilities
 
                         if (strSourceFilePath.StartsWith(strSourcePath))
                         {
-                            // The +1 skips the separator after the source root. For example,
-                            // C:\src\a\b.txt under C:\src gives a\b.txt.
-                            strPathFragment = strSourceFilePath.Substring(nSourceSubStrStartIndex + 1);
+                            // The separator after the source root is trimmed, whether or not the
+                            // source ended with one. For example, C:\src\a\b.txt under C:\src
+                            // or C:\src\ gives a\b.txt.
+                            strPathFragment = strSourceFilePath.Substring(nSourceSubStrStartIndex).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                         }
 
                         string strDestinationFilePath = strDestinationPath + Path.DirectorySeparatorChar + strPathFragment;
@@ -53,11 +54,11 @@ namespace Utilities
 
                             File.Copy(strSourceFilePath, strDestinationFilePath, bOverwrite);
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
-                            // A failure on one file is swallowed and the loop moves on to the
-                            // next, so a partial copy gives no error.
-                            e.ToString();
+                            // A failure on one file stops the copy and reaches the caller, so a
+                            // partial copy is never taken for a finished one.
+                            throw;
                         }
                     }
                 }
@@ -190,8 +191,8 @@ namespace Utilities
 
                     try
                     {
-                        // An unreadable or vanished folder is logged and skipped. Its subfolders
-                        // are still listed below.
+                        // An unreadable or vanished folder is logged and skipped. Listing its
+                        // subfolders below is guarded the same way.
                         fileInfoArray = currentDir.GetFiles("*.*");
                     }
                     catch (UnauthorizedAccessException e)
@@ -214,12 +215,21 @@ namespace Utilities
                     {
                         if (bRecursive)
                         {
-                            // Unlike GetFiles above, this call is not guarded, so an access error
-                            // here propagates to the caller.
-                            DirectoryInfo[] curChildDirs = currentDir.GetDirectories();
-                            foreach (var curChildDir in curChildDirs)
+                            try
                             {
-                                directories.Insert(1, new DirectoryInfo(curChildDir.FullName));
+                                DirectoryInfo[] curChildDirs = currentDir.GetDirectories();
+                                foreach (var curChildDir in curChildDirs)
+                                {
+                                    directories.Insert(1, new DirectoryInfo(curChildDir.FullName));
+                                }
+                            }
+                            catch (UnauthorizedAccessException e)
+                            {
+                                RollingLog.RollingTrace.TraceError(e.Message);
+                            }
+                            catch (DirectoryNotFoundException e)
+                            {
+                                RollingLog.RollingTrace.TraceError(e.Message);
                             }
                         }
 
