@@ -345,7 +345,8 @@ namespace DownloadManager
 				if (infoToken.Result == Result.Cancelled) {
 					RollingLog.RollingTrace.TraceInformation("[Downloader - File Cancelled - " + infoToken.SourcePath + " ]");
 					if (DownloadStateChangedEvent != null) {
-						DownloadStateChangedEvent.BeginInvoke(infoToken, null, null);
+						foreach (DownloadStateChangedDelegate handler in DownloadStateChangedEvent.GetInvocationList())
+							handler.BeginInvoke(infoToken, null, null);
 					}
 				}
 
@@ -365,7 +366,8 @@ namespace DownloadManager
 
 				RollingLog.RollingTrace.TraceVerbose("[Downloader - File Completed - " + infoToken.SourcePath + " : " + infoToken.DestinationPath + " ]");
 				if (FileDownloadCompleted != null) {
-					FileDownloadCompleted.BeginInvoke(infoToken, null, null);
+					foreach (DownloadFileCompletedDelegate handler in FileDownloadCompleted.GetInvocationList())
+						handler.BeginInvoke(infoToken, null, null);
 				}
 			}
 		}

@@ -105,6 +105,21 @@ namespace DownloadManagerTests
         }
 
         [Fact]
+        public void Downloader_AsyncDownload_RaisesCompletionToEachOfTwoHandlers()
+        {
+            Serve("two.cab");
+            var downloader = new Downloader();
+            int calls = 0;
+            downloader.FileDownloadCompleted += t => Interlocked.Increment(ref calls);
+            downloader.FileDownloadCompleted += t => Interlocked.Increment(ref calls);
+
+            downloader.DownloadFileAsync(Path.Combine(_served, "two.cab"), Path.Combine(_out, "two.cab"));
+            WaitUntil(() => calls == 2);
+
+            Assert.Equal(2, calls);
+        }
+
+        [Fact]
         public void DownloadManager_FilesThatCannotBeVerified_AreCountedAsFailedAndNotDelivered()
         {
             // DownloadManager checks signatures with ObteRel.Secure. Neither a plain served file
