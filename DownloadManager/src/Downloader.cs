@@ -80,7 +80,7 @@ namespace DownloadManager
 			// token up, because workers drain the queue before exiting.
 			lock(m_threadCount) {
 				if (m_threadCount.Count < m_iMaxConnections) {
-					m_threadCount.Count++;
+					Interlocked.Increment(ref m_threadCount.Count);
 					ThreadStart workerThreadStart = new ThreadStart(WorkerThread);
 					Thread worker = new Thread(workerThreadStart);
 					worker.SetApartmentState(ApartmentState.STA);
