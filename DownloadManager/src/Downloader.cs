@@ -104,14 +104,15 @@ namespace DownloadManager
 						token = m_queueTokens.Dequeue();
 					}
 					else {
+						// Frees this worker's slot while the queue is still locked, so a token
+						// enqueued after this check finds the slot free and starts a worker.
+						Interlocked.Decrement(ref m_threadCount.Count);
 						break;
 					}
 				}
 
 				DownloadFileAsyncHelper(token);
 			}
-			// Frees this worker's slot so a later EnqueueToken can start another one.
-			Interlocked.Decrement(ref m_threadCount.Count);
 		}
 
 		/// <summary>
