@@ -80,7 +80,7 @@ namespace DownloadManager
 			// token up, because workers drain the queue before exiting.
 			lock(m_threadCount) {
 				if (m_threadCount.Count < m_iMaxConnections) {
-					m_threadCount.Count++;
+					Interlocked.Increment(ref m_threadCount.Count);
 					ThreadStart workerThreadStart = new ThreadStart(WorkerThread);
 					Thread worker = new Thread(workerThreadStart);
 					worker.SetApartmentState(ApartmentState.STA);
@@ -104,14 +104,15 @@ namespace DownloadManager
 						token = m_queueTokens.Dequeue();
 					}
 					else {
+						// Frees this worker's slot while the queue is still locked, so a token
+						// enqueued after this check finds the slot free and starts a worker.
+						Interlocked.Decrement(ref m_threadCount.Count);
 						break;
 					}
 				}
 
 				DownloadFileAsyncHelper(token);
 			}
-			// Frees this worker's slot so a later EnqueueToken can start another one.
-			Interlocked.Decrement(ref m_threadCount.Count);
 		}
 
 		/// <summary>
@@ -345,7 +346,8 @@ namespace DownloadManager
 				if (infoToken.Result == Result.Cancelled) {
 					RollingLog.RollingTrace.TraceInformation("[Downloader - File Cancelled - " + infoToken.SourcePath + " ]");
 					if (DownloadStateChangedEvent != null) {
-						DownloadStateChangedEvent.BeginInvoke(infoToken, null, null);
+						foreach (DownloadStateChangedDelegate handler in DownloadStateChangedEvent.GetInvocationList())
+							handler.BeginInvoke(infoToken, null, null);
 					}
 				}
 
@@ -365,7 +367,8 @@ namespace DownloadManager
 
 				RollingLog.RollingTrace.TraceVerbose("[Downloader - File Completed - " + infoToken.SourcePath + " : " + infoToken.DestinationPath + " ]");
 				if (FileDownloadCompleted != null) {
-					FileDownloadCompleted.BeginInvoke(infoToken, null, null);
+					foreach (DownloadFileCompletedDelegate handler in FileDownloadCompleted.GetInvocationList())
+						handler.BeginInvoke(infoToken, null, null);
 				}
 			}
 		}
