@@ -137,8 +137,12 @@ namespace QuabeDor.Dialogs
             string error = "";
 
             // The components are gathered once for all bundles and then removed from each bundle
-            // in turn. The error text is not checked.
-            ComponentOperations.GetComponentsForBundles(searchFilter, bundles, ref components, ref error);
+            // in turn; a failed step ends the work, and the dialog closes as not complete.
+            if (!ComponentOperations.GetComponentsForBundles(searchFilter, bundles, ref components, ref error))
+            {
+                failed = true;
+                return;
+            }
 
             int current = 0;
             RollingMessage = String.Format("Updating Bundle {0} of {1}...", current, bundles.Count);
@@ -149,7 +153,11 @@ namespace QuabeDor.Dialogs
                 // Integer percentage, for example 3 of 4 bundles gives 75. An empty selection
                 // skips the loop, so there is no division by zero.
                 ProgressValue = 100 * current / bundles.Count;
-                BundleOperations.RemoveComponentsFromBundles(components, new List<IBundle>() { bundle }, ref error);
+                if (!BundleOperations.RemoveComponentsFromBundles(components, new List<IBundle>() { bundle }, ref error))
+                {
+                    failed = true;
+                    return;
+                }
             }
 
 
@@ -157,13 +165,13 @@ namespace QuabeDor.Dialogs
 
         /// <summary>
         /// Completion is detected by polling: the work is treated as done once the thread has
-        /// ended, whether it returned normally or was aborted.
+        /// ended, whether it returned normally or was aborted, unless a step of it failed.
         /// </summary>
         protected override void DispatcherTimerTick(object sender, EventArgs e)
         {
             if (createNewThread == null || !createNewThread.IsAlive)
             {
-                IsComplete = true;
+                IsComplete = !failed;
                 dispatcherTimer.Stop();
                 OnRequestClose();
             }
@@ -172,6 +180,7 @@ namespace QuabeDor.Dialogs
         private string currentMessage;
         private int currentValue;
         private bool isComplete;
+        private bool failed;
         private Thread createNewThread;
     }
 }
