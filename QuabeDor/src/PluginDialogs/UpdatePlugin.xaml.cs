@@ -741,10 +741,12 @@ namespace QuabeDor.PluginDialogs
             }
 
             // If a save path is given check for duplicate file names before starting he downloading process
+            // (a folder that does not exist yet holds none; the download job creates it)
             if (rdSave.IsChecked == true)
             {
                 string strsavepath = txtselectedfolder.Text;
-                string[] filelist = Directory.GetFiles(Regex.Replace(strsavepath, "[*?<>|]+", ""));
+                string strsavefolder = Regex.Replace(strsavepath, "[*?<>|]+", "");
+                string[] filelist = Directory.Exists(strsavefolder) ? Directory.GetFiles(strsavefolder) : new string[0];
                 foreach (string id in m_selectedupdates)
                 {
                     // Ids are quoted into the Select filter; they are numeric strings made by this
