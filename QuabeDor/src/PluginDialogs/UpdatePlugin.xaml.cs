@@ -406,8 +406,8 @@ namespace QuabeDor.PluginDialogs
                             DataRow dr = m_dtPluginInfo.NewRow();
                             dr["Name"] = olp.Desc;
                             dr["NewVersion"] = olp.Version;
-                            // Known types map to a fixed plug-in tag; any other type keeps tag 0
-                            // and its UpdateId is its position in the online list.
+                            // Known types map to a fixed plug-in tag; any other type keeps tag 0.
+                            // Every row's UpdateId is its position in the online list.
                             int tag = 0;
                             switch( olp.Type.ToUpper() )
                             {
@@ -432,12 +432,9 @@ namespace QuabeDor.PluginDialogs
                                 if( verCompare == 1 )
                                 {
                                     dr["Selected"] = true;
-                                    // A tagged plug-in is recorded by its tag number while its
-                                    // row's UpdateId is the counter, so the two can differ.
-                                    if (tag != 0)
-                                        m_selectedupdates.Add(tag.ToString());
-                                    else
-                                        m_selectedupdates.Add(cntr.ToString());
+                                    // Recorded by the row's UpdateId, the counter, as the
+                                    // download and the checkboxes look rows up by it.
+                                    m_selectedupdates.Add(cntr.ToString());
                                     m_bNewVersionAvailable = true;
                                 }
                                 else
