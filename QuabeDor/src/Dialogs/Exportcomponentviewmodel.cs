@@ -147,7 +147,10 @@ namespace QuabeDor.Dialogs
             }
             else
             {
+                // A non-success status ends polling and closes the dialog as not complete.
                 RollingMessage = status.Message;
+                dispatcherTimer.Stop();
+                base.OnRequestClose();
             }
         }
 
