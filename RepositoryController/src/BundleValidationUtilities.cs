@@ -101,9 +101,8 @@ namespace RepositoryController
                 }
                 else // if it's neither of these file types, the bundle type must not matter! (it's a bios component or lib or whatever)
                 {
-                    // Any type other than the enterprise Windows or Linux types is reported as a
-                    // mismatch and does not count as valid.
-                    ret.Add(c);
+                    // Any type other than the enterprise Windows or Linux types is no mismatch
+                    // and does not count as valid.
                 }
 
                 iterations++;

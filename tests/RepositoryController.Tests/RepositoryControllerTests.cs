@@ -198,6 +198,24 @@ namespace RepositoryControllerTests
             Assert.Contains("x_A01.exe", strHtml);
         }
 
+        /// <summary>
+        /// A component whose type is neither the enterprise Windows nor the Linux package (a BIOS
+        /// file) is no Windows/Linux mismatch for the bundle.
+        /// </summary>
+        [Fact]
+        public void ValidationTakesAComponentOfAnotherTypeAsNoWindowsLinuxMismatch()
+        {
+            string strPath = WriteCatalog("RepoA", ("bios.exe", "1.0", "AAA", "D1"));
+            File.WriteAllText(strPath, File.ReadAllText(strPath).Replace("packageType=\"LWXP\"", "packageType=\"BEW\""));
+            Repository repository = Load(strPath);
+
+            IBundleValidation validation = null;
+            IStatus status = _controller.ValidateComponentsAsBundle(repository.Components.ToList(), repository.Bundles.Single(), ref validation);
+
+            Assert.Equal(eStatus.Success, status.Status);
+            Assert.False(validation.ValidationResults.ContainsKey(eValidationState.MIS_MATCHED_WIN_LINUX));
+        }
+
         [Theory]
         [InlineData(eSearchCriteria.FileGUID, "z\\.exe driver", "z.exe")]
         [InlineData(eSearchCriteria.Device, "D2|D3", "y.exe,z.exe")]
