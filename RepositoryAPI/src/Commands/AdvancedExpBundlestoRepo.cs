@@ -12,6 +12,7 @@ using RollingLog;
 using RepositoryManager.Utilities;
 using System.Runtime.InteropServices;
 using RepositoryController.Commands;
+using RepositoryController.Receivers;
 using Repository = RepositoryController.Objects.Repository;
 
 
@@ -36,6 +37,7 @@ namespace RepositoryAPI.Commands
         private ExportBundlesReceiver expReceiver = new ExportBundlesReceiver();
         private bool bSuccess = true;
         private List<RepositorySaveData> dicRepoLocations;
+        private List<IRepository> reloadedRepo;
 
         int currentCount;
         int progressTotal;
@@ -174,6 +176,29 @@ namespace RepositoryAPI.Commands
          
         }
 
+        /// <summary>
+        /// Loads the repositories saved before the export back from their temp files; nothing is
+        /// loaded when none were saved.
+        /// </summary>
+        public void ReloadRepositories(List<RepositorySaveData> dicRepositories)
+        {
+            if (dicRepositories != null)
+            {
+                reloadedRepo = new List<IRepository>();
+                LoadSaveReceiver loadReceiver = new LoadSaveReceiver();
+                foreach (RepositorySaveData repositoryData in dicRepositories)
+                {
+                    IRepository repo = new Repository();
+                    loadReceiver.Load(repositoryData.RepositoryPath, repositoryData.BundleSize, repositoryData.ComponentSize, ref repo);
+                    // Loading from the temp file sets the location to that file, so it is put back
+                    // to the original path.
+                    repo.Location = repositoryData.OriginalPath;
+                    LoadedRepositories.AddRepositoryAlt(repo);
+                    reloadedRepo.Add(repo);
+                }
+            }
+        }
+
         public string RollingMessage
         {
             get { return expReceiver.RollingMessage; }
@@ -216,13 +241,14 @@ namespace RepositoryAPI.Commands
         public IStatus Undo()
         {
             RemoveRepositories();
+            ReloadRepositories(dicRepoLocations);
             return new CommandStatus(eStatus.Success);
         }
 
 
         public List<IRepository> GetReloadedRepositories()
         {
-            return null;
+            return reloadedRepo;
         }
 
         public IProgress GetProgress()
