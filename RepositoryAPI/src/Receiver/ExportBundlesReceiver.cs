@@ -152,9 +152,7 @@ namespace RepositoryAPI.Receiver
                 foreach (IBundle bundleToDelete in bundlestoDelete)
                 {
                     IStatus s=repositoryMgr.RemoveBundleFromRepository(bundleToDelete, repository);
-                    // This compares object references, so a freshly created status never matches
-                    // and this branch cannot be taken.
-                    if (s == new CommandStatus(eStatus.FAILURE))
+                    if (s.Status == eStatus.FAILURE)
                     {
                         ResultError = "Failure to cancel operation";
                         return false;
