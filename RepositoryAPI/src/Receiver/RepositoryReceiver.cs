@@ -203,6 +203,8 @@ namespace RepositoryAPI.Receiver
                 {
                     Uncomponents = lstUnAssignedComponents.Count;
                     Total += lstUnAssignedComponents.Count;
+                    // Finding none leaves nothing to add, so the unassigned phase is skipped.
+                    bUnAssignedComponents = lstUnAssignedComponents.Count > 0;
                 }
             }
 
@@ -279,8 +281,7 @@ namespace RepositoryAPI.Receiver
                     strError = "Create Repository canceled.";
                     return false;
                 }
-                // Asking for unassigned components and finding none counts as a failure, even
-                // though the repository was already created.
+                // An empty list here means the lookup failed, which ends the run with its error.
                 if (lstUnAssignedComponents.Count == 0)
                 {
                     return false;
