@@ -9,6 +9,7 @@ using RMDataServiceLibrary.CatalogParser;
 using RMDataServiceLibrary.CatalogParser.Export;
 using RMDataServiceLibrary.CatalogParser.Import;
 using RMDataServiceLibrary.RMDatabase;
+using RMDataServiceLibrary.RMDatabase.Create;
 using RMDataServiceLibrary.RMDataStructure;
 using Xunit;
 
@@ -127,6 +128,18 @@ namespace RMDataServiceLibrary.Tests
             Assert.Equal("1 TX  0ABC ", string.Join("|", tables.Systems.Select(s => string.Join(" ", s.BrandKey, s.BrandPrefix, s.BrandName, s.ModelId, s.ModelName))));
             Assert.Single(tables.ComponentSystem);
             Assert.Single(tables.BundleSystem);
+        }
+
+        /// <summary>
+        /// A bundle whose category is in neither the tables nor the model is built without one.
+        /// </summary>
+        [Fact]
+        public void BundleWithoutCategoryIsBuiltWithoutOne()
+        {
+            var tables = new RepositoryTables();
+            new CreateDbBundle(tables, new RepositoryCoreModel()).CreateBundleRepo(new BundleCoreModel { Id = Guid.NewGuid() }, Guid.NewGuid());
+
+            Assert.Null(tables.Bundles.Single().Category_Id);
         }
 
         /// <summary>

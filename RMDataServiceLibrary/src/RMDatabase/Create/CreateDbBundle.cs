@@ -121,7 +121,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
 			IterateSystem(bundleCoreModel.SystemIds);
 
 			// An incoming type id of Guid.Empty is kept as Guid.Empty rather than created;
-			// categories have no such check.
+			// a category id that is found nowhere leaves the bundle without a category.
 			bundle.Category_Id = GetCategoryId(bundleCoreModel.CategoryId);
 			bundle.ComponentType_Id = GetComponentTypeId(bundleCoreModel.TypeId);
 		}
@@ -213,16 +213,20 @@ namespace RMDataServiceLibrary.RMDatabase.Create
 		/// </summary>
 		/// <param name="categoryId">id of the category element to be created</param>
 		/// <returns></returns>
-		private Guid GetCategoryId(Guid categoryId)
+		private Guid? GetCategoryId(Guid categoryId)
 		{
 			// Reuses an existing category by id; otherwise one is created from the core model,
-			// which may be null when the id is unknown.
+			// and null is returned when the id is unknown there too.
 			if (repositoryTables.Categories.Exists(cat => cat.Id == categoryId))
 			{
 				return categoryId;
 			}
 			CreateDbCategory createDBCategory = new CreateDbCategory(repositoryTables);
 			CategoryCoreModel categoryCoreModel = repositoryCoreModel.Categories.FirstOrDefault(cat => cat.Id == categoryId);
+			if (categoryCoreModel == null)
+			{
+				return null;
+			}
 
 			return createDBCategory.CreateCategory(categoryCoreModel);
 		}
