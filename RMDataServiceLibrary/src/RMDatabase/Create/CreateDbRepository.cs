@@ -88,7 +88,7 @@ namespace RMDataServiceLibrary.RMDatabase.Create
             }            
 
             // This is the header Id, because CreateRepoAttr has replaced the Guid generated in the
-            // constructor.
+            // constructor, or in a merge the Id of the target fetched.
             return repository.Id;
         }
 
@@ -115,9 +115,12 @@ namespace RMDataServiceLibrary.RMDatabase.Create
 
         private void CreateRepoAttr(RepoHeaderCoreModel repoHeaderCoreModel)
         {
-            // Overwrites any Id set in the constructor, so the stored entry always takes the
-            // header's Id.
-            repository.Id = repoHeaderCoreModel.Id;   
+            // Overwrites the Id set in the constructor, so a new entry takes the header's Id; a
+            // merge keeps the Id of the target fetched.
+            if (!isMerge)
+            {
+                repository.Id = repoHeaderCoreModel.Id;   
+            }
             repository.BaseLocation = repoHeaderCoreModel.BaseLocation;   
             repository.Location = String.IsNullOrEmpty(repoHeaderCoreModel.Location) ? null : repoHeaderCoreModel.Location;
             repository.CreationDate = repoHeaderCoreModel.CreationDate;
