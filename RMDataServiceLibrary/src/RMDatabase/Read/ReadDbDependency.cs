@@ -15,9 +15,9 @@ namespace RMDataServiceLibrary.RMDatabase.Read
             {
                 // This yields at most the single given id, and only if that device exists.
                 var deps = ctx.Devices.Where(d => d.Id == deviceId).Select(d=>d.Id).ToList();
-                // Dependencies are matched by their own Id against the device id; AsEnumerable
+                // Dependencies are matched by their Device_Id against the device id; AsEnumerable
                 // makes the mapping run in memory, not in the query.
-                modelResults = ctx.DependencySet.Where(d => deps.Contains(d.Id)).AsEnumerable().Select(d=> MapDbDependency2CoreModel(d)).ToList() ;
+                modelResults = ctx.DependencySet.Where(d => deps.Contains(d.Device_Id)).AsEnumerable().Select(d=> MapDbDependency2CoreModel(d)).ToList() ;
             }
             return modelResults;
         }
