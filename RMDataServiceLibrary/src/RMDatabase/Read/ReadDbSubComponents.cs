@@ -31,14 +31,14 @@ namespace RMDataServiceLibrary.RMDatabase.Read
             using (var context = DatabaseSetup.CreateContext())
             {
                 // The id list holds at most the one device id, and it is then matched against
-                // subcomponent ids, so a subcomponent is returned only when its Id equals the
-                // device id; an unknown device gives an empty list.
+                // the subcomponents' Device_Id, so the device's subcomponents are returned; an
+                // unknown device gives an empty list.
                 var subComponentGuids = (from d in context.Devices where d.Id == deviceId select d.Id).ToList<Guid>();
                 // The mapper runs in memory after the entities are loaded; the
                 // list is materialized before the context is disposed.
                 readAllSubComponent =
                     (from sc in context.SubComponentSet
-                     where subComponentGuids.Contains(sc.Id)
+                     where subComponentGuids.Contains(sc.Device_Id)
                      select sc).AsEnumerable().Select(MapDbSubComponent2CoreModel).ToList<SubComponentCoreModel>();
             }
             return readAllSubComponent;
