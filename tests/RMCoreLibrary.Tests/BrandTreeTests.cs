@@ -103,5 +103,18 @@ namespace RMCoreLibrary.Tests
             Assert.Equal(new[] { "Servers", "Client Systems" }, again.BrandTypes.Select(t => t.Name));
             Assert.False(Assert.Single(again.BrandTypes[1].Brands).IsSelected);
         }
+
+        [Fact]
+        public void CheckingABrandTypeChecksEveryBrandWhenItsFirstBrandIsCheckedAlready()
+        {
+            BrandingBrandViewModel[] brands = new[] { true, false, false }.Select(s => new BrandingBrandViewModel(
+                new[] { new BrandingBrandFormViewModel { IsSelected = s } }, new RMDataModels.BrandTreeDataModel.Config.BrandTreeBrand { IsSelected = s })).ToArray();
+            var clientSystems = new BrandingBrandTypeViewModel(brands, "Client Systems", null);
+
+            clientSystems.IsSelected = true;
+
+            Assert.True(clientSystems.IsSelected);
+            Assert.All(brands, b => Assert.True(b.IsSelected));
+        }
     }
 }

@@ -650,14 +650,12 @@ namespace RMCoreLibrary.CreationWizard.ViewModels
         /// <param name="updateParent">If false, the parent brandtype wont be updated.</param>
         public void SetIsChecked(bool? value, bool updateChildren, bool updateParent)
         {
-            // An unchanged value still has to reach the parent: called from a child refresh
-            // (updateParent false) it makes the brand type recompute its state, otherwise it only
-            // flags the type as updated.
+            // An unchanged value from a child refresh still flags the brand type as updated. In
+            // the type's own cascade (updateParent false) the type is not recomputed, as the
+            // brands after this one do not hold the new value yet.
             if (value == isSelected)
             {
-                if (!updateParent)
-                    parent.VerifyCheckState();
-                else
+                if (updateParent)
                     parent.IsUpdated = true;
                 return;
             }
