@@ -623,17 +623,20 @@ namespace RepositoryManager.Controls
             {
                 
                 IBundle bundle = GetBundle(m_lstSelectedBundlesIds[0]);
+                // The bundle list is copied before cloning so the clone can be found as the one
+                // missing from this copy.
+                List<IBundle> lstOldBundles = new List<IBundle>(m_lstBundles);
                 frmCloneBundle frmClone = new frmCloneBundle(m_parent,bundle);
                 if (frmClone.ShowDialog() == DialogResult.OK)
                 {
                     string strError= "";
-                    if (RepositoryOperations.AddBundlesToRepository(new List<IBundle>() { bundle }, LoadedRepositories.SelectedRepository, ref strError))
+                    if (RepositoryOperations.CloneBundlesInRepository(new List<IBundle>() { bundle }, LoadedRepositories.SelectedRepository, ref strError))
                     {
                         RefreshRepository();
                         
-                        // The bundle is looked up again because the first refresh reloaded the
-                        // bundle list.
-                        bundle = GetBundle(m_lstSelectedBundlesIds[0]);
+                        // The clone is looked up in the bundle list that the first refresh
+                        // reloaded.
+                        bundle = m_lstBundles.First(b => !lstOldBundles.Exists(old => old.ID == b.ID));
                         bundle.Name = frmClone.BundleName;
                         bundle.Version = frmClone.BundleVersion;
                         m_lstSelectedBundlesIds.Clear();
