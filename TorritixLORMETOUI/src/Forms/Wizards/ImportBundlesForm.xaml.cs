@@ -225,9 +225,9 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
                 {
                     #region ImportBundle
 
-                    // m_strMessage is passed by ref so the import can report an error. An empty
-                    // message after a failed or cancelled dialog is taken to mean the user stopped
-                    // it.
+                    // The view model keeps the import's error, which is read once the dialog has
+                    // closed. An error means the import failed even when the dialog completed; an
+                    // empty message after a cancelled dialog is taken to mean the user stopped it.
                     var viewModel = new ExpBundletoRepPleaseWaitViewModel(repositories, m_importData.SelectedBundles, ref m_strMessage);
                     viewModel.CancelText = "Stop";
                     viewModel.SetTitle("Importing Bundles to Existing Repository");
@@ -235,10 +235,11 @@ namespace Torritix.LORMETO.UI.Forms.Wizards
 
                     var dialog = new PleaseWaitDialog(viewModel);
                     bool? dialogResult = dialog.ShowDialog();
+                    m_strMessage = viewModel.ResultError;
 
                     // A null dialog result, such as when the dialog is closed, is counted as not
                     // successful.
-                    var success = dialogResult.HasValue && dialogResult.Value;
+                    var success = dialogResult.HasValue && dialogResult.Value && string.IsNullOrEmpty(m_strMessage);
 
                     if (success)
                     {
