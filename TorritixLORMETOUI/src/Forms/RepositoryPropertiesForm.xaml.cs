@@ -252,7 +252,7 @@ namespace Torritix.LORMETO.UI.Forms
                 }
 
                 // The cached description is updated only after a successful rename. The database
-                // description update below runs on its own comparison.
+                // description update below compares against the description shown at load.
                 _mRepositoryInfo.Repository.Description = txtDescription.Text.Trim();
 
                 if (_mStrOldName != txtName.Text.Trim())
@@ -263,7 +263,7 @@ namespace Torritix.LORMETO.UI.Forms
                 }
             }
 
-            if (_mRepositoryInfo.Repository.Description == null || _mRepositoryInfo.Repository.Description != txtDescription.Text)
+            if (_mRepositoryInfo.Repository.Description == null || _mInitRepoDesc != txtDescription.Text)
             {
                 modifyRepo.UpdateRepositoryDescription(repositoryId, txtDescription.Text.Trim());
             }
