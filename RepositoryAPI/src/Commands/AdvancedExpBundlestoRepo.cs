@@ -12,7 +12,6 @@ using RollingLog;
 using RepositoryManager.Utilities;
 using System.Runtime.InteropServices;
 using RepositoryController.Commands;
-using RepositoryController.Receivers;
 using Repository = RepositoryController.Objects.Repository;
 
 
@@ -176,29 +175,6 @@ namespace RepositoryAPI.Commands
          
         }
 
-        /// <summary>
-        /// Loads the repositories saved before the export back from their temp files; nothing is
-        /// loaded when none were saved.
-        /// </summary>
-        public void ReloadRepositories(List<RepositorySaveData> dicRepositories)
-        {
-            if (dicRepositories != null)
-            {
-                reloadedRepo = new List<IRepository>();
-                LoadSaveReceiver loadReceiver = new LoadSaveReceiver();
-                foreach (RepositorySaveData repositoryData in dicRepositories)
-                {
-                    IRepository repo = new Repository();
-                    loadReceiver.Load(repositoryData.RepositoryPath, repositoryData.BundleSize, repositoryData.ComponentSize, ref repo);
-                    // Loading from the temp file sets the location to that file, so it is put back
-                    // to the original path.
-                    repo.Location = repositoryData.OriginalPath;
-                    LoadedRepositories.AddRepositoryAlt(repo);
-                    reloadedRepo.Add(repo);
-                }
-            }
-        }
-
         public string RollingMessage
         {
             get { return expReceiver.RollingMessage; }
@@ -241,7 +217,14 @@ namespace RepositoryAPI.Commands
         public IStatus Undo()
         {
             RemoveRepositories();
-            ReloadRepositories(dicRepoLocations);
+            // The repositories saved before the export are loaded back the way the component
+            // copy's Undo does it; nothing is loaded when none were saved.
+            if (dicRepoLocations != null)
+            {
+                AdvancedCompToRepo reloader = new AdvancedCompToRepo(null, null, null);
+                reloader.ReloadRepositories(dicRepoLocations);
+                reloadedRepo = reloader.GetReloadedRepositories();
+            }
             return new CommandStatus(eStatus.Success);
         }
 
