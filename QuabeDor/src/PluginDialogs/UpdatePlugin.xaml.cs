@@ -343,6 +343,7 @@ namespace QuabeDor.PluginDialogs
                      // bad values.
                      if (settingsScreen.SettingsCorrupt)
                      {
+                         mTypes.MainContent = settingsScreen;
                          bool bRet = mTypes.ShowDialog() ?? false;
                          if (!bRet)
                              return string.Empty;
