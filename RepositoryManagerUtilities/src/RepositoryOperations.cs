@@ -37,15 +37,16 @@ namespace RepositoryManager.Utilities
             IController controller = Utility.CreateController();
 
             // Client mode is passed through from Utility, so the same call serves both modes.
-            // strLocation is accepted but never passed to the controller.
             IStatus status = controller.CreateEmptyRepository(ref repository, strName, Utility.IsClientMode);
             if (status.Status == eStatus.OK)
             {
                 // The controller may report OK and still leave the repository null, so the
-                // description is only set when an object came back.
+                // description and location are only set when an object came back.
                 if (repository != null)
                 {
                     repository.Description = strDescription;
+                    if (strLocation != null)
+                        repository.Location = strLocation;
                 }
                 return true;
             }
