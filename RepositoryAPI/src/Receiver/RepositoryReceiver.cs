@@ -105,8 +105,8 @@ namespace RepositoryAPI.Receiver
 
         /// <summary>
         /// Sets Completed to Total on both success and failure, so a progress display shows the
-        /// step as finished either way. The description is applied only when the controller returns
-        /// a repository.
+        /// step as finished either way. The description and the location (when one is given) are
+        /// applied only when the controller returns a repository.
         /// </summary>
         public bool CreateEmptyRepository(ref IRepository repository, string strName, string strLocation,
             string strDescription, ref string strError)
@@ -117,7 +117,11 @@ namespace RepositoryAPI.Receiver
             if (status.Status == eStatus.Ok)
             {
                 if (repository != null)
+                {
                     repository.Description = strDescription;
+                    if (strLocation != null)
+                        repository.Location = strLocation;
+                }
                 Completed = Total;
                 return true;
             }

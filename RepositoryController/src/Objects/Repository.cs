@@ -897,13 +897,21 @@ namespace RepositoryController.Objects
             }
             set
             {
+                if (repoIdSet)
+                {
+                    // The service renames only to a name no other repository of the same kind
+                    // (client or not) has; otherwise the stored name stays as it was.
+                    RepositoryApiData repositoryApiData = dataServiceApi.GetRepository(repositoryApiId);
+                    if (repositoryApiData != null)
+                    {
+                        new global::RMDataServiceLibrary.RMDatabase.Modify.ModifyDbRepository { ClientMode = (repositoryApiData.RepoCode & RepoCode.Client) == RepoCode.Client }.UpdateRepositoryName(repositoryApiId, value);
+                    }
+                }
                 DataSet ds = GetData();
                 if (ds == null)
                 {
                     return;
                 }
-                // Only the DataSet is updated, so in service mode the name cannot be changed
-                // through this setter.
                 BRIVOVOUtilities.SetCatalogName(value, ds);
             }
         }
@@ -943,13 +951,20 @@ namespace RepositoryController.Objects
             }
             set
             {
+                if (repoIdSet)
+                {
+                    global::RMDataServiceLibrary.RMDataStructure.RepositoryCoreModel repositoryCoreModel = new global::RMDataServiceLibrary.RMDatabase.Read.ReadDbRepository().ReadSingleRepository(repositoryApiId);
+                    if (repositoryCoreModel != null)
+                    {
+                        repositoryCoreModel.RepoHeader.BaseLocation = value;
+                        new global::RMDataServiceLibrary.RMDatabase.UpdateDbRepository().UpdateRepository(repositoryCoreModel.RepoHeader);
+                    }
+                }
                 DataSet ds = GetData();
                 if (ds == null)
                 {
                     return;
                 }
-                // Only the DataSet is updated; in service mode the new value is lost and the
-                // getter keeps returning the service value.
                 BRIVOVOUtilities.SetBaseLocation(value, ds);
             }
         }
