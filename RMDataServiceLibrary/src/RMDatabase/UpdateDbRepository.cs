@@ -56,6 +56,7 @@ namespace RMDataServiceLibrary.RMDatabase
             repository.BaseLocation = repoHeaderCoreModel.BaseLocation;
             repository.Description = repoHeaderCoreModel.Description;
             repository.Name = repoHeaderCoreModel.Name;
+            repository.Location = string.IsNullOrEmpty(repoHeaderCoreModel.Location) ? null : repoHeaderCoreModel.Location;
             repository.ReleaseId = repoHeaderCoreModel.ReleaseId;
             repository.RepoType = repoHeaderCoreModel.RepoType;
             repository.RepoCode = repoHeaderCoreModel.RepoCode;

@@ -899,13 +899,7 @@ namespace RepositoryController.Objects
             {
                 if (repoIdSet)
                 {
-                    // The service renames only to a name no other repository of the same kind
-                    // (client or not) has; otherwise the stored name stays as it was.
-                    RepositoryApiData repositoryApiData = dataServiceApi.GetRepository(repositoryApiId);
-                    if (repositoryApiData != null)
-                    {
-                        new global::RMDataServiceLibrary.RMDatabase.Modify.ModifyDbRepository { ClientMode = (repositoryApiData.RepoCode & RepoCode.Client) == RepoCode.Client }.UpdateRepositoryName(repositoryApiId, value);
-                    }
+                    UpdateServiceHeader(repoHeader => repoHeader.Name = value);
                 }
                 DataSet ds = GetData();
                 if (ds == null)
@@ -953,12 +947,7 @@ namespace RepositoryController.Objects
             {
                 if (repoIdSet)
                 {
-                    global::RMDataServiceLibrary.RMDataStructure.RepositoryCoreModel repositoryCoreModel = new global::RMDataServiceLibrary.RMDatabase.Read.ReadDbRepository().ReadSingleRepository(repositoryApiId);
-                    if (repositoryCoreModel != null)
-                    {
-                        repositoryCoreModel.RepoHeader.BaseLocation = value;
-                        new global::RMDataServiceLibrary.RMDatabase.UpdateDbRepository().UpdateRepository(repositoryCoreModel.RepoHeader);
-                    }
+                    UpdateServiceHeader(repoHeader => repoHeader.BaseLocation = value);
                 }
                 DataSet ds = GetData();
                 if (ds == null)
@@ -1158,8 +1147,16 @@ namespace RepositoryController.Objects
             }
             set
             {
-                // Writes to m_dsData directly with no null check and no service branch.
-                BRIVOVOUtilities.SetCatalogURI(value, m_dsData);
+                if (repoIdSet)
+                {
+                    UpdateServiceHeader(repoHeader => repoHeader.Location = value);
+                }
+                DataSet ds = GetData();
+                if (ds == null)
+                {
+                    return;
+                }
+                BRIVOVOUtilities.SetCatalogURI(value, ds);
             }
         }
 
@@ -2038,6 +2035,20 @@ namespace RepositoryController.Objects
         private DataSet GetData()
         {
             return m_dsData;
+        }
+
+        /// <summary>
+        /// Stores one changed header field of a service-bound repository; an id the service no
+        /// longer holds is ignored.
+        /// </summary>
+        private void UpdateServiceHeader(Action<global::RMDataServiceLibrary.RMDataStructure.RepoHeaderCoreModel> change)
+        {
+            global::RMDataServiceLibrary.RMDataStructure.RepositoryCoreModel repositoryCoreModel = new global::RMDataServiceLibrary.RMDatabase.Read.ReadDbRepository().ReadSingleRepository(repositoryApiId);
+            if (repositoryCoreModel != null)
+            {
+                change(repositoryCoreModel.RepoHeader);
+                new global::RMDataServiceLibrary.RMDatabase.UpdateDbRepository().UpdateRepository(repositoryCoreModel.RepoHeader);
+            }
         }
 
         public void RefreshBundle(IBundle bundle)
