@@ -78,7 +78,8 @@ namespace DownloadManager
 			}
 			// A new worker starts only while below the limit. Otherwise a running worker picks the
 			// token up, because workers drain the queue before exiting.
-			lock(m_threadCount) {
+			// Same lock as Cancel, which enumerates m_lstThreads while holding it.
+			lock(m_queueTokens) {
 				if (m_threadCount.Count < m_iMaxConnections) {
 					Interlocked.Increment(ref m_threadCount.Count);
 					ThreadStart workerThreadStart = new ThreadStart(WorkerThread);
@@ -128,7 +129,7 @@ namespace DownloadManager
 				throw new ArgumentNullException("Destination Path");
 
             string strSource = token.SourcePath;
-            string strDestination = "";
+            string strDestination = token.DestinationPath;
 
 			bool bFilePreset = false;
 			string strFilename = "";
@@ -340,6 +341,11 @@ namespace DownloadManager
 					Thread.Sleep(policy.Delay);
 				}
 
+			}
+			catch (ArgumentNullException ane) {
+				// An empty path is reported to the completion handlers like any other failure.
+				infoToken.Result = Result.Error;
+				infoToken.Message = ane.Message;
 			}
 			finally {
 

@@ -120,6 +120,23 @@ namespace DownloadManagerTests
         }
 
         [Fact]
+        public void Downloader_AsyncDownloadWithEmptyDestination_ReportsFailureAndNextDownloadRuns()
+        {
+            Serve("next.cab");
+            var downloader = new Downloader();
+            var completed = new List<Token>();
+            downloader.FileDownloadCompleted += t => { lock (completed) completed.Add(t); };
+
+            Token empty = downloader.DownloadFileAsync(Path.Combine(_served, "next.cab"), "");
+            Token next = downloader.DownloadFileAsync(Path.Combine(_served, "next.cab"), Path.Combine(_out, "next.cab"));
+            WaitUntil(() => { lock (completed) return completed.Count == 2; });
+
+            Assert.Equal(2, completed.Count);
+            Assert.Equal(Result.Error, empty.Result);
+            Assert.Equal(Result.Success, next.Result);
+        }
+
+        [Fact]
         public void DownloadManager_FilesThatCannotBeVerified_AreCountedAsFailedAndNotDelivered()
         {
             // DownloadManager checks signatures with ObteRel.Secure. Neither a plain served file
