@@ -279,9 +279,8 @@ namespace InvConvertors
                                                     // read as device, vendor, subdevice and subvendor,
                                                     // in that order. An empty subdevice or subvendor
                                                     // field acts as a wildcard. An entry with fewer than
-                                                    // four fields throws, and the outer catch turns that
-                                                    // into a null result for the whole run.
-                                                    if (arrPCIInfo[0].ToUpper() == deviceID && arrPCIInfo[1].ToUpper() == vendorID)
+                                                    // four fields is malformed and matches nothing.
+                                                    if (arrPCIInfo.Length >= 4 && arrPCIInfo[0].ToUpper() == deviceID && arrPCIInfo[1].ToUpper() == vendorID)
                                                     {
                                                         if (string.IsNullOrEmpty(arrPCIInfo[2]) || arrPCIInfo[2].ToUpper() == subdeviceID)
                                                         {

@@ -6,6 +6,7 @@ namespace Writers
     using System.IO;
     using System.Reflection;
     using System.Text;
+    using System.Threading;
     using System.Xml;
     using Utilities;
     using Utilities.BRIVOVO;
@@ -140,7 +141,8 @@ namespace Writers
 
         /// <summary>
         /// Copies the .exe under a .zip name so the Shell can open it as a folder, then copies its
-        /// items into a subfolder named after the package. Always returns 0.
+        /// items into a subfolder named after the package. Returns 0 once the items are there, or 1
+        /// if they do not all appear within ten minutes.
         /// </summary>
         public static int ExtractWindowsDup(string strDupFileName, string strTempDirPath)
         {
@@ -161,7 +163,10 @@ namespace Writers
             FolderItems sourceFolderFileCollection = sourceFolder.Items();
             destFolder.CopyHere(sourceFolderFileCollection, 20);
 
-            return 0;
+            // CopyHere can return before the shell has copied the items, so wait until every
+            // top-level item is in the (freshly created) destination; a copy that never
+            // completes counts as a failed extraction.
+            return SpinWait.SpinUntil(() => Directory.GetFileSystemEntries(destPath).Length >= sourceFolderFileCollection.Count, TimeSpan.FromMinutes(10)) ? 0 : 1;
         }
 
         /// <summary>

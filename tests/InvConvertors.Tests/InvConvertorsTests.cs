@@ -144,6 +144,24 @@ namespace InvConvertorsTests
             Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, LoadSourceCatalog()));
         }
 
+        /// <summary>A repository PCI entry with fewer than four fields matches nothing; the run goes on.</summary>
+        [Fact]
+        public void Compliance_SkipsAShortRepositoryPciEntryAndMatchesTheOthers()
+        {
+            IRepository source = LoadSourceCatalog();
+            var raid = ((RepositoryController.Objects.Repository)source).Components.Cast<RepositoryController.Objects.Component>().Single(c => c.Devices.Any(d => d.ID == "D2"));
+            raid.Devices.Single().PCIInfo.Add("1034 10DE");
+            XElement inventory = new XElement("SVMInventory", new XElement("System",
+                new XAttribute("Name", "host1"), new XAttribute("systemID", "04A3"), new XAttribute("Model", "PowerEdge R1"),
+                new XElement("Device", new XAttribute("deviceID", "1034"), new XAttribute("vendorID", "10de"),
+                    new XAttribute("subDeviceID", "10c1"), new XAttribute("subVendorID", "17aa"),
+                    new XElement("Application", new XAttribute("componentType", "DRVR"), new XAttribute("version", "1.0"))),
+                new XElement("Device", new XAttribute("componentID", "D1"),
+                    new XElement("Application", new XAttribute("componentType", "DRVR"), new XAttribute("version", "1.0")))));
+
+            Assert.Equal(new[] { "04A3|PowerEdge R1|nic_lin.bin|D1", "04A3|PowerEdge R1|nic_new.exe|D1" }, RunCompliance(inventory, source));
+        }
+
         /// <summary>A device row whose last field (the express service code) is empty is a system.</summary>
         [Fact]
         public void OmeDevice_WithAnEmptyLastField_IsStillASystem()

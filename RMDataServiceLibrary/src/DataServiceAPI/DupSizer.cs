@@ -221,13 +221,10 @@ namespace RMDataServiceLibrary.DataServiceAPI
                         // there will be no loss in processing.
                         if (!isNetworkAvailable && checkNetworkConnection != null && !networkCheckRetrieved)
                         {
-                            // The connectivity callback is run on the UI scheduler and waited on
-                            // here, so it must never block on this worker or the wait never ends.
-                            var t = Task<bool>.Factory.StartNew(() => checkNetworkConnection(""),
-                                                                     CancellationToken.None, TaskCreationOptions.None,
-                                                                     DataServiceApi.UiScheduler);
-                            t.Wait();
-                            isNetworkAvailable = t.Result;
+                            // The connectivity callback is called on this worker rather than queued
+                            // on the UI scheduler, so a UI thread waiting on the returned task does
+                            // not hold it up.
+                            isNetworkAvailable = checkNetworkConnection("");
                             // The check runs at most once per job, on the first location without a
                             // scheme; locations that parse as URIs never trigger it.
                             networkCheckRetrieved = true;
